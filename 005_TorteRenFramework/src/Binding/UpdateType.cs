@@ -1,0 +1,21 @@
+namespace TorteRen.Framework.Binding
+{
+    /// <summary>
+    /// Backed by uint so that Undefined can use uint.MaxValue and stay apart from the defined
+    /// values 0 to 4.
+    /// </summary>
+    public enum UpdateType : uint
+    {
+        Undefined = uint.MaxValue,
+
+        Internal = 0,
+
+        InternalPolled = 1,
+
+        ExternalPolled = 2,
+
+        ExternalPush = 3,
+
+        VendorDefined = 4,
+    }
+}

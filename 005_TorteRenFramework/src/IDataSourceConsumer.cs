@@ -1,0 +1,10 @@
+namespace TorteRen.Framework
+{
+    public interface IDataSourceConsumer
+    {
+        /// <summary>
+        /// Called once a repository exists so the consumer can look up sources and bindings.
+        /// </summary>
+        void Register(IDataSourceRepository dataSourceRepository);
+    }
+}

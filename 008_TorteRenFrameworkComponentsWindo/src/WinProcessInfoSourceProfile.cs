@@ -1,0 +1,19 @@
+using System;
+using TorteRen.Framework.DataSource.Variable;
+
+namespace TorteRen.Framework.Components.Windows
+{
+    public class WinProcessInfoSourceProfile : VariableSourceProfile
+    {
+        public static readonly WinProcessInfoSourceProfile Instance = new WinProcessInfoSourceProfile();
+
+        public WinProcessInfoSourceProfile()
+            : base(new Uri("process://"), "Process")
+        {
+            Application = AppDependency.None;
+            OperatingSystem = OsDependency.Windows;
+            Capabilities = SourceCapabilities.Watch;
+            MinimumSamplingInterval = TimeSpan.FromSeconds(1);
+        }
+    }
+}

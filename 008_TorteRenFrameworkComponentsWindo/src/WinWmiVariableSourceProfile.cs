@@ -1,0 +1,18 @@
+using System;
+using TorteRen.Framework.DataSource.Variable;
+
+namespace TorteRen.Framework.Components.Windows
+{
+    public class WinWmiVariableSourceProfile : VariableSourceProfile
+    {
+        public static readonly WinWmiVariableSourceProfile Instance = new WinWmiVariableSourceProfile();
+
+        public WinWmiVariableSourceProfile()
+            : base(new Uri("wmi://"), "WindowsManagementInformation")
+        {
+            Application = AppDependency.None;
+            OperatingSystem = OsDependency.Windows;
+            Capabilities = SourceProfile.SourceCapabilities.Write | SourceProfile.SourceCapabilities.Watch;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.ServiceModel;
+
+namespace TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Monitoring
+{
+    /// <summary>
+    /// This is the body of an response.
+    /// </summary>
+    [MessageContract(IsWrapped = false)]
+    public class ResponseGetDataSources
+    {
+        /// <summary>
+        /// Gets or sets the DataSources.
+        /// </summary>
+        [MessageBodyMember(Order = 1)]
+        public IList<DataSourceDescription> DataSources { get; set; }
+    }
+}

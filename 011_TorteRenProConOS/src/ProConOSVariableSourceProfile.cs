@@ -1,0 +1,24 @@
+using TorteRen.Framework.DataSource.Variable;
+using System;
+
+namespace TorteRen.ProConOS
+{
+    public class ProConOSVariableSourceProfile : VariableSourceProfile
+    {
+        public static readonly ProConOSVariableSourceProfile Instance = new ProConOSVariableSourceProfile();
+
+        public ProConOSVariableSourceProfile() : base(new Uri("ProConOS://"), "ProConOS")
+        {
+            Application = AppDependency.Native;
+            OperatingSystem = OsDependency.Independent;
+            // 10 ms is the lowest sampling interval this source advertises.
+            MinimumSamplingInterval = TimeSpan.FromMilliseconds(10);
+            Capabilities = SourceCapabilities.ReadLive |
+                           SourceCapabilities.WriteLive |
+                           SourceCapabilities.VariableDataInfo_Persistent |
+                           SourceCapabilities.VariableDataInfo_Custom |
+                           SourceCapabilities.VariableMetadata_Basic |
+                           SourceCapabilities.VariableMetadata_CoreOPC;
+        }
+    }
+}

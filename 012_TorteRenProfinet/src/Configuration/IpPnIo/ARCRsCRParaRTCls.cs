@@ -1,0 +1,18 @@
+namespace TorteRen.Profinet.Configuration.IpPnIo {
+    using System.Xml.Serialization;
+    
+    
+    [System.Serializable()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum ARCRsCRParaRTCls {
+        
+        RT_CLASS1_RTC,
+        
+        RT_CLASS2_RTC,
+        
+        RT_CLASS3_RTC,
+        
+        RT_CLASS1_UDP,
+    }
+}

@@ -1,0 +1,4 @@
+using System.CodeDom.Compiler;
+
+using NormeTra.UaBase;
+using NormeTra.UaServer;

@@ -1,0 +1,7 @@
+namespace LANDALIA.Profinet.Network.DceRpc
+{
+    public enum DceRpcAuthorityProto : byte
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+
+namespace Landalia.SynchronizeOperateSrc
+{
+    public enum CodeTypes
+    {
+        Unknown,
+        Source,
+        Data,
+        RawSource,
+        RawData,
+        Text
+    }
+
+    public enum Interpreters
+    {
+        None = -1,
+        Submit,
+        Robot
+    }
+
+    public enum EditModes
+    {
+        None = -1,
+        FullEdit,
+        /// <summary>
+        /// 1 is skipped; ReadOnly follows as 3.
+        /// </summary>
+        ProCor = 2,
+        ReadOnly
+    }
+
+    public enum SourceTypes
+    {
+        None = -1,
+        Src,
+        Sub
+    }
+
+    /// <summary>
+    /// SUBDAT and SRCDAT are combinations: SUB|DAT is 5 and SRC|DAT is 6.
+    /// </summary>
+    [Flags]
+    public enum ModuleParts
+    {
+        Unknown,
+        SUB,
+        SRC,
+        DAT = 4,
+        SUBDAT = 5,
+        SRCDAT = 6,
+        Template = 8,
+        Motion = 16
+    }
+}
