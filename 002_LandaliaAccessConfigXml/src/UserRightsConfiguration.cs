@@ -56,7 +56,7 @@ namespace Landalia.AccessConfigXml
         /// false.
         /// </summary>
         [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool ValidFromSpecified 
+        public bool ValidFromValueSpecified 
         {
             get
             {

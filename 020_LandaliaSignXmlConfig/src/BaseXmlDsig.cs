@@ -133,9 +133,8 @@ namespace Landalia.SignXmlConfig
             out SignedXml signedXml)
         {
             signedXml = new SignedXml(xmlDocument);
-            // Matches by tag name anywhere in the document and takes the first match, so a nested
-            // element named Signature would be used.
-            var nodeList = xmlDocument.GetElementsByTagName("Signature");
+            // Takes the first XML-DSig Signature element in the document.
+            var nodeList = xmlDocument.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl);
             var node = nodeList[0];
 
             if (node == null)

@@ -102,7 +102,7 @@ namespace Landalia.SignXmlConfig
         /// comparison fail.
         /// </summary>
         public bool IsOfficialLandalia() =>
-            CfX509Chain.ChainElements.Count > 2 &&
+            Certificate != null && CfX509Chain.ChainElements.Count > 2 &&
             string.Equals(CfX509Chain.ChainElements[1].Certificate.Thumbprint, SignCaCertificate?.Thumbprint, StringComparison.OrdinalIgnoreCase) &&
             string.Equals(CfX509Chain.ChainElements[2].Certificate.Thumbprint, RootCaCertificate?.Thumbprint, StringComparison.OrdinalIgnoreCase);
 
@@ -116,9 +116,7 @@ namespace Landalia.SignXmlConfig
                 }
 
                 byte[] buffer = new byte[stream.Length];
-                // One Read call with no loop; relies on the resource stream returning the whole
-                // length at once.
-                stream.Read(buffer, 0, (int) stream.Length);
+                stream.ReadExactly(buffer, 0, (int) stream.Length);
                 return new X509Certificate2(buffer);
             }
         }

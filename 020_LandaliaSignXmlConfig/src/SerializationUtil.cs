@@ -176,7 +176,7 @@ namespace Landalia.SignXmlConfig
             return doc;
         }
 
-        public XmlDocument StripSignature(XmlDocument xmlDocument) => StripSignature(xmlDocument.GetXDocument()).GetXmlDocument();
+        public XmlDocument StripSignature(XmlDocument xmlDocument) => StripSignature(xmlDocument.GetXDocument())?.GetXmlDocument();
 
         /// <summary>
         /// Handles both layouts: a detached SignedConfig wrapper yields the first element inside

@@ -653,8 +653,8 @@ namespace LANDALIA.Profinet.Network.DceRpc
         case PnioOperations.Connect:
         case PnioOperations.Release:
         case PnioOperations.Read:
-        case PnioOperations.ControlIO:
-        case PnioOperations.ReadImplicitly:
+        case PnioOperations.Control:
+        case PnioOperations.ReadImplicit:
           return new PnioDatagram(data); ;
         default:
           throw new InvalidOperationException("Unknown operation: " + operation);

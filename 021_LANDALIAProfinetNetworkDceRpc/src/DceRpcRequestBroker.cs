@@ -17,7 +17,7 @@ namespace LANDALIA.Profinet.Network.DceRpc
   /// </summary>
   public class DceRpcRequestBroker
   {
-    private const int ProfinetCmPort = 0x88DC;
+    private const int ProfinetCmPort = 0x8894;
 
     private readonly IPAddress deviceIpAddress;
 
@@ -65,8 +65,8 @@ namespace LANDALIA.Profinet.Network.DceRpc
       {
         case DeviceRole.Device:
           return DceRpcDatagram.PnioDeviceUuid;
-        case DeviceRole.IoSupervisor:
-        case DeviceRole.IoController:
+        case DeviceRole.Supervisor:
+        case DeviceRole.Controller:
           return DceRpcDatagram.PnioControllerUuid;
         default:
           return DceRpcDatagram.PnioDeviceUuid;
@@ -98,7 +98,7 @@ namespace LANDALIA.Profinet.Network.DceRpc
         }
 
         // The handle is freed unless it is all zeros; the free reply is ignored.
-        if (lookupResponse != null && lookupResponse.Handle != Extensions.EmptyHandle)
+        if (lookupResponse != null && !lookupResponse.Handle.SequenceEqual(Extensions.EmptyHandle))
         {
           var requestDatagram2 = new DceRpcEpmLookupHandleFreeRequest(lookupResponse.Handle, lookupActivity);
           await SendRequest(requestDatagram2, requestServer);
@@ -150,8 +150,8 @@ namespace LANDALIA.Profinet.Network.DceRpc
     }
 
     /// <summary>
-    /// Waits up to one second, blocking the calling thread; on timeout null is returned while the
-    /// background receive may keep running.
+    /// Waits up to one second, blocking the calling thread; on timeout null is returned and the
+    /// background receive ends at its own one-second receive timeout.
     /// </summary>
     private async Task<byte[]> SendRequest(byte[] requestBytes, IPEndPoint endpoint)
     {
@@ -174,6 +174,7 @@ namespace LANDALIA.Profinet.Network.DceRpc
         using (var udpClient = new UdpClient())
         {
           udpClient.Connect(endpoint);
+          udpClient.Client.ReceiveTimeout = 1000;
           udpClient.Send(requestBytes, requestBytes.Length);
           return udpClient.Receive(ref endpoint);
         }

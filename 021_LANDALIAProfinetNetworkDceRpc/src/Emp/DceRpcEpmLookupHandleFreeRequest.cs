@@ -7,7 +7,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Emp
         #region Konstruktoren
 
         public DceRpcEpmLookupHandleFreeRequest(Byte[] handle, Guid activity)
-            : base(20, DceRpcPacketType.Request, DceRpcEpmOperations.LookupHandleFree, activity)
+            : base(20, DceRpcPacketType.Request, DceRpcEpmOperations.LookUpHandleFree, activity)
         {
             this.Handle = handle;
         }

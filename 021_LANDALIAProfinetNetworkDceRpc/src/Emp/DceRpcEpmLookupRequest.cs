@@ -10,7 +10,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Emp
         public DceRpcEpmLookupRequest(Guid activity, DeviceRole deviceRole) : this(new Byte[20], activity, deviceRole) { }
 
         public DceRpcEpmLookupRequest(Byte[] handle, Guid activity, DeviceRole deviceRole)
-            : base(76, DceRpcPacketType.Request, DceRpcEpmOperations.Lookup, activity)
+            : base(76, DceRpcPacketType.Request, DceRpcEpmOperations.LookUp, activity)
         {
             this.ObjectReferentId = 1;
             this.InterfaceReferentId = 2;

@@ -10,7 +10,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// offset 6 onward plus the name.
         /// </summary>
         internal ApplicationRelationBlock(PnioArType arType, PhysicalAddress initiatorMac, ushort deviceId, ushort vendorId, string stationName)
-            : base(PnioBlockType.PAReq, 54 + stationName.Length)
+            : base(PnioBlockType.ARBlockReq, 54 + stationName.Length)
         {
             // Offset 6 is the first byte after the block header.
             var pos = 6;

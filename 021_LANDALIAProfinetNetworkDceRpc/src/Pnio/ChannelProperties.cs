@@ -19,8 +19,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
             }
             if (bytes.Length != FixedSize)
             {
-                // A wrong length also raises ArgumentNullException, not an out-of-range error.
-                throw new ArgumentNullException(nameof(bytes));
+                throw new ArgumentException("Channel properties take two bytes.", nameof(bytes));
             }
 
             // The array is kept by reference, so Write returns the same bytes and outside changes

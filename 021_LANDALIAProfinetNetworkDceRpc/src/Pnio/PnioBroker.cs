@@ -23,13 +23,13 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
                 {typeof(IdentificationAndMaintenance3), PnioObjectIndex.IM3},
                 {typeof(IdentificationAndMaintenance4), PnioObjectIndex.IM4},
                 {typeof(IdentificationAndMaintenance5), PnioObjectIndex.IM5},
-                {typeof(RealIdentificationData), PnioObjectIndex.ExpectedIdentifictionIODeviceMultipleSubmodule},
-                {typeof(MultipleBlock), PnioObjectIndex.RecordInputDataObject},
+                {typeof(RealIdentificationData), PnioObjectIndex.ApiRealIdentification},
+                {typeof(MultipleBlock), PnioObjectIndex.SubslotRecordInputDataObjectElement},
                 {typeof(LogDataBlock), PnioObjectIndex.LogData},
-                {typeof(ARData), PnioObjectIndex.ARInformation},
-                {typeof(ModuleDiffBlock), PnioObjectIndex.ModuleDiffBlock},
-                {typeof(DiagnosisData), PnioObjectIndex.Diagnosis},
-                {typeof(PortFoData), PnioObjectIndex.PowerOverEthernet}
+                {typeof(ARData), PnioObjectIndex.ARData},
+                {typeof(ModuleDiffBlock), PnioObjectIndex.ArModuleDiffBlockForOneAR},
+                {typeof(DiagnosisData), PnioObjectIndex.DiagnosisMaintenanceQualifiedAndStatusForOneDevice},
+                {typeof(PortFoData), PnioObjectIndex.SubslotPDPortFODataReal}
             };
 
         private readonly DceRpcRequestBroker requestBroker;

@@ -48,8 +48,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         {
             // ExtendedErrorCode and ArgsMaximum share offset 80; a response carries error fields
             // there, a request the maximum, so writing one overwrites the other.
-            get => (PnioExtendedErrorCode)ReadUshort(80, DceRpcIntDataRepresentation.Little);
-            set => WriteUshort((ushort)value, 80, DceRpcIntDataRepresentation.Little);
+            get => (PnioExtendedErrorCode)ReadUshort(80, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUshort((ushort)value, 80, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -57,8 +57,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// </summary>
         public uint ArgsMaximum
         {
-            get => ReadUint(80, DceRpcIntDataRepresentation.Little);
-            set => WriteUint(value, 80, DceRpcIntDataRepresentation.Little);
+            get => ReadUint(80, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUint(value, 80, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -66,8 +66,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// </summary>
         public uint ArgsLength
         {
-            get => ReadUint(84, DceRpcIntDataRepresentation.Little);
-            set => WriteUint(value, 84, DceRpcIntDataRepresentation.Little);
+            get => ReadUint(84, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUint(value, 84, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -75,8 +75,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// </summary>
         public uint ArrayMaximumCount
         {
-            get => ReadUint(88, DceRpcIntDataRepresentation.Little);
-            set => WriteUint(value, 88, DceRpcIntDataRepresentation.Little);
+            get => ReadUint(88, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUint(value, 88, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -84,8 +84,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// </summary>
         public uint ArrayOffset
         {
-            get => ReadUint(92, DceRpcIntDataRepresentation.Little);
-            set => WriteUint(value, 92, DceRpcIntDataRepresentation.Little);
+            get => ReadUint(92, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUint(value, 92, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -93,8 +93,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         /// </summary>
         public uint ArrayActualCount
         {
-            get => ReadUint(96, DceRpcIntDataRepresentation.Little);
-            set => WriteUint(value, 96, DceRpcIntDataRepresentation.Little);
+            get => ReadUint(96, DceRpcIntDataRepresentation.LittleEndian);
+            set => WriteUint(value, 96, DceRpcIntDataRepresentation.LittleEndian);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         public PnioBlock[] Blocks
         {
             // Blocks are reparsed on every read; the getter returns new objects, not stored ones.
-            get => Parse(Bytes, 100);
+            get => PnioBlock.Parse(Bytes, 100);
             private set
             {
                 // Blocks are copied back to back from offset 100 with no padding between them; the

@@ -33,7 +33,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
 
                 default:
                     if (identifier == UserStructureIdentifier.ExtChannelDiagnosis
-                        || identifier == UserStructureIdentifier.ExtChannelDiagnosisMaintenanceRequired)
+                        || identifier == UserStructureIdentifier.QualifiedChannelDiagnosis)
                     {
                         userStructures.Add(new ExtChannelDiagnosis(data, offset));
                     }

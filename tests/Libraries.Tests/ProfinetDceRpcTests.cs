@@ -1,0 +1,57 @@
+// Tests of 021: the PNIO read-implicit request it builds and the response datagram it parses.
+using System;
+using System.Buffers.Binary;
+using System.Linq;
+using System.Text;
+using LANDALIA.Profinet.Network.DceRpc;
+using LANDALIA.Profinet.Network.DceRpc.Pnio;
+using Xunit;
+
+namespace Libraries.Tests
+{
+    public class ProfinetDceRpcTests
+    {
+        [Fact]
+        public void ReadImplicitRequestIsBuiltAndResponseIsParsed()
+        {
+            var target = Guid.NewGuid();
+            var request = new PnioDatagram(Guid.Empty, DceRpcPacketType.Request, PnioOperations.ReadImplicit,
+                new ReadHeader(PnioObjectIndex.IM0, 0, 1, target), Guid.NewGuid(), DceRpcDatagram.PnioDeviceUuid);
+
+            byte[] req = request.Bytes;
+            Assert.Equal(80 + 20 + 64, req.Length);
+            Assert.Equal(5, BinaryPrimitives.ReadUInt16LittleEndian(req.AsSpan(68)));    // opnum ReadImplicit
+            Assert.Equal(64u, BinaryPrimitives.ReadUInt32LittleEndian(req.AsSpan(84)));  // args length
+            Assert.Equal(0x0009, BinaryPrimitives.ReadUInt16BigEndian(req.AsSpan(100))); // IODReadReqHeader
+            Assert.Equal(1, BinaryPrimitives.ReadUInt16BigEndian(req.AsSpan(100 + 30))); // subslot
+            Assert.Equal(0xAFF0, BinaryPrimitives.ReadUInt16BigEndian(req.AsSpan(100 + 34))); // index I&M0
+
+            // The device's answer: the request header turned into a response, a read result header and I&M0.
+            byte[] res = new byte[80 + 20 + 64 + 60];
+            Array.Copy(req, res, 80);
+            res[1] = (byte)DceRpcPacketType.Response;
+            BinaryPrimitives.WriteUInt32LittleEndian(res.AsSpan(84), 124);
+            var header = res.AsSpan(100);
+            BinaryPrimitives.WriteUInt16BigEndian(header, 0x8009);
+            BinaryPrimitives.WriteUInt16BigEndian(header.Slice(2), 60);
+            BinaryPrimitives.WriteUInt16BigEndian(header.Slice(30), 1);
+            var im0 = res.AsSpan(164);
+            BinaryPrimitives.WriteUInt16BigEndian(im0, 0x0020);
+            BinaryPrimitives.WriteUInt16BigEndian(im0.Slice(2), 56);
+            BinaryPrimitives.WriteUInt16BigEndian(im0.Slice(6), 0x002A);
+            Encoding.ASCII.GetBytes("6ES7 123-4AB00-0AB0 ").CopyTo(im0.Slice(8));
+            Encoding.ASCII.GetBytes("S C-X4U12345    ").CopyTo(im0.Slice(28));
+            im0[46] = (byte)'V'; im0[47] = 2; im0[48] = 1; im0[49] = 0;
+            im0[56] = 1; im0[57] = 1;
+
+            var response = Assert.IsType<PnioDatagram>(DceRpcDatagram.Parse(res));
+            Assert.Equal(PnioOperations.ReadImplicit, response.Operation);
+            Assert.Equal(1, response.Blocks.OfType<ReadHeader>().Single().SubslotNumber);
+            var identification = response.Blocks.OfType<IdentificationAndMaintenance0>().Single();
+            Assert.Equal(0x002A, identification.VendorID);
+            Assert.Equal("6ES7 123-4AB00-0AB0", identification.OrderID);
+            Assert.Equal("S C-X4U12345", identification.IM_Serial_Number);
+            Assert.Equal("1.1", identification.IM_Version);
+        }
+    }
+}
