@@ -549,7 +549,7 @@ namespace NormeTra.UaBase {
         /// <summary>
         /// Gets extension of the configuration.
         /// </summary>
-        public T GetConfigurationExtension<T>(bool silent, XmlQualifiedName elementName = null) where T : class, new() {
+        public T GetConfigurationExtension<T>(bool silent = false, XmlQualifiedName elementName = null) where T : class, new() {
             return this.ApplicationSettings.Get<T>(silent, elementName);
         }
         
@@ -2071,7 +2071,7 @@ namespace NormeTra.UaBase {
                 this.ApplicationSettings.ApplicationUri = "urn:localhost:InsertCompanyName:" + this.ApplicationSettings.ApplicationName;
             }
 
-            this.ApplicationSettings.ApplicationType = isServer ? UaSchema.ApplicationType.Server : UaSchema.ApplicationType.Client;
+            this.ApplicationSettings.ApplicationType = isServer ? ApplicationType.Server : ApplicationType.Client;
             this.ApplicationSettings.ProductName = GetDefaultProductName();
             
             // private key store

@@ -67,8 +67,6 @@ namespace NormeTra.UaBase
 
             lock (s_lock)
             {
-                LicensedProduct requestedProduct = new LicensedProduct(productKey);
-
                 // Nothing is cached until AddProcessLicenses succeeds, or after
                 // ClearProcessLicenses, so this returns null instead of throwing.
                 if (s_license == null)
@@ -76,6 +74,8 @@ namespace NormeTra.UaBase
                     TraceBase<TraceStackModuleInfo>.Error("FindLicense failed because AddProcessLicenses was not called.");
                     return null;
                 }
+
+                LicensedProduct requestedProduct = new LicensedProduct(productKey);
 
                 // This is an ordinal string comparison of the Base64 key text. The same
                 // certificate encoded with different line breaks or padding counts as a mismatch.
@@ -479,7 +479,7 @@ namespace NormeTra.UaBase
 
             // The certificate's subject supplies ProductId (from CN) and ProductVendorName (from
             // O). If a field repeats, the last one wins.
-            string[] fields = SecurityUtils.ParseDistinguishedName(certificate.SubjectName);
+            var fields = SecurityUtils.ParseDistinguishedName(certificate.SubjectName);
 
             foreach (string field in fields)
             {
@@ -523,7 +523,7 @@ namespace NormeTra.UaBase
                     password,
                     X509KeyStorageFlags.UserKeySet | X509KeyStorageFlags.Exportable);
 
-                string[] fields = SecurityUtils.ParseDistinguishedName(certificate.Subject);
+                var fields = SecurityUtils.ParseDistinguishedName(certificate.Subject);
 
                 foreach (string field in fields)
                 {

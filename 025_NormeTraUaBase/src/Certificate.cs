@@ -56,7 +56,7 @@ namespace NormeTra.UaBase
             // extractIssuers false, Issuers starts empty.
             if (extractIssuers)
             {
-                this.m_issuers = SecurityUtils.LoadCertificateChain(bytes);
+                this.m_issuers = new List<ICertificate>(SecurityUtils.LoadCertificateChain(bytes) ?? new ICertificate[0]);
             }
 
             this.m_certificate = new X509Certificate2(bytes);

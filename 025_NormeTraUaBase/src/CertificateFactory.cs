@@ -110,7 +110,7 @@ namespace NormeTra.UaBase
                 using (File.Create(path)) { }
 
                 // set ACL for temp file so it is only readable by current user.
-                FileSecurity security = File.GetAccessControl(path);
+                FileSecurity security = new FileInfo(path).GetAccessControl();
 
                 // ignore any inherited rules.
                 security.SetAccessRuleProtection(true, false);
@@ -128,7 +128,7 @@ namespace NormeTra.UaBase
                 security.AddAccessRule(rule);
 
                 // set the new ACL.
-                File.SetAccessControl(path, security);
+                new FileInfo(path).SetAccessControl(security);
             }
             catch
             {

@@ -819,7 +819,7 @@ namespace NormeTra.UaBase
         /// </summary>
         /// <param name="certificate">Certificate to search for in the trustedstore</param>
         /// <returns>Trusted certificate. null if not found</returns>
-        private ICertificate GetTrustedCertificate(ICertificate certificate)
+        protected ICertificate GetTrustedCertificate(ICertificate certificate)
         {
             certificate.Thumbprint.ToUpper();
 

@@ -62,7 +62,7 @@ namespace NormeTra.UaBase
                 if (endpointUrl.HostNameType == UriHostNameType.IPv4 || endpointUrl.HostNameType == UriHostNameType.IPv6)
                 {
                     settings.NetworkInterface = IPAddress.Parse(endpointUrl.Host);
-                    Trace.Data("Binding NetworkInterface socket to: {0}", settings.NetworkInterface.ToString());
+                    TraceBase<TraceStackModuleInfo>.Data("Binding NetworkInterface socket to: {0}", settings.NetworkInterface.ToString());
                 }
 
                 // Application transport settings, when present, take precedence over the endpoint

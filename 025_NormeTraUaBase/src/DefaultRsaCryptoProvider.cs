@@ -499,7 +499,7 @@ namespace NormeTra.UaBase
                 // exception is rethrown unchanged.
                 if (ex.InnerException != null && ex.InnerException.GetType() == typeof(InvalidOperationException))
                 {
-                    Trace.Error("InvalidOperationException in Pkcs15Sha256_Sign: {0}. Make sure that \"Use FIPS compliant algorithms\" is disabled in Local Group Policy Editor", ex.InnerException.Message);
+                    TraceBase<TraceStackModuleInfo>.Error("InvalidOperationException in Pkcs15Sha256_Sign: {0}. Make sure that \"Use FIPS compliant algorithms\" is disabled in Local Group Policy Editor", ex.InnerException.Message);
                 }
 
                 throw;
@@ -552,7 +552,7 @@ namespace NormeTra.UaBase
             {
                 if (ex.InnerException != null && ex.InnerException.GetType() == typeof(InvalidOperationException))
                 {
-                    Trace.Error("InvalidOperationException in AsymmetricVerify: {0}. Make sure that \"Use FIPS compliant algorithms\" is disabled in Local Group Policy Editor", ex.InnerException.Message);
+                    TraceBase<TraceStackModuleInfo>.Error("InvalidOperationException in AsymmetricVerify: {0}. Make sure that \"Use FIPS compliant algorithms\" is disabled in Local Group Policy Editor", ex.InnerException.Message);
                 }
 
                 throw;

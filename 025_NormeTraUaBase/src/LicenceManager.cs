@@ -8,6 +8,12 @@ namespace NormeTra.UaBase
     /// </summary>
     public static class LicenceManager
     {
+        // The activation states under the name the application start compares with.
+        public static class LicenseState
+        {
+            public const LicenseActivationStatus Valid = LicenseActivationStatus.Valid;
+        }
+
         /// <summary>
         /// Checks the license for the product key and returns the activation status.
         /// </summary>

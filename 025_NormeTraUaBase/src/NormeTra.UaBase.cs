@@ -97,6 +97,10 @@ namespace NormeTra.UaBase
 		{
 		}
 
+		public ExpandedNodeId(NodeId nodeId) : this(nodeId.IdType, nodeId.Identifier, nodeId.NamespaceIndex, (uint)0)
+		{
+		}
+
 		public ExpandedNodeId(IdType idType, object identifier, string namespaceUri) : this(idType, identifier, namespaceUri, (uint)0)
 		{
 		}

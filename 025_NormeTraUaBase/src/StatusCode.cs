@@ -884,6 +884,11 @@ namespace NormeTra.UaBase
         #endregion
 
         #region Static Methods
+        public static StatusCode Good
+        {
+            get { return new StatusCode(StatusCodes.Good); }
+        }
+
         /// <summary>
         /// Returns true if the status code indicates a Bad result.
         /// </summary>

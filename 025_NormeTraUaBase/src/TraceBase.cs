@@ -63,6 +63,16 @@ namespace NormeTra.UaBase
         /// </summary>
         public static TraceLevel DefaultLevel { get; set; }
 
+        // Trace points of the stack module for callers that write TraceBase without a module.
+        public static bool IncludeWarning { get { return TraceBase<TraceStackModuleInfo>.IncludeWarning; } }
+        public static bool IncludeInterfaceCall { get { return TraceBase<TraceStackModuleInfo>.IncludeInterfaceCall; } }
+        public static void Error(string message, params object[] args) { TraceBase<TraceStackModuleInfo>.Error(message, args); }
+        public static void Error(Exception e, string message, params object[] args) { TraceBase<TraceStackModuleInfo>.Error(e, message, args); }
+        public static void Warning(string message, params object[] args) { TraceBase<TraceStackModuleInfo>.Warning(message, args); }
+        public static void Warning(Exception e, string message, params object[] args) { TraceBase<TraceStackModuleInfo>.Warning(e, message, args); }
+        public static void Info(string message, params object[] args) { TraceBase<TraceStackModuleInfo>.Info(message, args); }
+        public static void InterfaceCall(string message, params object[] args) { TraceBase<TraceStackModuleInfo>.InterfaceCall(message, args); }
+
         /// <summary>
         /// Creates a list of know modules.
         /// </summary>

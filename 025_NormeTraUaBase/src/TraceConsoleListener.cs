@@ -134,7 +134,7 @@ namespace NormeTra.UaBase
 
             // Trace.WriteLine sends the line to System.Diagnostics listeners, not straight to the
             // console.
-            Trace.WriteLine(str.ToString());
+            System.Diagnostics.Trace.WriteLine(str.ToString());
         }
 
         /// <summary>
