@@ -267,10 +267,11 @@ namespace NormeTra.UaBase
         public bool IsAdministrator { get; set; }
         public List<uint> ScopeIds { get; private set; }
         public UserIdentityToken Token { get; private set; }
+        public string DisplayName => IdentityType == UserIdentityType.Anonymous ? "Anonymous" : UserName;
 
         public override string ToString()
         {
-            return IdentityType == UserIdentityType.Anonymous ? "Anonymous" : IdentityType + ": " + UserName;
+            return IdentityType == UserIdentityType.Anonymous ? DisplayName : IdentityType + ": " + UserName;
         }
     }
 }
