@@ -22,7 +22,7 @@ namespace Landalia.Reactive
 			IScheduler scheduler,
 			IRxLogger rxLogger = null) =>
 				source
-					.Log(rxLogger, "src", level: LogLevel.Trace, scheduler: scheduler)
+					.Log(rxLogger, "src", logLevel: LogLevel.Trace, scheduler: scheduler)
 					.Publish(
 						xs =>
 						{
@@ -30,18 +30,18 @@ namespace Landalia.Reactive
 							// delay takes only the first value, so this boundary fires once per
 							// subscription.
 							var maxDuration = xs.Delay(maximalBurstDuration, scheduler).Take(1)
-								.Log(rxLogger, "maxDuration", level: LogLevel.Trace, scheduler: scheduler);
+								.Log(rxLogger, "maxDuration", logLevel: LogLevel.Trace, scheduler: scheduler);
 							// A window closes either after dueTime of quiet or when the maximum
 							// duration elapses, whichever comes first.
 							var windowBoundary = xs.Throttle(dueTime, scheduler).Merge(maxDuration)
-								.Log(rxLogger, "winBoundary", level: LogLevel.Trace, scheduler: scheduler);
+								.Log(rxLogger, "winBoundary", logLevel: LogLevel.Trace, scheduler: scheduler);
 
 							// Only the first value of each window passes, so a burst yields its
 							// leading value and later values in the same window are dropped.
 							return xs
 								.Window(() => windowBoundary)
 								.SelectMany(window => window.Take(1))
-								.Log(rxLogger, "innerWindow", level: LogLevel.Trace, scheduler: scheduler);
+								.Log(rxLogger, "innerWindow", logLevel: LogLevel.Trace, scheduler: scheduler);
 						}
 					);
 
@@ -167,13 +167,13 @@ namespace Landalia.Reactive
 					: source
 						.Publish(
 							xs => xs
-								.Log(rxLogger, "input", level: LogLevel.Debug, scheduler: scheduler)
+								.Log(rxLogger, "input", logLevel: LogLevel.Debug, scheduler: scheduler)
 								.Window(timeOut, scheduler)
 								.SelectMany(win => win.Any())
 								.Where(b => !b)
-								.Log(rxLogger, "no Item", level: LogLevel.Debug, scheduler: scheduler)
+								.Log(rxLogger, "no Item", logLevel: LogLevel.Debug, scheduler: scheduler)
 								.WithLatestFrom(xs, (b, item) => resultSelector(item))
-								.Log(rxLogger, "replay", level: LogLevel.Debug, scheduler: scheduler));
+								.Log(rxLogger, "replay", logLevel: LogLevel.Debug, scheduler: scheduler));
 		}
 
 		/// <summary>
@@ -315,7 +315,7 @@ namespace Landalia.Reactive
 									() => conditionFunc(ex, cnt + 1),
 									Observable.Timer(dueTimeFunc(ex, cnt + 1), scheduler),
 									Observable.Throw<long>(ex))
-								.Log(rxLogger, "retry trigger", level: LogLevel.Debug, scheduler: scheduler)));
+								.Log(rxLogger, "retry trigger", logLevel: LogLevel.Debug, scheduler: scheduler)));
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ using JetBrains.Annotations;
 using TorteRen.Core.String;
 using TorteRen.Core.Trace;
 using Landalia.Reactive.FileSystem;
-using Landalia.Reactive.Logger.TraceRx;
+using Landalia.Reactive.Logger;
 
 namespace Landalia.Reactive
 {

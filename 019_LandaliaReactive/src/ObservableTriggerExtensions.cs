@@ -6,7 +6,6 @@ namespace Landalia.Reactive
     using System.Reactive.Linq;
     using TorteRen.Core.Trace;
     using Landalia.Reactive.Logger;
-    using Landalia.Reactive.Logger.TraceRx;
     using TraceTemplate = TorteRen.Core.Trace.LandaliaLoggerTemplate<Landalia.Reactive.Logger.TraceRx.ModuleInfo>;
 
     /// <summary>

@@ -14,7 +14,6 @@ using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using TorteRen.Core.Configuration;
-using TorteRen.Core.Extensions;
 using TorteRen.Core.Trace;
 using NormeTra.UaBase;
 using NormeTra.UaSchema;
@@ -219,10 +218,10 @@ namespace TorteRen.Core.Application
 
                 // Fixes performance issues when spontaneous high load
                 // ref to documentation https://support.microsoft.com/en-us/kb/2530063
-                ThreadPool.GetMinThreads(out int existingMinWorker, out int existingMinIOC);
+                System.Threading.ThreadPool.GetMinThreads(out int existingMinWorker, out int existingMinIOC);
                 // Only the worker-thread minimum is raised, to at least 25, and the existing I/O
                 // minimum is kept. An existing 8 becomes 25, while an existing 32 stays 32.
-                ThreadPool.SetMinThreads(Math.Max(existingMinWorker, 25), existingMinIOC);
+                System.Threading.ThreadPool.SetMinThreads(Math.Max(existingMinWorker, 25), existingMinIOC);
 
                 if (Environment.UserInteractive)
                 {
@@ -383,7 +382,7 @@ namespace TorteRen.Core.Application
                     {"CommonApplicationData", environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)},
                     {"LocalApplicationData", environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)},
                     {"ApplicationData", environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)},
-                    {"SystemLogRootDirectory", environment.GetFolderPath(PathMapping.KnownFolder.SystemLogRootDirectory)}
+                    {"SystemLogRootDirectory", environment.GetFolderPath(Configuration.PathMapping.KnownFolder.SystemLogRootDirectory)}
                 },
                 SuppressExceptions = suppressExceptions
             };

@@ -1,5 +1,4 @@
 using System.IO.Abstractions;
-using TorteRen.Core.Configuration.XmlSchemaTypes.KrcXsd;
 using System;
 using System.Net;
 
@@ -290,6 +289,12 @@ namespace TorteRen.Core.Configuration
         SetupSourceDir,
         MadaDir,
         InstallationDir,
-        Date
+        Date,
+        Arch,
+        Major,
+        Minor,
+        VendorSpecificVersion,
+        ProductVariant,
+        BuildDate
     }
 }

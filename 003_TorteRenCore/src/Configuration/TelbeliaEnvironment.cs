@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -17,7 +16,7 @@ using TorteRen.Core.Configuration.XmlSchemaTypes.KagaConfig;
 using TorteRen.Core.Trace;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Win32;
-using TraceModule;
+using ModuleInfo = TorteRen.Core.Trace.TraceModule.ModuleInfo;
 using IFileSystem = System.IO.Abstractions.IFileSystem;
 using IFileInfo = System.IO.Abstractions.IFileInfo;
 using IDirectoryInfo = System.IO.Abstractions.IDirectoryInfo;
@@ -440,7 +439,7 @@ namespace TorteRen.Core.Configuration
 
             try
             {
-                var version = Version.Parse(versionString);
+                var version = System.Version.Parse(versionString);
                 return version.Major == 8 && version.Minor >= 6;
             }
             catch (Exception)
@@ -804,7 +803,7 @@ namespace TorteRen.Core.Configuration
                 return null;
             }
 
-            var path = String.Empty;
+            var path = string.Empty;
             if (match.Groups["Path"].Success)
             {
                 path = match.Groups["Path"].Value;
@@ -1098,7 +1097,7 @@ namespace TorteRen.Core.Configuration
         {
             if (string.IsNullOrEmpty(expandedPath))
             {
-                return String.Empty;
+                return string.Empty;
             }
 
             // Path.Combine restarts at any rooted segment, so an absolute subFolder entry replaces
@@ -1116,7 +1115,7 @@ namespace TorteRen.Core.Configuration
                 case Environment.SpecialFolderOption.None:
                     return (FileSystem.Directory.Exists(folderPath) || FileSystem.File.Exists(folderPath))
                         ? folderPath
-                        : String.Empty;
+                        : string.Empty;
                 default:
                     return folderPath;
             }

@@ -23,7 +23,7 @@ namespace TorteRen.Core.Time
 			{
 				// Only Windows versions above 6.2 are probed; older ones count as unavailable
 				// without a call.
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows) && Environment.OSVersion.Version > new Version(6, 2))
+				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows) && Environment.OSVersion.Version > new System.Version(6, 2))
 				{
 					long fileTime;
 

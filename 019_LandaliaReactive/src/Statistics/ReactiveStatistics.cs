@@ -35,7 +35,7 @@ namespace Landalia.Reactive.Statistics
         {
             return source
                 .Window(windowSize, scheduler)
-                .SelectMany(wx => wx.Log(
+                .SelectMany(wx => LoggingOperator.Log(
                     wx.Scan(new StatisticsData<int, double>(windowSize, clock.UtcNow), (data, next) =>
                         Calculate(data, next, clock)), logger, 
                     $"innerWin", LogLevel.Debug,
@@ -202,7 +202,7 @@ namespace Landalia.Reactive.Statistics
         {
             return source
                 .Window(windowSize, scheduler)
-                .SelectMany(wx => wx.Log(wx
+                .SelectMany(wx => LoggingOperator.Log(wx
                         .Scan(new StatisticsData<long, double>(windowSize, clock.UtcNow), (data, next) => Calculate(data, next, clock)),
                         logger, $"innerWin", LogLevel.Debug, scheduler: scheduler))
                 .Log(logger, $"statScan", LogLevel.Trace, scheduler: scheduler);
@@ -321,7 +321,7 @@ namespace Landalia.Reactive.Statistics
         {
             return source
                 .Window(windowSize, scheduler)
-                .SelectMany(wx => wx.Log(wx
+                .SelectMany(wx => LoggingOperator.Log(wx
                     .Scan(new StatisticsData<decimal, decimal>(windowSize, clock.UtcNow), (data, next) =>
                         Calculate(data, next, clock)),
                     logger, $"innerWin", LogLevel.Debug, scheduler: scheduler))
@@ -445,7 +445,7 @@ namespace Landalia.Reactive.Statistics
         {
             return source
                 .Window(windowSize, scheduler)
-                .SelectMany(wx => wx.Log(wx
+                .SelectMany(wx => LoggingOperator.Log(wx
                     .Scan(new StatisticsData<float, float>(windowSize, clock.UtcNow), (data, next) =>
                         Calculate(data, next, clock)),
                     logger, $"innerWin", LogLevel.Debug, scheduler: scheduler))
@@ -565,7 +565,7 @@ namespace Landalia.Reactive.Statistics
         {
             return source
                 .Window(windowSize, scheduler)
-                .SelectMany(wx => wx.Log(wx
+                .SelectMany(wx => LoggingOperator.Log(wx
                         .Scan(new StatisticsData<double, double>(windowSize, clock.UtcNow), (data, next) =>
                             Calculate(data, next, clock)),
                         logger, $"innerWin", LogLevel.Debug,

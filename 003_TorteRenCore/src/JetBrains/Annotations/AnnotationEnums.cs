@@ -2,7 +2,7 @@ using System;
 
 namespace JetBrains.Annotations
 {
-    public enum AssertionConditionType
+    internal enum AssertionConditionType
     {
         IS_TRUE = 0,
         IS_FALSE = 1,
@@ -11,7 +11,7 @@ namespace JetBrains.Annotations
     }
 
     [Flags]
-    public enum ImplicitUseKindFlags
+    internal enum ImplicitUseKindFlags
     {
         /// <summary>
         /// Access | Assign | InstantiatedWithFixedConstructorSignature = 1 + 2 + 4 = 7.
@@ -24,7 +24,7 @@ namespace JetBrains.Annotations
     }
 
     [Flags]
-    public enum ImplicitUseTargetFlags
+    internal enum ImplicitUseTargetFlags
     {
         Default = Itself,
         Itself = 1,
