@@ -34,8 +34,8 @@ namespace TorteRen.Framework
         /// Returns the ObjectNode for the given NodeId so the browse manager can be attached to it;
         /// the overload below takes an existing node.
         /// </summary>
-        ObjectNode RegisterBrowseManager(NodeId objectNodeId, DC.Framework.Implementation.IBrowseManager nodeManager);
-        void RegisterBrowseManager(ObjectNode objectNode, DC.Framework.Implementation.IBrowseManager nodeManager);
+        ObjectNode RegisterBrowseManager(NodeId objectNodeId, TorteRen.Framework.Implementation.IBrowseManager nodeManager);
+        void RegisterBrowseManager(ObjectNode objectNode, TorteRen.Framework.Implementation.IBrowseManager nodeManager);
         void RegisterType(GenericDataType genericDataType, string scheme);
         void RemoveDataType(string dataTypeName, string scheme);
         StatusCode SetDataMonitoringMode(RequestContext context, MonitoredItemHandle itemHandle, MonitoringMode monitoringMode, MonitoringParameters parameters);

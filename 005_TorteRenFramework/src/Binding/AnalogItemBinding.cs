@@ -5,6 +5,7 @@ using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.Implementation;
 using NormeTra.UaBase;
 using DataValue = NormeTra.UaBase.DataValue;
+using Range = NormeTra.UaBase.Range;
 
 namespace TorteRen.Framework.Binding
 {

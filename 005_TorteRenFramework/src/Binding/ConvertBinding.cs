@@ -2,6 +2,7 @@ using System;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Binding
 {

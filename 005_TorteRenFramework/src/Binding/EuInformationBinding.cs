@@ -4,6 +4,7 @@ using TorteRen.Core.Time;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Binding
 {

@@ -5,6 +5,7 @@ using TorteRen.Core.Trace;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
 using NormeTra.UaBase;
+using TypeInfo = NormeTra.UaBase.TypeInfo;
 
 namespace TorteRen.Framework.Binding
 {

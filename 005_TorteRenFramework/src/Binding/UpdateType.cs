@@ -17,5 +17,10 @@ namespace TorteRen.Framework.Binding
         ExternalPush = 3,
 
         VendorDefined = 4,
+
+        // Names the node managers test: polled by the sampling manager, pushed by the accessor, read once into the node.
+        Polling = ExternalPolled,
+        Event = ExternalPush,
+        Static = Internal,
     }
 }

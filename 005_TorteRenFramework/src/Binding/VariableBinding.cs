@@ -18,8 +18,10 @@ using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.Implementation;
 using Landalia.Reactive;
 using NormeTra.UaBase;
+using TypeInfo = NormeTra.UaBase.TypeInfo;
 using NormeTra.UaServer;
 using ThreeDCartesianCoordinates = NormeTra.UaBase.ThreeDCartesianCoordinates;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Binding
 {

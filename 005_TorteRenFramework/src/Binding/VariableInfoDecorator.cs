@@ -11,6 +11,7 @@ using TorteRen.Framework.Implementation;
 using Landalia.Reactive;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Binding
 {

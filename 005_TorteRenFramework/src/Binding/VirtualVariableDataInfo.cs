@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using TorteRen.Core.String;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
+using LandaliaLogger = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
@@ -11,9 +12,9 @@ using TorteRen.Framework.DataSource.Variable;
 using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
-using TorteRen.Core.Extensions;
 
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 using NormeTra.UaServer;
 
 namespace TorteRen.Framework.Binding

@@ -2,6 +2,7 @@ using System;
 using TorteRen.Framework.DataInfo;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Implementation
 {

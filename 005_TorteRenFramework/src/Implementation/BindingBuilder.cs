@@ -1,6 +1,7 @@
 using System;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
+using LandaliaTrace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataSource;
 using NormeTra.UaBase;

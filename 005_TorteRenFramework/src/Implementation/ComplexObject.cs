@@ -1,4 +1,3 @@
-using TorteRen.Framework.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

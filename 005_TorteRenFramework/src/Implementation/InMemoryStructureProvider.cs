@@ -8,7 +8,7 @@ using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.TraceModule;
+using ModuleInfo = TorteRen.Framework.TraceModule.ModuleInfo;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 
@@ -90,7 +90,7 @@ namespace TorteRen.Framework.Implementation
             NodeManager = frameworkNodeManager as IFrameworkNodeManager ??
                           throw new ArgumentNullException(nameof(frameworkNodeManager));
             // NodeManager is assigned before StartupInternal, so subclass startup can use it.
-            StartupInternal();
+            StartupInternal(null);
             // Data-type nodes are only added when a start path is configured and it resolves to a
             // variable source.
             if (Parameter.StartPath != null)

@@ -4,7 +4,7 @@ using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.DataSource;
 using NormeTra.UaBase;
-using static TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using static TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.Implementation
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using TorteRen.Core.ModuleBase;
 using TorteRen.Framework.DataInfo;
 using NormeTra.UaBase;
 
@@ -36,7 +35,7 @@ namespace TorteRen.Framework.Implementation
             return new UInt32Collection(variableInfo.Dimensions);
         }
 
-        public static ExpandedNodeId GetDataTypeId(Type dataType)
+        public static ExpandedNodeId GetDataTypeId(this Type dataType)
         {
             if (dataType == null)
             {

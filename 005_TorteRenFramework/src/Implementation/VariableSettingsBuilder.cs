@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Binding;
-using TraceModule;
+using ModuleInfo = TorteRen.Framework.TraceModule.ModuleInfo;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 

@@ -1,5 +1,6 @@
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
+using LandaliaLogger = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource;
@@ -427,7 +428,7 @@ namespace TorteRen.Framework.Implementation
             
             // Depth 1 limits the query to direct children; events and file data are removed here
             // because they are never exposed as nodes.
-            IEnumerable<IDataInfo> dataInfos = dataSourceRepository.Query(folder.Address, depth: 1)
+            IEnumerable<IDataInfo> dataInfos = dataSourceRepository.Query(folder.Address, maxDepth: 1)
                 .Where(dataInfo => !filterNotNeeded(dataInfo));
 
             foreach (var dataInfo in dataInfos)

@@ -1,4 +1,3 @@
-using TorteRen.Core.Diagnostics;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;

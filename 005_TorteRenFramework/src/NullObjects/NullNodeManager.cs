@@ -5,7 +5,6 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.Diagnostic;
 using TorteRen.Framework.Implementation;
-using TorteRen.Framework.Security;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 using AccessLevel = NormeTra.UaBase.AccessLevel;
@@ -195,6 +194,23 @@ namespace TorteRen.Framework.NullObjects
         {
             // The monitoring mode is not applied; the status code is zero.
             return default(StatusCode);
+        }
+        /// <inheritdoc />
+        public DataMonitoringResult StartDataMonitoring(RequestContext context, MonitoredItemHandle itemHandle, MonitoredItemCreateRequest settings, DataChangeEventHandler callback)
+        {
+            // Nothing is sampled and the callback is never invoked; the result carries a zero status code.
+            return new DataMonitoringResult();
+        }
+        /// <inheritdoc />
+        public DataMonitoringResult ModifyDataMonitoring(RequestContext context, MonitoredItemHandle itemHandle, MonitoredItemModifyRequest settings)
+        {
+            return new DataMonitoringResult();
+        }
+        /// <inheritdoc />
+        public NodeMetadata GetNodeMetadata(RequestContext context, BrowseHandle browseHandle, NodeMetadataMask fieldsToReturn, NodeClass nodeClassFilter)
+        {
+            // No nodes exist, so there is no metadata.
+            return null;
         }
         /// <inheritdoc />
         public StatusCode StopDataMonitoring(RequestContext context, MonitoredItemHandle monitoredItemHandle)

@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using TorteRen.Core.Trace;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using Log = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 using AccessLevel = NormeTra.UaBase.AccessLevel;
 
 namespace TorteRen.Framework.NullObjects

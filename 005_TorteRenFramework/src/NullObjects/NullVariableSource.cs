@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
+using Log = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.NullObjects
 {

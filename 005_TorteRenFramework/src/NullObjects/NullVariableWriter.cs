@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.DataSource.Variable;
+using Log = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.NullObjects
 {

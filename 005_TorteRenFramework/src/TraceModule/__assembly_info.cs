@@ -3,12 +3,12 @@ namespace TraceModule
     /// <summary>
     /// Empty marker type used as the generic argument of the module's logger templates.
     /// </summary>
-    public interface ModuleInfo
+    internal interface ModuleInfo
     {
     }
 
     [TorteRen.Core.Trace.SourceInfo]
-    public interface SourceInfo
+    internal interface SourceInfo
     {
     }
 }

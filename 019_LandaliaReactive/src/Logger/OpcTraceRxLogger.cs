@@ -60,6 +60,8 @@ namespace Landalia.Reactive.Logger {
 
 		private static LogLevel ToLogLevel(TraceLevel logLevel) {
 			switch (logLevel) {
+				case TraceLevel.None:
+					return LogLevel.None;
 				case TraceLevel.Abort:
 					return LogLevel.Info;
 				case TraceLevel.Alwayson:

@@ -5,6 +5,7 @@ namespace NormeTra.UaBase
     {
         public static readonly NodeId BaseEventType = new NodeId(2041u, 0);
         public static readonly NodeId BaseObjectType = new NodeId(58u, 0);
+        public static readonly NodeId FileType = new NodeId(11575u, 0);
         public static readonly NodeId BrokerConnectionTransportType = new NodeId(15155u, 0);
         public static readonly NodeId BrokerDataSetWriterTransportType = new NodeId(21138u, 0);
         public static readonly NodeId BrokerWriterGroupTransportType = new NodeId(21136u, 0);

@@ -388,6 +388,8 @@ namespace NormeTra.UaBase
             }
         }
 
+        public ExpandedNodeId ToAbsoluteNodeId(NamespaceTable namespaceTable) => ToAbsoluteNodeId(this, namespaceTable);
+
         public static ExpandedNodeId ToAbsoluteNodeId(NodeId nodeId, NamespaceTable namespaceTable)
         {
             if (IsNull(nodeId))

@@ -1,4 +1,5 @@
 using TorteRen.Core.Trace;
+using OpcTrace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.TraceModule.ModuleInfo>;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Object;
@@ -202,7 +203,7 @@ namespace TorteRen.Framework.DataInfo.Variable
             return watchChanges ??= ValueChangeSubject
                 .AsObservable()
                 .Select(value => new DataSourceValue(this, value, null))
-                .Log(OpcTraceRxLogger.Instance, $"watchChanges_{Address}", LogLevel.Debug, null, value => value.DataValue.WrappedValue.ToString(), null);
+                .Log(OpcTraceRxLogger<TraceModule.ModuleInfo>.Instance, $"watchChanges_{Address}", LogLevel.Debug, null, value => value.DataValue.WrappedValue.ToString(), null);
         }
 
         public virtual ExpandedNodeId GetDataType(Type sourceType) => VariableHelper.GetDataTypeId(sourceType);

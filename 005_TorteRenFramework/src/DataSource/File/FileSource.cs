@@ -202,10 +202,10 @@ namespace TorteRen.Framework.DataSource.File
                     // watcher on the first subscriber and stops it after the last one leaves.
                     return
                         ObservableFileSystemWatcher.ObserveFolderChanges(GetAbsoluteFullName(folderInfo),
-                                new Wildcard(filter), TimeSpan.FromMilliseconds(500), includeSubdirectories)
+                                new Wildcard(filter), TimeSpan.FromMilliseconds(500), includeSubdirectories, 4, DefaultScheduler.Instance)
                             .Log(OpcTraceRxLogger<TraceModule.ModuleInfo>.Instance, $"fileChg({folderInfo.Info.Name} - {filter})",
                                 LogLevel.Debug, scheduler: DefaultScheduler.Instance,
-                                messageFormatter: changed => $"{changed.Name} {changed.ChangeType.ToString()}")
+                                selector: changed => $"{changed.Name} {changed.ChangeType.ToString()}")
                             .Select(ToDataSourceChanged)
                             .Publish().RefCount();
                 });

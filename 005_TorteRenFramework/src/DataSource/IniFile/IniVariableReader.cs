@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Abstractions;
+using System.Reactive.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Cache;
 using TorteRen.Core.Configuration;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
+using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.SourceProfiles;
 using Microsoft.Extensions.Caching.Memory;
@@ -63,24 +66,27 @@ namespace TorteRen.Framework.DataSource.IniFile
 			var state = readParameter.CallerState;
 			return Task.Run(() =>
 			{
-				// remove slash, if introduced by combining file name
-				var fileName = readParameter.VariableInfo.Address.NormalizedLocalPath.TrimStart('/');
+				// remove slash, if introduced by combining file name (a drive path on Windows; elsewhere the slash is the root)
+				var fileName = readParameter.VariableInfo.Address.NormalizedLocalPath;
+				if (OperatingSystem.IsWindows())
+					fileName = fileName.TrimStart('/');
 
 				// .\Folder\File => .\folder\file
 				if (string.IsNullOrEmpty(fileName))
 					throw new StatusException(StatusCodes.BadNotReadable);
 
-				// The full path is lower-cased so one file maps to one cache entry regardless of
-				// path spelling; this assumes a case-insensitive file system.
-				var normalizedFileName = fileSystem.Path.GetFullPath(fileName).ToLowerInvariant();
-				var fileInfo = fileSystem.FileInfo.FromFileName(normalizedFileName);
+				// The cache key is the lower-cased full path so one file maps to one cache entry
+				// regardless of path spelling; the file itself is opened under its own spelling.
+				var fullFileName = fileSystem.Path.GetFullPath(fileName);
+				var normalizedFileName = fullFileName.ToLowerInvariant();
+				var fileInfo = fileSystem.FileInfo.FromFileName(fullFileName);
 				if (!fileInfo.Exists)
 					throw new StatusException(StatusCodes.BadWaitingForInitialData);
 				try
 				{
 					// open file, ini reader could not open file with sharing flag!
 					if (!fileCache.TryGetValue(normalizedFileName, out IDictionary<string, string> iniData))
-						iniData = fileCache.Set(normalizedFileName, IniReader.Parse(fileSystem.FileInfo.FromFileName(normalizedFileName), null), new MemoryCacheEntryOptions() { AbsoluteExpirationRelativeToNow = TimeSpan.FromMinutes(1), Size = fileInfo.Length });
+						iniData = fileCache.Set(normalizedFileName, IniReader.Parse(fileInfo, null), new MemoryCacheEntryOptions() { AbsoluteExpirationRelativeToNow = TimeSpan.FromMinutes(1), Size = fileInfo.Length });
 					// Lookup order is section-qualified key "Section:Key" first, then the bare key
 					// as a fallback.
 					if (!string.IsNullOrEmpty(variableInfoInstance.Section) && iniData.ContainsKey(variableInfoInstance.Section + ":" + variableInfoInstance.Key))
@@ -101,6 +107,36 @@ namespace TorteRen.Framework.DataSource.IniFile
 					throw new StatusException(StatusCodes.BadNotReadable);
 				}
 			});
+		}
+
+		/// <summary>
+		///     Reads the variables one after the other; a variable that can not be read yields a value with its bad status code.
+		/// </summary>
+		public async Task<IEnumerable<DataSourceValue>> ReadAsync(IEnumerable<ReadParameter> readParameters, CancellationToken cancellationToken)
+		{
+			var results = new List<DataSourceValue>();
+			foreach (var readParameter in readParameters)
+			{
+				if (cancellationToken.IsCancellationRequested)
+					break;
+				try
+				{
+					results.Add(await ReadAsync(readParameter));
+				}
+				catch (StatusException exception)
+				{
+					results.Add(new DataSourceValue(readParameter.VariableInfo, new DataValue(exception.StatusCode), readParameter.CallerState));
+				}
+			}
+			return results;
+		}
+
+		/// <summary>
+		///     The profile can only read, so no changes are reported.
+		/// </summary>
+		public IObservable<DataSourceValue> WatchChanges(IEnumerable<IVariableInfo> variableInfos)
+		{
+			return Observable.Never<DataSourceValue>();
 		}
 	}
 }

@@ -8,6 +8,7 @@ using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.SourceProfiles;
 using JetBrains.Annotations;
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 using NormeTra.UaServer;
 
 namespace TorteRen.Framework.DataSource.IniFile

@@ -11,7 +11,7 @@ namespace TorteRen.Framework.DataSource.Variable
 	[DebuggerDisplay("{DataValue,nq} {VariableInfo}")]
 	public class DataSourceValue
 	{
-		public DataSourceValue(IVariableInfo variableInfo, DataValue value, object callerState)
+		public DataSourceValue(IVariableInfo variableInfo, DataValue value, object callerState = null)
 		{
 			VariableInfo = variableInfo ?? throw new System.ArgumentNullException(nameof(variableInfo));
 			DataValue = value ?? throw new System.ArgumentNullException(nameof(value));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reactive.Linq;
+using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Framework.DataInfo;
 using NormeTra.UaServer;
@@ -89,6 +90,12 @@ namespace TorteRen.Framework.DataSource.Variable
 		public virtual void AddGenericDataTypes(IStructureProviderManager nodeManager) { }
 		public IMonitoringGroup MonitoringGroup { get; }
 		public virtual void ManageDataTypeChanges(IStructureProviderManager nodeManager, DataAddress rootAddress) { }
+		/// <summary>
+		/// Sources that can create or delete entries override these; the base changes nothing and answers null.
+		/// </summary>
+		public virtual Task<IVariableInfo> AddVariable<T>(DataAddress dataAddress, T value) => Task.FromResult<IVariableInfo>(null);
+		public virtual Task<IFolderInfo> DeleteFolder(DataAddress dataAddress) => Task.FromResult<IFolderInfo>(null);
+		public virtual Task<IVariableInfo> DeleteVariable(DataAddress dataAddress) => Task.FromResult<IVariableInfo>(null);
 		/// <summary>
 		/// Stored as the non-generic interfaces although typed ones are required in the
 		/// constructor.

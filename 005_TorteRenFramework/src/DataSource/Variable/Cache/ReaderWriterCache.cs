@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Cache;
-using TorteRen.Core.Cache.TraceCache;
+using static TorteRen.Core.Cache.TraceCache;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.DataInfo;
@@ -42,7 +42,7 @@ namespace TorteRen.Framework.DataSource.Variable.Cache
 			{
 				// Level is checked first so the message string is not built when debug tracing is
 				// off.
-				if (LandaliaLoggerTemplate<CacheInfo>.Level >= Severity.Debug)
+				if (LandaliaLoggerTemplate<CacheInfo>.Level >= TraceLevel.Debug)
 					LandaliaLoggerTemplate<CacheInfo>.ProgramFlow($"{key} is evicted because of '{reason}'! Last Timestamp {((DataSourceValue)value)?.DataValue.SourceTimestamp:HH:mm:ss.fff}", "PostEviction");
 			});
 
