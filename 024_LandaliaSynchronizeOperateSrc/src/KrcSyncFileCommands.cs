@@ -28,7 +28,7 @@ namespace Landalia.SynchronizeOperateSrc
                 {
                     KrcServiceFactoryClass factory = new KrcServiceFactoryClass();
                     syncFile = (ICKSyncFile2)factory.GetService("WBC_KrcLib.SyncFile", "KrcFile");
-                    Marshal.ReleaseComObject(factory);
+                    if (Marshal.IsComObject(factory)) Marshal.ReleaseComObject(factory);
                 }
                 return syncFile;
             }

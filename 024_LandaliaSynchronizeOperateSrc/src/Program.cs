@@ -21,9 +21,10 @@ namespace Landalia.SynchronizeOperateSrc
             // common application data folder.
             cacheDirectory = args.Length == 1 ? args[0] : Path.Combine(
                 System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData),
-                "LANDALIA\\OperateSrcCache");
+                "LANDALIA", "OperateSrcCache");
+            // CROSS3_PROCESS_NAME names the process that serves the controller when it is not the kernel "Cross3".
             var cross3KernelProcess =
-                Process.GetProcessesByName("Cross3").FirstOrDefault();
+                Process.GetProcessesByName(System.Environment.GetEnvironmentVariable("CROSS3_PROCESS_NAME") ?? "Cross3").FirstOrDefault();
             // Nothing is copied unless the controller kernel process is running, because the COM
             // service depends on it.
             if (cross3KernelProcess == null || cross3KernelProcess.HasExited)
