@@ -99,6 +99,8 @@ namespace NormeTra.UaServer
         ActivateSession,
         CloseSession,
         CreateSubscription,
+        ModifySubscription,
+        SetPublishingMode,
         CreateMonitoredItems,
         ModifyMonitoredItems,
         SetMonitoringMode,

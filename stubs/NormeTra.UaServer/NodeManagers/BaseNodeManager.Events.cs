@@ -15,53 +15,31 @@ namespace NormeTra.UaServer
             public MonitoredItemHandle Handle;
             public NotifierHandle Notifier;
             public EventNotificationEventHandler Callback;
-            public RequestContext Context;
-            public EventFilter Filter;
         }
 
-        /// Registers an event item on the notifier; events reported for sources the notifier reaches are delivered through the callback.
+        /// Registers an event item on the notifier; events reported for sources the notifier reaches are delivered through the callback (the caller filters them).
         protected virtual EventMonitoringResult StartEventMonitoring(RequestContext context, NotifierHandle notifierHandle, uint monitoredItemId, MonitoredItemCreateRequest settings, EventNotificationEventHandler callback)
         {
-            EventFilter filter = settings?.RequestedParameters?.Filter?.Body as EventFilter;
-            EventItem item = new EventItem
-            {
-                Handle = new MonitoredItemHandle(notifierHandle, monitoredItemId),
-                Notifier = notifierHandle,
-                Callback = callback,
-                Context = context,
-                Filter = filter
-            };
-
             lock (m_eventItems)
             {
-                m_eventItems[monitoredItemId] = item;
+                m_eventItems[monitoredItemId] = new EventItem { Handle = new MonitoredItemHandle(notifierHandle, monitoredItemId), Notifier = notifierHandle, Callback = callback };
             }
 
-            if (filter != null)
-            {
-                Server.FilterManager.UpdateReferenceCount(filter, true);
-            }
+            return new EventMonitoringResult { StatusCode = StatusCodes.Good, RevisedQueueSize = ReviseEventQueueSize(settings?.RequestedParameters?.QueueSize ?? 0) };
+        }
 
-            return new EventMonitoringResult { StatusCode = StatusCodes.Good, RevisedQueueSize = settings?.RequestedParameters?.QueueSize ?? 0 };
+        /// 0 asks for the server's default.
+        internal static uint ReviseEventQueueSize(uint queueSize)
+        {
+            return queueSize == 0 ? 1000 : Math.Min(queueSize, 10000);
         }
 
         protected virtual StatusCode? StopEventMonitoring(RequestContext context, MonitoredItemOperationHandle itemHandle)
         {
-            EventItem item;
             lock (m_eventItems)
             {
-                if (itemHandle?.ItemHandle == null || !m_eventItems.TryGetValue(itemHandle.ItemHandle.MonitoredItemId, out item))
-                {
-                    return StatusCodes.BadMonitoredItemIdInvalid;
-                }
-                m_eventItems.Remove(itemHandle.ItemHandle.MonitoredItemId);
+                return itemHandle?.ItemHandle != null && m_eventItems.Remove(itemHandle.ItemHandle.MonitoredItemId) ? StatusCodes.Good : StatusCodes.BadMonitoredItemIdInvalid;
             }
-
-            if (item.Filter != null)
-            {
-                Server.FilterManager.UpdateReferenceCount(item.Filter, false);
-            }
-            return StatusCodes.Good;
         }
 
         /// Sends the retained conditions again; the base holds none.
@@ -69,14 +47,14 @@ namespace NormeTra.UaServer
         {
         }
 
-        /// Delivers the event to the event items of this manager whose notifier is the node given or reaches it.
+        /// Reports the event to the event items of every node manager whose notifier is the node given or reaches it.
         public void ReportEvent(NodeId notifierId, GenericEvent e)
         {
-            if (e == null)
-            {
-                return;
-            }
+            Server.ReportEvent(notifierId, e);
+        }
 
+        internal void DeliverEvent(NodeId notifierId, GenericEvent e)
+        {
             NodeId sourceId = NodeId.IsNull(e.SourceNode) ? notifierId : e.SourceNode;
             List<EventItem> items;
             lock (m_eventItems)
@@ -91,19 +69,9 @@ namespace NormeTra.UaServer
                     continue;
                 }
 
-                if (!e.IsVisibleTo(item.Context))
-                {
-                    continue;
-                }
-
-                if (item.Filter != null && !FilterManager.Evaluate(item.Context, item.Filter.WhereClause, e))
-                {
-                    continue;
-                }
-
                 try
                 {
-                    item.Callback?.Invoke(item.Context, item.Handle, e, false);
+                    item.Callback?.Invoke(null, item.Handle, e, false);
                 }
                 catch (Exception ex)
                 {
@@ -112,7 +80,7 @@ namespace NormeTra.UaServer
             }
         }
 
-        /// True when the notifier is the Server object, the source itself, or reaches the source along HasNotifier/HasEventSource references.
+        /// True when the notifier is the Server object, the source itself, or reaches the source along HasNotifier/HasEventSource references (kept on either end).
         public bool IsNotifierForSource(NotifierHandle notifierHandle, NodeId sourceId)
         {
             if (notifierHandle == null || NodeId.IsNull(sourceId))
@@ -120,42 +88,33 @@ namespace NormeTra.UaServer
                 return false;
             }
 
-            if (notifierHandle.NodeId == WellKnownIds.Server || notifierHandle.NodeId == sourceId)
-            {
-                return true;
-            }
+            return notifierHandle.NodeId == WellKnownIds.Server || notifierHandle.NodeId == sourceId
+                || ReachesAlongEventSources(notifierHandle.NodeId, sourceId, false) || ReachesAlongEventSources(sourceId, notifierHandle.NodeId, true);
+        }
 
+        private bool ReachesAlongEventSources(NodeId startId, NodeId targetId, bool inverse)
+        {
             HashSet<NodeId> visited = new HashSet<NodeId>();
             Queue<NodeId> pending = new Queue<NodeId>();
-            pending.Enqueue(notifierHandle.NodeId);
+            pending.Enqueue(startId);
 
             while (pending.Count > 0)
             {
                 NodeId current = pending.Dequeue();
-                if (!visited.Add(current))
-                {
-                    continue;
-                }
-
-                Node node = FindNodeInServer(current);
+                Node node = visited.Add(current) ? FindNodeInServer(current) : null;
                 if (node == null)
                 {
                     continue;
                 }
 
-                foreach (ReferenceNode reference in node.FindReferences(null, false))
+                foreach (ReferenceNode reference in node.FindAllReferences().Where(r => r.IsInverse == inverse && IsReferenceOfType(r.ReferenceTypeId, WellKnownIds.HasEventSource)))
                 {
-                    if (!IsReferenceOfType(reference.ReferenceTypeId, WellKnownIds.HasEventSource))
-                    {
-                        continue;
-                    }
-
-                    NodeId targetId = ExpandedNodeId.ToNodeId(reference.TargetId, Server.NamespaceUris);
-                    if (targetId == sourceId)
+                    NodeId nextId = ExpandedNodeId.ToNodeId(reference.TargetId, Server.NamespaceUris);
+                    if (nextId == targetId)
                     {
                         return true;
                     }
-                    pending.Enqueue(targetId);
+                    pending.Enqueue(nextId);
                 }
             }
 

@@ -1,5 +1,6 @@
 // Stand-in for the OPC UA server SDK (NormeTra.UaServer): the core node manager that holds namespace 0 (loaded from the standard Opc.Ua.NodeSet2.xml) and the server's own namespace.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using NormeTra.UaBase;
@@ -38,6 +39,23 @@ namespace NormeTra.UaServer
             SetValue(WellKnownIds.NamespaceArray, new Variant(Server.NamespaceUris.ToArray()));
             SetValue(WellKnownIds.ServerArray, new Variant(new[] { Server.Application?.ApplicationUri ?? String.Empty }));
             SetValue(WellKnownIds.ServerStatusStartTime, new Variant(m_startTime));
+            SetVariableConfiguration(WellKnownIds.ServerStatusCurrentTime, 1, null);
+            MethodNode conditionRefresh = FindInMemoryNode(WellKnownIds.ConditionRefresh) as MethodNode;
+            if (conditionRefresh != null)
+            {
+                conditionRefresh.UserData = new CallMethodEventHandler((context, methodHandle, inputArguments, inputArgumentResults, outputArguments) => Server.SubscriptionManager.ConditionRefresh(context, Convert.ToUInt32(inputArguments[0].Value)));
+            }
+        }
+
+        /// ServerStatus.CurrentTime is configured to be read here, so it is the time of the read (or of the sample).
+        protected override void Read(RequestContext context, TransactionHandle transaction, IList<NodeAttributeOperationHandle> operationHandles, IList<ReadValueId> settings)
+        {
+            VariableNode currentTime = FindInMemoryNode(WellKnownIds.ServerStatusCurrentTime) as VariableNode;
+            if (currentTime != null)
+            {
+                currentTime.Value = new Variant(DateTime.UtcNow);
+            }
+            base.Read(context, transaction, operationHandles, settings);
         }
 
         internal void UpdateServerStatus(ServerState state, DateTime estimatedReturnTime)

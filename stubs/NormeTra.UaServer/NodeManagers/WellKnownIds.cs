@@ -30,6 +30,9 @@ namespace NormeTra.UaServer
         public static readonly NodeId BaseDataVariableType = new NodeId(63u, 0);
         public static readonly NodeId PropertyType = new NodeId(68u, 0);
         public static readonly NodeId BaseEventType = new NodeId(2041u, 0);
+        public static readonly NodeId RefreshStartEventType = new NodeId(2787u, 0);
+        public static readonly NodeId RefreshEndEventType = new NodeId(2788u, 0);
+        public static readonly NodeId ConditionRefresh = new NodeId(3875u, 0);
         public static readonly NodeId BaseDataType = new NodeId(24u, 0);
         public static readonly NodeId Argument = new NodeId(296u, 0);
 

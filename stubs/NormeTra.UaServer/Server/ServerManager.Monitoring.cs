@@ -66,7 +66,7 @@ namespace NormeTra.UaServer
 
             foreach (INodeManager manager in NodeManagers)
             {
-                (manager as BaseNodeManager)?.ReportEvent(notifierId, e);
+                (manager as BaseNodeManager)?.DeliverEvent(notifierId, e);
             }
         }
 
@@ -137,36 +137,61 @@ namespace NormeTra.UaServer
             return result;
         }
 
-        /// Stops a data monitored item through the IO manager that created it.
-        internal StatusCode DispatchStopDataMonitoring(RequestContext context, MonitoredItemHandle itemHandle)
+        /// Starts an event monitored item on the notifier through the node manager that owns it.
+        internal MonitoredItemCreateResult DispatchStartEventMonitoring(RequestContext context, uint monitoredItemId, MonitoredItemCreateRequest request, EventNotificationEventHandler callback, out NotifierHandle notifierHandle)
+        {
+            notifierHandle = null;
+            NodeId nodeId = request.ItemToMonitor.NodeId;
+            INodeManager nodeManager = NodeId.IsNull(nodeId) ? null : RootNodeManager?.FindNodeManager(nodeId.NamespaceIndex);
+            NotifierHandle handle = null;
+            StatusCode error = nodeManager == null ? StatusCodes.BadNodeIdUnknown : Guard(() => nodeManager.GetNotifierHandle(context, nodeId, out handle));
+            BaseNodeManager owner = handle?.NodeManager as BaseNodeManager;
+            if (StatusCode.IsBad(error) || owner == null)
+            {
+                return new MonitoredItemCreateResult { StatusCode = StatusCode.IsBad(error) ? error : StatusCodes.BadNodeIdUnknown };
+            }
+
+            EventMonitoringResult result;
+            try
+            {
+                result = owner.DispatchStartEventMonitoring(context, handle, monitoredItemId, request, callback) ?? new EventMonitoringResult { StatusCode = StatusCodes.BadInternalError };
+            }
+            catch (Exception e)
+            {
+                result = new EventMonitoringResult { StatusCode = e is StatusException se ? se.StatusCode : new StatusCode(e, StatusCodes.BadInternalError, e.Message) };
+            }
+
+            notifierHandle = handle;
+            return new MonitoredItemCreateResult { StatusCode = result.StatusCode, MonitoredItemId = monitoredItemId, RevisedQueueSize = result.RevisedQueueSize, FilterResult = result.FilterResult };
+        }
+
+        /// Modifies, sets the monitoring mode of or stops a data monitored item through the IO manager that created it.
+        internal DataMonitoringResult DispatchItemOperation(RequestContext context, MonitoredItemHandle itemHandle, TransactionType transactionType, Func<IIOManager, MonitoredItemOperationHandle, StatusCode> begin)
         {
             IIOManager ioManager = itemHandle?.NodeHandle?.IOManager;
             if (ioManager == null)
             {
-                return StatusCodes.BadMonitoredItemIdInvalid;
+                return new DataMonitoringResult { StatusCode = StatusCodes.BadMonitoredItemIdInvalid };
             }
 
-            StatusCode result = StatusCodes.BadTimeout;
+            DataMonitoringResult result = new DataMonitoringResult { StatusCode = StatusCodes.BadTimeout };
             ManualResetEventSlim done = new ManualResetEventSlim(false);
-            StopMonitoringCompleteEventHandler complete = (operation, data, status, doNotBlock) =>
-            {
-                result = status;
-                done.Set();
-            };
+            Action<DataMonitoringResult> complete = r => { result = r ?? new DataMonitoringResult { StatusCode = StatusCodes.BadInternalError }; done.Set(); };
+            Delegate callback = transactionType == TransactionType.ModifyMonitoredItem ? new ModifyDataMonitoringCompleteEventHandler((operation, data, r, doNotBlock) => complete(r))
+                : transactionType == TransactionType.SetMonitoringMode ? new SetMonitoringModeCompleteEventHandler((operation, data, status, doNotBlock) => complete(new DataMonitoringResult { StatusCode = status }))
+                : (Delegate)new StopMonitoringCompleteEventHandler((operation, data, status, doNotBlock) => complete(new DataMonitoringResult { StatusCode = status }));
 
             TransactionHandle transaction;
-            StatusCode error = ioManager.BeginDataTransaction(context, 1, 0, TimestampsToReturn.Neither, TransactionType.RemoveMonitoredItem, complete, null, out transaction);
-            if (StatusCode.IsBad(error))
+            StatusCode error = ioManager.BeginDataTransaction(context, 1, 0, TimestampsToReturn.Neither, transactionType, callback, null, out transaction);
+            if (StatusCode.IsGood(error))
             {
-                return error;
+                error = Guard(() => begin(ioManager, new MonitoredItemOperationHandle { IOManager = ioManager, ItemHandle = itemHandle, Transaction = transaction }));
+                ioManager.FinishDataTransaction(transaction);
             }
 
-            MonitoredItemOperationHandle operationHandle = new MonitoredItemOperationHandle { IOManager = ioManager, ItemHandle = itemHandle, Transaction = transaction };
-            error = Guard(() => ioManager.BeginStopDataMonitoring(operationHandle));
-            ioManager.FinishDataTransaction(transaction);
             if (StatusCode.IsBad(error))
             {
-                return error;
+                return new DataMonitoringResult { StatusCode = error };
             }
 
             done.Wait(OperationTimeout);

@@ -207,10 +207,7 @@ namespace NormeTra.UaServer
                 m_sessions.Remove(session.AuthenticationToken);
             }
 
-            if (deleteSubscriptions)
-            {
-                m_server.SubscriptionManager?.DeleteSubscriptions(session);
-            }
+            m_server.SubscriptionManager?.SessionClosed(session, deleteSubscriptions);
 
             foreach (INodeManager manager in m_server.NodeManagers)
             {
@@ -234,7 +231,7 @@ namespace NormeTra.UaServer
             foreach (Session session in m_sessions.Values.Where(s => s.CheckIfExpired(0)).ToList())
             {
                 m_sessions.Remove(session.AuthenticationToken);
-                m_server.SubscriptionManager?.DeleteSubscriptions(session);
+                m_server.SubscriptionManager?.SessionClosed(session, true);
             }
         }
 

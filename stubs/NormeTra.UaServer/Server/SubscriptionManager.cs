@@ -1,4 +1,4 @@
-// Stand-in for the OPC UA server SDK (NormeTra.UaServer): subscriptions and the subscription manager.
+// Stand-in for the OPC UA server SDK (NormeTra.UaServer): the subscription manager (subscriptions per session, their monitored items, the queued Publish requests).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,53 +7,20 @@ using NormeTra.UaBase;
 
 namespace NormeTra.UaServer
 {
-    public class Subscription
-    {
-        internal Subscription(uint id, Session session, double publishingInterval)
-        {
-            Id = id;
-            Session = session;
-            PublishingInterval = publishingInterval;
-            MonitoredItems = new Dictionary<uint, object>();
-        }
-
-        public uint Id { get; private set; }
-        public Session Session { get; private set; }
-        public double PublishingInterval { get; internal set; }
-        public uint MaxKeepAliveCount { get; internal set; }
-        public uint LifetimeCount { get; internal set; }
-        public bool PublishingEnabled { get; internal set; }
-        public int MonitoredItemCount
-        {
-            get
-            {
-                lock (MonitoredItems)
-                {
-                    return MonitoredItems.Count;
-                }
-            }
-        }
-
-        internal Dictionary<uint, object> MonitoredItems { get; private set; }
-        internal List<MonitoredItemNotification> PendingDataChanges { get; } = new List<MonitoredItemNotification>();
-
-        internal void QueueDataChange(uint clientHandle, DataValue value, TimestampsToReturn timestampsToReturn)
-        {
-            DataValue copy = (DataValue)value.Clone();
-            copy.ApplyTimestampFilter(timestampsToReturn);
-            lock (PendingDataChanges)
-            {
-                PendingDataChanges.Add(new MonitoredItemNotification { ClientHandle = clientHandle, Value = copy });
-            }
-        }
-    }
-
     public class SubscriptionManager
     {
         private readonly ServerManager m_server;
         private readonly Dictionary<uint, Subscription> m_subscriptions = new Dictionary<uint, Subscription>();
+        private readonly Dictionary<Session, Queue<PendingPublish>> m_publishRequests = new Dictionary<Session, Queue<PendingPublish>>();
         private int m_lastSubscriptionId;
         private int m_lastMonitoredItemId;
+
+        private class PendingPublish
+        {
+            public IEndpointIncomingRequest Request;
+            public RequestHeader RequestHeader;
+            public StatusCodeCollection Results;
+        }
 
         internal SubscriptionManager(ServerManager server)
         {
@@ -63,75 +30,359 @@ namespace NormeTra.UaServer
         public event SubscriptionEventHandler SubscriptionCreated;
         public event SubscriptionEventHandler SubscriptionDeleted;
 
-        internal Subscription CreateSubscription(Session session, double publishingInterval)
+        internal Subscription CreateSubscription(Session session, double publishingInterval, uint lifetimeCount, uint maxKeepAliveCount, uint maxNotificationsPerPublish, bool publishingEnabled, byte priority)
         {
-            Subscription subscription = new Subscription((uint)Interlocked.Increment(ref m_lastSubscriptionId), session, Math.Max(publishingInterval, 50));
+            Subscription subscription = new Subscription((uint)Interlocked.Increment(ref m_lastSubscriptionId), session) { PublishingEnabled = publishingEnabled };
             lock (m_subscriptions)
             {
                 m_subscriptions[subscription.Id] = subscription;
             }
 
+            subscription.Revise(publishingInterval, lifetimeCount, maxKeepAliveCount, maxNotificationsPerPublish, priority, OnPublishingCycle);
             SubscriptionCreated?.Invoke(subscription, false);
             return subscription;
         }
 
-        /// Starts a data monitored item of the subscription; data changes are queued on the subscription for Publish.
+        /// The subscription with the id when it belongs to the session of the context.
+        internal Subscription FindSubscription(RequestContext context, uint subscriptionId)
+        {
+            lock (m_subscriptions)
+            {
+                Subscription subscription;
+                if (!m_subscriptions.TryGetValue(subscriptionId, out subscription) || subscription.Session != context.Session)
+                {
+                    throw new StatusException(StatusCodes.BadSubscriptionIdInvalid);
+                }
+                return subscription;
+            }
+        }
+
+        /// Starts a data or event monitored item; its notifications are queued on the item for the publishing cycle.
         internal MonitoredItemCreateResult CreateMonitoredItem(RequestContext context, Subscription subscription, TimestampsToReturn timestampsToReturn, MonitoredItemCreateRequest request)
         {
-            uint monitoredItemId = (uint)Interlocked.Increment(ref m_lastMonitoredItemId);
-            uint clientHandle = request.RequestedParameters?.ClientHandle ?? 0;
-            DataChangeEventHandler callback = (ctx, itemHandle, value, doNotBlock) => subscription.QueueDataChange(clientHandle, value, timestampsToReturn);
+            if (request?.ItemToMonitor == null || request.RequestedParameters == null)
+            {
+                return new MonitoredItemCreateResult { StatusCode = StatusCodes.BadInvalidArgument };
+            }
 
-            MonitoredItemHandle handle;
-            MonitoredItemCreateResult result = m_server.DispatchStartDataMonitoring(context, monitoredItemId, request, callback, out handle);
+            if ((int)request.MonitoringMode < 0 || (int)request.MonitoringMode > 2)
+            {
+                return new MonitoredItemCreateResult { StatusCode = new StatusCode(0x80410000) }; // BadMonitoringModeInvalid
+            }
+
+            MonitoredItem item = new MonitoredItem((uint)Interlocked.Increment(ref m_lastMonitoredItemId), context, request, timestampsToReturn);
+            MonitoredItemCreateResult result;
+            if (item.IsEventItem)
+            {
+                EventFilterResult filterResult;
+                StatusCode error = m_server.FilterManager.ValidateFilter(context, item.Filter, out filterResult);
+                if (StatusCode.IsBad(error))
+                {
+                    return new MonitoredItemCreateResult { StatusCode = error, FilterResult = new ExtensionObject(filterResult) };
+                }
+
+                NotifierHandle notifier;
+                result = m_server.DispatchStartEventMonitoring(context, item.Id, request, item.OnEvent, out notifier);
+                item.Notifier = notifier;
+                item.Handle = new MonitoredItemHandle(notifier, item.Id);
+            }
+            else
+            {
+                MonitoredItemHandle handle;
+                result = m_server.DispatchStartDataMonitoring(context, item.Id, request, item.OnDataChange, out handle);
+                item.Handle = handle;
+            }
+
             if (StatusCode.IsGood(result.StatusCode))
             {
-                lock (subscription.MonitoredItems)
+                item.QueueSize = result.RevisedQueueSize;
+                subscription.AddItem(item);
+                if (item.IsEventItem)
                 {
-                    subscription.MonitoredItems[monitoredItemId] = handle;
+                    m_server.FilterManager.UpdateReferenceCount(item.Filter, true);
                 }
             }
 
             return result;
         }
 
-        internal Subscription FindSubscription(uint subscriptionId)
+        internal MonitoredItemModifyResult ModifyMonitoredItem(RequestContext context, Subscription subscription, TimestampsToReturn timestampsToReturn, MonitoredItemModifyRequest request)
         {
-            lock (m_subscriptions)
+            MonitoredItem item = subscription.FindItem(request.MonitoredItemId);
+            if (item == null)
             {
-                Subscription subscription;
-                return m_subscriptions.TryGetValue(subscriptionId, out subscription) ? subscription : null;
+                return new MonitoredItemModifyResult { StatusCode = StatusCodes.BadMonitoredItemIdInvalid };
             }
+
+            DataMonitoringResult result;
+            if (item.IsEventItem)
+            {
+                EventFilter filter = request.RequestedParameters.Filter?.Body as EventFilter;
+                EventFilterResult filterResult;
+                StatusCode error = m_server.FilterManager.ValidateFilter(context, filter, out filterResult);
+                if (StatusCode.IsBad(error))
+                {
+                    return new MonitoredItemModifyResult { StatusCode = error, FilterResult = new ExtensionObject(filterResult) };
+                }
+
+                m_server.FilterManager.UpdateReferenceCount(filter, true);
+                m_server.FilterManager.UpdateReferenceCount(item.Filter, false);
+                item.Filter = filter;
+                result = new DataMonitoringResult { StatusCode = StatusCodes.Good, RevisedQueueSize = BaseNodeManager.ReviseEventQueueSize(request.RequestedParameters.QueueSize) };
+            }
+            else
+            {
+                result = m_server.DispatchItemOperation(context, item.Handle, TransactionType.ModifyMonitoredItem, (io, operation) => io.BeginModifyDataMonitoring(operation, request));
+            }
+
+            if (StatusCode.IsGood(result.StatusCode))
+            {
+                item.ClientHandle = request.RequestedParameters.ClientHandle;
+                item.DiscardOldest = request.RequestedParameters.DiscardOldest;
+                item.QueueSize = result.RevisedQueueSize;
+                item.TimestampsToReturn = timestampsToReturn;
+            }
+
+            return new MonitoredItemModifyResult { StatusCode = result.StatusCode, RevisedSamplingInterval = result.RevisedSamplingInterval, RevisedQueueSize = result.RevisedQueueSize, FilterResult = result.FilterResult };
         }
 
-        internal StatusCode DeleteSubscription(uint subscriptionId)
+        internal StatusCode SetMonitoringMode(RequestContext context, Subscription subscription, MonitoringMode monitoringMode, uint monitoredItemId)
+        {
+            MonitoredItem item = subscription.FindItem(monitoredItemId);
+            if (item == null)
+            {
+                return StatusCodes.BadMonitoredItemIdInvalid;
+            }
+
+            // set first: a node manager samples again at once when sampling is switched back on.
+            MonitoringMode previous = item.MonitoringMode;
+            item.MonitoringMode = monitoringMode;
+            StatusCode result = item.IsEventItem ? StatusCodes.Good : m_server.DispatchItemOperation(context, item.Handle, TransactionType.SetMonitoringMode, (io, operation) => io.BeginSetDataMonitoringMode(operation, monitoringMode, null)).StatusCode;
+            if (StatusCode.IsBad(result))
+            {
+                item.MonitoringMode = previous;
+            }
+            else if (monitoringMode == MonitoringMode.Disabled)
+            {
+                item.ClearQueue();
+            }
+            return result;
+        }
+
+        internal StatusCode DeleteMonitoredItem(RequestContext context, Subscription subscription, uint monitoredItemId)
+        {
+            MonitoredItem item = subscription.FindItem(monitoredItemId);
+            if (item == null)
+            {
+                return StatusCodes.BadMonitoredItemIdInvalid;
+            }
+
+            subscription.RemoveItem(monitoredItemId);
+            if (!item.IsEventItem)
+            {
+                return m_server.DispatchItemOperation(context, item.Handle, TransactionType.RemoveMonitoredItem, (io, operation) => io.BeginStopDataMonitoring(operation)).StatusCode;
+            }
+
+            m_server.FilterManager.UpdateReferenceCount(item.Filter, false);
+            BaseNodeManager owner = item.Notifier?.NodeManager as BaseNodeManager;
+            return owner?.DispatchStopEventMonitoring(context, new MonitoredItemOperationHandle { ItemHandle = item.Handle, NotifierHandle = item.Notifier }) ?? StatusCodes.Good;
+        }
+
+        /// Deletes the subscription with its monitored items; queued Publish requests of a session left without subscriptions are answered with BadNoSubscription.
+        internal StatusCode DeleteSubscription(RequestContext context, uint subscriptionId)
         {
             Subscription subscription;
             lock (m_subscriptions)
             {
-                if (!m_subscriptions.TryGetValue(subscriptionId, out subscription))
+                if (!m_subscriptions.TryGetValue(subscriptionId, out subscription) || (context.Session != null && subscription.Session != context.Session))
                 {
                     return StatusCodes.BadSubscriptionIdInvalid;
                 }
                 m_subscriptions.Remove(subscriptionId);
             }
 
+            subscription.Stop();
+            foreach (MonitoredItem item in subscription.Items)
+            {
+                DeleteMonitoredItem(context, subscription, item.Id);
+            }
+
+            if (!GetSubscriptions(subscription.Session).Any())
+            {
+                FailPublishRequests(subscription.Session, StatusCodes.BadNoSubscription);
+            }
+
             SubscriptionDeleted?.Invoke(subscription, true);
             return StatusCodes.Good;
         }
 
-        internal void DeleteSubscriptions(Session session)
+        /// Answers the session's queued Publish requests; its subscriptions go too when asked, else they expire with their lifetime.
+        internal void SessionClosed(Session session, bool deleteSubscriptions)
         {
-            List<uint> ids;
-            lock (m_subscriptions)
+            FailPublishRequests(session, StatusCodes.BadSessionClosed);
+            if (deleteSubscriptions)
             {
-                ids = m_subscriptions.Values.Where(s => s.Session == session).Select(s => s.Id).ToList();
+                RequestContext context = new RequestContext(m_server, session, RequestType.DeleteSubscriptions);
+                foreach (Subscription subscription in GetSubscriptions(session))
+                {
+                    DeleteSubscription(context, subscription.Id);
+                }
+            }
+        }
+
+        /// Sends ConditionRefresh to the notifier managers of the subscription's event items, framed by RefreshStartEvent and RefreshEndEvent.
+        internal StatusCode ConditionRefresh(RequestContext context, uint subscriptionId)
+        {
+            Subscription subscription = FindSubscription(context, subscriptionId);
+            foreach (MonitoredItem item in subscription.Items.Where(i => i.IsEventItem))
+            {
+                item.OnEvent(context, item.Handle, CreateSystemEvent(WellKnownIds.RefreshStartEventType), false);
+                (item.Notifier?.NodeManager as BaseNodeManager)?.ConditionRefresh(context, item.Notifier.NodeId, item.Handle, item.OnEvent);
+                item.OnEvent(context, item.Handle, CreateSystemEvent(WellKnownIds.RefreshEndEventType), false);
+            }
+            return StatusCodes.Good;
+        }
+
+        /// Handles the acknowledgements and queues the Publish request until a subscription of the session has a message or keep-alive to send.
+        internal void QueuePublish(RequestContext context, PublishRequest request, IEndpointIncomingRequest incoming)
+        {
+            StatusCodeCollection results = new StatusCodeCollection();
+            foreach (SubscriptionAcknowledgement acknowledgement in request.SubscriptionAcknowledgements)
+            {
+                Subscription subscription;
+                lock (m_subscriptions)
+                {
+                    m_subscriptions.TryGetValue(acknowledgement.SubscriptionId, out subscription);
+                }
+                results.Add(subscription == null || subscription.Session != context.Session ? StatusCodes.BadSubscriptionIdInvalid : subscription.Acknowledge(acknowledgement.SequenceNumber));
             }
 
-            foreach (uint id in ids)
+            List<Subscription> subscriptions = GetSubscriptions(context.Session);
+            if (subscriptions.Count == 0)
             {
-                DeleteSubscription(id);
+                throw new StatusException(StatusCodes.BadNoSubscription);
             }
+
+            lock (m_publishRequests)
+            {
+                Queue<PendingPublish> queue;
+                if (!m_publishRequests.TryGetValue(context.Session, out queue))
+                {
+                    m_publishRequests[context.Session] = queue = new Queue<PendingPublish>();
+                }
+                queue.Enqueue(new PendingPublish { Request = incoming, RequestHeader = request.RequestHeader, Results = results });
+                subscriptions.ForEach(s => s.LifetimeCounter = 0);
+            }
+
+            Publish(context.Session);
+        }
+
+        internal void OnPublishingCycle(Subscription subscription)
+        {
+            try
+            {
+                subscription.Cycle();
+                bool waiting;
+                lock (m_publishRequests)
+                {
+                    Queue<PendingPublish> queue;
+                    waiting = m_publishRequests.TryGetValue(subscription.Session, out queue) && queue.Count > 0;
+                }
+
+                if (!waiting && ++subscription.LifetimeCounter > subscription.LifetimeCount)
+                {
+                    DeleteSubscription(new RequestContext(m_server, subscription.Session, RequestType.DeleteSubscriptions), subscription.Id);
+                    return;
+                }
+
+                Publish(subscription.Session);
+            }
+            catch (Exception e)
+            {
+                TraceBase<TraceStackModuleInfo>.Error(e, "Unexpected error in the publishing cycle of subscription {0}.", subscription.Id);
+            }
+        }
+
+        /// Answers queued Publish requests while a subscription of the session (highest priority first) has something to send.
+        private void Publish(Session session)
+        {
+            while (true)
+            {
+                PendingPublish pending;
+                Subscription subscription = null;
+                NotificationMessage message = null;
+                bool moreNotifications = false;
+                lock (m_publishRequests)
+                {
+                    Queue<PendingPublish> queue;
+                    if (!m_publishRequests.TryGetValue(session, out queue) || queue.Count == 0)
+                    {
+                        return;
+                    }
+
+                    foreach (Subscription candidate in GetSubscriptions(session).OrderByDescending(s => s.Priority))
+                    {
+                        message = candidate.TakeMessage(out moreNotifications);
+                        if (message != null)
+                        {
+                            subscription = candidate;
+                            break;
+                        }
+                    }
+
+                    if (message == null)
+                    {
+                        return;
+                    }
+                    pending = queue.Dequeue();
+                }
+
+                PublishResponse response = new PublishResponse
+                {
+                    ResponseHeader = new ResponseHeader { Timestamp = DateTime.UtcNow, RequestHandle = pending.RequestHeader.RequestHandle },
+                    SubscriptionId = subscription.Id,
+                    AvailableSequenceNumbers = subscription.AvailableSequenceNumbers,
+                    MoreNotifications = moreNotifications,
+                    NotificationMessage = message,
+                    Results = pending.Results
+                };
+                pending.Request.OperationCompleted(response, StatusCodes.Good);
+            }
+        }
+
+        private void FailPublishRequests(Session session, StatusCode error)
+        {
+            List<PendingPublish> requests;
+            lock (m_publishRequests)
+            {
+                Queue<PendingPublish> queue;
+                if (!m_publishRequests.TryGetValue(session, out queue))
+                {
+                    return;
+                }
+                requests = queue.ToList();
+                m_publishRequests.Remove(session);
+            }
+
+            foreach (PendingPublish pending in requests)
+            {
+                pending.Request.OperationCompleted(EndpointBase.CreateFault(pending.Request.Request, new StatusException(error)), StatusCodes.Good);
+            }
+        }
+
+        private List<Subscription> GetSubscriptions(Session session)
+        {
+            lock (m_subscriptions)
+            {
+                return m_subscriptions.Values.Where(s => s.Session == session).ToList();
+            }
+        }
+
+        private GenericEvent CreateSystemEvent(NodeId eventType)
+        {
+            GenericEvent e = new GenericEvent(m_server.FilterManager);
+            e.Initialize(null, eventType, WellKnownIds.Server, "Server", EventSeverity.Low, new LocalizedText(String.Empty));
+            return e;
         }
     }
 }
