@@ -164,7 +164,7 @@ namespace NormeTra.UaBase
 
             // A None address means outgoing connections only. Nothing is bound and the task
             // completes at once.
-            if (addressToListen == IPAddress.None || addressToListen == IPAddress.IPv6None)
+            if (addressToListen == IPAddress.None)
             {
                 return Task.FromResult(0);
             }

@@ -547,7 +547,7 @@ namespace NormeTra.UaClient
                 }
 
                 // the type must be a structure.
-                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
+                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.StructureWithOptionalFields && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
                 {
                     throw new StatusException(StatusCodes.BadDecodingError, "The type cannot be mapped to a known structure.");
                 }
@@ -574,7 +574,7 @@ namespace NormeTra.UaClient
                 }
 
                 // the type must be a structure.
-                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
+                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.StructureWithOptionalFields && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
                 {
                     throw new StatusException(StatusCodes.BadDecodingError, "The type cannot be mapped to a known structure.");
                 }
@@ -2220,7 +2220,7 @@ namespace NormeTra.UaClient
                 }
 
                 // the type must be a structure.
-                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
+                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.StructureWithOptionalFields && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
                 {
                     throw new StatusException(StatusCodes.BadDecodingError, "The type cannot be mapped to a known structure.");
                 }
@@ -2274,7 +2274,7 @@ namespace NormeTra.UaClient
                 }
 
                 // the type must be a structure.
-                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
+                if (genericType == null || genericType.TypeClass != GenericDataTypeClass.Structured && genericType.TypeClass != GenericDataTypeClass.StructureWithOptionalFields && genericType.TypeClass != GenericDataTypeClass.Union && genericType.TypeClass != GenericDataTypeClass.OptionSet)
                 {
                     throw new StatusException(StatusCodes.BadDecodingError, "The type cannot be mapped to a known structure.");
                 }

@@ -20,7 +20,7 @@ namespace NormeTra.UaClient
         /// </summary>
         internal List<StatusCode> EndModifyMonitoredItems(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.EndModifyMonitoredItems(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.EndModifyMonitoredItems(SessionId={0})", m_sessionId);
 
             try
             {
@@ -63,13 +63,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.EndModifyMonitoredItems");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.EndModifyMonitoredItems");
             }
         }
 
         private void BeginModifyMonitoredItems(ModifyMonitoredItemsAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.BeginModifyMonitoredItems(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.BeginModifyMonitoredItems(SessionId={0})", m_sessionId);
 
             try
             {
@@ -96,7 +96,7 @@ namespace NormeTra.UaClient
 
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
-                if (TraceClientModuleInfo.IncludeData) TraceClientModuleInfo.Data("-- Modify {0} monitored items [{1} - {2}]", ar.CurrentModifyRequests.Count, ar.CurrentIndex - ar.CurrentModifyRequests.Count, ar.CurrentIndex - 1);
+                if (TraceClient.IncludeData) TraceClient.Data("-- Modify {0} monitored items [{1} - {2}]", ar.CurrentModifyRequests.Count, ar.CurrentIndex - ar.CurrentModifyRequests.Count, ar.CurrentIndex - 1);
 
                 // begin asynchronous call.
                 ar.Session.BeginModifyMonitoredItems(
@@ -109,13 +109,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.BeginModifyMonitoredItems");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.BeginModifyMonitoredItems");
             }
         }
 
         private void OnModifyMonitoredItemsComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.OnModifyMonitoredItemsComplete(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.OnModifyMonitoredItemsComplete(SessionId={0})", m_sessionId);
 
             var ar = (ModifyMonitoredItemsAsyncResult)result.AsyncState;
 
@@ -177,7 +177,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.OnModifyMonitoredItemsComplete");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.OnModifyMonitoredItemsComplete");
             }
         }
         #endregion
@@ -196,7 +196,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.BeginDeleteMonitoredItems(Count={0}, SessionId={1})", monitoredItems.Count, m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.BeginDeleteMonitoredItems(Count={0}, SessionId={1})", monitoredItems.Count, m_sessionId);
 
             try
             {
@@ -229,7 +229,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.BeginDeleteMonitoredItems");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.BeginDeleteMonitoredItems");
             }
         }
 
@@ -239,7 +239,7 @@ namespace NormeTra.UaClient
         /// </summary>
         internal List<StatusCode> EndDeleteMonitoredItems(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.EndDeleteMonitoredItems(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.EndDeleteMonitoredItems(SessionId={0})", m_sessionId);
 
             try
             {
@@ -249,13 +249,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.EndDeleteMonitoredItems");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.EndDeleteMonitoredItems");
             }
         }
 
         private void BeginDeleteMonitoredItems(DeleteMonitoredItemsAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.BeginDeleteMonitoredItems(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.BeginDeleteMonitoredItems(SessionId={0})", m_sessionId);
 
             try
             {
@@ -274,7 +274,7 @@ namespace NormeTra.UaClient
 
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
-                if (TraceClientModuleInfo.IncludeData) TraceClientModuleInfo.Data("-- Delete {0} monitored items [{1} - {2}]", ar.CurrentDeleteRequests.Count, ar.CurrentIndex - ar.CurrentDeleteRequests.Count, ar.CurrentIndex - 1);
+                if (TraceClient.IncludeData) TraceClient.Data("-- Delete {0} monitored items [{1} - {2}]", ar.CurrentDeleteRequests.Count, ar.CurrentIndex - ar.CurrentDeleteRequests.Count, ar.CurrentIndex - 1);
 
                 // begin asynchronous call.
                 ar.Session.BeginDeleteMonitoredItems(
@@ -286,13 +286,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.BeginDeleteMonitoredItems");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.BeginDeleteMonitoredItems");
             }
         }
 
         private void OnDeleteMonitoredItemsComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.OnDeleteMonitoredItemsComplete(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.OnDeleteMonitoredItemsComplete(SessionId={0})", m_sessionId);
 
             var ar = (DeleteMonitoredItemsAsyncResult)result.AsyncState;
 
@@ -338,7 +338,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.OnDeleteMonitoredItemsComplete");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.OnDeleteMonitoredItemsComplete");
             }
         }
         #endregion
@@ -357,7 +357,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.BeginSetMonitoringMode(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.BeginSetMonitoringMode(SessionId={0})", m_sessionId);
 
             try
             {
@@ -389,13 +389,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.BeginSetMonitoringMode");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.BeginSetMonitoringMode");
             }
         }
 
         internal List<StatusCode> EndSetMonitoringMode(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.EndSetMonitoringMode(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.EndSetMonitoringMode(SessionId={0})", m_sessionId);
 
             try
             {
@@ -423,13 +423,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.EndSetMonitoringMode");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.EndSetMonitoringMode");
             }
         }
 
         private void BeginSetMonitoringMode(SetMonitoringModeAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.BeginSetMonitoringMode(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.BeginSetMonitoringMode(SessionId={0})", m_sessionId);
 
             try
             {
@@ -448,7 +448,7 @@ namespace NormeTra.UaClient
 
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
-                if (TraceClientModuleInfo.IncludeData) TraceClientModuleInfo.Data("-- Set MonitoringMode of {0} monitored items [{1} - {2}]", ar.CurrentModifyRequests.Count, ar.CurrentIndex - ar.CurrentModifyRequests.Count, ar.CurrentIndex - 1);
+                if (TraceClient.IncludeData) TraceClient.Data("-- Set MonitoringMode of {0} monitored items [{1} - {2}]", ar.CurrentModifyRequests.Count, ar.CurrentIndex - ar.CurrentModifyRequests.Count, ar.CurrentIndex - 1);
 
                 // begin asynchronous call.
                 ar.Session.BeginSetMonitoringMode(
@@ -461,13 +461,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.BeginSetMonitoringMode");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.BeginSetMonitoringMode");
             }
         }
 
         private void OnSetMonitoringModeComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.OnSetMonitoringModeComplete(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.OnSetMonitoringModeComplete(SessionId={0})", m_sessionId);
 
             var ar = (SetMonitoringModeAsyncResult)result.AsyncState;
 
@@ -512,7 +512,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.OnSetMonitoringModeComplete");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.OnSetMonitoringModeComplete");
             }
         }
         #endregion
@@ -532,7 +532,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.BeginSetTriggering(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.BeginSetTriggering(SessionId={0})", m_sessionId);
 
             try
             {
@@ -583,13 +583,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.BeginSetTriggering");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.BeginSetTriggering");
             }
         }
 
         internal SetTriggeringResult EndSetTriggering(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.EndSetTriggering(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.EndSetTriggering(SessionId={0})", m_sessionId);
 
             try
             {
@@ -599,13 +599,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.EndSetTriggering");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.EndSetTriggering");
             }
         }
 
         private void OnSetTriggeringComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("=> Session.OnSetTriggeringComplete(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("=> Session.OnSetTriggeringComplete(SessionId={0})", m_sessionId);
 
             var ar = (SetTriggeringAsyncResult)result.AsyncState;
 
@@ -663,7 +663,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) TraceClientModuleInfo.ProgramFlow("<= Session.OnSetTriggeringComplete");
+                if (TraceClient.IncludeProgramFlow) TraceClient.ProgramFlow("<= Session.OnSetTriggeringComplete");
             }
         }
         #endregion
@@ -680,7 +680,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.BeginRepublish(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.BeginRepublish(SessionId={0})", m_sessionId);
 
             try
             {
@@ -707,13 +707,13 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.BeginRepublish");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.BeginRepublish");
             }
         }
 
         internal void EndRepublish(IAsyncResult result, out NotificationMessage notificationMessage)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("=> Session.EndRepublish(SessionId={0})", m_sessionId);
+            if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("=> Session.EndRepublish(SessionId={0})", m_sessionId);
 
             try
             {
@@ -726,7 +726,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) TraceClientModuleInfo.InterfaceCall("<= Session.EndRepublish");
+                if (TraceClient.IncludeInterfaceCall) TraceClient.InterfaceCall("<= Session.EndRepublish");
             }
         }
         #endregion

@@ -4,6 +4,7 @@ using System.Net.Security;
 using System.Text;
 using System.Threading;
 using NormeTra.UaBase;
+using NormeTra.UaSchema;
 
 namespace NormeTra.UaClient
 {

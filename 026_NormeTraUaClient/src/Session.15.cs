@@ -22,7 +22,9 @@ namespace NormeTra.UaClient
             Reconnecting = 2,
             Connected = 3,
             Reactivating = 4,
-            Disposed = 5
+            Disposed = 5,
+            Terminated = 6,
+            Closed = 7
         }
 
         #endregion

@@ -348,7 +348,7 @@ namespace NormeTra.UaClient
                     // create the client signature.
                     SignatureData clientSignature = null;
                     UserIdentityToken identityToken = null;
-                    ExtensionObject tokenPolicy = null;
+                    SignatureData tokenPolicy = null;
 
                     // Client signature and identity token are built under the lock because they
                     // read UserIdentity and other shared session state.

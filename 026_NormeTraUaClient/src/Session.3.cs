@@ -53,7 +53,7 @@ namespace NormeTra.UaClient
         /// <param name="result">The asynchronous operation result.</param>
         public void EndDisconnect(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.EndDisconnect(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.EndDisconnect(SessionId={0})", m_sessionId); }
             
             var ar = (DisconnectAsyncResult)result;
 
@@ -65,7 +65,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.EndDisconnect"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.EndDisconnect"); }
             }
         }
 
@@ -75,7 +75,7 @@ namespace NormeTra.UaClient
         /// <param name="result">The asynchronous operation result.</param>
         private void OnCloseSessionComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.OnCloseSessionComplete(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.OnCloseSessionComplete(SessionId={0})", m_sessionId); }
             
             Exception saveError = null;
 
@@ -94,7 +94,7 @@ namespace NormeTra.UaClient
 
                 // raise status update event.
                 RaiseConnectionStatusUpdateEvent(ServerConnectionStatus.Disconnected, StatusCodes.Good);
-                TraceClientModuleInfo.Info("CONNECTION STATUS CHANGED: Disconnected (CloseSession)");
+                TraceClient.Info("CONNECTION STATUS CHANGED: Disconnected (CloseSession)");
                 return;
             }
             catch (Exception e)
@@ -114,7 +114,7 @@ namespace NormeTra.UaClient
                 // A StatusException keeps its own status code in the event. Any other exception
                 // type is reported as plain Bad.
                 RaiseConnectionStatusUpdateEvent(ServerConnectionStatus.Disconnected, se != null ? se.StatusCode : StatusCodes.Bad);
-                TraceClientModuleInfo.Info("CONNECTION STATUS CHANGED: Disconnected (CloseSession) " + e.Message);
+                TraceClient.Info("CONNECTION STATUS CHANGED: Disconnected (CloseSession) " + e.Message);
 
                 // save error for throw after clean up.
                 saveError = e;
@@ -162,7 +162,7 @@ namespace NormeTra.UaClient
                     ar.OperationCompleted();
                 }
 
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.OnCloseSessionComplete"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.OnCloseSessionComplete"); }
             }
         }
         #endregion
@@ -190,7 +190,7 @@ namespace NormeTra.UaClient
         /// <returns>The result.</returns>
         public IAsyncResult BeginCancel(uint requestHandle, RequestSettings settings, AsyncCallback callback, object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.BeginCancel(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.BeginCancel(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -213,7 +213,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.BeginCancel"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.BeginCancel"); }
             }
         }
         
@@ -224,7 +224,7 @@ namespace NormeTra.UaClient
         /// <returns>The number of cancelled requests.</returns>
         public uint EndCancel(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.EndCancel(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.EndCancel(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -238,7 +238,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.EndCancel"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.EndCancel"); }
             }
         }
 
@@ -249,7 +249,7 @@ namespace NormeTra.UaClient
         private void OnCancelComplete(IAsyncResult result)
         {
             // trace.
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.OnCancelComplete(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.OnCancelComplete(SessionId={0})", m_sessionId); }
 
             CancelAsyncResult ar = (CancelAsyncResult)result.AsyncState;
 
@@ -280,7 +280,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.OnCancelComplete"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.OnCancelComplete"); }
             }
         }
 
@@ -331,18 +331,18 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.BeginRead(Count={0}, SessionId={1})", nodesToRead.Count, this.SessionId); }
-            if (TraceClientModuleInfo.IncludeData)
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.BeginRead(Count={0}, SessionId={1})", nodesToRead.Count, this.SessionId); }
+            if (TraceClient.IncludeData)
             {
-                var block = TraceClientModuleInfo.StartDataBlock();
+                var block = TraceClient.StartDataBlock();
 
                 for (var i = 0; i < nodesToRead.Count; i++)
                 {
                     var item = nodesToRead[i];
-                    TraceClientModuleInfo.Data(block, "--  Node[{0}] NodeId={1} AtrId={2}", i, item.NodeId, item.AttributeId);
+                    TraceClient.Data(block, "--  Node[{0}] NodeId={1} AtrId={2}", i, item.NodeId, item.AttributeId);
                 }
 
-                TraceClientModuleInfo.EndDataBlock(block);
+                TraceClient.EndDataBlock(block);
             }
 
             try
@@ -368,7 +368,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.BeginRead"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.BeginRead"); }
             }
         }
         
@@ -407,7 +407,7 @@ namespace NormeTra.UaClient
         /// <returns>The list of values returned from the server.</returns>
         public List<DataValue> EndRead(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.EndRead(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.EndRead(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -419,7 +419,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.EndRead"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.EndRead"); }
             }
         }
 
@@ -429,7 +429,7 @@ namespace NormeTra.UaClient
         /// <param name="ar">The asynchronous operation result.</param>
         private void BeginRead(ReadAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.BeginRead(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.BeginRead(SessionId={0})", m_sessionId); }
 
             try
             {
@@ -472,7 +472,7 @@ namespace NormeTra.UaClient
                 
                 // This logs the zero-based inclusive range of the batch. With CurrentIndex at 200
                 // after a batch of 100, it logs nodes [100 - 199].
-                if (TraceClientModuleInfo.IncludeData) { TraceClientModuleInfo.Data("-- Read {0} nodes [{1} - {2}]", ar.CurrentNodesToRead.Count, ar.CurrentIndex - ar.CurrentNodesToRead.Count, ar.CurrentIndex - 1); }
+                if (TraceClient.IncludeData) { TraceClient.Data("-- Read {0} nodes [{1} - {2}]", ar.CurrentNodesToRead.Count, ar.CurrentIndex - ar.CurrentNodesToRead.Count, ar.CurrentIndex - 1); }
                     
                 ar.Session.BeginRead(
                     requestHeader,
@@ -484,7 +484,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.BeginRead"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.BeginRead"); }
             }
         }
 
@@ -494,7 +494,7 @@ namespace NormeTra.UaClient
         /// <param name="result">The result.</param>
         private void OnReadComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.OnReadComplete(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.OnReadComplete(SessionId={0})", m_sessionId); }
 
             ReadAsyncResult ar = (ReadAsyncResult)result.AsyncState;
 
@@ -554,7 +554,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.OnReadComplete"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.OnReadComplete"); }
             }
         }
 
@@ -597,7 +597,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.BeginWrite(Count={0}, SessionId={1})", nodesToWrite.Count, m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.BeginWrite(Count={0}, SessionId={1})", nodesToWrite.Count, m_sessionId); }
 
             try
             {
@@ -621,7 +621,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.BeginWrite"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.BeginWrite"); }
             }
         }
         
@@ -640,7 +640,7 @@ namespace NormeTra.UaClient
         /// <returns>The list of status codes returned from the server.</returns>
         public List<StatusCode> EndWrite(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.EndWrite(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.EndWrite(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -651,7 +651,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.EndWrite"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.EndWrite"); }
             }
         }
 
@@ -661,7 +661,7 @@ namespace NormeTra.UaClient
         /// <param name="ar">The asynchronous operation result.</param>
         private void BeginWrite(WriteAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.BeginWrite(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.BeginWrite(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -686,7 +686,7 @@ namespace NormeTra.UaClient
 
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
                 
-                if (TraceClientModuleInfo.IncludeData) { TraceClientModuleInfo.Data("-- Write {0} nodes [{1} - {2}]", ar.CurrentNodesToWrite.Count, ar.CurrentIndex - ar.CurrentNodesToWrite.Count, ar.CurrentIndex - 1); }
+                if (TraceClient.IncludeData) { TraceClient.Data("-- Write {0} nodes [{1} - {2}]", ar.CurrentNodesToWrite.Count, ar.CurrentIndex - ar.CurrentNodesToWrite.Count, ar.CurrentIndex - 1); }
                     
                 ar.Session.BeginWrite(
                     requestHeader,
@@ -696,7 +696,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.BeginWrite"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.BeginWrite"); }
             }
         }
         
@@ -706,7 +706,7 @@ namespace NormeTra.UaClient
         /// <param name="result">The result.</param>
         private void OnWriteComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("=> Session.OnWriteComplete(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.OnWriteComplete(SessionId={0})", m_sessionId); }
 
             WriteAsyncResult ar = (WriteAsyncResult)result.AsyncState;
 
@@ -761,7 +761,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow) { TraceClientModuleInfo.ProgramFlow("<= Session.OnWriteComplete"); }
+                if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("<= Session.OnWriteComplete"); }
             }
         }
 
@@ -821,7 +821,7 @@ namespace NormeTra.UaClient
             AsyncCallback callback,
             object userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.BeginChangeUser(UserIdentity={0}, SessionId={1})", userIdentity, m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.BeginChangeUser(UserIdentity={0}, SessionId={1})", userIdentity, m_sessionId); }
 
             try
             {
@@ -905,7 +905,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.BeginChangeUser"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.BeginChangeUser"); }
             }
         }
 
@@ -915,7 +915,7 @@ namespace NormeTra.UaClient
         /// <param name="result">The asynchronous operation result.</param>
         public void EndChangeUser(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("=> Session.EndChangeUser(SessionId={0})", m_sessionId); }
+            if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("=> Session.EndChangeUser(SessionId={0})", m_sessionId); }
             
             try
             {
@@ -925,7 +925,7 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall) { TraceClientModuleInfo.InterfaceCall("<= Session.EndChangeUser"); }
+                if (TraceClient.IncludeInterfaceCall) { TraceClient.InterfaceCall("<= Session.EndChangeUser"); }
             }
         }
 

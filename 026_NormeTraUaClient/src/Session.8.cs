@@ -27,9 +27,9 @@ namespace NormeTra.UaClient
             AsyncCallback       callback,
             object              userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall(
+                TraceClient.InterfaceCall(
                     "=> Session.BeginDeleteReferences(Count={0}, SessionId={1})", referencesToDelete != null ? referencesToDelete.Count : 0, m_sessionId);
             }
 
@@ -62,9 +62,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.BeginDeleteReferences");
+                    TraceClient.InterfaceCall("<= Session.BeginDeleteReferences");
                 }
             }
         }
@@ -75,9 +75,9 @@ namespace NormeTra.UaClient
         /// </summary>
         public List<StatusCode> EndDeleteReferences(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall("=> Session.EndDeleteReferences(SessionId={0})", m_sessionId);
+                TraceClient.InterfaceCall("=> Session.EndDeleteReferences(SessionId={0})", m_sessionId);
             }
 
             try
@@ -87,18 +87,18 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.EndDeleteReferences");
+                    TraceClient.InterfaceCall("<= Session.EndDeleteReferences");
                 }
             }
         }
 
         private void BeginDeleteReferences(DeleteReferencesAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.BeginDeleteReferences(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.BeginDeleteReferences(SessionId={0})", m_sessionId);
             }
 
             try
@@ -127,20 +127,20 @@ namespace NormeTra.UaClient
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
                 // call service.
-                if (TraceClientModuleInfo.IncludeData)
+                if (TraceClient.IncludeData)
                 {
                     // Logs the inclusive index range of this batch. For the second batch in the
                     // example above it prints [100 - 199].
-                    TraceClientModuleInfo.Data("-- Delete {0} references [{1} - {2}]", ar.CurrentReferencesToDelete.Count, ar.CurrentIndex - ar.CurrentReferencesToDelete.Count, ar.CurrentIndex - 1);
+                    TraceClient.Data("-- Delete {0} references [{1} - {2}]", ar.CurrentReferencesToDelete.Count, ar.CurrentIndex - ar.CurrentReferencesToDelete.Count, ar.CurrentIndex - 1);
                 }
 
                 ar.Session.BeginDeleteReferences(requestHeader, ar.CurrentReferencesToDelete, OnDeleteReferencesComplete, ar);
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.BeginDeleteReferences");
+                    TraceClient.ProgramFlow("<= Session.BeginDeleteReferences");
                 }
             }
         }
@@ -152,9 +152,9 @@ namespace NormeTra.UaClient
         /// </summary>
         private void OnDeleteReferencesComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.OnDeleteReferencesComplete(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.OnDeleteReferencesComplete(SessionId={0})", m_sessionId);
             }
 
             DeleteReferencesAsyncResult ar = (DeleteReferencesAsyncResult)result.AsyncState;
@@ -210,9 +210,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.OnDeleteReferencesComplete");
+                    TraceClient.ProgramFlow("<= Session.OnDeleteReferencesComplete");
                 }
             }
         }
@@ -235,9 +235,9 @@ namespace NormeTra.UaClient
             AsyncCallback   callback,
             object          userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall(
+                TraceClient.InterfaceCall(
                     "=> Session.BeginRegisterNodes(Count={0}, SessionId={1})", nodesToRegister != null ? nodesToRegister.Count : 0, m_sessionId);
             }
 
@@ -263,18 +263,18 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.BeginRegisterNodes");
+                    TraceClient.InterfaceCall("<= Session.BeginRegisterNodes");
                 }
             }
         }
 
         public List<NodeId> EndRegisterNodes(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall("=> Session.EndRegisterNodes(SessionId={0})", m_sessionId);
+                TraceClient.InterfaceCall("=> Session.EndRegisterNodes(SessionId={0})", m_sessionId);
             }
 
             try
@@ -284,18 +284,18 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.EndRegisterNodes");
+                    TraceClient.InterfaceCall("<= Session.EndRegisterNodes");
                 }
             }
         }
 
         private void BeginRegisterNodes(RegisterNodesAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.BeginRegisterNodes(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.BeginRegisterNodes(SessionId={0})", m_sessionId);
             }
 
             try
@@ -320,27 +320,27 @@ namespace NormeTra.UaClient
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
                 // call service.
-                if (TraceClientModuleInfo.IncludeData)
+                if (TraceClient.IncludeData)
                 {
-                    TraceClientModuleInfo.Data("-- Register {0} nodes [{1} - {2}]", ar.CurrentNodesToAdd.Count, ar.CurrentIndex - ar.CurrentNodesToAdd.Count, ar.CurrentIndex - 1);
+                    TraceClient.Data("-- Register {0} nodes [{1} - {2}]", ar.CurrentNodesToAdd.Count, ar.CurrentIndex - ar.CurrentNodesToAdd.Count, ar.CurrentIndex - 1);
                 }
 
                 ar.Session.BeginRegisterNodes(requestHeader, ar.CurrentNodesToAdd, OnRegisterNodesComplete, ar);
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.BeginRegisterNodes");
+                    TraceClient.ProgramFlow("<= Session.BeginRegisterNodes");
                 }
             }
         }
 
         private void OnRegisterNodesComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.OnRegisterNodesComplete(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.OnRegisterNodesComplete(SessionId={0})", m_sessionId);
             }
 
             RegisterNodesAsyncResult ar = (RegisterNodesAsyncResult)result.AsyncState;
@@ -386,9 +386,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.OnRegisterNodesComplete");
+                    TraceClient.ProgramFlow("<= Session.OnRegisterNodesComplete");
                 }
             }
         }
@@ -411,9 +411,9 @@ namespace NormeTra.UaClient
             AsyncCallback   callback,
             object          userData)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall(
+                TraceClient.InterfaceCall(
                     "=> Session.BeginUnregisterNodes(Count={0}, SessionId={1})", nodesToUnregister != null ? nodesToUnregister.Count : 0, m_sessionId);
             }
 
@@ -441,18 +441,18 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.BeginUnregisterNodes");
+                    TraceClient.InterfaceCall("<= Session.BeginUnregisterNodes");
                 }
             }
         }
 
         public void EndUnregisterNodes(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall("=> Session.EndUnregisterNodes(SessionId={0})", m_sessionId);
+                TraceClient.InterfaceCall("=> Session.EndUnregisterNodes(SessionId={0})", m_sessionId);
             }
 
             try
@@ -461,18 +461,18 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.EndUnregisterNodes");
+                    TraceClient.InterfaceCall("<= Session.EndUnregisterNodes");
                 }
             }
         }
 
         private void BeginUnregisterNodes(UnregisterNodesAsyncResult ar)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.BeginUnregisterNodes(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.BeginUnregisterNodes(SessionId={0})", m_sessionId);
             }
 
             try
@@ -496,27 +496,27 @@ namespace NormeTra.UaClient
                 RequestHeader requestHeader = GetRequestHeader(ar.RequestSettings);
 
                 // call service.
-                if (TraceClientModuleInfo.IncludeData)
+                if (TraceClient.IncludeData)
                 {
-                    TraceClientModuleInfo.Data("-- Unregister {0} nodes [{1} - {2}]", ar.CurrentNodesToUnregister.Count, ar.CurrentIndex - ar.CurrentNodesToUnregister.Count, ar.CurrentIndex - 1);
+                    TraceClient.Data("-- Unregister {0} nodes [{1} - {2}]", ar.CurrentNodesToUnregister.Count, ar.CurrentIndex - ar.CurrentNodesToUnregister.Count, ar.CurrentIndex - 1);
                 }
 
                 ar.Session.BeginUnregisterNodes(requestHeader, ar.CurrentNodesToUnregister, OnUnregisterNodesComplete, ar);
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.BeginUnregisterNodes");
+                    TraceClient.ProgramFlow("<= Session.BeginUnregisterNodes");
                 }
             }
         }
 
         private void OnUnregisterNodesComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.OnUnregisterNodesComplete(SessionId={0})", m_sessionId);
+                TraceClient.ProgramFlow("=> Session.OnUnregisterNodesComplete(SessionId={0})", m_sessionId);
             }
 
             UnregisterNodesAsyncResult ar = (UnregisterNodesAsyncResult)result.AsyncState;
@@ -556,9 +556,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.OnUnregisterNodesComplete");
+                    TraceClient.ProgramFlow("<= Session.OnUnregisterNodesComplete");
                 }
             }
         }
@@ -572,9 +572,9 @@ namespace NormeTra.UaClient
         /// </summary>
         private void BeginReactivate(ReactivateAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeProgramFlow)
+            if (TraceClient.IncludeProgramFlow)
             {
-                TraceClientModuleInfo.ProgramFlow("=> Session.BeginReactivate(ConnectCounter={1}, SessionId={0})", m_sessionId, result.ConnectCounter);
+                TraceClient.ProgramFlow("=> Session.BeginReactivate(ConnectCounter={1}, SessionId={0})", m_sessionId, result.ConnectCounter);
             }
 
             try
@@ -643,7 +643,7 @@ namespace NormeTra.UaClient
                 }
 
                 // log.
-                TraceClientModuleInfo.Error(e, "Error during BeginReactivate.");
+                TraceClient.Error(e, "Error during BeginReactivate.");
 
                 // last chance to reconnect.
                 lock (m_lock)
@@ -665,9 +665,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeProgramFlow)
+                if (TraceClient.IncludeProgramFlow)
                 {
-                    TraceClientModuleInfo.ProgramFlow("<= Session.BeginReactivate");
+                    TraceClient.ProgramFlow("<= Session.BeginReactivate");
                 }
             }
         }
@@ -678,9 +678,9 @@ namespace NormeTra.UaClient
         /// </summary>
         private void OnReactivateComplete(IAsyncResult result)
         {
-            if (TraceClientModuleInfo.IncludeInterfaceCall)
+            if (TraceClient.IncludeInterfaceCall)
             {
-                TraceClientModuleInfo.InterfaceCall("=> Session.OnReactivateComplete(SessionId={0})", m_sessionId);
+                TraceClient.InterfaceCall("=> Session.OnReactivateComplete(SessionId={0})", m_sessionId);
             }
 
             try
@@ -690,22 +690,22 @@ namespace NormeTra.UaClient
             catch (Exception e)
             {
                 // log.
-                TraceClientModuleInfo.Error(e, "Error during EndReactivate.");
+                TraceClient.Error(e, "Error during EndReactivate.");
 
                 // last chance to reconnect.
                 if (!ReconnectRequired(e, null))
                 {
                     ChangeSessionState(State.Disconnected);
                     RaiseConnectionStatusUpdateEvent(ServerConnectionStatus.Disconnected, StatusCodes.Good);
-                    TraceClientModuleInfo.Info("CONNECTION STATUS CHANGED: Disconnected (ReactivateComplete)");
+                    TraceClient.Info("CONNECTION STATUS CHANGED: Disconnected (ReactivateComplete)");
                     throw;
                 }
             }
             finally
             {
-                if (TraceClientModuleInfo.IncludeInterfaceCall)
+                if (TraceClient.IncludeInterfaceCall)
                 {
-                    TraceClientModuleInfo.InterfaceCall("<= Session.EndReactivate");
+                    TraceClient.InterfaceCall("<= Session.EndReactivate");
                 }
             }
         }

@@ -3412,6 +3412,7 @@ namespace NormeTra.UaClient
             {
                 NotificationMessage message;
                 asyncResult.Session.EndRepublish(result, out message);
+                asyncResult.Message = message;
 
                 if (TraceStackSession.IncludeData)
                 {
