@@ -14,6 +14,8 @@ using Subscription = NormeTra.UaClient.Subscription;
 using DataMonitoredItem = NormeTra.UaClient.DataMonitoredItem;
 using MonitoredItem = NormeTra.UaClient.MonitoredItem;
 using DataChange = NormeTra.UaClient.DataChange;
+using EventMonitoredItem = NormeTra.UaClient.EventMonitoredItem;
+using NewEvent = NormeTra.UaClient.NewEvent;
 using SecuritySelection = NormeTra.UaClient.SecuritySelection;
 using RetryInitialConnect = NormeTra.UaClient.RetryInitialConnect;
 using ServerConnectionStatus = NormeTra.UaClient.ServerConnectionStatus;
@@ -128,6 +130,71 @@ namespace NormeTra.UaClient.Tests
         }
 
         [Fact]
+        public void Subscription_ModelPropertyChange_ArrivesAsDataChange()
+        {
+            Subscription subscription = new Subscription(Session) { PublishingInterval = 100, PublishingEnabled = true };
+            ManualResetEventSlim arrived = new ManualResetEventSlim(false);
+            subscription.DataChanged += (sender, e) =>
+            {
+                if (e.DataChanges.Any(change => Equals(change.Value.Value, 81.5)))
+                {
+                    arrived.Set();
+                }
+            };
+
+            subscription.Create();
+
+            try
+            {
+                List<StatusCode> created = subscription.CreateMonitoredItems(new List<MonitoredItem> { new DataMonitoredItem(connected.TemperatureId) { SamplingInterval = 50 } });
+                Assert.True(StatusCode.IsGood(created[0]), created[0].ToString());
+
+                connected.NodeManager.Drive.Temperature = 81.5;
+
+                Assert.True(arrived.Wait(TimeSpan.FromSeconds(10)), "no data change with the model's new value");
+            }
+            finally
+            {
+                subscription.Delete();
+            }
+        }
+
+        [Fact]
+        public void Subscription_ReportedEvent_ArrivesWithMessageAndSeverity()
+        {
+            Subscription subscription = new Subscription(Session) { PublishingInterval = 100, PublishingEnabled = true };
+            EventMonitoredItem item = new EventMonitoredItem(ObjectIds.Server);
+            item.Filter.SelectClauses.Add(new QualifiedName("Message"));
+            item.Filter.SelectClauses.Add(new QualifiedName("Severity"));
+            NewEvent received = null;
+            ManualResetEventSlim arrived = new ManualResetEventSlim(false);
+            subscription.NewEvents += (sender, e) =>
+            {
+                received = e.Events[0];
+                arrived.Set();
+            };
+
+            subscription.Create();
+
+            try
+            {
+                List<StatusCode> created = subscription.CreateMonitoredItems(new List<MonitoredItem> { item });
+                Assert.True(StatusCode.IsGood(created[0]), created[0].ToString());
+
+                BaseEventModel model = new BaseEventModel { EventType = ObjectTypeIds.BaseEventType, SourceNode = ObjectIds.Server, SourceName = "Server", Message = new LocalizedText("Drive overheated"), Severity = 700 };
+                connected.NodeManager.ReportEvent(ObjectIds.Server, model.CreateEvent(connected.NodeManager.Server.FilterManager));
+
+                Assert.True(arrived.Wait(TimeSpan.FromSeconds(10)), "no event arrived");
+                Assert.Equal("Drive overheated", received.Get<LocalizedText>(new QualifiedName("Message")).Text);
+                Assert.Equal((ushort)700, received.Get<ushort>(new QualifiedName("Severity")));
+            }
+            finally
+            {
+                subscription.Delete();
+            }
+        }
+
+        [Fact]
         public void Connect_WithoutServer_FailsWithoutRetry()
         {
             using (Session session = new Session(connected.ClientApplication))
@@ -172,6 +239,7 @@ namespace NormeTra.UaClient.Tests
                 SpeedId = new NodeId("Robot.Speed", namespaceIndex);
                 SerialId = new NodeId("Robot.Serial", namespaceIndex);
                 DoubleMethodId = new NodeId("Robot.Double", namespaceIndex);
+                TemperatureId = new NodeId("Drive.Temperature", namespaceIndex);
             }
 
             public ApplicationInstanceBase ClientApplication { get; }
@@ -180,6 +248,8 @@ namespace NormeTra.UaClient.Tests
             public NodeId SpeedId { get; }
             public NodeId SerialId { get; }
             public NodeId DoubleMethodId { get; }
+            public NodeId TemperatureId { get; }
+            internal TestNodeManager NodeManager => server.NodeManager;
 
             public void Dispose()
             {
@@ -233,21 +303,33 @@ namespace NormeTra.UaClient.Tests
 
         private sealed class TestServer : ServerManager
         {
+            public TestNodeManager NodeManager { get; private set; }
+
             protected override void OnRootNodeManagerStarted(RootNodeManager rootNodeManager)
             {
                 base.OnRootNodeManagerStarted(rootNodeManager);
-                new TestNodeManager(this).Startup();
+                NodeManager = new TestNodeManager(this);
+                NodeManager.Startup();
             }
         }
 
-        /// Objects/Robot with a writable Speed, a read-only Serial and a method Double(x) = 2x.
-        private sealed class TestNodeManager : BaseNodeManager
+        /// The model linked to Objects/Drive: its Temperature property is the Temperature variable.
+        internal sealed class DriveModel : BaseObjectModel
+        {
+            [UaInstanceDeclaration(NamespaceUri = TestNodeManager.NamespaceUri)]
+            public double Temperature { get; set; }
+        }
+
+        /// Objects/Robot with a writable Speed, a read-only Serial and a method Double(x) = 2x; Objects/Drive linked to a DriveModel.
+        internal sealed class TestNodeManager : BaseNodeManager
         {
             public const string NamespaceUri = "urn:test:UaClientTests";
 
             public TestNodeManager(ServerManager server) : base(server, NamespaceUri)
             {
             }
+
+            public DriveModel Drive { get; } = new DriveModel();
 
             public override void Startup()
             {
@@ -304,6 +386,28 @@ namespace NormeTra.UaClient.Tests
                     InputArguments = new[] { new Argument { Name = "Value", DataType = DataTypeIds.Double, ValueRank = ValueRanks.Scalar } },
                     OutputArguments = new[] { new Argument { Name = "Result", DataType = DataTypeIds.Double, ValueRank = ValueRanks.Scalar } }
                 });
+
+                CreateObject(context, new CreateObjectSettings
+                {
+                    ParentNodeId = ObjectIds.ObjectsFolder,
+                    ReferenceTypeId = ReferenceTypeIds.Organizes,
+                    RequestedNodeId = new NodeId("Drive", ns),
+                    BrowseName = new QualifiedName("Drive", ns),
+                    DisplayName = new LocalizedText("Drive")
+                });
+
+                CreateVariable(context, new CreateVariableSettings
+                {
+                    ParentNodeId = new NodeId("Drive", ns),
+                    ReferenceTypeId = ReferenceTypeIds.HasComponent,
+                    RequestedNodeId = new NodeId("Drive.Temperature", ns),
+                    BrowseName = new QualifiedName("Temperature", ns),
+                    DisplayName = new LocalizedText("Temperature"),
+                    DataType = DataTypeIds.Double,
+                    Value = new Variant(0.0)
+                });
+
+                LinkModelToNode(new NodeId("Drive", ns), Drive, null, null, 50);
             }
         }
     }
