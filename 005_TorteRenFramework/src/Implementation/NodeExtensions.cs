@@ -21,6 +21,9 @@ namespace TorteRen.Framework.Implementation
         ///     <param name="typeNodeId">The existing method ID from which the new method will be based upon.</param>
         ///     <param name="nodeIdAutoGenerationEnabled">Whether or not the generation of the node ID is automatic.</param>
         /// <returns>The <see cref="NodeId" /> of the new method node.</returns>
+        public static NodeId CreateMethodNodeFromTemplate(this IFrameworkNodeManager nm, NodeId parentNode, NodeId typeNodeId, bool nodeIdAutoGenerationEnabled)
+            => ((BaseNodeManager)nm).CreateMethodNodeFromTemplate(parentNode, typeNodeId, nodeIdAutoGenerationEnabled);
+
         public static NodeId CreateMethodNodeFromTemplate(this BaseNodeManager nm, NodeId parentNode, NodeId typeNodeId, bool nodeIdAutoGenerationEnabled)
         {
             if (parentNode == null)

@@ -124,7 +124,7 @@ namespace TorteRen.Framework.NullObjects
             return default(StatusCode);
         }
         /// <inheritdoc />
-        public StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteTargetReferences)
+        public StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteChildren)
         {
             // Nothing exists to delete; the zero status code reports success regardless of the
             // node id.

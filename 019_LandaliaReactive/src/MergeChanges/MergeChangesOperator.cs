@@ -83,9 +83,18 @@ namespace Landalia.Reactive.MergeChanges
         /// Drops the None elements, and the lists left empty.
         /// </summary>
         public static IObservable<IEnumerable<ChangeElement<T>>> IgnoreNone<T>(this IObservable<IEnumerable<ChangeElement<T>>> source)
+            => source.Ignore(ChangeType.None);
+
+        /// <summary>
+        /// Drops the Delete elements, and the lists left empty.
+        /// </summary>
+        public static IObservable<IEnumerable<ChangeElement<T>>> IgnoreDeleted<T>(this IObservable<IEnumerable<ChangeElement<T>>> source)
+            => source.Ignore(ChangeType.Delete);
+
+        private static IObservable<IEnumerable<ChangeElement<T>>> Ignore<T>(this IObservable<IEnumerable<ChangeElement<T>>> source, ChangeType ignored)
         {
             return source
-                .Select(changes => changes.Where(change => change.Change != ChangeType.None).ToList())
+                .Select(changes => changes.Where(change => change.Change != ignored).ToList())
                 .Where(changes => changes.Count > 0);
         }
     }

@@ -1,9 +1,11 @@
 // Stand-in for the OPC UA SDK (NormeTra.UaBase): LocalizedText, a text with its locale and an optional translation key and arguments.
 using System;
+using System.Runtime.Serialization;
 using System.Globalization;
 
 namespace NormeTra.UaBase
 {
+    [DataContract(Namespace = Namespaces.OpcUaXsd)]
     public class LocalizedText : IFormattable, ICloneable
     {
         public static readonly LocalizedText Null = new LocalizedText();
@@ -30,8 +32,10 @@ namespace NormeTra.UaBase
             Args = args;
         }
 
+        [DataMember(Order = 2)]
         public string Text { get; private set; }
 
+        [DataMember(Order = 1)]
         public string Locale { get; private set; }
 
         public string Key { get; private set; }

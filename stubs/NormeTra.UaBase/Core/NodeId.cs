@@ -1,10 +1,12 @@
 // Stand-in for the OPC UA SDK (NormeTra.UaBase): NodeId, the node identifier with its text form (ns=2;s=Name, i=85, g=..., b=...).
 using System;
 using System.Globalization;
+using System.Runtime.Serialization;
 using System.Text;
 
 namespace NormeTra.UaBase
 {
+    [DataContract(Namespace = Namespaces.OpcUaXsd)]
     public class NodeId : IComparable, IFormattable, ICloneable
     {
         public static readonly NodeId Null = new NodeId();
@@ -51,6 +53,20 @@ namespace NormeTra.UaBase
         public IdType IdType { get; private set; }
 
         public object Identifier { get; private set; }
+
+        // Serialized as the single text form (as ExpandedNodeId is).
+        [DataMember(Name = "Identifier", Order = 1)]
+        internal string IdentifierText
+        {
+            get => Format();
+            set
+            {
+                NodeId nodeId = Parse(value);
+                NamespaceIndex = nodeId.NamespaceIndex;
+                IdType = nodeId.IdType;
+                Identifier = nodeId.Identifier;
+            }
+        }
 
         public static object ToIdentifier(IdType idType, object identifier, ushort namespaceIndex)
         {

@@ -1,10 +1,12 @@
 // Stand-in for the OPC UA SDK (NormeTra.UaBase): QualifiedName, a browse name with its namespace index and the text form "2:Name".
 using System;
+using System.Runtime.Serialization;
 using System.Globalization;
 using System.Text;
 
 namespace NormeTra.UaBase
 {
+    [DataContract(Namespace = Namespaces.OpcUaXsd)]
     public class QualifiedName : IComparable, IFormattable, ICloneable
     {
         public static readonly QualifiedName Null = new QualifiedName();
@@ -23,8 +25,10 @@ namespace NormeTra.UaBase
             NamespaceIndex = namespaceIndex;
         }
 
+        [DataMember(Order = 2)]
         public string Name { get; private set; }
 
+        [DataMember(Order = 1)]
         public ushort NamespaceIndex { get; private set; }
 
         public static bool IsNull(QualifiedName value)

@@ -369,7 +369,7 @@ namespace NormeTra.UaServer
         public uint DataSetFieldContentMask { get; set; }
 
         [UaInstanceDeclaration(NamespaceUri = Namespaces.OpcUa)]
-        public uint KeyFrameCount { get; set; }
+        public uint? KeyFrameCount { get; set; }
 
         [UaInstanceDeclaration(NamespaceUri = Namespaces.OpcUa)]
         public KeyValuePair[] DataSetWriterProperties { get; set; }

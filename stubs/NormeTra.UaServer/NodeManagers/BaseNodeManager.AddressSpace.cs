@@ -135,8 +135,8 @@ namespace NormeTra.UaServer
             }
         }
 
-        /// Deletes the node and its hierarchical children owned by this manager; with deleteTargetReferences the references other nodes hold to them go too.
-        public virtual StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteTargetReferences)
+        /// Deletes the node and its hierarchical children owned by this manager; with deleteChildren the references other nodes hold to them go too.
+        public virtual StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteChildren)
         {
             Node node = FindInMemoryNode(nodeId);
             if (node == null)
@@ -144,7 +144,7 @@ namespace NormeTra.UaServer
                 BaseNodeManager owner = Server.FindNamespaceOwner(nodeId?.NamespaceIndex ?? 0) as BaseNodeManager;
                 if (owner != null && owner != this && owner.FindInMemoryNode(nodeId) != null)
                 {
-                    return owner.DeleteNode(context, nodeId, deleteTargetReferences);
+                    return owner.DeleteNode(context, nodeId, deleteChildren);
                 }
                 return StatusCodes.BadNodeIdUnknown;
             }
@@ -176,7 +176,7 @@ namespace NormeTra.UaServer
                     }
 
                     // the reference back from the surviving node always goes when it makes the deleted node its child.
-                    if (deleteTargetReferences || reference.IsInverse)
+                    if (deleteChildren || reference.IsInverse)
                     {
                         Node target = FindNodeInServer(targetId);
                         if (target != null)

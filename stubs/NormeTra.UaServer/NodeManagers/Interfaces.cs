@@ -69,7 +69,7 @@ namespace NormeTra.UaServer
     public interface INodeManagementManager
     {
         StatusCode AddNode(RequestContext context, AddNodeSettings settings, out NodeId assignedNodeId);
-        StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteTargetReferences);
+        StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteChildren);
         StatusCode AddReference(RequestContext context, NodeId sourceNodeId, NodeId referenceTypeId, bool isInverse, ExpandedNodeId targetNodeId, bool addBiDirectional);
         StatusCode DeleteReference(RequestContext context, NodeId sourceNodeId, NodeId referenceTypeId, bool isInverse, ExpandedNodeId targetNodeId, bool deleteBiDirectional);
     }

@@ -36,7 +36,7 @@ namespace NormeTra.UaServer
             return manager.AddNode(context, settings, out assignedNodeId);
         }
 
-        public StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteTargetReferences)
+        public StatusCode DeleteNode(RequestContext context, NodeId nodeId, bool deleteChildren)
         {
             INodeManagementManager manager = NodeId.IsNull(nodeId) ? null : FindNodeManager(nodeId.NamespaceIndex) as INodeManagementManager;
             if (manager == null)
@@ -44,7 +44,7 @@ namespace NormeTra.UaServer
                 return StatusCodes.BadNodeIdUnknown;
             }
 
-            return manager.DeleteNode(context, nodeId, deleteTargetReferences);
+            return manager.DeleteNode(context, nodeId, deleteChildren);
         }
     }
 }

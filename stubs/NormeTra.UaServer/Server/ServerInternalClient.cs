@@ -77,7 +77,13 @@ namespace NormeTra.UaServer
                 }
             }
 
-            IList<DataValue> values = Read(context, TimestampsToReturn.Neither, new[] { new ReadValueId { NodeId = target, AttributeId = Attributes.Value } });
+            return ReadAttribute(context, target, Attributes.Value, defaultValue);
+        }
+
+        /// Reads one attribute of the node as T; a bad status gives the default.
+        public T ReadAttribute<T>(RequestContext context, NodeId nodeId, uint attributeId, T defaultValue = default(T))
+        {
+            IList<DataValue> values = Read(context, TimestampsToReturn.Neither, new[] { new ReadValueId { NodeId = nodeId, AttributeId = attributeId } });
             if (values.Count == 0 || StatusCode.IsBad(values[0].StatusCode))
             {
                 return defaultValue;
@@ -162,6 +168,11 @@ namespace NormeTra.UaServer
                     }
                 }
                 return (T)(object)array;
+            }
+
+            if (typeof(T) == typeof(string) && value is LocalizedText text)
+            {
+                return (T)(object)text.Text;
             }
 
             if (value is ExtensionObject extension && extension.Body is T body)
