@@ -83,7 +83,7 @@ namespace TorteRen.CTT.NodeManager.Demo
 
                 if ((accessMasks & UserAccessMask.Execute) != 0)
                 {
-                    if ((permissions & (uint) AccessPermissions.Execute) == 0)
+                    if ((permissions & (uint) AccessPermissions.Browse) == 0)
                     {
                         return false;
                     }

@@ -259,6 +259,7 @@ namespace NormeTra.UaBase
         }
 
         public UserIdentityType IdentityType { get; set; }
+        public UserTokenType TokenType => IdentityType <= UserIdentityType.IssuedToken ? (UserTokenType)IdentityType : UserTokenType.IssuedToken;
         public string UserName { get; set; }
         public string Password { get; set; }
         public ICertificate Certificate { get; set; }

@@ -91,16 +91,4 @@ namespace NormeTra.UaServer
         [UaInstanceDeclaration(NamespaceUri = Namespaces.OpcUa)]
         public NodeId[] AvailableTransitions { get; set; }
     }
-
-    [UaTypeDefinition(NodeId = 1007, NamespaceUri = "http://www.normetra.com/DemoServer/")]
-    public class CountdownStateMachineModel : FiniteStateMachineModel
-    {
-        public CountdownStateMachineModel() : this(null)
-        {
-        }
-
-        public CountdownStateMachineModel(CountdownStateMachineModel template) : base(template)
-        {
-        }
-    }
 }
