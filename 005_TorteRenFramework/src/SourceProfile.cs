@@ -229,8 +229,9 @@ namespace TorteRen.Framework
             }
 
             // Prefixing the scheme and a colon makes the path an absolute uri under this profile's
-            // scheme.
-            return CreateAddress(new Uri(Uri.Scheme + ":" + escapedPath));
+            // scheme; a rooted Unix path under the file scheme needs the empty authority ("file:///x").
+            var separator = Uri.Scheme == System.Uri.UriSchemeFile && escapedPath.StartsWith("/") ? "://" : ":";
+            return CreateAddress(new Uri(Uri.Scheme + separator + escapedPath));
         }
 
         /// <inheritdoc />

@@ -242,6 +242,7 @@ namespace TorteRen.Framework.Implementation
                                                             {
                                                                 NodeId = nodeId,
                                                                 ReferenceTypeId = ReferenceTypeIds.HierarchicalReferences,
+                                                                IncludeSubtypes = true,
                                                                 BrowseDirection = BrowseDirection.Inverse,
                                                                 NodeClassMask = 127u,
                                                                 ResultMask = (uint) BrowseResultMask.All

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using TorteRen.Core.Support;
 using TorteRen.Core.Time;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 
 namespace Landalia.UaLandaliaManagement
 {
-    [UaTypeDefinition(NodeId = 1053, NamespaceUri = "http://vendor.example/UA/Management/")]
+    [UaTypeDefinition(NodeId = 1053, NamespaceUri = "http://landalia.com/UA/Management/")]
     public class AggregationDeviationsCounterModel : DiagnosticsCounterModel, IMethodDispatcher
     {
         public AggregationDeviationsCounterModel() : this((AggregationDeviationsCounterModel)null)
@@ -34,13 +33,13 @@ namespace Landalia.UaLandaliaManagement
             }
         }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public byte HistogramBinNumber { get; set; }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public Range HistogramRange { get; set; }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public DeviationVariableModel Value { get; set; }
 
         public virtual CallMethodEventHandler GetMethodDispatcher(RequestContext context, NodeId objectId, NodeId methodId)
@@ -67,7 +66,7 @@ namespace Landalia.UaLandaliaManagement
             // The method declaration id is resolved against this request's namespace table, since
             // namespace indices can differ between servers and sessions.
             if (methodHandle.MethodDeclarationId.Equals(
-                new ExpandedNodeId(15604, "http://vendor.example/UA/Management/").ToNodeId(context.NamespaceUris)))
+                new ExpandedNodeId(15604, "http://landalia.com/UA/Management/").ToNodeId(context.NamespaceUris)))
             {
                 var status = methods.Reset(context, this);
                 status.IsGood();

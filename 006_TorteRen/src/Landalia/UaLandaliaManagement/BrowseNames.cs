@@ -746,7 +746,7 @@ namespace Landalia.UaLandaliaManagement
         /// metadata object (Objects.Namespaces_KUKAMANAGEMENTNamespaceMetadata, 15001). If the two
         /// differ, clients see a metadata node that does not describe this namespace.
         /// </summary>
-        public const string KUKAMANAGEMENTNamespaceMetadata = "http://robotvendor.example/UA/Management/";
+        public const string KUKAMANAGEMENTNamespaceMetadata = "http://landalia.com/UA/Management/";
 
         /// <summary>
         /// This value must stay equal to Namespaces.UaDi.

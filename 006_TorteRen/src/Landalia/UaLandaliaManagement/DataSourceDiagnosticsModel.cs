@@ -10,7 +10,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// Diagnostic Properties Node to turn on/off diagnostics generation of any backend DataSource (addresspace folders containing this node)
     /// </summary>
-    [UaTypeDefinition(NodeId = 1051, NamespaceUri = "http://vendor.example/UA/Management/")]
+    [UaTypeDefinition(NodeId = 1051, NamespaceUri = "http://landalia.com/UA/Management/")]
     public class DataSourceDiagnosticsModel : BaseObjectModel
     {
         private readonly IClock clock;
@@ -30,7 +30,7 @@ namespace Landalia.UaLandaliaManagement
             }
         }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public bool Enabled { get; set; }
 
         protected DataSourceDiagnosticsModel([NotNull] IClock clock)

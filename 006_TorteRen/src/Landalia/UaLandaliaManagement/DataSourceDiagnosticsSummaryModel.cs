@@ -7,7 +7,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A Diagnostic Summary Node for any Type of Diagnostic Counters (addresspace folders containing instances of DiagnosticsCounterModel)
     /// </summary>
-    [UaTypeDefinition(NodeId = 1050, NamespaceUri = "http://vendor.example/UA/Management/")]
+    [UaTypeDefinition(NodeId = 1050, NamespaceUri = "http://landalia.com/UA/Management/")]
     public class DataSourceDiagnosticsSummaryModel : BaseObjectModel
     {
         public DataSourceDiagnosticsSummaryModel() : this(null)
@@ -23,7 +23,7 @@ namespace Landalia.UaLandaliaManagement
             }
         }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public bool Enabled { get; set; }
 
         public override bool SetValue(IMapperContext context, ModelMapping mapping, DataValue value)

@@ -1,13 +1,12 @@
 using System;
 using JetBrains.Annotations;
-using TorteRen.Core.Support;
 using TorteRen.Core.Time;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 
 namespace Landalia.UaLandaliaManagement
 {
-    [UaTypeDefinition(NodeId = 1052, NamespaceUri = "http://vendor.example/UA/Management/")]
+    [UaTypeDefinition(NodeId = 1052, NamespaceUri = "http://landalia.com/UA/Management/")]
     public class DiagnosticsCounterModel : BaseObjectModel
     {
         [NotNull]
@@ -29,10 +28,10 @@ namespace Landalia.UaLandaliaManagement
             }
         }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public bool Enabled { get; set; }
 
-        [UaInstanceDeclaration(NamespaceUri = "http://vendor.example/UA/Management/")]
+        [UaInstanceDeclaration(NamespaceUri = "http://landalia.com/UA/Management/")]
         public DateTime StartTime { get; set; }
 
         public DiagnosticsCounterModel([NotNull] IClock clock)

@@ -493,7 +493,7 @@ namespace Landalia.UaLandaliaManagement
         /// <summary>
         /// Initializes a new instance of the <see cref="AggregationNumberOfOperationsCounterModel"/> class.
         /// </summary>
-        public AggregationNumberOfOperationsCounterModel():this(null) 
+        public AggregationNumberOfOperationsCounterModel():this((AggregationNumberOfOperationsCounterModel)null) 
         {            
         }
                 
@@ -602,7 +602,7 @@ namespace Landalia.UaLandaliaManagement
         /// <summary>
         /// Initializes a new instance of the <see cref="AverageDeviationsCounterModel"/> class.
         /// </summary>
-        public AverageDeviationsCounterModel():this(null) 
+        public AverageDeviationsCounterModel():this((AverageDeviationsCounterModel)null) 
         {            
         }
                 
@@ -658,7 +658,7 @@ namespace Landalia.UaLandaliaManagement
         /// <summary>
         /// Initializes a new instance of the <see cref="AverageNumberOfOperationsCounterModel"/> class.
         /// </summary>
-        public AverageNumberOfOperationsCounterModel():this(null) 
+        public AverageNumberOfOperationsCounterModel():this((AverageNumberOfOperationsCounterModel)null) 
         {            
         }
                 

@@ -39,11 +39,11 @@ namespace Landalia.UaLandaliaManagement
         /// <summary>
         /// The URI for the UaLandaliaManagement namespace.
         /// </summary>
-        public const string UaLandaliaManagement = "http://robotvendor.example/UA/Management/";
+        public const string UaLandaliaManagement = "http://landalia.com/UA/Management/";
         
         /// <summary>
         /// The URI for the UaLandaliaManagementXsd namespace.
         /// </summary>
-        public const string UaLandaliaManagementXsd = "http://robotvendor.example/UA/Management/Types.xsd";
+        public const string UaLandaliaManagementXsd = "http://landalia.com/UA/Management/Types.xsd";
     }
 }

@@ -13,7 +13,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// The service resource type
     /// </summary>
-    [DataContract(Namespace = "http://landalia.example/UA/Management/Types.xsd")]
+    [DataContract(Namespace = "http://landalia.com/UA/Management/Types.xsd")]
     public class ServiceResource : IEncodeable, ICloneable
     {
         #region Constructors
@@ -136,7 +136,7 @@ namespace Landalia.UaLandaliaManagement
         /// </summary>
         public virtual void Encode(IEncoder encoder)
         {
-            encoder.PushNamespace("http://landalia.example/UA/Management/Types.xsd");
+            encoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
             
             encoder.WriteString("Name", Name);
             encoder.WriteString("User", User);
@@ -154,7 +154,7 @@ namespace Landalia.UaLandaliaManagement
         /// </summary>
         public virtual void Decode(IDecoder decoder)
         {
-            decoder.PushNamespace("http://landalia.example/UA/Management/Types.xsd");
+            decoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
 
             Name = decoder.ReadString("Name");
             User = decoder.ReadString("User");

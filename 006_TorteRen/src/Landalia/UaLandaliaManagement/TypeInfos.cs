@@ -145,7 +145,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A collection of CounterValueDataType objects.
     /// </summary>
-    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfCounterValueDataType", Namespace = "http://vendor.example/UA/Management/", ItemName = "CounterValueDataType")]
+    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfCounterValueDataType", Namespace = "http://landalia.com/UA/Management/", ItemName = "CounterValueDataType")]
     public class CounterValueDataTypeCollection : System.Collections.Generic.List<Landalia.UaLandaliaManagement.CounterValueDataType>, System.ICloneable
     {
         #region Public Methods
@@ -215,7 +215,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A data type associated with the deviation value.
     /// </summary>
-    [System.Runtime.Serialization.DataContract(Namespace = "http://vendor.example/UA/Management/Types.xsd")]
+    [System.Runtime.Serialization.DataContract(Namespace = "http://landalia.com/UA/Management/Types.xsd")]
     public class DeviationDataType : Landalia.UaLandaliaManagement.CounterValueDataType
     {
         #region Private Fields
@@ -356,7 +356,7 @@ namespace Landalia.UaLandaliaManagement
         {
             base.Encode(encoder);
             
-            encoder.PushNamespace("http://vendor.example/UA/Management/Types.xsd");
+            encoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
 
             encoder.WriteInt64("Max", this.Max);
 
@@ -380,7 +380,7 @@ namespace Landalia.UaLandaliaManagement
         {
             base.Decode(decoder);
             
-            decoder.PushNamespace("http://vendor.example/UA/Management/Types.xsd");
+            decoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
 
             this.Max = decoder.ReadInt64("Max");
 
@@ -478,7 +478,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A collection of DeviationDataType objects.
     /// </summary>
-    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfDeviationDataType", Namespace = "http://vendor.example/UA/Management/", ItemName = "DeviationDataType")]
+    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfDeviationDataType", Namespace = "http://landalia.com/UA/Management/", ItemName = "DeviationDataType")]
     public class DeviationDataTypeCollection : System.Collections.Generic.List<Landalia.UaLandaliaManagement.DeviationDataType>, System.ICloneable
     {
         #region Public Methods
@@ -548,7 +548,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A data type associated with the count of operations value.
     /// </summary>
-    [System.Runtime.Serialization.DataContract(Namespace = "http://vendor.example/UA/Management/Types.xsd")]
+    [System.Runtime.Serialization.DataContract(Namespace = "http://landalia.com/UA/Management/Types.xsd")]
     public class NumberOfOperationsDataType : Landalia.UaLandaliaManagement.CounterValueDataType
     {
         #region Private Fields
@@ -620,7 +620,7 @@ namespace Landalia.UaLandaliaManagement
         {
             base.Encode(encoder);
             
-            encoder.PushNamespace("http://vendor.example/UA/Management/Types.xsd");
+            encoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
 
             encoder.WriteInt64("Error", this.Error);
 
@@ -634,7 +634,7 @@ namespace Landalia.UaLandaliaManagement
         {
             base.Decode(decoder);
             
-            decoder.PushNamespace("http://vendor.example/UA/Management/Types.xsd");
+            decoder.PushNamespace("http://landalia.com/UA/Management/Types.xsd");
 
             this.Error = decoder.ReadInt64("Error");
 
@@ -692,7 +692,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// A collection of NumberOfOperationsDataType objects.
     /// </summary>
-    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfNumberOfOperationsDataType", Namespace = "http://vendor.example/UA/Management/", ItemName = "NumberOfOperationsDataType")]
+    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfNumberOfOperationsDataType", Namespace = "http://landalia.com/UA/Management/", ItemName = "NumberOfOperationsDataType")]
     public class NumberOfOperationsDataTypeCollection : System.Collections.Generic.List<Landalia.UaLandaliaManagement.NumberOfOperationsDataType>, System.ICloneable
     {
         #region Public Methods
@@ -762,7 +762,7 @@ namespace Landalia.UaLandaliaManagement
     /// <summary>
     /// Collection of HistogramBinDataTyp.
     /// </summary>
-    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfHistogramBinDataTyp", Namespace = "http://vendor.example/UA/Management/", ItemName = "HistogramBinDataTyp")]
+    [System.Runtime.Serialization.CollectionDataContract(Name = "ListOfHistogramBinDataTyp", Namespace = "http://landalia.com/UA/Management/", ItemName = "HistogramBinDataTyp")]
     public class HistogramBinDataTypCollection : System.Collections.Generic.List<Landalia.UaLandaliaManagement.HistogramBinDataTyp>, System.ICloneable
     {
         #region Public Methods

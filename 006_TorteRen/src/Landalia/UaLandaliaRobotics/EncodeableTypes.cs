@@ -10,7 +10,7 @@ namespace Landalia.UaLandaliaRobotics
     /// <summary cref="ModulePointerInfoCollection">
     /// A collection of ModulePointerInfo objects.
     /// </summary>
-    [CollectionDataContract(Name = "ListOfModulePointerInfo", Namespace = "http://vendor.example/UA/Robotics/", ItemName = "ModulePointerInfo")]
+    [CollectionDataContract(Name = "ListOfModulePointerInfo", Namespace = "http://landalia.com/UA/Robotics/", ItemName = "ModulePointerInfo")]
     public class ModulePointerInfoCollection : List<ModulePointerInfo>, ICloneable
     {
         #region Constructors
@@ -87,7 +87,7 @@ namespace Landalia.UaLandaliaRobotics
     /// <summary cref="ProgInfoCollection">
     /// A collection of ProgInfo objects.
     /// </summary>
-    [CollectionDataContract(Name = "ListOfProgInfo", Namespace = "http://vendor.example/UA/Robotics/", ItemName = "ProgInfo")]
+    [CollectionDataContract(Name = "ListOfProgInfo", Namespace = "http://landalia.com/UA/Robotics/", ItemName = "ProgInfo")]
     public class ProgInfoCollection : List<ProgInfo>, ICloneable
     {
         #region Constructors
@@ -164,7 +164,7 @@ namespace Landalia.UaLandaliaRobotics
     /// <summary cref="ProIPCollection">
     /// A collection of ProIP objects.
     /// </summary>
-    [CollectionDataContract(Name = "ListOfProIP", Namespace = "http://vendor.example/UA/Robotics/", ItemName = "ProIP")]
+    [CollectionDataContract(Name = "ListOfProIP", Namespace = "http://landalia.com/UA/Robotics/", ItemName = "ProIP")]
     public class ProIPCollection : List<ProIP>, ICloneable
     {
         #region Constructors

@@ -10,7 +10,7 @@ namespace Landalia.UaLandaliaRobotics
     /// <summary>
     /// Description for ProIP.
     /// </summary>
-    [DataContract(Namespace = "http://robotics.example/UA/Robotics/Types.xsd")]
+    [DataContract(Namespace = "http://landalia.com/UA/Robotics/Types.xsd")]
     public class ProIP : IEncodeable , ICloneable
     {
         #region Constructors
@@ -261,7 +261,7 @@ namespace Landalia.UaLandaliaRobotics
         
             // Must stay paired with the PopNamespace at the end so the namespace is restored for
             // the caller.
-            encoder.PushNamespace("http://robotics.example/UA/Robotics/Types.xsd");
+            encoder.PushNamespace("http://landalia.com/UA/Robotics/Types.xsd");
         
             // Write order is the wire order. The binary encoding carries no field names, so Decode
             // must read in exactly this sequence, and the DataMember Order values 1 to 10 follow
@@ -287,7 +287,7 @@ namespace Landalia.UaLandaliaRobotics
         /// </summary>
         public virtual void Decode(IDecoder decoder)
         {
-            decoder.PushNamespace("http://robotics.example/UA/Robotics/Types.xsd");
+            decoder.PushNamespace("http://landalia.com/UA/Robotics/Types.xsd");
         
             // Reads mirror Encode field for field. Moving one read without the matching write
             // misaligns everything after it.

@@ -10,7 +10,7 @@ namespace Landalia.UaLandaliaRobotics
     /// <summary>
     /// Description for ProgInfo.
     /// </summary>
-    [DataContract(Namespace = "http://robotics.example/UA/Robotics/Types.xsd")]
+    [DataContract(Namespace = "http://landalia.com/UA/Robotics/Types.xsd")]
     public class ProgInfo : IEncodeable , ICloneable
     {
         #region Constructors
@@ -164,7 +164,7 @@ namespace Landalia.UaLandaliaRobotics
         
             // Must stay paired with the PopNamespace below so the namespace is restored for
             // whatever the caller encodes next.
-            encoder.PushNamespace("http://robotics.example/UA/Robotics/Types.xsd");
+            encoder.PushNamespace("http://landalia.com/UA/Robotics/Types.xsd");
         
             // Write order is the wire order. The binary encoding carries no field names, so Decode
             // must read in exactly this sequence, and the DataMember Order values follow it as
@@ -182,7 +182,7 @@ namespace Landalia.UaLandaliaRobotics
         /// </summary>
         public virtual void Decode(IDecoder decoder)
         {
-            decoder.PushNamespace("http://robotics.example/UA/Robotics/Types.xsd");
+            decoder.PushNamespace("http://landalia.com/UA/Robotics/Types.xsd");
         
             // Reads mirror Encode field for field. Reordering one side alone shifts every later
             // field in the binary form.

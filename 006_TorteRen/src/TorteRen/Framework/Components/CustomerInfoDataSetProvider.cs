@@ -59,7 +59,7 @@ namespace TorteRen.Framework.Components
         /// Throws when Configuration is null. Otherwise a null default parameter is replaced by the
         /// CustomerInfo defaults.
         /// </summary>
-        protected override void StartupInternal(Implementation.StructureParameter defaultParameter)
+        protected override void StartupInternal(TorteRen.Framework.Implementation.StructureParameter defaultParameter)
         {
             // evaluate
             if (Configuration == null)

@@ -10,6 +10,7 @@ using TorteRen.Core.String;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Components.Files;
+using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.File;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.File;
@@ -421,14 +422,14 @@ namespace TorteRen.Framework.Components
                     NodeManager.UpdateNodeVersion(parentNodeId,
                                                   Parameter.FolderTypeNodeId.ToNodeId(
                                                       NodeManager.Server.NamespaceUris),
-                                                  UpdateNodeFlags.Created);
+                                                  UpdateNodeFlags.ReferenceAdded);
                     break;
                 case DataSourceChangeTypes.Deleted:
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow(
                         string.Format("Deleted {0} in {1}", change.Address, DisplayName));
                     // delete
                     DeleteNode(NodeManager, parentNodeId, FileSource.FileSystem.Path.GetFileName(change.Address.LocalPath));
-                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.Modified);
+                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.ReferenceDeleted);
                     break;
                 case DataSourceChangeTypes.Renamed:
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow(
@@ -436,10 +437,10 @@ namespace TorteRen.Framework.Components
                     // delete
                     DeleteNode(NodeManager, parentNodeId,
                                FileSource.FileSystem.Path.GetFileName(change.OldAddress.LocalPath));
-                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.Modified);
+                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.ReferenceDeleted);
                     // create again
                     CreateNode(change, parentNodeId, localPath.Count - 1);
-                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.Created);
+                    NodeManager.UpdateNodeVersion(parentNodeId, fileDirectoryType, UpdateNodeFlags.ReferenceAdded);
                     break;
                 // A change flagged with all three kinds at once carries no single action and is
                 // ignored rather than thrown.
@@ -463,7 +464,7 @@ namespace TorteRen.Framework.Components
 
             try
             {
-                foreach (var dataInfo in FileSource.Query(dataAddress))
+                foreach (var dataInfo in FileSource.Query(dataAddress, 1))
                 {
                     switch (dataInfo)
                     {
@@ -633,15 +634,8 @@ namespace TorteRen.Framework.Components
                         string folderPath = environment.GetFolderPath(path);
                         try
                         {
-                            // A plain path is prefixed with the profile's URI scheme so it parses
-                            // as an address of that source.
-                            if (!folderPath.StartsWith(fileSourceProfile.Uri.Scheme + ":",
-                                                       StringComparison.OrdinalIgnoreCase))
-                            {
-                                folderPath = fileSourceProfile.Uri.Scheme + ":" + folderPath;
-                            }
-
-                            startPath = new Uri(folderPath);
+                            // A plain path becomes an address of the profile's URI scheme.
+                            startPath = fileSourceProfile.CreateAddress(folderPath).Uri;
                         }
                         catch (Exception ex)
                         {

@@ -64,7 +64,7 @@ namespace TorteRen.Framework.Components
                     CreateFolderHierarchy(infos);
                     Subscription = DataSourceRepository.WatchStructureChanges(
                         rootAddress,
-                        DataSourceChangeTypes.AddedDirectory | DataSourceChangeTypes.AddedNode | DataSourceChangeTypes.DeletedDirectory | DataSourceChangeTypes.DeletedNode,
+                        DataSourceChangeTypes.Created | DataSourceChangeTypes.Deleted,
                         "*",
                         true).Subscribe(HandleChange);
                 }

@@ -10,8 +10,6 @@ using TorteRen.Framework.DataSource;
 using TorteRen.Framework.Implementation;
 using NormeTra.UaBase;
 using NormeTra.UaServer.Model;
-using TorteRen.Framework.Configuration;
-using TorteRen.Framework.Extensions;
 
 namespace TorteRen.Framework.Components
 {
@@ -63,7 +61,7 @@ namespace TorteRen.Framework.Components
                     // for MaxDepth > 0, e.g. 0 or -1 pass false.
                     Subscription = DataSourceRepository.WatchStructureChanges(
                         rootAddress,
-                        DataSourceChangeTypes.AddedDirectory | DataSourceChangeTypes.AddedNode | DataSourceChangeTypes.DeletedDirectory | DataSourceChangeTypes.DeletedNode,
+                        DataSourceChangeTypes.Created | DataSourceChangeTypes.Deleted,
                         param.Filter,
                         param.MaxDepth > 0).Subscribe(HandleChange);
                 }

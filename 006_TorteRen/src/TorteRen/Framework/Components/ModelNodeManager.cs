@@ -24,7 +24,7 @@ namespace TorteRen.Framework.Components
     /// </summary>
     /// <param name="server">The server.</param>
     /// <param name="configuration">The global configuration of the <see cref="ModelNodeManager"/> as well the path to the model xml file.</param>
-    public ModelNodeManager(ServerManager server, TelbeliaComponentConfig configuration) :
+    public ModelNodeManager(NormeTra.UaServer.ServerManager server, TelbeliaComponentConfig configuration) :
       base(server)
     {
       this.configuration = configuration;

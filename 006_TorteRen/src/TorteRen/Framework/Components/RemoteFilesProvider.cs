@@ -21,7 +21,6 @@ using Landalia.Reactive.Logger;
 using Newtonsoft.Json;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
-using TraceModule = TorteRen.Framework.TraceModule;
 
 namespace TorteRen.Framework.Components
 {
@@ -466,7 +465,7 @@ namespace TorteRen.Framework.Components
                                       return intervalObservable;
                                   })
                                   .Switch()
-                                  .Log(logger, "pollingAllNetworkDirs", level: LogLevel.Debug,
+                                  .Log(logger, "pollingAllNetworkDirs", logLevel: LogLevel.Debug,
                                       selector: d => $"Locations to poll: {string.Join(";", d.ToList().Select(a => a.LocationName))}")
                                   .TakeUntil(newFileLocationsObservable)
                                   .Log(logger, "afterTakeUntil", LogLevel.Debug))
@@ -527,17 +526,17 @@ namespace TorteRen.Framework.Components
             {
                 new ReadValueId()
                 {
-                    AttributeId = (uint)AttributeIds.Value,
+                    AttributeId = (uint)Attributes.Value,
                     NodeId = referenceDescription.NodeId.ToNodeId(this.NodeManager.Server.NamespaceUris)
                 },
                 new ReadValueId()
                 {
-                    AttributeId = (uint)AttributeIds.Value,
+                    AttributeId = (uint)Attributes.Value,
                     NodeId = userNameNodeId
                 },
                 new ReadValueId()
                 {
-                    AttributeId = (uint)AttributeIds.Value,
+                    AttributeId = (uint)Attributes.Value,
                     NodeId = passwordNodeId
                 }
             };
@@ -568,7 +567,7 @@ namespace TorteRen.Framework.Components
                 {
                     new ReadValueId()
                     {
-                        AttributeId = (uint)AttributeIds.Value,
+                        AttributeId = (uint)Attributes.Value,
                         NodeId = (NodeId)dataValues[0].Value
                     }
                 };
@@ -763,7 +762,7 @@ namespace TorteRen.Framework.Components
                 var writeStatusCode = this.NodeManager.Server.InternalClient.WriteAttribute(
                     this.NodeManager.Server.DefaultRequestContext,
                     lastContactNode.NodeId.ToNodeId(this.NodeManager.Server.NamespaceUris),
-                    (uint)AttributeIds.Value,
+                    (uint)Attributes.Value,
                     new Variant(DateTime.UtcNow));
                 if (writeStatusCode.IsBad())
                 {
@@ -965,22 +964,22 @@ namespace TorteRen.Framework.Components
                     {
                         new ReadValueId
                         {
-                            AttributeId = (uint)AttributeIds.Value,
+                            AttributeId = (uint)Attributes.Value,
                             NodeId = reference.NodeId.ToNodeId(NodeManager.Server.NamespaceUris),
                         },
                         new ReadValueId
                         {
-                            AttributeId = (uint)AttributeIds.Value,
+                            AttributeId = (uint)Attributes.Value,
                             NodeId = lastContactNodeId
                         },
                         new ReadValueId
                         {
-                            AttributeId = (uint)AttributeIds.Value,
+                            AttributeId = (uint)Attributes.Value,
                             NodeId = userNameNodeId
                         },
                         new ReadValueId
                         {
-                            AttributeId = (uint)AttributeIds.Value,
+                            AttributeId = (uint)Attributes.Value,
                             NodeId = passwordNodeId
                         }
                     });
@@ -1042,7 +1041,7 @@ namespace TorteRen.Framework.Components
                 {
                     new ReadValueId
                     {
-                        AttributeId = (uint)AttributeIds.Value,
+                        AttributeId = (uint)Attributes.Value,
                         NodeId = nodeWithPathValue
                     }
                 }).FirstOrDefault();

@@ -4,7 +4,6 @@ using TorteRen.Core.Configuration;
 using TorteRen.Core.Time;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.File;
-using TorteRen.Framework.TelbeliaComponent;
 using TorteRen.Framework.SourceProfiles;
 
 namespace TorteRen.Framework.Components

@@ -1,6 +1,5 @@
 using System.Reflection;
 using JetBrains.Annotations;
-using TorteRen.Framework.Authentication;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
@@ -10,7 +9,7 @@ namespace TorteRen.Framework.Components
     [UsedImplicitly]
     public class TelbeliaManagementNodeManager : TelbeliaNodeManger
     {
-        public TelbeliaManagementNodeManager(ServerManager server, ITelbeliaUserAccessManager userAccessManager, ISamplingManager samplingManager, Core.Time.IClock clock, TelbeliaComponentConfig configuration)
+        public TelbeliaManagementNodeManager(NormeTra.UaServer.ServerManager server, ITelbeliaUserAccessManager userAccessManager, ISamplingManager samplingManager, Core.Time.IClock clock, TelbeliaComponentConfig configuration)
             : base(server, userAccessManager, samplingManager, clock, configuration)
         {
         }

@@ -19,7 +19,7 @@ namespace TorteRen.Framework.Components
   public class TelbeliaNodeManger : StructureProviderNodeMangerBase
   {
     public TelbeliaNodeManger
-      (ServerManager server,
+      (NormeTra.UaServer.ServerManager server,
         ITelbeliaUserAccessManager userAccessManager,
         ISamplingManager samplingManager, IClock clock,
       TelbeliaComponentConfig configuration) : base(server, samplingManager, userAccessManager, clock, configuration)

@@ -14,7 +14,7 @@ namespace TorteRen.Framework.Components
   public class TelbeliaRoboticsNodeManager : TelbeliaNodeManger
   {
     public TelbeliaRoboticsNodeManager
-      (ServerManager server,
+      (NormeTra.UaServer.ServerManager server,
         ITelbeliaUserAccessManager userAccessManager,
         ISamplingManager samplingManager,
         IClock clock,
@@ -33,10 +33,10 @@ namespace TorteRen.Framework.Components
       AddNamespaceUri("http://landalia.com/UA/Robotics/");
       ImportUaNodeset(Assembly.GetExecutingAssembly(), "Landalia.Ua.Robotics.NodeSet2.xml");
       // Default permissions are set on the motion device system after the import has created it.
-      SetNodePermissions(UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem.ToNodeId(Server.NamespaceUris),
+      SetNodePermissions(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem.ToNodeId(Server.NamespaceUris),
         TelbeliaNodeAccessInfo.Default,
         true);
-      UaLandaliaRobotics.EncodeableTypes.RegisterEncodeableTypes(MessageContext.GlobalContext);
+      Landalia.UaLandaliaRobotics.EncodeableTypes.RegisterEncodeableTypes(MessageContext.GlobalContext);
       // The base startup runs last, once the model and its types are in place.
       base.Startup();
     }

@@ -26,7 +26,7 @@ namespace TorteRen.Framework.Components
             // node helpers read it. A null manager throws here, before anything is built.
             StructureProviderManager = nodeManager ?? throw new ArgumentNullException(nameof(nodeManager));
             StartupInternal(null);
-            LandaliaLogger<TraceModule.ModuleInfo>.ProgramFlow("--> " + DisplayName);
+            LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow("--> " + DisplayName);
         }
 
         protected override void StartupInternal(StructureParameter defaultParameter)
@@ -39,7 +39,7 @@ namespace TorteRen.Framework.Components
             // manager. GetOrCreateRootNode would throw instead of warning.
             if (Parameter.StartPath == null)
             {
-                LandaliaLogger<TraceModule.ModuleInfo>.Warning("Cannot start " + DisplayName + "!");
+                LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("Cannot start " + DisplayName + "!");
                 return;
             }
 
@@ -58,7 +58,7 @@ namespace TorteRen.Framework.Components
             RootNode = GetOrCreateRootNode(Parameter.BrowseName, Parameter.ParentNodeId);
             if (RootNode == null)
             {
-                LandaliaLogger<TraceModule.ModuleInfo>.Warning("Cannot start " + DisplayName + "!");
+                LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("Cannot start " + DisplayName + "!");
                 return;
             }
             // The root folder is named by the root's browse name plus the namespace URI that its
@@ -142,7 +142,7 @@ namespace TorteRen.Framework.Components
             }
             else
             {
-                LandaliaLogger<TraceModule.ModuleInfo>.Warning(string.Format("The start path {0} is not a folder from the data source {1}!", Parameter.StartPath, DataSourceRepository.GetDataSource(parentUri)?.Profile));
+                LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(string.Format("The start path {0} is not a folder from the data source {1}!", Parameter.StartPath, DataSourceRepository.GetDataSource(parentUri)?.Profile));
                 description = "The root of " + DisplayName;
             }
             return CreateObjectNode(browseName, parentRootNode, description);

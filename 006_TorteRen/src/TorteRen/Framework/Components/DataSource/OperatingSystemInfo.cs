@@ -1,6 +1,7 @@
 using TorteRen.Framework.Binding;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
+using ObjectTypeIds = Landalia.UaLandaliaManagement.ObjectTypeIds;
 
 namespace TorteRen.Framework.Components.DataSource
 {

@@ -2,6 +2,7 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo.Object;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
+using ObjectTypeIds = Landalia.UaLandaliaManagement.ObjectTypeIds;
 
 namespace TorteRen.Framework.Components.DataSource
 {

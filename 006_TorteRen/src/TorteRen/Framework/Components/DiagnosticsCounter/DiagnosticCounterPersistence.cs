@@ -12,6 +12,7 @@ using TorteRen.Framework.Diagnostic.Json;
 using TorteRen.Framework.SourceProfiles;
 using Landalia.Reactive.LinqStatistics;
 using NormeTra.UaBase;
+using Range = NormeTra.UaBase.Range;
 using Timer = System.Timers.Timer;
 
 namespace TorteRen.Framework.Components.DiagnosticsCounter
@@ -26,6 +27,7 @@ namespace TorteRen.Framework.Components.DiagnosticsCounter
         private static readonly JsonSerializerOptions SerializerSettings = new JsonSerializerOptions
         {
             DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull,
+            PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate,
             WriteIndented = true
         };
         
@@ -54,9 +56,9 @@ namespace TorteRen.Framework.Components.DiagnosticsCounter
             var specialFolder = environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData, Environment.SpecialFolderOption.Create);
             var serviceName = Assembly.GetEntryAssembly()?.GetName().Name ?? "OpcUaService";
             // Lies under the common application data folder, per entry assembly name, e.g.
-            // Landalia\OpcUaService\DiagnosticsCounterParameters.json when there is no entry
+            // Landalia/OpcUaService/DiagnosticsCounterParameters.json when there is no entry
             // assembly.
-            persistenceFilePath = this.fileSystem.Path.Combine(specialFolder, $@"Landalia\{serviceName}\DiagnosticsCounterParameters.json");
+            persistenceFilePath = this.fileSystem.Path.Combine(specialFolder, "Landalia", serviceName, "DiagnosticsCounterParameters.json");
 
             // delayed serialization
             delayTimer.Elapsed += (sender, e) => Serialize();

@@ -14,6 +14,7 @@ using TorteRen.Framework.SourceProfiles;
 using Landalia.Reactive.Logger;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
+using Range = NormeTra.UaBase.Range;
 
 namespace TorteRen.Framework.Components.DiagnosticsCounter
 {

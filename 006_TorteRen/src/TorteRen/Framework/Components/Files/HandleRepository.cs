@@ -6,7 +6,7 @@ using System.Linq;
 using System.Timers;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
-using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.Components.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.Components.Files
 {
@@ -21,7 +21,7 @@ namespace TorteRen.Framework.Components.Files
 		/// Taken from the first Open call's context and never replaced, so the SessionClosing
 		/// subscription is made only once per repository.
 		/// </summary>
-		private ServerManager server;
+		private NormeTra.UaServer.ServerManager server;
 		private readonly object lockObject = new();
 		private readonly Random random = new();
 		private readonly Timer watchDog = new(60_000) { Enabled = false, AutoReset = true };

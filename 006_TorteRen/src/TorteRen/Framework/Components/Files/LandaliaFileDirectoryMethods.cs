@@ -8,7 +8,6 @@ using TorteRen.Framework;
 using TorteRen.Framework.DataInfo.File;
 using TorteRen.Framework.DataSource.File;
 using TorteRen.Framework.Implementation;
-using TorteRen.Framework.Implementation.ServerProvider.PropertyNode;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
@@ -33,6 +32,25 @@ namespace TorteRen.Framework.Components.Files
         private readonly IFrameworkNodeManager nodeManager;
         private readonly ITelbeliaUserAccessManager userAccessManager;
         private readonly bool writable;
+
+        public LandaliaFileDirectoryMethods(FolderDataInfo<TProfile> fileDataInfoBase, FileStructureProvider<TProfile> structureProvider, ObjectNode directoryNode,
+            ITelbeliaUserAccessManager userAccessManager, IClock clock, int minimumSamplingInterval, int maxFileSize, bool writable,
+            NodeId fileTypeNodeId, NodeId fileDirectoryTypeNodeId, NodeId folderReferenceTypeId)
+        {
+            this.fileDataInfoBase = fileDataInfoBase ?? throw new ArgumentNullException(nameof(fileDataInfoBase));
+            this.structureProvider = structureProvider ?? throw new ArgumentNullException(nameof(structureProvider));
+            this.directoryNode = directoryNode ?? throw new ArgumentNullException(nameof(directoryNode));
+            this.userAccessManager = userAccessManager;
+            this.clock = clock;
+            this.minimumSamplingInterval = minimumSamplingInterval;
+            this.maxFileSize = maxFileSize;
+            this.writable = writable;
+            this.fileTypeNodeId = fileTypeNodeId;
+            this.fileDirectoryTypeNodeId = fileDirectoryTypeNodeId;
+            this.folderReferenceTypeId = folderReferenceTypeId;
+            fileSourceProfile = (TProfile)fileDataInfoBase.Profile;
+            nodeManager = structureProvider.NodeManager;
+        }
 
         public CallMethodEventHandler GetMethodDispatcher(RequestContext context, NodeId objectId, NodeId methodId)
         {
@@ -98,7 +116,7 @@ namespace TorteRen.Framework.Components.Files
         private LandaliaFileDirectoryMethods<TProfile> CreateDirectoryNodeAndModel(string directoryName, LandaliaFileDirectoryMethods<TProfile> parentDirectoryMethods, out ObjectNode dirNode)
         {
             var parentPath = parentDirectoryMethods.fileDataInfoBase.Info.FullName;
-            var dirPath = Path.Combine(parentPath, directoryName).Replace("/", @"\");
+            var dirPath = Path.Combine(parentPath, directoryName);
             IDirectoryInfo dirInfo;
 
             var fileSystem = structureProvider.FileSource.FileSystem;
@@ -133,7 +151,7 @@ namespace TorteRen.Framework.Components.Files
             if (string.IsNullOrEmpty(fileName) || fileName != fileName.Trim() || fileName.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
                 return new StatusCode(0x80AB0000U, "A valid file name must not be provided.");
 
-            var dataInfo = model.Info.FileSystem.FileInfo.FromFileName(Path.Combine(model.Info.FullName.Replace("/", @"\"), fileName));
+            var dataInfo = model.Info.FileSystem.FileInfo.FromFileName(Path.Combine(model.Info.FullName, fileName));
 
             var stream = dataInfo.Create();
 
@@ -244,7 +262,7 @@ namespace TorteRen.Framework.Components.Files
                                                            NodeClassMask = 0x0000007f,
                                                            ResultMask = 0x0000003f
                                                        })
-                                                   .Where(nodeRef => nodeRef.TypeDefinition != null && nodeRef.TypeDefinition.ToNodeId(nameSpaceUris).Equals(ObjectTypeIds.LandaliaFileType.ToNodeId(nameSpaceUris))))
+                                                   .Where(nodeRef => nodeRef.TypeDefinition != null && nodeRef.TypeDefinition.ToNodeId(nameSpaceUris).Equals(Landalia.UaLandaliaManagement.ObjectTypeIds.LandaliaFileType.ToNodeId(nameSpaceUris))))
                 {
                     var fileNode = nodeManager.FindInMemoryNode(nodeRef.NodeId.ToNodeId(nodeManager.Server.NamespaceUris));
 
@@ -267,7 +285,7 @@ namespace TorteRen.Framework.Components.Files
                                                            NodeClassMask = (uint) NodeClass.Object,
                                                            ResultMask = 0x0000003f
                                                        })
-                                                   .Where(nodeRef => nodeRef.TypeDefinition != null && nodeRef.TypeDefinition.ToNodeId(nodeManager.Server.NamespaceUris).Equals(ObjectTypeIds.FileDirectoryType)))
+                                                   .Where(nodeRef => nodeRef.TypeDefinition != null && nodeRef.TypeDefinition.ToNodeId(nodeManager.Server.NamespaceUris).Equals(NormeTra.UaBase.ObjectTypeIds.FileDirectoryType)))
                 {
                     var childDirNode = nodeManager.FindInMemoryNode(nodeRef.NodeId.ToNodeId(nodeManager.Server.NamespaceUris));
                     statusCode = childDirNode != null ? DeleteDirectoryRecursive(childDirNode, updateFileSystem) : StatusCodes.BadNodeIdUnknown;

@@ -7,7 +7,6 @@ namespace TorteRen.Framework.Components.Files
   using TorteRen.Framework.DataInfo;
   using TorteRen.Framework.DataInfo.File;
   using TorteRen.Framework.DataSource.File;
-  using TorteRen.Framework.UaObject;
   using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
   using NormeTra.UaBase;
   using NormeTra.UaServer;
@@ -175,7 +174,7 @@ namespace TorteRen.Framework.Components.Files
         return new DataValue(StatusCodes.BadNoData);
       }
 
-      if ((mapping.AccessLevel & AccessLevels.CurrentRead) == 0)
+      if ((mapping.AccessLevel & NormeTra.UaBase.AccessLevels.CurrentRead) == 0)
       {
         return new DataValue(StatusCodes.BadNotReadable);
       }
@@ -264,7 +263,7 @@ namespace TorteRen.Framework.Components.Files
 
       try
       {
-        var resultCode = StatusCodes.Good;
+        StatusCode resultCode = StatusCodes.Good;
 
         if ((fileAccessModes & FileAccessModes.Write) != 0)
         {

@@ -17,7 +17,7 @@ namespace TorteRen.Framework.Components.Implementation
         /// </summary>
         private readonly HashSet<IConditionRefresh> conditionRefreshSources = new HashSet<IConditionRefresh>();
 
-        protected DataSourceNodeMangerBase(ServerManager server, ITelbeliaUserAccessManager userAccessManager, ISamplingManager samplingManager, TelbeliaComponentConfig configuration)
+        protected DataSourceNodeMangerBase(NormeTra.UaServer.ServerManager server, ITelbeliaUserAccessManager userAccessManager, ISamplingManager samplingManager, TelbeliaComponentConfig configuration)
                 : base(server, configuration)
         {
             UserAccessManager = userAccessManager ?? throw new ArgumentNullException(nameof(userAccessManager));
@@ -319,7 +319,7 @@ namespace TorteRen.Framework.Components.Implementation
 
             // The node's own access level is checked before the user's rights, so a read-only node
             // reports BadNotWritable even to a user who lacks write access.
-            if (!variableAccess.AccessLevel.HasFlag(AccessLevels.CurrentWrite))
+            if (!variableAccess.AccessLevel.HasFlag(TorteRen.Framework.DataInfo.AccessLevels.CurrentWrite))
                 return StatusCodes.BadNotWritable;
 
             if (!HasAccess(context, nodeHandle, UserAccessMask.CurrentWrite))

@@ -324,8 +324,7 @@ namespace TorteRen.Framework.Components.Implementation
       DataChangeTrigger trigger = DataChangeTrigger.StatusValue;
       if (requestedParameters.Filter?.Body != null)
       {
-        trigger = requestedParameters.Filter
-                                    .GetObject<DataChangeFilter>()
+        trigger = ExtensionObject.GetObject<DataChangeFilter>(requestedParameters.Filter)
                                     .Trigger;
       }
 

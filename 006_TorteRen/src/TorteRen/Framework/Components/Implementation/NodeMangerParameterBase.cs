@@ -10,7 +10,7 @@ namespace TorteRen.Framework.Components.Implementation
 {
     public abstract class NodeMangerParameterBase : BaseNodeManager
     {
-        protected NodeMangerParameterBase( ServerManager server, TelbeliaComponentConfig configuration )
+        protected NodeMangerParameterBase( NormeTra.UaServer.ServerManager server, TelbeliaComponentConfig configuration )
             : base( server, Array.Empty<string>() )
         {
             Configuration = configuration;

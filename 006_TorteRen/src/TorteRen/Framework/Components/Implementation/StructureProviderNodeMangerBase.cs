@@ -9,9 +9,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Schema;
-using TorteRen.Core.Extensions;
-using TorteRen.Core.Models;
-using TorteRen.Core.Models.DataFormatter;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Binding;
@@ -19,10 +16,8 @@ using TorteRen.Framework.Components.UserAccess;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Event;
 using TorteRen.Framework.Implementation;
-using TorteRen.Framework.Model.Configuration;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
-using TraceModule = TorteRen.Framework.Trace.TraceModule;
 
 namespace TorteRen.Framework.Components.Implementation
 {
@@ -47,7 +42,7 @@ namespace TorteRen.Framework.Components.Implementation
         private Dictionary<string, SchemaBuilder> SchemaBuilders { get; } = new Dictionary<string, SchemaBuilder>();
 
         protected StructureProviderNodeMangerBase(
-            ServerManager server,
+            NormeTra.UaServer.ServerManager server,
             ISamplingManager samplingManager,
             ITelbeliaUserAccessManager userAccessManager,
             IClock clock,
@@ -755,7 +750,7 @@ namespace TorteRen.Framework.Components.Implementation
             // Nodes under PublishSubscribe also give the Publisher role read, browse and write.
             if (path.Contains("Server/PublishSubscribe/"))
             {
-                ((TelbeliaNodeAccessInfo)node.Permissions).AddPermission(TelbeliaRole.Publisher, PermissionType.Read | PermissionType.Browse | PermissionType.Write);
+                ((TelbeliaNodeAccessInfo)node.Permissions).AddPermission(TelbeliaRole.Publisher, PermissionType.Read | PermissionType.Browse | PermissionType.Write, 0, ((TelbeliaNodeAccessInfo)node.Permissions).CurrentAccessConfigVersion);
             }
         }
 
@@ -1144,7 +1139,7 @@ namespace TorteRen.Framework.Components.Implementation
 
         ushort IStructureProviderManager.DefaultNamespaceIndex => DefaultNamespaceIndex;
 
-        ServerManager IStructureProviderManager.Server => Server;
+        NormeTra.UaServer.ServerManager IStructureProviderManager.Server => Server;
 
         void IStructureProviderManager.CreateGenericDataType(RequestContext context, GenericDataType dataType,
             ushort namespaceIndex)

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.Reactive.Implementation;
 using NormeTra.UaServer;
 
 namespace TorteRen.Framework.Components.Implementation

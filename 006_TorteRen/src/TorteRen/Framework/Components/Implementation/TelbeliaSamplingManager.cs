@@ -4,7 +4,6 @@ using TorteRen.Core.Trace;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.Reactive.Implementation;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 
@@ -27,7 +26,7 @@ namespace TorteRen.Framework.Components.Implementation
             this.monitoringGroups = dataSources
                 .Select(source => source.MonitoringGroup)
                 .ToDictionary(
-                    monitoringGroup => monitoringGroup.Profile,
+                    monitoringGroup => (SourceProfile)monitoringGroup.Profile,
                     monitoringGroup => monitoringGroup);
 
             foreach (var group in otherGroups)

@@ -114,7 +114,7 @@ namespace TorteRen.Framework.Components.ServerManager
             out MonitoredItemCreateResultCollection results,
             out DiagnosticInfoCollection diagnosticInfos)
         {
-            TraceModule.ModuleInfo.Info($"subscriptionId {subscriptionId} monitoredItemsCount: {itemsToCreate.Count}");
+            TraceModule.Info($"subscriptionId {subscriptionId} monitoredItemsCount: {itemsToCreate.Count}");
 
             var result = base.CreateMonitoredItems(
                 requestHeader,
@@ -129,7 +129,7 @@ namespace TorteRen.Framework.Components.ServerManager
 
         public override void Stop(uint secondsTillShutdown, LocalizedText shutdownReason, bool restart)
         {
-            TraceModule.ModuleInfo.Info(
+            TraceModule.Info(
                 restart
                     ? $"KrcServerManager change server state to {ServerState.Shutdown} with restart due to {shutdownReason.Text}."
                     : $"KrcServerManager change server state to {ServerState.Shutdown} due to {shutdownReason.Text}");
@@ -139,12 +139,12 @@ namespace TorteRen.Framework.Components.ServerManager
         public override void Stop()
         {
             base.Stop();
-            TraceModule.ModuleInfo.Warning("KrcServerManager has stopped!");
+            TraceModule.Warning("KrcServerManager has stopped!");
         }
 
         protected override StatusCode ChangeServerState(ServerState state, DateTime estimatedReturnTime)
         {
-            TraceModule.ModuleInfo.Info($"KrcServerManager change server state to {state} estimated Return Time {estimatedReturnTime}");
+            TraceModule.Info($"KrcServerManager change server state to {state} estimated Return Time {estimatedReturnTime}");
             return base.ChangeServerState(state, estimatedReturnTime);
         }
 
@@ -158,7 +158,7 @@ namespace TorteRen.Framework.Components.ServerManager
         protected override void OnRootNodeManagerStarted(RootNodeManager rootNodeManager)
         {
             var sw = Clock.StartNewStopwatch();
-            TraceModule.ModuleInfo.ProgramFlow("=> RootNodeManagerStarted");
+            TraceModule.ProgramFlow("=> RootNodeManagerStarted");
 
             Application.UntrustedCertificate += ApplicationUntrustedCertificate;
             Application.MissingApplicationCertificate += ApplicationMissingApplicationCertificate;
@@ -177,13 +177,13 @@ namespace TorteRen.Framework.Components.ServerManager
             AsyncNodeManagerInitialization();
             reconfigNotifier.ReconfigStart += ReconfigStartEventReceived;
             reconfigNotifier.ReconfigEnd += ReconfigEndEventReceived;
-            TraceModule.ModuleInfo.ProgramFlow($"<= RootNodeManagerStarted {sw.ElapsedMilliseconds}[ms]");
+            TraceModule.ProgramFlow($"<= RootNodeManagerStarted {sw.ElapsedMilliseconds}[ms]");
         }
 
         protected override void OnServerStarting(ApplicationInstanceBase application)
         {
             base.OnServerStarting(application);
-            TraceModule.ModuleInfo.Info($"KrcServerManager change server state to {ServerState.Running}.");
+            TraceModule.Info($"KrcServerManager change server state to {ServerState.Running}.");
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace TorteRen.Framework.Components.ServerManager
             // callbacks reach this instance during shutdown.
             ServerShuttingDown?.Invoke(this, EventArgs.Empty);
             userRightsConfigManager.Shutdown();
-            TraceModule.ModuleInfo.Info("KrcServerManager is stopping!");
+            TraceModule.Info("KrcServerManager is stopping!");
             base.OnServerStopping();
         }
 
@@ -231,14 +231,14 @@ namespace TorteRen.Framework.Components.ServerManager
             object sender,
             UntrustedCertificateEventArgs untrustedCertificateEvent)
         {
-            TraceModule.ModuleInfo.Warning($"KrcServerManager unknown certificate not trusted: {untrustedCertificateEvent}.");
+            TraceModule.Warning($"KrcServerManager unknown certificate not trusted: {untrustedCertificateEvent}.");
         }
 
         private static void OnSubscriptionChanged(Subscription subscription, bool deleted)
         {
             var deletionPrefix = deleted ? "deleted" : "created";
 
-            TraceModule.ModuleInfo.Info($"Id={subscription.Id} in session \"{subscription.Session.SessionName}\" " +
+            TraceModule.Info($"Id={subscription.Id} in session \"{subscription.Session.SessionName}\" " +
                                         $"with sessionID: {(Guid)subscription.Session.Id.Identifier} with " +
                                         $"{subscription.MonitoredItemCount} monitoredItems {deletionPrefix}." +
                                         $"PublishingInterval: {subscription.PublishingInterval}");
@@ -257,7 +257,7 @@ namespace TorteRen.Framework.Components.ServerManager
                     stringBuilder.Append("\r\n      InnerError: " + e.Message);
                     return true;
                 });
-            TraceModule.ModuleInfo.Error(stringBuilder.ToString());
+            TraceModule.Error(stringBuilder.ToString());
         }
 
         /// <summary>
@@ -276,13 +276,13 @@ namespace TorteRen.Framework.Components.ServerManager
                 }
                 else if (task.IsCanceled)
                 {
-                    TraceModule.ModuleInfo.Error(
+                    TraceModule.Error(
                         "For the nodeManager " + nodeManager.GetType().Name +
                         "  the async creation of its structure providers was canceled!");
                 }
                 else
                 {
-                    TraceModule.ModuleInfo.Warning(
+                    TraceModule.Warning(
                         "For the nodeManager " + nodeManager.GetType().Name +
                         "  the async creation of its structure providers is not finished!");
                 }
@@ -291,7 +291,7 @@ namespace TorteRen.Framework.Components.ServerManager
 
         private void ApplicationMissingApplicationCertificate(object sender, CreateCertificateEventArgs e)
         {
-            TraceModule.ModuleInfo.Info("KrcServerManager Application Certificate is missing!");
+            TraceModule.Info("KrcServerManager Application Certificate is missing!");
         }
 
         private void AsyncNodeManagerInitialization()
@@ -310,13 +310,13 @@ namespace TorteRen.Framework.Components.ServerManager
                     }
                     catch (StatusException e)
                     {
-                        TraceModule.ModuleInfo.Error(e,
+                        TraceModule.Error(e,
                             "For the nodeManager " + nodeManager.GetType().Name +
                             "  the async creation of its structure providers cannot be called!");
                     }
                     catch (Exception e)
                     {
-                        TraceModule.ModuleInfo.Error(e,
+                        TraceModule.Error(e,
                             $"Fatal Error! For the nodeManager {nodeManager.GetType().Name} '{nodeManager.DefaultNamespaceIndex}'" +
                             $" the async creation of its structure providers failed!");
                     }
@@ -334,7 +334,7 @@ namespace TorteRen.Framework.Components.ServerManager
                 // from providers that are still loading.
                 foreach ((_, var provider) in tasks)
                 {
-                    TraceModule.ModuleInfo.Info($"The {provider.GetType().Name} '{provider.DefaultNamespaceUri}' managed {provider.InMemoryNodeCount} " +
+                    TraceModule.Info($"The {provider.GetType().Name} '{provider.DefaultNamespaceUri}' managed {provider.InMemoryNodeCount} " +
                                                 $"nodes after initialization!");
                 }
             }
@@ -345,7 +345,7 @@ namespace TorteRen.Framework.Components.ServerManager
             }
             catch (Exception e)
             {
-                TraceModule.ModuleInfo.Error(e,
+                TraceModule.Error(e,
                     "Fatal Error! Not all node managers can be create their structure providers!");
             }
         }
@@ -405,7 +405,7 @@ namespace TorteRen.Framework.Components.ServerManager
         /// </summary>
         private void OnSessionChanged(Session session, SessionEventReason reason)
         {
-            TraceModule.ModuleInfo.Info($"{reason} \"{session.SessionName}\" " +
+            TraceModule.Info($"{reason} \"{session.SessionName}\" " +
                                         $"with sessionID: {(Guid)session.Id.Identifier} by " +
                                         $"{session.Identity?.DisplayName ?? "Anonymous"}, ApplicationName: {session.SessionDiagnostics.SessionDiagnostics.ClientDescription.ApplicationName} " +
                                         $"certificate: {session.ClientCertificate?.ToString() ?? "none"}." +
@@ -430,7 +430,7 @@ namespace TorteRen.Framework.Components.ServerManager
                                 }
                                 catch (CultureNotFoundException cultureNotFoundException)
                                 {
-                                    TraceModule.ModuleInfo.Error(cultureNotFoundException, $"Culture {locale} not found.");
+                                    TraceModule.Error(cultureNotFoundException, $"Culture {locale} not found.");
                                 }
                             }
                     }
@@ -454,7 +454,7 @@ namespace TorteRen.Framework.Components.ServerManager
                                 }
                                 catch (CultureNotFoundException cultureNotFoundException)
                                 {
-                                    TraceModule.ModuleInfo.Error(cultureNotFoundException, $"Culture {locale} not found.");
+                                    TraceModule.Error(cultureNotFoundException, $"Culture {locale} not found.");
                                 }
                             }
                         }
@@ -477,7 +477,7 @@ namespace TorteRen.Framework.Components.ServerManager
                                 }
                                 catch (CultureNotFoundException cultureNotFoundException)
                                 {
-                                    TraceModule.ModuleInfo.Error(cultureNotFoundException, $"Culture {locale} not found.");
+                                    TraceModule.Error(cultureNotFoundException, $"Culture {locale} not found.");
                                 }
                             }
                         }
@@ -489,7 +489,7 @@ namespace TorteRen.Framework.Components.ServerManager
 
         private void ReconfigEndEventReceived(object sender, EventArgs e)
         {
-            TraceModule.ModuleInfo.Info("Reconfiguration END detected. Notify all StructureProviders!");
+            TraceModule.Info("Reconfiguration END detected. Notify all StructureProviders!");
             // Each manager is notified in its own try block. A failure in one manager is logged
             // and does not stop the others from being notified.
             foreach (var nodeManager in nodeManagers.OfType<IStructureProviderManager>())
@@ -500,12 +500,12 @@ namespace TorteRen.Framework.Components.ServerManager
                 }
                 catch (StatusException statusException)
                 {
-                    TraceModule.ModuleInfo.Error(statusException, 
+                    TraceModule.Error(statusException, 
                         "For the nodeManager " + nodeManager.GetType().Name + "  the end reconfig notification failed!");
                 }
                 catch (Exception exception)
                 {
-                    TraceModule.ModuleInfo.Error(exception,
+                    TraceModule.Error(exception,
                         "Fatal Error! For the nodeManager " + nodeManager.GetType().Name + "  the end reconfig notification failed!");
                 }
             }
@@ -513,7 +513,7 @@ namespace TorteRen.Framework.Components.ServerManager
 
         private void ReconfigStartEventReceived(object sender, EventArgs args)
         {
-            TraceModule.ModuleInfo.Info("Reconfiguration START detected. Notify all StructureProviders!");
+            TraceModule.Info("Reconfiguration START detected. Notify all StructureProviders!");
             foreach (var nodeManager in nodeManagers.OfType<IStructureProviderManager>())
             {
                 try
@@ -522,12 +522,12 @@ namespace TorteRen.Framework.Components.ServerManager
                 }
                 catch (StatusException statusException)
                 {
-                    TraceModule.ModuleInfo.Error(statusException,
+                    TraceModule.Error(statusException,
                         "For the nodeManager " + nodeManager.GetType().Name + "  the start reconfig notification failed!");
                 }
                 catch (Exception exception)
                 {
-                    TraceModule.ModuleInfo.Error(exception,
+                    TraceModule.Error(exception,
                         "Fatal Error! For the nodeManager " + nodeManager.GetType().Name + "  the start reconfig notification failed!");
                 }
             }
@@ -546,12 +546,12 @@ namespace TorteRen.Framework.Components.ServerManager
                 }
                 catch (StatusException statusException)
                 {
-                    TraceModule.ModuleInfo.Error(statusException,
+                    TraceModule.Error(statusException,
                         "For the nodeManager " + nodeManager.GetType().Name + "  the sync creation of its structure providers failed!");
                 }
                 catch (Exception exception)
                 {
-                    TraceModule.ModuleInfo.Error(exception,
+                    TraceModule.Error(exception,
                         "Fatal Error! For the nodeManager " + nodeManager.GetType().Name + "  the sync creation of its structure providers failed!");
                 }
         }

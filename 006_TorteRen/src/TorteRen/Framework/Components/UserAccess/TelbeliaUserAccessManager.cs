@@ -15,10 +15,8 @@ using TorteRen.Framework.Implementation;
 using TorteRen.Framework.UserAccess;
 using TorteRen.Framework.Components.UserRightsManagement;
 using Microsoft.Extensions.Caching.Memory;
-using Microsoft.Extensions.Internal;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
-using TraceModule = TorteRen.Core.Trace.TraceModule;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 
@@ -38,7 +36,7 @@ namespace TorteRen.Framework.Components.UserAccess
         /// </summary>
         private readonly MemoryCache accessInfoCache;
         private readonly IUserRightsConfigurationManager configurationManager;
-        private readonly ServerManager serverManager;
+        private readonly NormeTra.UaServer.ServerManager serverManager;
 
         // Access lifetime is configured fixed to 20 seconds.
         private readonly MemoryCacheEntryOptions defaultEntryOptions =
@@ -59,7 +57,7 @@ namespace TorteRen.Framework.Components.UserAccess
         /// <param name="clock">The clock.</param>
         /// <exception cref="ArgumentNullException">Thrown if one argument is null</exception>
         public TelbeliaUserAccessManager(IUserRightsConfigurationManager userRightsConfigurationManager,
-            ServerManager serverManager, IClock clock)
+            NormeTra.UaServer.ServerManager serverManager, IClock clock)
         {
             if (clock == null) throw new ArgumentNullException(nameof(clock));
             configurationManager = userRightsConfigurationManager ?? throw new ArgumentNullException(nameof(userRightsConfigurationManager));
@@ -197,7 +195,7 @@ namespace TorteRen.Framework.Components.UserAccess
         public bool HasAccess(RequestContext context, HistoryDataHandle nodeHandle, UserAccessMask accessMasks)
         {
             return nodeHandle.UserData is Node node
-                ? HasAccess(context, node, accessMasks)
+                ? HasAccess(context, node, (PermissionType)accessMasks)
                 : true;
         }
 
@@ -213,7 +211,7 @@ namespace TorteRen.Framework.Components.UserAccess
         public bool HasAccess(RequestContext context, HistoryEventHandle nodeHandle, UserAccessMask accessMasks)
         {
             return nodeHandle.UserData is Node node
-                ? HasAccess(context, node, accessMasks)
+                ? HasAccess(context, node, (PermissionType)accessMasks)
                 : true;
         }
 

@@ -506,27 +506,27 @@ namespace TorteRen.Framework.Components.UserRightsManagement
             {
                 // Failures is a flag set, so several warnings can be logged for one file before
                 // the single info message.
-                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.ValidBefore) != 0)
+                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.Expired) != 0)
                 {
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(string.Format(
                         "The input file '{0}' is already expired! The document is only valid before {1:D}!",
                         fileName, userRightsConfig.ValidBefore));
                 }
 
-                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.ValidFrom) != 0)
+                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.NotYetValid) != 0)
                 {
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(string.Format(
                         "The input file '{0}' is already valid! The document is valid from {1:D}!",
                         fileName, userRightsConfig.ValidFrom));
                 }
 
-                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.MissingSerialNumbers) != 0)
+                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.NoSerialNumbers) != 0)
                 {
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
                         "The input file '" + fileName + "' doesn't define any serial numbers!");
                 }
 
-                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.MissingUserRightsFields) != 0)
+                if ((failedValidation.Failures & UserRightsConfigurationException.Failure.NoDescriptors) != 0)
                 {
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
                         "The input file '" + fileName + "' doesn't define any descriptors!");
@@ -590,7 +590,7 @@ namespace TorteRen.Framework.Components.UserRightsManagement
             {
                 switch (ex.Failures)
                 {
-                    case SecureConfigurationException.Failure.MissingSignature:
+                    case SecureConfigurationException.Failure.NoSignature:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
                             "VerifySignature failed for '" + filePath + "' because no signature was provided!");
                         break;
@@ -598,38 +598,37 @@ namespace TorteRen.Framework.Components.UserRightsManagement
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("VerifySignature failed for '" + filePath +
                                                                            "' because the document has an invalid signature element!");
                         break;
-                    case SecureConfigurationException.Failure.MissingCertificate:
+                    case SecureConfigurationException.Failure.NoCertificatesInSignature:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
                             "VerifySignature failed for '" + filePath +
                             "' because there is no certificate in the signature!");
                         break;
-                    case SecureConfigurationException.Failure.CorruptedCertificate:
+                    case SecureConfigurationException.Failure.CorruptedCertificatesInSignature:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("VerifySignature failed for '" +
                                                                            filePath +
                                                                            "' because there are corrupted certificates in the signature!");
                         break;
-                    case SecureConfigurationException.Failure.InvalidCertificate:
+                    case SecureConfigurationException.Failure.InvalidCertificatesInSignature:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("VerifySignature failed for '" +
                                                                            filePath +
                                                                            "' because there are invalid certificates in the signature!");
                         break;
-                    case SecureConfigurationException.Failure.NotLandaliaSigned:
+                    case SecureConfigurationException.Failure.NoLandaliaSignedCertificate:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
                             "VerifySignature failed for '" + filePath +
                             "' because a certificate is not signed by landalia!"
                         );
                         break;
-                    case SecureConfigurationException.Failure.InvalidSignature:
+                    case SecureConfigurationException.Failure.SignatureInvalid:
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning("VerifySignature failed for '" +
                                                                            filePath +
                                                                            "' because the signature is invalid!");
                         break;
                     // These failures skip the detail log but still reject the file and raise the
                     // message below.
-                    case SecureConfigurationException.Failure.MissingXml:
-                    case SecureConfigurationException.Failure.UnknownXml:
-                    case SecureConfigurationException.Failure.OutOfMemory:
-                    case SecureConfigurationException.Failure.InvalidSignatureMethod:
+                    case SecureConfigurationException.Failure.CorruptedCertificateFile:
+                    case SecureConfigurationException.Failure.NoNameDefined:
+                    case SecureConfigurationException.Failure.CertificateNotFoundInStore:
                         break;
                     default:
                         // A new failure value throws out of VerifySignatureDocument, and from

@@ -29,7 +29,7 @@ namespace TorteRen.Framework.Components.DataSource.Decorator
         {
             this.cache = cache ?? throw new ArgumentNullException(nameof(cache));
             this.decoratee = decoratee ?? throw new ArgumentNullException(nameof(decoratee));
-            this.Log().ProgramFlow($"Decorate {decoratee.GetType().GetFormattedName()} with {GetType().GetFormattedName()}");
+            this.Log().ProgramFlow($"Decorate {TraceHelper.GetFormattedName(decoratee.GetType())} with {TraceHelper.GetFormattedName(GetType())}");
         }
 
         /// <inheritdoc />

@@ -198,18 +198,18 @@ namespace TorteRen.Framework.Components.DataSource.Decorator
             // twice.
             lock (this.sync)
             {
-                this.Log().ProgramFlow($"Decorate {decoratee.GetType().GetFormattedName()} with {GetType().GetFormattedName()}");
+                this.Log().ProgramFlow($"Decorate {TraceHelper.GetFormattedName(decoratee.GetType())} with {TraceHelper.GetFormattedName(GetType())}");
                 var counters = this.counterRepository.RegisterCounter(this.Profile, $"Diagnostic Source for {this.Profile.DisplayName} reader counters.",
-                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.NumberOfOperationsRunning,
+                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AverageNumberOfOperations,
                                                                                                                            "ReadCountRunning",
                                                                                                                            "Count of read operations during the last time period. The value is normalized to the window size in seconds!"),
-                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.NumberOfOperationsTotal,
+                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AggregationNumberOfOperations,
                                                                                                                            "ReadCountTotal",
                                                                                                                            "Total count of read operations since the last reset."),
-                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.DeviationRunning,
+                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AverageDeviations,
                                                                                                                            "ReadDurationRunning",
                                                                                                                            "Sliding statistic of the duration of a read operation in µs."),
-                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.DeviationTotal,
+                                                                      new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AggregationDeviations,
                                                                                                                            "ReadDurationTotal",
                                                                                                                            "Continuous statistics of the duration of a read operation in µs. The value can be reset."));
                 // The result is assumed to follow the order of the declarations; a counter of

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
-using TraceModule;
+using ModuleInfo = TorteRen.Framework.Components.TraceModule.ModuleInfo;
 using TorteRen.Framework.Diagnostic;
 using TorteRen.Framework.DataSource.Variable;
 
@@ -188,15 +188,15 @@ namespace TorteRen.Framework.Components.DataSource.Decorator
                 // the assignments below index into that order.
                 var generatedCounters = counterRepository.RegisterCounter(Profile,
                     $"Diagnostic Source for {Profile.DisplayName} writer counters.",
-                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.NumberOfOperationsRunning,
+                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AverageNumberOfOperations,
                         nameof(WriteCountRunning),
                         "Count of write operations during the last time period. The value is normalized to the window size in seconds!"),
-                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.NumberOfOperationsTotal,
+                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AggregationNumberOfOperations,
                         nameof(WriteCountTotal),
                         "Total count of write operations since the last reset."),
-                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.DeviationRunning, nameof(WriteDurationRunning),
+                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AverageDeviations, nameof(WriteDurationRunning),
                         "Sliding statistic of the duration of a write operation in µs."),
-                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.DeviationTotal, nameof(WriteDurationTotal),
+                    new IDiagnosticsCounterRepository.CounterDeclaration(IDiagnosticsCounterRepository.CounterType.AggregationDeviations, nameof(WriteDurationTotal),
                         "Continuous statistics of the duration of a write operation in µs. The value can be reset."));
 
                 // The as casts leave a counter null if the repository returns a different type,

@@ -16,7 +16,7 @@ using TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration;
 using TorteRen.Framework.SourceProfiles;
 using Landalia.Reactive.Logger;
 using Landalia.Reactive.MergeChanges;
-using TraceModule;
+using ModuleInfo = TorteRen.Framework.Components.TraceModule.ModuleInfo;
 
 namespace TorteRen.Framework.Components.DataSource.JsonDataSet
 {
@@ -182,16 +182,16 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
             string filter, bool includeSubdirectories)
         {
             IsFilterRoot(startAddress, out var rootFilter);
-            // Unlike Get and Query, this stays subscribed for the full change stream. Create
-            // yields nothing, Write is reported as Create, Update only refreshes cached values,
+            // Unlike Get and Query, this stays subscribed for the full change stream. None
+            // yields nothing, Add is reported as Create, Update only refreshes cached values,
             // and a change passes only when all its type bits are in changeTypes.
             return dataSetFactory.GetDataPointObservable(rootFilter, OpcTraceRxLogger<ModuleInfo>.Instance).IgnoreNone()
                 .SelectMany(changeElements => changeElements)
                 .Where(ce => MatchPath(startAddress, ce.Data))
                 .Select<ChangeElement<DataPoint>, IEnumerable<DataSourceChange>>(ce => ce.Change switch
                 {
-                    ChangeType.Create => Array.Empty<DataSourceChange>(),
-                    ChangeType.Write => GetDataPointInfo(ce.Data, 100).Select(info => new DataSourceChange(DataSourceChangeTypes.Create, info)),
+                    ChangeType.None => Array.Empty<DataSourceChange>(),
+                    ChangeType.Add => GetDataPointInfo(ce.Data, 100).Select(info => new DataSourceChange(DataSourceChangeTypes.Created, info)),
                     ChangeType.Update => Update(ce.Data),
                     ChangeType.Delete => GetDeleteInfo(ce.Data),
                     _ => throw new ArgumentOutOfRangeException(),
@@ -321,10 +321,10 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
                         return Array.Empty<DataSourceChange>();
                     }
 
-                    return new[] { new DataSourceChange( DataSourceChangeTypes.Delete, new JsonDataSetVariableInfo(address, Reader, Writer, dataInfo, dataPoint)) };
+                    return new[] { new DataSourceChange( DataSourceChangeTypes.Deleted, new JsonDataSetVariableInfo(address, Reader, Writer, dataInfo, dataPoint)) };
                 }
 
-                return new[] { new DataSourceChange( DataSourceChangeTypes.Delete, GetFolderInfo(GetForwardedFolderAddress(address), null) ) };
+                return new[] { new DataSourceChange( DataSourceChangeTypes.Deleted, GetFolderInfo(GetForwardedFolderAddress(address), null) ) };
             }
 
             // The cached info is dropped on delete. When none was cached, a new one is built so
@@ -333,7 +333,7 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
             {
                 variableInfo = new JsonDataSetVariableInfo(address, Reader, Writer, dataPoint);
             }
-            return new[] { new DataSourceChange(DataSourceChangeTypes.Delete, variableInfo) };
+            return new[] { new DataSourceChange(DataSourceChangeTypes.Deleted, variableInfo) };
         }
 
         private VariableFolderInfo GetFolderInfo(DataAddress folderAddress, string description)
@@ -344,7 +344,7 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
                 throw new ArgumentException($"The address {folderAddress} is not valid for a JSON DataSet!", nameof(folderAddress));
             }
             // The root address always maps to the shared root folder instance.
-            return !folderAddress.IsRoot ? new VariableFolderInfo(folderAddress, Profile, description) : rootFolderInfo;
+            return !folderAddress.IsRoot ? new VariableFolderInfo(folderAddress, SourceProfile, description) : rootFolderInfo;
         }
 
         private IEnumerable<IDataInfo> GetForwardedDataPointInfos(DataPoint dataPoint, int maxDepth, IDataSourceRepository repo, DataAddress dataPointAddress)

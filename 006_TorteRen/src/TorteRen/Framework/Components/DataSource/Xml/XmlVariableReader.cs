@@ -83,7 +83,9 @@ namespace TorteRen.Framework.Components.DataSource.Xml
                             callerState);
                     }
 
-                    var path = this.fileSystem.Path.GetFullPath(relativePath).ToLowerInvariant();
+                    // "xml:///C:/dir/a.xml" names a drive path; "xml:///dir/a.xml" a rooted one where
+                    // paths have no drive. Case is kept for file systems that tell it apart.
+                    var path = this.fileSystem.Path.GetFullPath(this.fileSystem.Path.IsPathRooted(relativePath) ? relativePath : xmlVariableInfo.Address.LocalPath);
 
                     var fileInfo = this.fileSystem.FileInfo.FromFileName(path);
 

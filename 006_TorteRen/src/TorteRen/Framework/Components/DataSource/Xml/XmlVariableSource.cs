@@ -10,6 +10,7 @@ namespace TorteRen.Framework.Components.DataSource.Xml
     using TorteRen.Framework.DataSource.Variable;
     using TorteRen.Framework.SourceProfiles;
     using NormeTra.UaBase;
+    using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
     /// <summary>
     /// The xml variable source.
@@ -71,8 +72,8 @@ namespace TorteRen.Framework.Components.DataSource.Xml
                 address,
                 type ?? throw new ArgumentOutOfRangeException(),
                 xpathExpression,
-                this.Reader,
-                this.Writer);
+                (IVariableReader<XmlVariableSourceProfile>)this.Reader,
+                (IVariableWriter<XmlVariableSourceProfile>)this.Writer);
         }
 
         internal class XmlVariableInfo : VariableDataInfo<XmlVariableSourceProfile>

@@ -12,6 +12,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using Range = NormeTra.UaBase.Range;
 
 namespace TorteRen.Framework.Components.DiagnosticsCounter.ModelImplementation
 {
@@ -103,7 +104,7 @@ namespace TorteRen.Framework.Components.DiagnosticsCounter.ModelImplementation
 
             // Statistics are rebuilt from scratch on every call, so changing range or bin count
             // discards the previous sample.
-            subscribe = source.AsObservable().Statistics(new LinqStatistics.Range<double>(HistogramRange.Low, HistogramRange.High), HistogramBinNumber, Scheduler.Default, clock).Do(data =>
+            subscribe = source.AsObservable().Statistics(new Landalia.Reactive.LinqStatistics.Range<double>(HistogramRange.Low, HistogramRange.High), HistogramBinNumber, Scheduler.Default, clock).Do(data =>
             {
                 lastValue = data;
             })

@@ -11,6 +11,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using NormeTra.UaBase;
+using Range = NormeTra.UaBase.Range;
 
 namespace TorteRen.Framework.Components.DiagnosticsCounter.ModelImplementation
 {
@@ -86,7 +87,7 @@ namespace TorteRen.Framework.Components.DiagnosticsCounter.ModelImplementation
             subscribe = source.AsObservable().StatisticSlidingSample
                 (
                     window,
-                    new LinqStatistics.Range<double>(HistogramRange.Low, HistogramRange.High),
+                    new Landalia.Reactive.LinqStatistics.Range<double>(HistogramRange.Low, HistogramRange.High),
                     HistogramBinNumber,
                     scheduler,
                     clock

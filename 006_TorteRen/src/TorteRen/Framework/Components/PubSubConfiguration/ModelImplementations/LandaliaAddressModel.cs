@@ -5,7 +5,7 @@ using TorteRen.Core.Trace;
 using TorteRen.Framework.Components.ErrorStateManager;
 using TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration;
 using Landalia.UaLandaliaRobotics;
-using TraceModule;
+using LandaliaLog = TorteRen.Framework.Components.TraceModule;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 

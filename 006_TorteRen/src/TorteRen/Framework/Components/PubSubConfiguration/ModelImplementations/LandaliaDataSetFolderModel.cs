@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using UaLandaliaManagement = Landalia.UaLandaliaManagement;
 
 namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
 {
@@ -128,7 +129,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
                 new PublishedDataSet.LandaliaPublishedDataItemsModel
                 (
                         dataSet.Name,
-                        isModelChangeEnabled: false,
+                        isGenericConfig: false,
                         "",
                         saveTimer,
                         nodeManager: this.NodeManager
@@ -186,10 +187,10 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             // A fresh version is shared by the metadata and the model so both agree. The metadata
             // starts without fields, and the generic configuration is carried separately.
             var configVersion = new ConfigurationVersionDataType().SetConfigurationVersion();
-            // This variant enables model changes, unlike the other internal overload and the
-            // method call path.
-            var publishedDataSetModel = new LandaliaPublishedDataItemsModel(name, isModelChangeEnabled: true,
-                inputJsonConfig: "", saveTimer, NodeManager)
+            // This variant builds its content from the generic configuration, unlike the other
+            // internal overload and the method call path.
+            var publishedDataSetModel = new LandaliaPublishedDataItemsModel(name, isGenericConfig: true,
+                configFileName: "", saveTimer, NodeManager)
             {
                 DataSetMetaData = new DataSetMetaDataType()
                 {
@@ -288,8 +289,8 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             // Only accepted variables go into PublishedData and Fields. A request where every
             // variable is unknown still creates an empty data set and returns Good, with all
             // entries in addResults Bad.
-            var publishedDataSetModel = new LandaliaPublishedDataItemsModel(name, isModelChangeEnabled: false,
-                inputJsonConfig: PubSubConfigProvider.PublisherConfigJson, saveTimer, NodeManager)
+            var publishedDataSetModel = new LandaliaPublishedDataItemsModel(name, isGenericConfig: false,
+                configFileName: PubSubConfigProvider.PublisherConfigJson, saveTimer, NodeManager)
             {
                 PublishedData = publishedVariableList.ToArray(),
                 DataSetMetaData = new DataSetMetaDataType()
@@ -448,10 +449,10 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             // DaysToPast, which is 0 when the UserData does not supply a value.
             if (isHistorical == false)
             {
-                // Model changes are enabled only for calls made with the server's default context.
+                // Only calls made with the server's default context take the generic configuration.
                 var eventConfigModel = new PublishedDataSet.LandaliaPublishedEventsItemsModel(
-                    name, isModelChangeEnabled: context.IsDefaultServerContext,
-                    inputJsonConfig: PubSubConfigProvider.PublisherConfigJson, saveTimer)
+                    name, isGenericConfig: context.IsDefaultServerContext,
+                    configFileName: PubSubConfigProvider.PublisherConfigJson, saveTimer)
                 {
                     ConfigurationVersion = configurationVersion,
                     PubSubEventNotifier = eventNotifier,
@@ -471,8 +472,8 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             else
             {
                 var historicalEventConfigModel = new PublishedDataSet.LandaliaPublishedHistoricalEventsModel(
-                    name, isModelChangeEnabled: context.IsDefaultServerContext,
-                    inputJsonConfig: PubSubConfigProvider.PublisherConfigJson, saveTimer)
+                    name, isGenericConfig: context.IsDefaultServerContext,
+                    configFileName: PubSubConfigProvider.PublisherConfigJson, saveTimer)
                 {
                     ConfigurationVersion = configurationVersion,
                     PubSubEventNotifier = eventNotifier,

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Components.ErrorStateManager;
-using TorteRen.Framework.Components.Nodes.DataAccess;
 using TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration.Json;
 using TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration.Json.Converter;
 using Landalia.OpcUaModel;
@@ -14,6 +13,7 @@ using Landalia.SignXmlConfig;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NormeTra.UaBase;
+using KeyValuePair = NormeTra.UaBase.KeyValuePair;
 
 namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration {
   /// <summary>
@@ -72,8 +72,8 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
       }
 
       // The signature is checked on the parsed XML form before the JSON is read. Signing is
-      // required only for files not named LandaliaConnect.pscj; that name is enforced separately
-      // through the connection name below.
+      // required only for the file named LandaliaConnect.pscj; a signature that other files carry
+      // must verify too. The connection name is checked separately below.
       SerializationUtil.VerifySignatureFromDocument(document, !isLandaliaConnect);
 
       // The XML read above consumed the stream, so it is rewound for the JSON parse. A
@@ -151,7 +151,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
       } catch (SecureConfigurationException ex) {
         // A missing signature is logged without raising DevCon_6. Any other recorded failure
         // raises DevCon_6, and every SecureConfigurationException ends the read with null.
-        if (ex.Failures == SecureConfigurationException.Failure.SignatureMissing) {
+        if (ex.Failures == SecureConfigurationException.Failure.NoSignature) {
           LandaliaLogger.Error($"LandaliaConnect.pscj must have a signature ({fileName})");
           return null;
         }
@@ -295,7 +295,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
 
       if (dsConfig.ConnectionParameter.PreferredLanguage != null) {
         var languageParam = new KeyValuePair {
-          Key = EnumMqttClientConfigurationParameters.PreferredLanguages.ToString(),
+          Key = EnumMqttClientConfigurationParameters.PreferredLanguage.ToString(),
           Value = dsConfig.ConnectionParameter.PreferredLanguage
         };
         connectionProperties.Add(languageParam);

@@ -6,6 +6,7 @@ using TorteRen.Core.Trace;
 using OpcFoundation.UaDi;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using ObjectIds = OpcFoundation.UaDi.ObjectIds;
 
 namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration
 {

@@ -14,16 +14,19 @@ using TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration.J
 using TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration.Json.Converter;
 using TorteRen.Framework.Components.UserAccess;
 using TorteRen.Framework.Implementation;
-using Landalia.OpcUa.Models;
 using Landalia.UaLandaliaManagement;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using OpcUaKit.Shared.OpcDataType;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 using IFileSystem = System.IO.Abstractions.IFileSystem;
 using IFileInfo = System.IO.Abstractions.IFileInfo;
 using ObjectTypeIds = NormeTra.UaBase.ObjectTypeIds;
+using ObjectIds = NormeTra.UaBase.ObjectIds;
+using MethodIds = NormeTra.UaBase.MethodIds;
+using VariableIds = NormeTra.UaBase.VariableIds;
+using VariableTypeIds = NormeTra.UaBase.VariableTypeIds;
+using DataTypeIds = NormeTra.UaBase.DataTypeIds;
 
 namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfiguration
 {
@@ -128,7 +131,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
                     var pubSubConfigDataType = JsonConvert.DeserializeObject<PubSubConfigurationDataType>(publisherConfigFile, Settings);
                     if (pubSubConfigDataType != null)
                     {
-                        var pubSubConfigurationDataType = new PubSubConfigDataType(pubSubConfigDataType);
+                        var pubSubConfigurationDataType = new PubSubConfigDataType(pubSubConfigDataType, null);
                         return new PubSubConfigurationFile(configFile.FullName, pubSubConfigurationDataType);
                     }
                     // A null result means the file deserialized to nothing, for example an empty
@@ -1096,11 +1099,11 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
         private void PersistPubSubConfiguration()
         {
 
-            // The file name is joined under the common OPC UA folder with a backslash-separated
-            // relative path, so the target is "<folder>\Common\OpcUa\PublisherConfiguration.json".
+            // Saved where PubSubConfigProvider reads it at start-up:
+            // "<DiagnosticLogVendorFiles>/Common/OpcUa/PublisherConfiguration.json".
             var filePath = FileSystem.Path.Combine(
-                environment.GetFolderPath(KnownFolder.ProgramFilesCommonOpcUa),
-                "Common\\OpcUa\\PublisherConfiguration.json");
+                environment.GetDirectoryInfo(KnownFolder.DiagnosticLogVendorFiles, Environment.SpecialFolderOption.Create, "Common", "OpcUa").FullName,
+                "PublisherConfiguration.json");
 
             var referenceDescriptions =
                 nodeManager.Server.InternalClient.Browse(nodeManager.Server.DefaultRequestContext, null,

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Abstractions;
+using System.Threading;
+using Landalia.AccessConfigXml;
+using NormeTra.UaBase;
+using TorteRen.Core.Configuration;
+using TorteRen.Core.Configuration.PathMapping;
+using TorteRen.Framework.Components.UserAccess;
+using TorteRen.Framework.Components.UserRightsManagement;
+using TorteRen.Framework.Implementation;
+using TorteRen.Framework.UserAccess;
+using Xunit;
+
+namespace TorteRen.Framework.Components.Tests
+{
+    public class UserRightsTests
+    {
+        private const string UnsignedAccessConfiguration = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<opcUaAccess xmlns=""http://www.landalia.com"" validBefore=""2999-12-31"">
+  <descriptors>
+    <node browsePath=""Objects/Server/#""><permissions><add permission=""r"" userGroup=""Operator"" minSampleRate=""100"" /></permissions></node>
+  </descriptors>
+  <permittedTo><serialNumber>*</serialNumber></permittedTo>
+</opcUaAccess>";
+
+        [Fact]
+        public void AnAccessConfigurationWithoutLandaliaSignature_IsReportedAndNotApplied()
+        {
+            string root = TelbeliaTestServer.NewRoot();
+            try
+            {
+                FileSystem fileSystem = new FileSystem();
+                TelbeliaEnvironment environment = new TelbeliaEnvironment(fileSystem, TelbeliaTestServer.Configuration(root));
+                string folder = environment.GetFolderPath(KnownFolder.UserConfigurationAccessConfigurationFolder, Environment.SpecialFolderOption.Create);
+                File.WriteAllText(Path.Combine(folder, "Operator.xml"), UnsignedAccessConfiguration);
+                RecordingErrorStateListener listener = new RecordingErrorStateListener();
+                TelbeliaUserRightsConfigurationManager manager = new TelbeliaUserRightsConfigurationManager(fileSystem, listener, environment);
+
+                manager.Startup();
+                try
+                {
+                    Assert.True(SpinWait.SpinUntil(() => { lock (listener.Messages) return listener.Messages.Contains("LicInvalid_9"); }, TimeSpan.FromSeconds(20)));
+                    Assert.Empty(manager.UserRightsList);
+                    Assert.Equal(0, manager.AccessConfigsVersion);
+                }
+                finally
+                {
+                    manager.Shutdown();
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void TheRulesOfALoadedFile_AreAppliedToTheNodesTheirBrowsePathMatches()
+        {
+            using (TelbeliaTestServer server = TelbeliaTestServer.Start(TelbeliaTestServer.NewRoot(), new RecordingErrorStateListener()))
+            {
+                IUserRightsConfigurationManager rights = server.Container.GetInstance<IUserRightsConfigurationManager>();
+                UserRightsFile file = new UserRightsFile(new UserRightsConfiguration());
+                file.BrowsePathPermissions.Add("Objects\\/Server\\/PublishSubscribe$", new[] { new Permission { GrantedPermission = "r", Group = "Operator", MinSamplingRate = 250 } });
+                ((TelbeliaUserRightsConfigurationManager)rights).UserRightsList["Operator.xml"] = file;
+
+                Node publishSubscribe = server.Server.FindNode<Node>(ObjectIds.PublishSubscribe);
+                ITelbeliaNodeAccessInfo access = server.Server.UserAccessManager.UpdatePermissions(publishSubscribe, true);
+
+                Assert.Same(access, publishSubscribe.Permissions);
+                IList<uint> operatorScope = new List<uint> { 4 };
+                Assert.True(access.HasAccess(PermissionType.Read, operatorScope));
+                Assert.False(access.HasAccess(PermissionType.Write, operatorScope));
+                Assert.False(access.HasAccess(PermissionType.Read, new List<uint> { 5 }));
+                Assert.Equal(250, access.BestAllowedSampleRate(operatorScope, 100));
+            }
+        }
+    }
+}
