@@ -20,6 +20,7 @@ using TorteRen.Profinet.Configuration;
 using TorteRen.Profinet.DataSource;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
 namespace TorteRen.Profinet
 {
@@ -217,7 +218,7 @@ namespace TorteRen.Profinet
 
             // The shared Devices folder is created only when at least one controller exists,
             // because only devices of other instance types are placed under it.
-            if (this.variableSource.PnMainInfos.Exists(x => x.InstanceType == Configuration.InstanceType.Controller))
+            if (this.variableSource.PnMainInfos.Exists(x => x.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Controller))
             {
                 devicesFolderNode = this.NodeManager.FindNodeByBrowsePath<ObjectNode>(this.profinetObjectNode.NodeId, new[] { "Devices" }) ??
                                     this.NodeManager.CreateObject(this.profinetObjectNode.NodeId, "Devices", ObjectTypeIds.FolderType, ReferenceTypeIds.HasComponent);
@@ -227,7 +228,7 @@ namespace TorteRen.Profinet
             {
                 ObjectNode devicesNode;
 
-                if (pnMainInfo.InstanceType == Configuration.InstanceType.Controller)
+                if (pnMainInfo.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Controller)
                 {
                     // A controller node is reused when one with the same station name already
                     // exists, so two entries for one station share a node.
@@ -239,7 +240,7 @@ namespace TorteRen.Profinet
                     // Device instances hang directly below the PROFINET folder; every other
                     // non-controller type goes into the Devices folder, which is null when no
                     // controller is configured.
-                    NodeId parentNodeId = pnMainInfo.InstanceType == Configuration.InstanceType.Device
+                    NodeId parentNodeId = pnMainInfo.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Device
                         ? this.profinetObjectNode.NodeId
                         : devicesFolderNode?.NodeId;
 
@@ -271,7 +272,7 @@ namespace TorteRen.Profinet
                 // The interface is always named "1", so each station shows exactly one interface.
                 ObjectNode dataInterface = this.NodeManager.CreateObject(deviceInterfacesNode.NodeId,
                     "1",
-                    UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType,
+                    Landalia.UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType,
                     UaPn.ReferenceTypeIds.HasPnInterface.ToNodeId(((IStructureProviderManager)this.NodeManager).Server.NamespaceUris));
 
                 this.NodeManager.CreateObject(dataInterface.NodeId, "Ports", UaPn.ObjectTypeIds.PnPortContainerType, ReferenceTypeIds.HasComponent);
@@ -291,7 +292,7 @@ namespace TorteRen.Profinet
                 this.CreateIMData(pnMainInfo, deviceIoFolder);
 
                 //Subscribe to State-Change of Device
-                if ((pnMainInfo.DeviceRole & UaPn.PnDeviceRole.Device) != 0)
+                if ((pnMainInfo.DeviceRole & LANDALIA.Fieldbus.Core.Base.DeviceRole.Device) != 0)
                 {
                     // With station "io1" the address becomes the profile URI followed by
                     // "/io1#State".
@@ -328,7 +329,7 @@ namespace TorteRen.Profinet
                 // Only controllers and devices get the serial number from the cabinet XML and the
                 // software revision from the server; every other property, and every property of
                 // other instance types, is read from the variable source.
-                if (pnMainInfo.InstanceType == Configuration.InstanceType.Controller || pnMainInfo.InstanceType == Configuration.InstanceType.Device)
+                if (pnMainInfo.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Controller || pnMainInfo.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Device)
                 {
                     switch (propertyName)
                     {
@@ -338,7 +339,7 @@ namespace TorteRen.Profinet
                                 .CreateAddress(ecatXml.FullName, "SerialNumber", "xp=string(EcatInstanceInfo/CabinetInfo[1]/@SerialNumber)"));
                             if (serialNumberBind != null)
                             {
-                                this.BindVariable(pnIdentificationType, serialNumberBind);
+                                this.BindVariable(pnIdentificationType, serialNumberBind, true);
                             }
                             else
                             {
@@ -349,7 +350,7 @@ namespace TorteRen.Profinet
                             // properties is bound exactly once.
                             continue;
                         case "SoftwareRevision":
-                            this.BindVariable(pnIdentificationType, this.DataSourceRepository.CreateBinding(this.GetProfinetVersion, propertyName));
+                            this.BindVariable(pnIdentificationType, this.DataSourceRepository.CreateBinding(this.GetProfinetVersion, propertyName), true);
                             continue;
                     }
                 }
@@ -360,7 +361,7 @@ namespace TorteRen.Profinet
                 // The property type of PnIdentification fixes the data type requested from the
                 // source.
                 IDataInfo dataInfo = this.variableSource.Get(dataAddress, pnIdentification.GetType().GetProperty(propertyName)?.PropertyType);
-                this.BindVariable(pnIdentificationType, ((IVariableInfo)dataInfo).CreateBinding().SetBrowseName(propertyName));
+                this.BindVariable(pnIdentificationType, ((IVariableInfo)dataInfo).CreateBinding().SetBrowseName(propertyName), true);
             }
         }
 
@@ -380,10 +381,10 @@ namespace TorteRen.Profinet
             // Any instance type other than Controller is shown with the IO_DEVICE flag.
             var deviceRoleValue = new UaPn.PnOptionSetDeviceRole
             {
-                Flags = pnMainInfo.InstanceType == Configuration.InstanceType.Controller ? UaPn.PnOptionSetDeviceRoleFlags.IO_CONTROLLER : UaPn.PnOptionSetDeviceRoleFlags.IO_DEVICE
+                Flags = pnMainInfo.InstanceType == TorteRen.Profinet.Configuration.InstanceType.Controller ? UaPn.PnOptionSetDeviceRoleFlags.IO_CONTROLLER : UaPn.PnOptionSetDeviceRoleFlags.IO_DEVICE
             };
             this.BindVariable(pnInterfaceNode,
-                new InlineBinding<UaPn.PnOptionSetDeviceRole>(() => deviceRoleValue, "DeviceRole", new UaPn.PnOptionSetDeviceRole(), this.Clock));
+                new InlineBinding<UaPn.PnOptionSetDeviceRole>(() => deviceRoleValue, "DeviceRole", new UaPn.PnOptionSetDeviceRole(), this.Clock), true);
             this.BindVariable(pnInterfaceNode, "DeviceId", pnMainInfo.DeviceId, true);
 
             ObjectNode parameterSetNode = this.GetParameterSetNode(pnInterfaceNode.NodeId);
@@ -408,7 +409,7 @@ namespace TorteRen.Profinet
                     BrowseDirection = BrowseDirection.Forward,
                     IncludeSubtypes = true,
                     NodeClassMask = 1,
-                    NodeId = UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC_Software.ToNodeId(((IStructureProviderManager)this.NodeManager).Server.NamespaceUris),
+                    NodeId = Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC_Software.ToNodeId(((IStructureProviderManager)this.NodeManager).Server.NamespaceUris),
                     ReferenceTypeId = ReferenceTypeIds.HasComponent,
                     ResultMask = (uint)((int)BrowseResultMask.NodeClass | (int)BrowseResultMask.BrowseName | (int)BrowseResultMask.DisplayName | (int)BrowseResultMask.TypeDefinition | (int)BrowseResultMask.ReferenceTypeId | (int)BrowseResultMask.IsForward)
                 });

@@ -25,16 +25,16 @@ namespace TorteRen.Profinet
         /// </summary>
         public ProfinetVariableSourceProfile() : base(new System.Uri("Profinet://"), "Profinet")
         {
-            this.Application = AppDependency.Cabinet;
-            this.OperatingSystem = OsDependency.VxWorks;
+            this.Application = AppDependency.None;
+            this.OperatingSystem = OsDependency.None;
             // Sampling below 10 ms is not offered for this source.
             this.MinimumSamplingInterval = System.TimeSpan.FromMilliseconds(10);
             // The capability flags are combined bitwise, so the source reports all four abilities
             // at once.
-            this.Capabilities = SourceCapabilities.CreateVariable |
-                                SourceCapabilities.ReadVariable |
-                                SourceCapabilities.WriteVariable |
-                                SourceCapabilities.SubscribeVariableChanged;
+            this.Capabilities = SourceCapabilities.Create |
+                                SourceCapabilities.Read |
+                                SourceCapabilities.Write |
+                                SourceCapabilities.DataChangeNotify;
         }
     }
 }

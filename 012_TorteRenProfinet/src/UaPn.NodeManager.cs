@@ -79,7 +79,7 @@ namespace TorteRen.Profinet
         {
             try
             {
-                IFileInfo pnConfigurationFileInfo = this.environment.GetFileInfo(KnownFolder.DC_COMMON, "Common\\Modules_PNIODriver.xml");
+                IFileInfo pnConfigurationFileInfo = this.environment.GetFileInfo(KnownFolder.DC_COMMON, "Common/Modules_PNIODriver.xml");
                 // When the file or attribute can't be read, isActive is left false, so PROFINET is
                 // treated as inactive.
                 this.environment.TryReadBooleanFromXmlConfig(pnConfigurationFileInfo, "string(/ModuleList/Module/@isActive)", out bool isActive);

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using TorteRen.Core.Configuration;
 using TorteRen.Core.Trace;
 using TorteRen.Profinet.Configuration;
-using TorteRen.Profinet.TraceModule;
+using static TorteRen.Profinet.TraceModule;
 using TorteRen.Profinet.UaPn;
 using LANDALIA.Profinet.Network.DceRpc;
 using LANDALIA.Profinet.Network.DceRpc.Pnio;
@@ -103,20 +103,20 @@ namespace TorteRen.Profinet.DataSource
                 if (tryGetValueOk)
                 {
                     // Stale by more than 2 minutes: ping with a 1 s timeout. Docking devices
-                    // report ATTACHED/DETACHED instead of ONLINE/OFFLINE.
+                    // report ONLINE_DOCKING/OFFLINE_DOCKING instead of ONLINE/OFFLINE.
                     if (DateTime.Now - cacheElement.LastRefresh > TimeSpan.FromMinutes(2))
                     {
                         if (GetDeviceState(pnMainInfo.Ip.ToString(), 1000) == PnEnumDeviceState.ONLINE)
                         {
                             var oldState = cacheElement.State;
-                            cacheElement.State = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.ATTACHED : PnEnumDeviceState.ONLINE;
+                            cacheElement.State = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.ONLINE_DOCKING : PnEnumDeviceState.ONLINE;
                             // A state change forces the full re-read below even if the hour has
                             // not passed.
                             cacheElement.StateChangeOnline = !(oldState == cacheElement.State);
                         }
                         else
                         {
-                            cacheElement.State = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.DETACHED : PnEnumDeviceState.OFFLINE;
+                            cacheElement.State = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.OFFLINE_DOCKING : PnEnumDeviceState.OFFLINE;
                             cacheElement.StateChangeOnline = false;
                             // An offline device is stamped as refreshed, so the next ping waits
                             // another 2 minutes and the element is returned as is.
@@ -208,7 +208,7 @@ namespace TorteRen.Profinet.DataSource
         /// </summary>
         private LocalIM123Data GetIm123LocalData()
         {
-            var folder = env.GetFolderPath(PathMapping.KnownFolder.Configuration);
+            var folder = env.GetFolderPath(TorteRen.Core.Configuration.PathMapping.KnownFolder.Configuration);
             var fullPath = fileSystem.Path.Combine(folder, "common", "PNIOIMData.txt");
 
             if (!fileSystem.File.Exists(fullPath))
@@ -238,7 +238,7 @@ namespace TorteRen.Profinet.DataSource
             if (GetDeviceState(pnMainInfo.Ip.ToString(), 1000) == PnEnumDeviceState.OFFLINE)
             {
                 LandaliaLoggerTemplate<ModuleInfo>.Warning($"Device {pnMainInfo.NameOfStation} with {pnMainInfo.Ip} is offline");
-                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.DETACHED : PnEnumDeviceState.OFFLINE;
+                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.OFFLINE_DOCKING : PnEnumDeviceState.OFFLINE;
                 return identification;
             }
 
@@ -293,11 +293,11 @@ namespace TorteRen.Profinet.DataSource
             if (im0 == null && im1 == null && im2 == null && im4 == null)
             {
                 LandaliaLoggerTemplate<ModuleInfo>.Warning($"No I&M Data for Device {pnMainInfo.NameOfStation} with {pnMainInfo.Ip} received");
-                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.DETACHED : PnEnumDeviceState.OFFLINE;
+                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.OFFLINE_DOCKING : PnEnumDeviceState.OFFLINE;
             }
             else
             {
-                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.ATTACHED : PnEnumDeviceState.ONLINE;
+                state = pnMainInfo.IsDockingDevice ? PnEnumDeviceState.ONLINE_DOCKING : PnEnumDeviceState.ONLINE;
             }
 
             return identification;

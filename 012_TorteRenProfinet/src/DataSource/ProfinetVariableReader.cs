@@ -6,7 +6,7 @@ using JetBrains.Annotations;
 using TorteRen.Core.Time;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Profinet.TraceModule;
+using static TorteRen.Profinet.TraceModule;
 using TorteRen.Profinet.UaPn;
 using System.Threading;
 using System.Threading.Tasks;

@@ -20,7 +20,7 @@ using System.Linq;
 using System.Net;
 using System.Xml.Serialization;
 
-using LandaliaLogger = TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using LandaliaLogger = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Profinet.TraceModule.ModuleInfo>;
 using PnioDriver = TorteRen.Profinet.Configuration.PnioDriver;
 
 namespace TorteRen.Profinet.DataSource
@@ -72,7 +72,12 @@ namespace TorteRen.Profinet.DataSource
         /// </summary>
         public override IDataInfo Get(DataAddress address) { return this.Get(address, typeof(string));}
 
-        public IDataInfo Get(DataAddress address, Type type) { return new ProfinetVariableInfo(address, this.Reader, this.Writer, AccessLevels.CurrentRead, type); }
+        public IDataInfo Get(DataAddress address, Type type) { return new ProfinetVariableInfo(address, (IVariableReader<ProfinetVariableSourceProfile>)this.Reader, (IVariableWriter<ProfinetVariableSourceProfile>)this.Writer, AccessLevels.CurrentRead, type); }
+
+        /// <summary>
+        /// The stations are not browsable, so a query yields nothing.
+        /// </summary>
+        public override IEnumerable<IDataInfo> Query(DataAddress startAddress, int maxDepth) { return Array.Empty<IDataInfo>(); }
 
         /// <summary>
         /// Guid(byte[]) needs exactly 16 bytes, so d1, d2 and d3 must add up to 8 bytes ahead of

@@ -283,4 +283,44 @@ namespace TorteRen.Profinet.Configuration.PnioDriver
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool DeleteARPCacheSpecified;
     }
+
+    /// <summary>
+    /// The PNIODriver.xml root: the PROFINET station data, the controller instance with its devices
+    /// and the device instance.
+    /// </summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
+    public class Driver
+    {
+        /// <remarks/>
+        public PROFINET PROFINET;
+
+        /// <remarks/>
+        public ControllerInstance ControllerInstance;
+
+        /// <remarks/>
+        public DeviceInstance DeviceInstance;
+    }
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class ControllerInstance
+    {
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("Device")]
+        public Device[] Device;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Name;
+    }
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class Swap
+    {
+    }
 }
