@@ -1,7 +1,4 @@
 using JetBrains.Annotations;
-using TorteRen.Core.BackgroundWorker;
-using TorteRen.Core.CrossApi;
-using TorteRen.Core.Services;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework;
@@ -9,7 +6,6 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
-using TorteRen.Framework.Helper;
 using TorteRen.Framework.Implementation;
 using TorteRen.ProConOS.Configuration;
 using TorteRen.ProConOS.DataSource;

@@ -9,16 +9,13 @@ namespace TorteRen.ProConOS
 
         public ProConOSVariableSourceProfile() : base(new Uri("ProConOS://"), "ProConOS")
         {
-            Application = AppDependency.Native;
-            OperatingSystem = OsDependency.Independent;
+            Application = AppDependency.None;
+            OperatingSystem = OsDependency.None;
             // 10 ms is the lowest sampling interval this source advertises.
             MinimumSamplingInterval = TimeSpan.FromMilliseconds(10);
-            Capabilities = SourceCapabilities.ReadLive |
-                           SourceCapabilities.WriteLive |
-                           SourceCapabilities.VariableDataInfo_Persistent |
-                           SourceCapabilities.VariableDataInfo_Custom |
-                           SourceCapabilities.VariableMetadata_Basic |
-                           SourceCapabilities.VariableMetadata_CoreOPC;
+            Capabilities = SourceCapabilities.Read |
+                           SourceCapabilities.Write |
+                           SourceCapabilities.CreateTypeInfo;
         }
     }
 }

@@ -97,9 +97,9 @@ namespace TorteRen.ProConOS.Channel
         {
             ProtocolFrame protocol = new ProtocolFrame(RequestHeader.Logout, GetNextBid());
             CallService(protocol);
-            if (!IsOk(protocol.ConfirmHeader, nameof(Login)))
+            if (!IsOk(protocol.ConfirmHeader, nameof(Logout)))
             {
-                HandleException(new InvalidDataException("Cannot logout to ProConOS!"), nameof(Login));
+                HandleException(new InvalidDataException("Cannot logout to ProConOS!"), nameof(Logout));
             }
             else
             {
@@ -293,7 +293,7 @@ namespace TorteRen.ProConOS.Channel
             IList<VarStatusList> results = new List<VarStatusList>((int) protocol.ReceivedListHead.NumberOfElements);
             if (response.Length != 0)
             {
-                ByteSerializer.DeserializeArray(response, results, destIndex: 0, sourceIndex: 0);
+                ByteSerializer.DeserializeArray(response, results, destIndex: 0, sourceIndex: ByteSerializer.SizeOf<ListHead>());
             }
 
             return results;

@@ -5,7 +5,7 @@ using System.Xml;
 using TorteRen.Core.Trace;
 using TorteRen.Framework;
 using TorteRen.Framework.Implementation;
-using TraceModule;
+using ModuleInfo = TorteRen.ProConOS.TraceModule.ModuleInfo;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Extensions.Configuration;
 using TorteRen.Core.Time;
 using TorteRen.ProConOS.Channel;
 using TorteRen.ProConOS.Configuration;
@@ -43,14 +44,16 @@ namespace TorteRen.ProConOS.DataSource
         ///     Creates a new instance of <see cref="ProConOSValueCache"/>.
         /// </summary>
         /// <param name="clock">Defines system time.</param>
-        public ProConOSValueCache(IClock clock)
+        /// <param name="configuration">The "proConOS" section names the PLC's "ip" and "port".</param>
+        public ProConOSValueCache(IClock clock, IConfigurationRoot configuration)
         {
             // The clock is only read by Refresh, which compares its UtcNow against each element's
             // LastRefresh.
             this.clock = clock;
-            // Every cache talks to this one fixed endpoint, and the channel is created here
-            // without connecting; Connect must be called before the first list is defined.
-            Channel = new Channel.Channel("192.168.0.2", 20547);
+            // Without a configured endpoint the cache talks to the PLC at 192.168.0.2:20547. The
+            // channel is created here without connecting; Connect must be called before the first
+            // list is defined.
+            Channel = new Channel.Channel(configuration["proConOS:ip"] ?? "192.168.0.2", int.Parse(configuration["proConOS:port"] ?? "20547"));
         }
 
         /// <summary>

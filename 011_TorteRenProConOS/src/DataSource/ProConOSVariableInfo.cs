@@ -5,6 +5,7 @@ using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.ProConOS.DataSource
 {

@@ -12,21 +12,20 @@ using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Core.String;
 using TorteRen.Core.Trace;
 using TorteRen.Framework;
-using TorteRen.Framework.Actions.Browse;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.ProConOS.Binding;
 using TorteRen.ProConOS.Channel;
 using TorteRen.ProConOS.Configuration;
 using Landalia.Reactive;
 using Landalia.Reactive.FileSystem;
 using System.IO.Abstractions;
-using TraceModule;
+using ModuleInfo = TorteRen.ProConOS.TraceModule.ModuleInfo;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.ProConOS.DataSource
 {
@@ -94,7 +93,7 @@ namespace TorteRen.ProConOS.DataSource
             // folder is created if missing.
             var fileChanged = ObservableFileSystemWatcher.ObserveFileChanges(env.GetFolderPath("$(ProConOsDirectory)",
                     Environment.SpecialFolderOption.Create), BootFileFilter,
-                                                                              TimeSpan.FromMilliseconds(500), scheduler: DefaultScheduler.Instance)
+                                                                              TimeSpan.FromMilliseconds(500), false, 4, scheduler: DefaultScheduler.Instance)
                                                          .Where(c => !c.IsDirectory && (c.ChangeType.HasFlag(WatcherChangeTypes.Created) || c.ChangeType.HasFlag(WatcherChangeTypes.Changed)))
                                                          .Select(x => Unit.Default);
 
@@ -206,7 +205,7 @@ namespace TorteRen.ProConOS.DataSource
 
                     if (TypeRepository.GenericTypes.ContainsKey(dataType))
                     {
-                        var infoStructure = new ProConOSVariableInfo(address, address.Fragment, dimensions.ToArray(), Reader, Writer, accessLevel);
+                        var infoStructure = new ProConOSVariableInfo(address, address.Fragment, dimensions.ToArray(), (IVariableReader<ProConOSVariableSourceProfile>)Reader, (IVariableWriter<ProConOSVariableSourceProfile>)Writer, accessLevel);
                         infoStructure.SetGenericDataType(TypeRepository.GenericTypes[dataType]);
                         proConOsVariableInfos.Add(infoStructure);
                         return infoStructure;
@@ -366,7 +365,7 @@ namespace TorteRen.ProConOS.DataSource
         {
             return new ProConOSVariableInfo(address, varName, systemType,
                                             indices ?? Array.Empty<uint>(),
-                                            startIndex, Reader, Writer, accessLevel);
+                                            startIndex, (IVariableReader<ProConOSVariableSourceProfile>)Reader, (IVariableWriter<ProConOSVariableSourceProfile>)Writer, accessLevel);
         }
 
         #endregion

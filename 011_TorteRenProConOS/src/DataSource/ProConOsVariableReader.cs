@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Time;
 using TorteRen.Framework.DataInfo;
-using TorteRen.Framework.DataInfo.AddressExtensions;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource.Variable;
 using TorteRen.ProConOS.Serializer;
