@@ -12,6 +12,10 @@ using TorteRen.Framework.DataSource.Event;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 using Landalia.UaLandaliaRobotics;
+using AccessLevels = NormeTra.UaBase.AccessLevels;
+using DataTypeIds = NormeTra.UaBase.DataTypeIds;
+using ObjectTypeIds = NormeTra.UaBase.ObjectTypeIds;
+using VariableTypeIds = NormeTra.UaBase.VariableTypeIds;
 
 namespace TorteRen.Framework.Components.Windows
 {

@@ -11,7 +11,7 @@ namespace TorteRen.Framework.Components.Windows
             : base(new Uri("event://"), "WindowsEvent")
         {
             Application = AppDependency.None;
-            OperatingSystem = OsDependency.Windows;
+            OperatingSystem = WindowsHost.OperatingSystem;
         }
     }
 }

@@ -11,8 +11,8 @@ namespace TorteRen.Framework.Components.Windows
             : base(new Uri("process://"), "Process")
         {
             Application = AppDependency.None;
-            OperatingSystem = OsDependency.Windows;
-            Capabilities = SourceCapabilities.Watch;
+            OperatingSystem = WindowsHost.OperatingSystem;
+            Capabilities = SourceCapabilities.Read;
             MinimumSamplingInterval = TimeSpan.FromSeconds(1);
         }
     }

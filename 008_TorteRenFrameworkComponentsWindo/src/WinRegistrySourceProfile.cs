@@ -11,8 +11,8 @@ namespace TorteRen.Framework.Components.Windows
 			: base(new Uri("reg://"), "Registry")
 		{
 			Application = AppDependency.None;
-			OperatingSystem = OsDependency.Windows;
-			Capabilities = SourceCapabilities.Write|SourceCapabilities.Watch;
+			OperatingSystem = WindowsHost.OperatingSystem;
+			Capabilities = SourceCapabilities.Write|SourceCapabilities.Read;
 			MinimumSamplingInterval = TimeSpan.FromSeconds(1);
 		}        
 	}

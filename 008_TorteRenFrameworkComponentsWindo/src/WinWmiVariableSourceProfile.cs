@@ -11,8 +11,8 @@ namespace TorteRen.Framework.Components.Windows
             : base(new Uri("wmi://"), "WindowsManagementInformation")
         {
             Application = AppDependency.None;
-            OperatingSystem = OsDependency.Windows;
-            Capabilities = SourceProfile.SourceCapabilities.Write | SourceProfile.SourceCapabilities.Watch;
+            OperatingSystem = WindowsHost.OperatingSystem;
+            Capabilities = SourceProfile.SourceCapabilities.Write | SourceProfile.SourceCapabilities.Read;
         }
     }
 }

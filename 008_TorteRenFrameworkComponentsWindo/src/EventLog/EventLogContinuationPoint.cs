@@ -33,14 +33,10 @@ namespace TorteRen.Framework.Components.Windows.EventLog
             PathType = pathType;
             Query = query;
             ReverseDirection = reverseDirection;
-            // This must run after LogPath, PathType and ReverseDirection are set, because the
-            // start bookmark is read using them. It opens the log, so a missing log path throws
-            // here, in the constructor.
-            Bookmark = GetStartBookmark();
         }
 
         /// <summary>
-        ///     Gets or sets the bookmark of the node the enumeration started at or should be continued at.
+        ///     Gets or sets the bookmark of the last event returned; the enumeration continues after it (null: from the start).
         /// </summary>
         public EventBookmark Bookmark { get; set; }
 
@@ -143,26 +139,8 @@ namespace TorteRen.Framework.Components.Windows.EventLog
             query.TolerateQueryErrors = tolerateQueryErrors;
 
             // Without a bookmark the reader starts at the first event in query order. With one, it
-            // continues from the bookmarked event.
+            // continues after the bookmarked event.
             return Bookmark == null ? new EventLogReader(query) : new EventLogReader(query, Bookmark);
-        }
-
-        /// <summary>
-        /// Gets the bookmark of the first event based on the provided <see cref="EventLogContinuationPoint"/>.
-        /// </summary>
-        /// <returns>Bookmark of first event or null if no matching event was found.</returns>
-        private EventBookmark GetStartBookmark()
-        {
-            // The bookmark comes from the unfiltered log, not from Query. It points at the first
-            // event in the read direction, or is null when the log is empty.
-            var query = new EventLogQuery(LogPath, PathType);
-            query.ReverseDirection = ReverseDirection;
-            using (var reader = new EventLogReader(query))
-            {
-                // The reader is disposed here, but the bookmark stays usable later with a new
-                // reader.
-                return reader.ReadEvent()?.Bookmark;
-            }
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using TorteRen.Framework.Diagnostics;
 
 namespace TorteRen.Framework.Components.Windows.EventLog
 {

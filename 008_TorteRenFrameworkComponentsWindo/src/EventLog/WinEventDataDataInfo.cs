@@ -20,7 +20,7 @@ using TorteRen.Framework.DataSource.Event;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
 using RoboticsObjectTypeIds = Landalia.UaLandaliaRobotics.ObjectTypeIds;
-using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.Components.Windows.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.Components.Windows.EventLog
 {
@@ -202,7 +202,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                     record.Properties.Where(property => property.Value is string).ToList();
 
                 return strProperties.Count > 0
-                    ? new LocalizedText(strProperties.Aggregate("", (s, property) => s + property)
+                    ? new LocalizedText(strProperties.Aggregate("", (s, property) => s + property.Value)
                         .ToString())
                     : new LocalizedText("<No Message defined>");
             }
@@ -222,7 +222,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                 // Unlike the LocalizedText overload, this returns null when there is no text, so
                 // callers must check for null or empty.
                 return strProperties?.Count > 0
-                    ? strProperties.Aggregate("", (s, property) => s + property).ToString()
+                    ? strProperties.Aggregate("", (s, property) => s + property.Value).ToString()
                     : null;
             }
         }
@@ -234,17 +234,17 @@ namespace TorteRen.Framework.Components.Windows.EventLog
             {
                 case 0:
                 case 4:
-                    return NotificationInfoEventArgs.NotificationSeverity.Information;
+                    return NotificationInfoEventArgs.NotificationSeverity.Low;
                 case 1:
-                    return NotificationInfoEventArgs.NotificationSeverity.Emergency;
+                    return NotificationInfoEventArgs.NotificationSeverity.Max;
                 case 2:
-                    return NotificationInfoEventArgs.NotificationSeverity.Error;
+                    return NotificationInfoEventArgs.NotificationSeverity.MediumHigh;
                 case 3:
-                    return NotificationInfoEventArgs.NotificationSeverity.Fatal;
+                    return NotificationInfoEventArgs.NotificationSeverity.High;
                 case 5:
-                    return NotificationInfoEventArgs.NotificationSeverity.Statistic;
+                    return NotificationInfoEventArgs.NotificationSeverity.Min;
                 default:
-                    return NotificationInfoEventArgs.NotificationSeverity.Warning;
+                    return NotificationInfoEventArgs.NotificationSeverity.Medium;
             }
         }
 
@@ -479,13 +479,16 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                                 record => record != null,
                                 record => reader.ReadEvent(),
                                 record => record as EventLogRecord)
-                            .Do(record => continuationPoint.Bookmark = record.Bookmark)
-                            .Select(CreateOpcEvent)
-                            .Where(genericEvent =>
-                                FilterManager.Evaluate(context, continuationPoint.Filter.WhereClause, genericEvent))
-                            .TakeWhile((record, count) =>
+                            .Select(record => (record, genericEvent: CreateOpcEvent(record)))
+                            .Where(read =>
+                                FilterManager.Evaluate(context, continuationPoint.Filter.WhereClause, read.genericEvent))
+                            .TakeWhile((read, count) =>
                                 count < continuationPoint.NumValuesPerNode ||
-                                continuationPoint.NumValuesPerNode == 0))
+                                continuationPoint.NumValuesPerNode == 0)
+                            // Only events that are returned move the bookmark, so the next page
+                            // continues right after the last one returned.
+                            .Do(read => continuationPoint.Bookmark = read.record.Bookmark)
+                            .Select(read => read.genericEvent))
                     .ToEnumerable()
                     .ToList();
             }

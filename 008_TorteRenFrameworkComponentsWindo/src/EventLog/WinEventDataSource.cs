@@ -22,10 +22,10 @@ namespace TorteRen.Framework.Components.Windows.EventLog
         private readonly IClock clock;
         private readonly IKxrResourceManager kxrResourceManager;
         private readonly ITelbeliaUserAccessManager userAccessManager;
-        private readonly ServerManager manager;
+        private readonly NormeTra.UaServer.ServerManager manager;
 
         public WinEventDataSource([NotNull] IKxrResourceManager kxrResourceManager, [NotNull] IClock clock,
-            [NotNull] ITelbeliaUserAccessManager userAccessManager, ServerManager manager)
+            [NotNull] ITelbeliaUserAccessManager userAccessManager, NormeTra.UaServer.ServerManager manager)
             : base(WinEventSourceProfile.Instance)
         {
             this.kxrResourceManager = kxrResourceManager ?? throw new ArgumentNullException(nameof(kxrResourceManager));

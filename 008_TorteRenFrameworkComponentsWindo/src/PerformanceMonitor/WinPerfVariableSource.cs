@@ -7,7 +7,6 @@ using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.Diagnostics;
 using NormeTra.UaBase;
 
 namespace TorteRen.Framework.Components.Windows.PerformanceMonitor
@@ -141,7 +140,7 @@ namespace TorteRen.Framework.Components.Windows.PerformanceMonitor
 
                     // Counters are yielded right after their instance folder, so a parent always
                     // comes before its children in the output.
-                    foreach (IDataInfo item in IterateCounters(address, category))
+                    foreach (IDataInfo item in IterateCounters(address, category, instanceName))
                     {
                         yield return item;
                     }

@@ -6,6 +6,8 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataSource.Variable;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
+using VariableTypeIds = Landalia.UaLandaliaManagement.VariableTypeIds;
 
 namespace TorteRen.Framework.Components.Windows.Process
 {

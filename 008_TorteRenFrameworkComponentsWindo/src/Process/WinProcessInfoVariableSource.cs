@@ -51,8 +51,8 @@ namespace TorteRen.Framework.Components.Windows.Process
       // "*" or blank names watch every process; otherwise a comma list is split with empty entries
       // dropped, so "a,,b" gives two names.
       return names == "*" || string.IsNullOrWhiteSpace(names) ?
-                 new WinProcessVariableDataInfo(address, counter, Reader) :
-                 new WinProcessVariableDataInfo(address, counter, Reader, names.Split(new[] { ','},
+                 new WinProcessVariableDataInfo(address, counter, (IVariableReader<WinProcessInfoSourceProfile>)Reader) :
+                 new WinProcessVariableDataInfo(address, counter, (IVariableReader<WinProcessInfoSourceProfile>)Reader, names.Split(new[] { ','},
                                                                                       System.StringSplitOptions.
                                                                                         RemoveEmptyEntries));
     }

@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using TorteRen.Framework.Binding;
-using TorteRen.Framework.Common;
 using TorteRen.Framework.Components.Windows.PerformanceMonitor;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
@@ -16,6 +15,7 @@ using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.NullObjects;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.Windows.Process
 {

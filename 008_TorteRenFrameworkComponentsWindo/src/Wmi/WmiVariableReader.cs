@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Management;
+using System.Threading;
 using System.Threading.Tasks;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.DataInfo;
-using TorteRen.Framework.DataSource.Models;
 using TorteRen.Framework.DataSource.Variable;
 using Landalia.UaLandaliaManagement;
 using NormeTra.UaBase;
@@ -103,6 +103,21 @@ namespace TorteRen.Framework.Components.Windows.Wmi
                     return new DataSourceValue(variableInfo, new DataValue(StatusCodes.BadUnexpectedError), callerState);
                 }
             });
+        }
+
+        /// <summary>
+        /// Reads one after another, each as the single read does.
+        /// </summary>
+        public async Task<IEnumerable<DataSourceValue>> ReadAsync(IEnumerable<ReadParameter> readParameters, CancellationToken cancellationToken)
+        {
+            var values = new List<DataSourceValue>();
+            foreach (var readParameter in readParameters)
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                values.Add(await ReadAsync(readParameter).ConfigureAwait(false));
+            }
+
+            return values;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace TorteRen.Framework.Components.Windows.Wmi
 		/// Returns a data info only when at least one instance of the class has a non-null value
 		/// for the fragment property, and null otherwise.
 		/// </summary>
-		public override IDataInfo Get(DataSource.DataAddress address)
+		public override IDataInfo Get(Framework.DataSource.DataAddress address)
 		{
             Profile.VerifyAddress(address);
             var queryPath = address.LocalPath;
@@ -25,13 +25,13 @@ namespace TorteRen.Framework.Components.Windows.Wmi
             foreach (ManagementBaseObject mo in instances)
                 if (mo[query] != null)
                     found = true;
-            return found ? new VariableDataInfo<WinWmiVariableSourceProfile>(address, WinWmiVariableSourceProfile.Instance, (IVariableReader<WinWmiVariableSourceProfile>)Reader, (IVariableWriter<WinWmiVariableSourceProfile>)Writer, AccessLevels.CurrentRead) : null;
+            return found ? new VariableDataInfo<WinWmiVariableSourceProfile>(address, WinWmiVariableSourceProfile.Instance, (IVariableReader<WinWmiVariableSourceProfile>)Reader, (IVariableWriter<WinWmiVariableSourceProfile>)Writer, AccessLevels.CurrentRead, NormeTra.UaBase.Variant.Null) : null;
         }
 
         /// <summary>
         /// WMI offers no browsing, so a query always returns an empty set.
         /// </summary>
-        public override IEnumerable<IDataInfo> Query(DataSource.DataAddress startAddress, int maxDepth)
+        public override IEnumerable<IDataInfo> Query(Framework.DataSource.DataAddress startAddress, int maxDepth)
         {
             return new DataInfo.DataInfo[] { };
         }

@@ -14,7 +14,8 @@ using OpcFoundation.UaDi;
 using NormeTra.UaBase;
 
 using Landalia.UaLandaliaManagement;
-using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using VariableTypeIds = Landalia.UaLandaliaManagement.VariableTypeIds;
+using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<TorteRen.Framework.Components.Windows.TraceModule.ModuleInfo>;
 
 namespace TorteRen.Framework.Components.Windows.SystemInfo.Disk
 {

@@ -63,7 +63,7 @@ namespace TorteRen.Framework.Components.Windows.SystemInfo.OperatingSystem
             // All three must hold: the name is "Windows", the configured platform includes
             // Windows, and the process really runs on Windows.
             if (!elementName.Equals("Windows")
-                || (environment.PlatformType & PlatformType.Windows) == 0
+                || (environment.PlatformType & KrcPlatformType.KssWin) == 0
                 || !RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
             {
                 return null;
@@ -99,8 +99,8 @@ namespace TorteRen.Framework.Components.Windows.SystemInfo.OperatingSystem
         {
             // The LANDALIA_SecurityUpdate value takes precedence; LANDALIA_SUP is only read when
             // the first is absent. A non-string registry value makes the cast throw.
-            return (string)(Registry.GetValue(CurrentVersion, "LANDALIA_SecurityUpdate", null)
-                            ?? Registry.GetValue(CurrentVersion, "LANDALIA_SUP", string.Empty))
+            return (string)(global::Microsoft.Win32.Registry.GetValue(CurrentVersion, "LANDALIA_SecurityUpdate", null)
+                            ?? global::Microsoft.Win32.Registry.GetValue(CurrentVersion, "LANDALIA_SUP", string.Empty))
                    ?? string.Empty;
         }
 

@@ -11,7 +11,6 @@ using TorteRen.Framework.Components.DataSource;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.DataSource;
-using TorteRen.Framework.DataType;
 using Microsoft.Win32;
 using System.IO.Abstractions;
 using Path = System.IO.Path;
@@ -341,7 +340,7 @@ namespace TorteRen.Framework.Components.Windows.SystemInfo.SoftwareOption
                             out _).ToString(),
                         "SoftwareRevision"),
                     Description = this.dataSourceRepository.GetBinding(new DataAddress(new Uri("krlvar:@#$RCV_Info[]")), "Description")
-                                      ?.MaskAccessLevel(AccessLevels.Read)
+                                      ?.MaskAccessLevel(DataInfo.AccessLevels.CurrentWrite)
                 };
 
                 o.Model = this.dataSourceRepository.CreateBinding(
