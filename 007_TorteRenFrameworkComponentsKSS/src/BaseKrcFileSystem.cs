@@ -95,9 +95,9 @@ namespace TorteRen.Framework.Components.KSS
 
       if (IsKrcPath(pathName))
       {
-        // Substring(5) drops "KRC:\\" (five characters); "KRC:" alone or shorter maps to the
-        // mirror folder itself.
-        pathName = pathName.Length < 5 ? krcMirrorPath : Path.Combine(krcMirrorPath, pathName.Substring(5));
+        // Substring(5) drops "KRC:\\" (five characters), and the KRC separators become the
+        // platform's; "KRC:" alone or shorter maps to the mirror folder itself.
+        pathName = pathName.Length < 5 ? krcMirrorPath : Path.Combine(krcMirrorPath, pathName.Substring(5).Replace('\\', System.IO.Path.DirectorySeparatorChar));
       }
 
       // Normalises the combined path, which resolves any ".." segments against the mirror folder.

@@ -593,6 +593,13 @@ namespace TorteRen.Framework.Components.KSS
             return s;
         }
 
+        /// <summary>
+        /// The vendor's name; a vendor id without a named member is shown as its hex value.
+        /// </summary>
+        public static string SlaveVendorText(EcVendor vendor)
+        {
+            return Enum.IsDefined(typeof(EcVendor), vendor) ? vendor.ToString() : string.Format("V-Id=0x{0:X}", vendor);
+        }
 
         /// <summary>
         /// The uint overload accepts any raw value from the bus. The cast never fails, and values

@@ -3,7 +3,7 @@ namespace TorteRen.Framework.Components.KSS
     /// <summary>
     /// Vendor ID's are defined by the EtherCAT organization. Registration can done at www.ethercat.org.
     /// </summary>
-    public static class EtherCatDataBase
+    public static partial class EtherCatDataBase
     {
         /// <summary>
         /// EtherCAT VendorIds

@@ -28,7 +28,7 @@ namespace TorteRen.Framework.Components.KSS
                 MinimumSamplingInterval = TimeSpan.FromMilliseconds(500),
                 Writable = false,
                 ParentNodeId = ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC_Components,
-                StartPath = SourceProfile.EtherCatInfo.CreateAddress("/").Uri,
+                StartPath = EtherCatInfoSourceProfile.Instance.CreateAddress("/").Uri,
                 FlatHierarchy = true
             };
 
@@ -52,13 +52,13 @@ namespace TorteRen.Framework.Components.KSS
             var componentNode = NodeManager.CreateObject(parent, name, GetComponentType(component), ReferenceToComponentTypeId);
             BindVariables(componentNode, component);
 
-            if (Parameter.AddMachinery && component.ComponentType != TorteRen.Framework.DataInfo.Object.ComponentInfo.ComponentUsage.Hardware)
+            if (Parameter.AddMachinery && component.ComponentType != TorteRen.Framework.DataInfo.Object.ComponentInfo.ComponentUsage.MachineryComponent)
                 return componentNode;
 
             // Only KCB devices from Landalia with product code 48 are linked under the motion
             // device browsed as "Robot". All other devices go under the KRC controller.
             var componentNodeId = (comp.BusId == EcBusId.KCB && comp.IsLandalia && comp.ProdCode == 48)
-                ? NodeManager.FindNodeIdByBrowsePath(ObjectIds.DeviceSet_MotionDeviceSystem_MotionDevices.ToNodeId(NodeManager.Server.NamespaceUris), "Robot")
+                ? NodeManager.FindNodeIdByBrowsePath(ObjectIds.DeviceSet_MotionDeviceSystem_MotionDevices.ToNodeId(NodeManager.Server.NamespaceUris), new[] { "Robot" })
                 : ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC;
 
             // If no "Robot" node exists, the device node stays in the address space but is not

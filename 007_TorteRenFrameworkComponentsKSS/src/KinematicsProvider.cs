@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Configuration;
 using TorteRen.Core.Configuration.PathMapping;
-using TorteRen.Core.Execution;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
 using TorteRen.Framework;
@@ -25,6 +24,7 @@ using NormeTra.UaBase;
 using NormeTra.UaServer;
 using ReferenceTypeIds = NormeTra.UaBase.ReferenceTypeIds;
 using ObjectTypeIds = OpcFoundation.UaRobotics.ObjectTypeIds;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.KSS
 {
@@ -264,7 +264,7 @@ namespace TorteRen.Framework.Components.KSS
 
             // Only the main arm is linked into the machine directory, and only when AddMachinery
             // is enabled.
-            if (Parameter.AddMachinery && kinematicInfo.ComponentType == KinematicInfo.ComponentUsage.Robot)
+            if (Parameter.AddMachinery && kinematicInfo.ComponentType == KinematicInfo.ComponentUsage.Machine)
             {
                 AddMachinery(kinematikBrowseNode, kinematicInfo);
             }
@@ -535,8 +535,8 @@ namespace TorteRen.Framework.Components.KSS
                     MotionDeviceCategory = dsr.CreateBinding<MotionDeviceCategoryEnumeration>(MotionDeviceCategoryEnumeration.OTHER, "MotionDeviceCategory"),
                     DeviceManual = dsr.CreateBinding<string>(environment.HotlineUrl, "DeviceManual"),
                     ComponentName = dsr.CreateBinding<LocalizedText>(new LocalizedText(exKinName), "ComponentName"),
-                    OnPath = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$ON_PATH"), "OnPath")?.MaskAccessLevel(AccessLevels.Read),
-                    InMotion = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$PRO_MOVE"), "InMotion")?.MaskAccessLevel(AccessLevels.Read),
+                    OnPath = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$ON_PATH"), "OnPath")?.MaskAccessLevel(AccessLevels.CurrentWrite),
+                    InMotion = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$PRO_MOVE"), "InMotion")?.MaskAccessLevel(AccessLevels.CurrentWrite),
                     SpeedOverride =
                         dsr.GetBinding<double>(krlAxisSourceProfile.CreateAddress("@", "$OV_ROB"),
                             v => Convert.ToDouble(v.Value), "SpeedOverride"),
@@ -579,7 +579,7 @@ namespace TorteRen.Framework.Components.KSS
             {
                 SerialNumber = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$KR_SERIALNO"),
                         value => $"{(int)value.Value}", "SerialNumber")
-                    ?.MaskAccessLevel(AccessLevels.Read),
+                    ?.MaskAccessLevel(AccessLevels.CurrentWrite),
                 Manufacturer = dsr.CreateBinding<LocalizedText>(() => trafoName.StartsWith("#KR")? environment.CompanyName : string.Empty, "Manufacturer", string.Empty),
                 Model = dsr.CreateBinding(new LocalizedText(trafoName), "Model"),
                 ProductCode =dsr.CreateBinding<string>("", "ProductCode"),
@@ -588,8 +588,8 @@ namespace TorteRen.Framework.Components.KSS
                 DeviceManual = dsr.CreateBinding(environment.HotlineUrl, "DeviceManual"),
                 ComponentName = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$ROBNAME[]"),
                     ds => new LocalizedText((string) ds.Value), "ComponentName"),
-                OnPath = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$ON_PATH"), "OnPath")?.MaskAccessLevel(AccessLevels.Read),
-                InMotion = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$PRO_MOVE"), "InMotion")?.MaskAccessLevel(AccessLevels.Read),
+                OnPath = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$ON_PATH"), "OnPath")?.MaskAccessLevel(AccessLevels.CurrentWrite),
+                InMotion = dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$PRO_MOVE"), "InMotion")?.MaskAccessLevel(AccessLevels.CurrentWrite),
                 SpeedOverride =
                     dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$OV_ROB"),
                         v => Convert.ToDouble((int) v.Value), "SpeedOverride"),
@@ -597,7 +597,7 @@ namespace TorteRen.Framework.Components.KSS
                     dsr.GetBinding(krlAxisSourceProfile.CreateAddress("@", "$BRAKE_SIG"),
                         v => (v.ToInt32() & brakeMask) != 0, "InControl"),
                 InitialOperation =
-                    dsr.GetBinding(new DataAddress(new Uri(@"reg:/HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion#InitialOperationRdc")), "InitialOperation")?.MaskAccessLevel(AccessLevels.Read)
+                    dsr.GetBinding(new DataAddress(new Uri(@"reg:/HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion#InitialOperationRdc")), "InitialOperation")?.MaskAccessLevel(AccessLevels.CurrentWrite)
             };
 
             var powerTrains = axisInfos.Select(ai =>

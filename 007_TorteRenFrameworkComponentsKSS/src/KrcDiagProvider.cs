@@ -11,6 +11,9 @@ using Landalia.OpcUaModel;
 using Landalia.UaLandaliaRobotics;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using DataTypeIds = NormeTra.UaBase.DataTypeIds;
+using VariableTypeIds = NormeTra.UaBase.VariableTypeIds;
+using ObjectIds = Landalia.UaLandaliaRobotics.ObjectIds;
 
 namespace TorteRen.Framework.Components.KSS
 {
@@ -22,8 +25,8 @@ namespace TorteRen.Framework.Components.KSS
     private ushort landaliaTypeNsIndex;
     private IFrameworkNodeManager nodeManager;
 
-    public KrcDiagProvider(IDataSourceRepository dataSourceRepository, [NotNull] IEnvironment environment, [NotNull] ITelbeliaUserAccessManager userAccessManager, [NotNull] IClock clock)
-       : base(dataSourceRepository, clock)
+    public KrcDiagProvider(IDataSourceRepository dataSourceRepository, [NotNull] IEnvironment environment, [NotNull] ITelbeliaUserAccessManager userAccessManager, [NotNull] IClock clock, TelbeliaComponentConfig configuration)
+       : base(dataSourceRepository, clock, configuration)
     {
       this.environment = environment ?? throw new ArgumentNullException(nameof(environment));
       this.userAccessManager = userAccessManager;
@@ -32,7 +35,7 @@ namespace TorteRen.Framework.Components.KSS
     public override Task CreateAsync()
     {
       var sw = Clock.StartNewStopwatch();
-      TraceModule.Provider.ProgramFlow(DisplayName + " started.");
+      TraceModule.ProgramFlow(DisplayName + " started.");
       // Without a KRC controller node there is nothing to attach to, so creation ends at once as a
       // completed task.
       var controllerNode = nodeManager.Server.FindNode<ObjectNode>(ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC.ToNodeId(nodeManager.Server.NamespaceUris));
@@ -49,13 +52,13 @@ namespace TorteRen.Framework.Components.KSS
         }
         catch (Exception ex)
         {
-          TraceModule.Provider.Error(ex, "Fatal error in " + DisplayName + "!");
+          TraceModule.Error(ex, "Fatal error in " + DisplayName + "!");
         }
         finally
         {
           // Elapsed time covers the controller lookup as well as the background work, because the
           // stopwatch starts before both.
-          TraceModule.Provider.ProgramFlow($"{DisplayName} finished {sw.ElapsedMilliseconds}[ms].", GetType().Name + ".CreateAsync");
+          TraceModule.ProgramFlow($"{DisplayName} finished {sw.ElapsedMilliseconds}[ms].", GetType().Name + ".CreateAsync");
         }
       });
     }
@@ -70,7 +73,7 @@ namespace TorteRen.Framework.Components.KSS
       // 65535, so later NodeIds point at a namespace that does not exist.
       landaliaTypeNsIndex = (ushort)nodeManager.Server.NamespaceUris.IndexOf(@"http://landalia.com/UA/Robotics/");
 
-      TraceModule.Provider.ProgramFlow("--> " + DisplayName);
+      TraceModule.ProgramFlow("--> " + DisplayName);
     }
 
     /// <summary>
@@ -135,7 +138,7 @@ namespace TorteRen.Framework.Components.KSS
 
       if (krcDiagNode == null)
       {
-        TraceModule.Provider.Warning("Could not find nodeId of KrcDiag state machine node.");
+        TraceModule.Warning("Could not find nodeId of KrcDiag state machine node.");
         return;
       }
 
@@ -158,7 +161,7 @@ namespace TorteRen.Framework.Components.KSS
         krcDiagNode,
         ReferenceTypeIds.HasNotifier,
         true,
-        ObjectIds.Server,
+        NormeTra.UaBase.ObjectIds.Server,
         true);
       // The cast assumes the manager found for the namespace is a BaseNodeManager; a null result
       // would throw here and be traced by CreateAsync.

@@ -114,7 +114,7 @@ namespace TorteRen.Framework.Components.KSS
 
       if (exeInfo == null || !exeInfo.Exists)
       {
-        TraceModule.Provider.Warning("The application " + (exeInfo?.FullName ?? "KrcDiag.exe") + " doesn't exist!");
+        TraceModule.Warning("The application " + (exeInfo?.FullName ?? "KrcDiag.exe") + " doesn't exist!");
         return StatusCodes.BadNotSupported;
       }
 
@@ -149,7 +149,7 @@ namespace TorteRen.Framework.Components.KSS
       }
       catch (Exception e)
       {
-        TraceModule.Provider.Error(e, e.Message);
+        TraceModule.Error(e, e.Message);
         return StatusCodes.BadUnexpectedError;
       }
     }
@@ -181,7 +181,7 @@ namespace TorteRen.Framework.Components.KSS
       }
       else
       {
-        TraceModule.Provider.Error("KRCDiag failed with exit code {0}!", exitCode);
+        TraceModule.Error("KRCDiag failed with exit code {0}!", exitCode);
         TransitionRunningToError(this);
       }
 
@@ -201,7 +201,7 @@ namespace TorteRen.Framework.Components.KSS
          .OrderByDescending(f => f.LastWriteTime).FirstOrDefault();
       if (resultFile == null)
       {
-        TraceModule.Provider.Error("No krcDiag.zip was found in path " + KrcDiagPath + ".");
+        TraceModule.Error("No krcDiag.zip was found in path " + KrcDiagPath + ".");
         ResultId = NodeId.Null;
         return;
       }

@@ -8,7 +8,6 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.File;
 using TorteRen.Framework.DataSource.File;
-using TorteRen.Framework.DataSource.ForwardDataTransfer;
 
 namespace TorteRen.Framework.Components.KSS
 {

@@ -16,8 +16,8 @@ namespace TorteRen.Framework.Components.KSS
 
     public KrlFileSourceProfile() : base(new Uri("krlFile://"), "KrlFile")
     {
-      Application = AppDependency.KrlDependent;
-      OperatingSystem = OsDependency.KrlDependent;
+      Application = AppDependency.Kss;
+      OperatingSystem = OsDependency.None;
     }
     #endregion
 

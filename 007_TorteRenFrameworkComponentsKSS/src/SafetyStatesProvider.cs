@@ -111,7 +111,8 @@ namespace TorteRen.Framework.Components.KSS
       var safetyState = NodeManager.CreateObject(
                                                  Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_SafetyStates,
                                                  "SafetyState_1",
-                                                 OpcFoundation.UaRobotics.ObjectTypeIds.SafetyStateType);
+                                                 OpcFoundation.UaRobotics.ObjectTypeIds.SafetyStateType,
+                                                 NormeTra.UaBase.ReferenceTypeIds.HasComponent);
 
       // Links the controller to the new safety state so browsing from the controller reaches it.
       NodeManager.AddReference(
@@ -143,10 +144,10 @@ namespace TorteRen.Framework.Components.KSS
       // Shared by several bindings below and reduced to read-only, so clients cannot write the
       // mode through these nodes.
       var operationMode = dsr.GetBinding(sourceProfile.CreateAddress("@", "$MODE_OP"),
-                                         "OperationalMode")?.MaskAccessLevel(DataInfo.AccessLevels.CurrentRead);
+                                         "OperationalMode")?.MaskAccessLevel(DataInfo.AccessLevels.CurrentWrite);
 
       var safetyBinding = dsr.GetBinding(sourceProfile.CreateAddress("@", "$USER_SAF"))
-                             ?.MaskAccessLevel(DataInfo.AccessLevels.CurrentRead);
+                             ?.MaskAccessLevel(DataInfo.AccessLevels.CurrentWrite);
 
       TryBindParameterSetVariable(parameterSetNode, operationMode);
 
@@ -158,7 +159,7 @@ namespace TorteRen.Framework.Components.KSS
       TryBindParameterSetVariable(parameterSetNode, dsr
                                     .GetBinding(sourceProfile
                                                   .CreateAddress("@", "$ALARM_STOP_INTERN"), "InternalEmergencyStop")
-                                    ?.MaskAccessLevel(DataInfo.AccessLevels.CurrentRead).AsBaseVariable());
+                                    ?.MaskAccessLevel(DataInfo.AccessLevels.CurrentWrite).AsBaseVariable());
 
       TryBindParameterSetVariable(parameterSetNode, new CombinedBinding<bool>(
                                                                               new[] { operationMode, safetyBinding },

@@ -16,6 +16,9 @@ using TorteRen.Framework.Implementation;
 using Landalia.UaLandaliaRobotics;
 using OpcFoundation.UaRobotics;
 using NormeTra.UaBase;
+using ObjectIds = Landalia.UaLandaliaRobotics.ObjectIds;
+using ObjectTypeIds = OpcFoundation.UaRobotics.ObjectTypeIds;
+using ReferenceTypeIds = NormeTra.UaBase.ReferenceTypeIds;
 
 namespace TorteRen.Framework.Components.KSS
 {
@@ -184,7 +187,7 @@ namespace TorteRen.Framework.Components.KSS
         }
 
         /// <summary>
-        /// Interactive and TestPlus map to None, and all stepping and run modes map to Continuous.
+        /// IStep and CStep map to CYCLE (no continuous run), and GO, MStep, PStep and BStep map to CONTINUOUS.
         /// An unlisted ProMode throws, which fails that binding's conversion.
         /// </summary>
         private static ExecutionModeEnumeration GetExecutionMode(Variant value, int index)
@@ -196,26 +199,23 @@ namespace TorteRen.Framework.Components.KSS
 
             switch (progInfo.ProMode)
             {
-                case ProModeEnum.Interactive:
-                    executionModeEnumeration = ExecutionModeEnumeration.None;
+                case ProModeEnum.IStep:
+                    executionModeEnumeration = ExecutionModeEnumeration.CYCLE;
                     break;
-                case ProModeEnum.TestPlus:
-                    executionModeEnumeration = ExecutionModeEnumeration.None;
+                case ProModeEnum.CStep:
+                    executionModeEnumeration = ExecutionModeEnumeration.CYCLE;
                     break;
-                case ProModeEnum.Go:
-                    executionModeEnumeration = ExecutionModeEnumeration.Continuous;
+                case ProModeEnum.GO:
+                    executionModeEnumeration = ExecutionModeEnumeration.CONTINUOUS;
                     break;
-                case ProModeEnum.Mstep:
-                    executionModeEnumeration = ExecutionModeEnumeration.Continuous;
+                case ProModeEnum.MStep:
+                    executionModeEnumeration = ExecutionModeEnumeration.CONTINUOUS;
                     break;
-                case ProModeEnum.Pstep:
-                    executionModeEnumeration = ExecutionModeEnumeration.Continuous;
+                case ProModeEnum.PStep:
+                    executionModeEnumeration = ExecutionModeEnumeration.CONTINUOUS;
                     break;
-                case ProModeEnum.Out:
-                    executionModeEnumeration = ExecutionModeEnumeration.Continuous;
-                    break;
-                case ProModeEnum.Bstep:
-                    executionModeEnumeration = ExecutionModeEnumeration.Continuous;
+                case ProModeEnum.BStep:
+                    executionModeEnumeration = ExecutionModeEnumeration.CONTINUOUS;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -369,7 +369,7 @@ namespace TorteRen.Framework.Components.KSS
         }
 
         /// <summary>
-        /// A task counts as loaded in every state except Idle.
+        /// A task counts as loaded in every state except P_Free (no program selected).
         /// </summary>
         private static bool GetTaskProgramLoaded(Variant dsWrappedValue, int progInfoIndex)
         {
@@ -379,7 +379,7 @@ namespace TorteRen.Framework.Components.KSS
                 ExtensionObject progInfoExtensionObject = extensionObjects[progInfoIndex];
                 ProgInfo progInfo = (ProgInfo)progInfoExtensionObject.Body;
 
-                bool isLoaded = progInfo.ProState != ProStateEnum.Idle;
+                bool isLoaded = progInfo.ProState != ProStateEnum.P_Free;
 
                 return isLoaded;
             }

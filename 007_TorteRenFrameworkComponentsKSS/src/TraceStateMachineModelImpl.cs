@@ -153,7 +153,7 @@ namespace TorteRen.Framework.Components.KSS
                     }
 
                     var configResult = ConfigurationWriter.WriteAsync(
-                        new DataValue(configurationFileName, clock.UtcNow)).Result;
+                        new DataValue(configurationFileName, clock.UtcNow), NumericRange.Empty).Result;
                     if (configResult.IsBad())
                     {
                         LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
@@ -168,7 +168,7 @@ namespace TorteRen.Framework.Components.KSS
                         if (!folderReadResult.StatusCode.IsBad())
                         {
                             configResult = DropFolderAccessor.WriteAsync(
-                                new DataValue(new Variant(dropFolderName), clock.UtcNow)).Result;
+                                new DataValue(new Variant(dropFolderName), clock.UtcNow), NumericRange.Empty).Result;
                             if (configResult.IsBad())
                             {
                                 LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(
@@ -181,7 +181,7 @@ namespace TorteRen.Framework.Components.KSS
 
                     if (!string.IsNullOrEmpty(name))
                     {
-                        var nameResult = TraceNameWriter.WriteAsync(new DataValue(name, clock.UtcNow)).Result;
+                        var nameResult = TraceNameWriter.WriteAsync(new DataValue(name, clock.UtcNow), NumericRange.Empty).Result;
                         if (nameResult.IsBad())
                         {
                             return nameResult;
@@ -195,7 +195,7 @@ namespace TorteRen.Framework.Components.KSS
                     }
 
                     var writeResult = TraceModeWriter.WriteAsync(new DataValue(
-                        (int) TraceValue.KrcTraceMode.T_START, clock.UtcNow)).Result;
+                        (int) TraceValue.KrcTraceMode.T_START, clock.UtcNow), NumericRange.Empty).Result;
                     if (writeResult.IsBad())
                     {
                         TransitionToError(this,
@@ -240,7 +240,7 @@ namespace TorteRen.Framework.Components.KSS
                 case TraceState.Triggered:
                     timer.Stop();
 
-                    result = TraceModeWriter.WriteAsync(new DataValue((int) TraceValue.KrcTraceMode.T_STOP, clock.Now))
+                    result = TraceModeWriter.WriteAsync(new DataValue((int) TraceValue.KrcTraceMode.T_STOP, clock.Now), NumericRange.Empty)
                         .Result;
                     if (result.IsBad())
                     {
@@ -298,7 +298,7 @@ namespace TorteRen.Framework.Components.KSS
             }
 
             result = TraceModeWriter.WriteAsync(
-                new DataValue((int) TraceValue.KrcTraceMode.T_TRIGGER, clock.Now)).Result;
+                new DataValue((int) TraceValue.KrcTraceMode.T_TRIGGER, clock.Now), NumericRange.Empty).Result;
             if (!result.IsGood())
             {
                 TransitionToError(this,
@@ -894,7 +894,7 @@ namespace TorteRen.Framework.Components.KSS
                                                 " with \"" + wildcardZipResult.WildcardPattern + "\"");
                     foreach (var fileInfo in fileSystem.DirectoryInfo
                         .FromDirectoryName(productionTraceDir)
-                        .GetFiles(Name + "_*.*")
+                        .GetFiles(Name + "_*.*", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive })
                         .Where(fileInfo => wildcardZipResult.Match(fileInfo.Name).Success))
                     {
                         zipFile.CreateEntryFromFile(fileInfo.FullName, fileSystem.Path.GetFileName(fileInfo.Name));

@@ -124,14 +124,15 @@ namespace TorteRen.Framework.Components.Windows.KSS
                 var networkConnectionPointNode = NodeManager.CreateObject(
                     Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC_ControllerConnects,
                     name,
-                    Landalia.UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType);
+                    Landalia.UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType,
+                    NormeTra.UaBase.ReferenceTypeIds.HasComponent);
 
                 var psNode = GetParameterSetNode(networkConnectionPointNode.NodeId);
 
                 TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(name, "Name"));
                 TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(socketName, "SocketName"));
                 TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(interfaceId, "InterfaceId"));
-                TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(virtualNetworkDevice.IfConfig?.Type == IfConfig.IpConfigType.DHCP, "DHCPEnabled"));
+                TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(virtualNetworkDevice.IfConfig?.Type == IfConfig.IpConfigType.IpnetDhcp, "DHCPEnabled"));
 
                 TryBindParameterSetVariable(psNode, dataSourceRepository.CreateBinding(string.Empty, "HostName"));
 
@@ -214,7 +215,8 @@ namespace TorteRen.Framework.Components.Windows.KSS
             var networkConnectionPointNode = NodeManager.CreateObject(
                 Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC_ControllerConnects,
                 name,
-                Landalia.UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType);
+                Landalia.UaLandaliaRobotics.ObjectTypeIds.NetworkConnectionPointType,
+                NormeTra.UaBase.ReferenceTypeIds.HasComponent);
 
             var psNode = GetParameterSetNode(networkConnectionPointNode.NodeId);
 
@@ -283,8 +285,8 @@ namespace TorteRen.Framework.Components.Windows.KSS
         {
             var kagaConfig = ReadKagaConfig(configPath);
             // The bus counts as active only when IsActive is present and true; a missing config
-            // file, a missing bus config or a null flag all yield no devices.
-            var isActive = kagaConfig is { BusConfig.IsActive: not null } && kagaConfig.BusConfig.IsActive.Value;
+            // file, a missing bus config or a false flag all yield no devices.
+            var isActive = kagaConfig is { BusConfig.IsActive: true };
             if (!isActive || kagaConfig.BusConfig.PhysicalNetworkDevice == null)
             {
                 return new List<VirtualNetworkDevice>();

@@ -11,6 +11,8 @@ using TorteRen.Framework.Implementation;
 using Landalia.UaLandaliaRobotics;
 using NormeTra.UaBase;
 using NormeTra.UaServer;
+using ObjectIds = Landalia.UaLandaliaRobotics.ObjectIds;
+using ObjectTypeIds = Landalia.UaLandaliaRobotics.ObjectTypeIds;
 
 namespace TorteRen.Framework.Components.Windows.KSS
 {
@@ -85,7 +87,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
                 // This marks the controller node as an event source and links it under the Server
                 // object with HasNotifier, so clients subscribed to the server receive its events.
                 this.sourceNode.EventNotifier = 1;
-                this.nodeManager.AddReference(this.nodeManager.Server.DefaultRequestContext, this.sourceNode.NodeId, ReferenceTypeIds.HasNotifier, true, ObjectIds.Server);
+                this.nodeManager.AddReference(this.nodeManager.Server.DefaultRequestContext, this.sourceNode.NodeId, ReferenceTypeIds.HasNotifier, true, NormeTra.UaBase.ObjectIds.Server, true);
             }
 
             // Registration happens before the subscription so the provider is known to the node
@@ -239,7 +241,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
                 SourceName = eventSourceNode.BrowseName.Name,
                 Severity = (ushort) krcEventData.Severity,
                 ConditionName = krcEventData.MessageId,
-                ConditionClassId = ObjectTypeIds.ProcessConditionClassType,
+                ConditionClassId = NormeTra.UaBase.ObjectTypeIds.ProcessConditionClassType,
                 ConditionClassName = "ProcessConditionClassType",
                 Retain = true,
                 EnabledState =
@@ -330,7 +332,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
             try
             {
                 LandaliaLoggerTemplate<TraceModule.ModuleInfo>.System("Cross connecting ... (ShowVar $MODE_OP)");
-                CrossKrc.KrcVariableCommands.ShowVar("$MODE_OP", new NullObjects.NullKrlCounter());
+                Cross.CrossKrc.KrcVariableCommands.ShowVar("$MODE_OP", new NullObjects.NullKrlCounter());
                 LandaliaLoggerTemplate<TraceModule.ModuleInfo>.System($"*********** Cross Connected after {stopwatch.ElapsedMilliseconds} [ms] ***********");
 
             }

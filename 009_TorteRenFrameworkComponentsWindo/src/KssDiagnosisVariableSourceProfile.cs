@@ -1,5 +1,4 @@
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.SourceProfile;
 
 namespace TorteRen.Framework.Components.Windows.KSS
 {
@@ -14,9 +13,9 @@ namespace TorteRen.Framework.Components.Windows.KSS
         public KssDiagnosisVariableSourceProfile()
             : base(new System.Uri("diagVar://"), "KssDiagnosisManager")
         {
-            this.Application = AppDependency.Client;
-            this.OperatingSystem = OsDependency.Independent;
-            this.Capabilities = SourceCapabilities.IsQueryable | SourceCapabilities.IsHistorizable;
+            this.Application = AppDependency.None;
+            this.OperatingSystem = OsDependency.None;
+            this.Capabilities = SourceCapabilities.Read;
         }
     }
 }

@@ -3,7 +3,6 @@ using TorteRen.Framework.Binding;
 using TorteRen.Framework.Components.Windows.Registry;
 using TorteRen.Framework.DataSource.Variable;
 using TorteRen.Framework.Implementation;
-using TorteRen.Framework.SourceProfile;
 using TorteRen.Framework.SourceProfiles;
 using Landalia.UaLandaliaRobotics;
 using System;
@@ -13,6 +12,7 @@ using JetBrains.Annotations;
 using TorteRen.Core.Configuration;
 using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Core.Time;
+using ObjectIds = Landalia.UaLandaliaRobotics.ObjectIds;
 
 namespace TorteRen.Framework.Components.Windows.KSS
 {
@@ -90,7 +90,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
             VariableBinding componentNameBinding = dataSourceRepository.GetBinding(winSource.CreateAddress(DeviceInfoPath, "CellName"), "ComponentName");
             if (componentNameBinding != null)
             {
-                this.BindVariable(ObjectIds.DeviceSet_MotionDeviceSystem.ToNodeId(this.NodeManager.Server.NamespaceUris), componentNameBinding);
+                this.BindVariable(ObjectIds.DeviceSet_MotionDeviceSystem.ToNodeId(this.NodeManager.Server.NamespaceUris), componentNameBinding, true);
             }
 
             var critParamsPath = this.environment.GetFileInfo(KnownFolder.UserConfiguration, "Common/CritParams.xml").FullName;

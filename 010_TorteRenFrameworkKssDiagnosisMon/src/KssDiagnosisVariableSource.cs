@@ -161,8 +161,8 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource
                         if (!dataAddresses.Contains(variableFolder))
                         {
                             dataAddresses.Add(variableFolder);
-                            var folderAddress = startAddress.Profile.CreateAddress(startAddress.NormalizedLocalPath + "/" + variableFolder);
-                            yield return new VariableFolderInfo(folderAddress, Profile, null, true);
+                            var folderAddress = Profile.CreateAddress(startAddress.NormalizedLocalPath + "/" + variableFolder);
+                            yield return new VariableFolderInfo(folderAddress, SourceProfile, null, true);
                         }
                         continue;  
                     }

@@ -2,6 +2,7 @@ namespace Landalia.OpcUaPublisher
 {
     using System;
     using System.Collections.Generic;
+    using NormeTra.UaBase;
     using NormeTra.UaClient;
     using Wrapper;
 

@@ -24,6 +24,8 @@ namespace Landalia.OpcUaPublisher
 
         private readonly object                             sessionLock     = new object();
         private readonly ConcurrentDictionary<string, IOpcSession> pubSubSessions = new ConcurrentDictionary<string, IOpcSession>();
+        // Kept so the first connect is not collected before it fires, and stopped on Dispose.
+        private readonly Timer firstConnectTimer;
 
         public OpcSessionRepository(ApplicationInstanceBase app, UserIdentity userIdentity, IRxLogger logger, string localUrl)
         {
@@ -43,8 +45,8 @@ namespace Landalia.OpcUaPublisher
                 PreferredLocales = new List<string> { "en-US" }
             };
             DefaultSession.ConnectionStatusUpdate += OnConnectionStatusUpdate;
-            new Timer(state => DefaultSession.Connect(localUrl,
-                                                      requestSettings: DefaultSession.DefaultRequestSettings),
+            firstConnectTimer = new Timer(state => DefaultSession.Connect(localUrl, SecuritySelection.None, null, RetryInitialConnect.Yes,
+                                                      DefaultSession.DefaultRequestSettings),
                                                       null, TimeSpan.FromSeconds(3), Timeout.InfiniteTimeSpan);
         }
 
@@ -149,7 +151,7 @@ namespace Landalia.OpcUaPublisher
 
             if (session.ConnectionStatus == ServerConnectionStatus.Disconnected)
             {
-                session.Connect(discoveryUri.AbsoluteUri, requestSettings: session.DefaultRequestSettings);
+                session.Connect(discoveryUri.AbsoluteUri, SecuritySelection.None, null, RetryInitialConnect.Yes, session.DefaultRequestSettings);
             } else if (((Session)session.Session).PreferredLocales?.FirstOrDefault() != language) {
                 ((Session)session.Session).PreferredLocales = new List<string> {language};
                 session.ChangeUser(identity);
@@ -196,6 +198,7 @@ namespace Landalia.OpcUaPublisher
 
             DefaultSession.ConnectionStatusUpdate -= OnConnectionStatusUpdate;
 
+            firstConnectTimer.Dispose();
             DefaultSession.Dispose();
 
             ClearPubSubSessions();

@@ -6,7 +6,6 @@ using TorteRen.Core.Trace;
 using Landalia.OpcUaModel;
 using Landalia.OpcUaPublisher.Core.Configuration;
 using Landalia.OpcUaPublisher.Core.Protocol;
-using Landalia.OpcUaPublisher.TransportProtocol.Mqtt;
 using Landalia.Reactive.Logger;
 using NormeTra.UaBase;
 using NormeTra.UaClient;
@@ -32,10 +31,7 @@ namespace Landalia.OpcUaPublisher
 
             application.UntrustedCertificate += UntrustedCertificate;
 
-            publisherIdentity
-                = string.IsNullOrEmpty(landaliaCertPath)
-                    ? OpcSessionRepository.CreateUserIdentity()
-                    : CreateCertificateIdentity(serverUri, landaliaCertPath);
+            publisherIdentity = OpcSessionRepository.CreateUserIdentity();
 
             EncodeableFactory.GlobalFactory.AddEncodeableTypes(Assembly.Load("Landalia.OpcUaModel"));
             EncodeableFactory.GlobalFactory.AddEncodeableTypes(Assembly.Load("TorteRen.Framework.Components"));
@@ -72,6 +68,12 @@ namespace Landalia.OpcUaPublisher
             this.userCertPath = userCertPath;
 
             this.landaliaCertPath = landaliaCertPath;
+
+            // Chosen here, once the server address and the certificate path are set.
+            publisherIdentity
+                = string.IsNullOrEmpty(landaliaCertPath)
+                    ? OpcSessionRepository.CreateUserIdentity()
+                    : CreateCertificateIdentity(serverUri, landaliaCertPath);
         }
 
         public void Dispose()
@@ -85,10 +87,11 @@ namespace Landalia.OpcUaPublisher
         {
             logger = OpcTraceRxLogger<TraceModule.ModuleInfo>.Instance;
 
+            // Connects to the server named by the host argument (LocalUrl when none was given).
             publisherSubscription
                 = Observable
                   .Repeat(Observable
-                      .Using(() => new OpcSessionRepository(application, publisherIdentity, logger, LocalUrl)
+                      .Using(() => new OpcSessionRepository(application, publisherIdentity, logger, serverUri?.OriginalString ?? LocalUrl)
                            , repo =>
                              {
                                  // Quelle

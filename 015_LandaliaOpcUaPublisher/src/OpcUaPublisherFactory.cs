@@ -9,7 +9,6 @@ using System.Threading;
 using JetBrains.Annotations;
 using TorteRen.Core.Trace;
 using Landalia.OpcUaModel;
-using Landalia.OpcUaPublisher.Core.BinaryPublishing;
 using Landalia.OpcUaPublisher.Core.Configuration;
 using Landalia.OpcUaPublisher.Core.DataSetMessage;
 using Landalia.OpcUaPublisher.Core.Protocol;
@@ -25,7 +24,7 @@ using NormeTra.UaClient;
 
 namespace Landalia.OpcUaPublisher
 {
-    using static OpcAssemblyInfo;
+    using LandaliaLog = TraceModule;
     using KeyValueDictionary = IDictionary<string, IMessageEncoder>;
 
     public class OpcUaPublisherFactory : IPublisherFactory
@@ -171,10 +170,10 @@ namespace Landalia.OpcUaPublisher
 
             var identity = GetPublisherIdentity(connection);
 
-            // Locale comes from the EnvelopeLocaleId connection property, falling back to en-US
+            // Locale comes from the PreferredLanguage connection property, falling back to en-US
             // when absent.
             var localeId = connection.ConnectionProperties.FirstOrDefault(
-                pair => EnumMqttClientConfigurationParameters.EnvelopeLocaleId.ToString() == pair.Key.Name)?.Value.ToString() ?? "en-US";
+                pair => EnumMqttClientConfigurationParameters.PreferredLanguage.ToString() == pair.Key.Name)?.Value.ToString() ?? "en-US";
 
             IOpcSession session = SessionRepository.GetSession(identity, dataSet.OpcServerUri, localeId);
 
@@ -282,7 +281,7 @@ namespace Landalia.OpcUaPublisher
                 }
                 catch (Exception exception)
                 {
-                    LandaliaLog.Warning($"Failed to create ConfigurationChangedSubscription for {source}. Try again in {RetrySleepTimeout} seconds.", exception);
+                    LandaliaLog.Warning(exception, $"Failed to create ConfigurationChangedSubscription for {source}. Try again in {RetrySleepTimeout} seconds.");
                     Thread.Sleep((int)RetrySleepTimeout*1000);
                 }
             }

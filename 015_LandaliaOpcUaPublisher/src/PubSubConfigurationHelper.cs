@@ -13,6 +13,7 @@ using NormeTra.UaBase;
 using ObjectIds = NormeTra.UaBase.ObjectIds;
 using ObjectTypeIds = NormeTra.UaBase.ObjectTypeIds;
 using ReferenceTypeIds = NormeTra.UaBase.ReferenceTypeIds;
+using KeyValuePair = NormeTra.UaBase.KeyValuePair;
 using Trace = TorteRen.Core.Trace.LandaliaLoggerTemplate<Landalia.OpcUaPublisher.TraceModule.ModuleInfo>;
 
 namespace Landalia.OpcUaPublisher
@@ -396,14 +397,14 @@ namespace Landalia.OpcUaPublisher
                 }
                 if (list[2].StatusCode.IsBad())
                 {
-                    session.SetConnectionStatus(connectionId, true, "ConnectionProperties is not available");
-                    Trace.Error(string.Format("ConnectionProperties is not available for connection {0}", connectionId));
+                    session.SetConnectionStatus(connectionId, true, "PublisherId is not available");
+                    Trace.Error(string.Format("PublisherId is not available for connection {0}", connectionId));
                     return null;
                 }
                 if (list[4].StatusCode.IsBad())
                 {
-                    session.SetConnectionStatus(connectionId, true, "PublisherId is not available");
-                    Trace.Error(string.Format("PublisherId is not available for connection {0}", connectionId));
+                    session.SetConnectionStatus(connectionId, true, "ConnectionProperties is not available");
+                    Trace.Error(string.Format("ConnectionProperties is not available for connection {0}", connectionId));
                     return null;
                 }
                 // The read results are in the same order as the Translate paths above.
@@ -563,7 +564,7 @@ namespace Landalia.OpcUaPublisher
         private static PublishedFileDefinition GetPublishedFiles(IOpcSession session, NodeId ds, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
             ushort landaliaManagementNamespaceIndex = session.LandaliaManagementNamespaceIndex;
-            NodeId[] array = session.TranslateToNodeId(ds, new List<QualifiedName[]>
+            NodeId[] array = session.TranslateToNodeId(ds, new QualifiedName[][]
             {
                 new QualifiedName[1]
                 {
@@ -640,10 +641,10 @@ namespace Landalia.OpcUaPublisher
             NodeId nodeId2 = array2[2].GetValue(ObjectIds.ObjectsFolder);
             string path = array2[3].GetValue("");
             // Parsing ignores case, so "md5" and "MD5" both match. An unknown name falls back to
-            // Md5.
+            // MD5.
             if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(array2[4].GetValue("MD5"), ignoreCase: true, out var result))
             {
-                result = Core.PublishedDataSet.HashAlgorithm.Md5;
+                result = Core.PublishedDataSet.HashAlgorithm.MD5;
             }
             // The interval is stored in milliseconds. For example, 1500.0 becomes 1.5 seconds, and
             // a missing value gives zero.
@@ -659,7 +660,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static PublishedTriggeredFileDefinition GetPublishedTriggeredFiles(IOpcSession session, NodeId dataSetNodeId, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
-            NodeId[] array = session.TranslateToNodeId(dataSetNodeId, new List<QualifiedName[]>
+            NodeId[] array = session.TranslateToNodeId(dataSetNodeId, new QualifiedName[][]
             {
                 new QualifiedName[1]
                 {
@@ -742,7 +743,7 @@ namespace Landalia.OpcUaPublisher
             CompressionStrategy compression = (CompressionStrategy)array2[1].GetValue(0u);
             if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(array2[2].GetValue("MD5"), ignoreCase: true, out var result))
             {
-                result = Core.PublishedDataSet.HashAlgorithm.Md5;
+                result = Core.PublishedDataSet.HashAlgorithm.MD5;
             }
             // The input arguments are passed through as strings, without further checks.
             string[] arguments = array2[3].WrappedValue.ToStringArray();

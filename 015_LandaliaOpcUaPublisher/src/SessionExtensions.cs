@@ -553,7 +553,7 @@ namespace Landalia.OpcUaPublisher
       [NotNull] this IOpcSession session,
       [NotNull] NodeId connectionId,
       bool error,
-      string errorMessage)
+      string errorMessage = null)
     {
       if (session == null)
       {

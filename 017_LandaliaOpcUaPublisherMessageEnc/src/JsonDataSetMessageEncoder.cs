@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using JetBrains.Annotations;
-using TorteRen.Core.Exceptions;
 using Landalia.OpcUaPublisher.Core.DataSetMessage;
 using Landalia.OpcUaPublisher.Core.Protocol;
 using Landalia.OpcUaPublisher.MessageEncoder.Json.Converter;
@@ -199,9 +198,8 @@ namespace Landalia.OpcUaPublisher.MessageEncoder.Json
                         badOccurred |= dataValue.StatusCode.IsBad();
                 }
 
-                // Clearing Current after encoding makes the next delta frame hold only changes
-                // made since this one, so this method mutates the sample passed in.
-                sample.Current.Clear();
+                // Current is left as it is: every writer of the group encodes this same sample,
+                // and the next sample brings its own list of changes.
             }
 
             if (badOccurred)

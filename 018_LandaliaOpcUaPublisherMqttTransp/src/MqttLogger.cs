@@ -1,26 +1,27 @@
 using System;
 using System.Text;
-using MQTTnet.Client.Options;
-using MQTTnet.Diagnostics;
-using Trace=TorteRen.Core.Trace;
+using MQTTnet;
+using MQTTnet.Diagnostics.Logger;
 using TorteRen.Core.Trace;
 
 namespace Landalia.OpcUaPublisher.MqttTransport
 {
     public class MqttLogger : IMqttNetLogger
     {
-        private readonly IMqttClientOptions clientOptions;
+        private readonly MqttClientOptions clientOptions;
         private readonly MqttClientTcpOptions tcpOptions;
 
-        public MqttLogger(IMqttClientOptions clientOptions)
+        public MqttLogger(MqttClientOptions clientOptions)
         {
             this.clientOptions = clientOptions;
             tcpOptions = clientOptions.ChannelOptions as MqttClientTcpOptions;
         }
 
-        public IMqttNetScopedLogger CreateScopedLogger(string source)
+        public bool IsEnabled => true;
+
+        public MqttNetSourceLogger CreateScopedLogger(string source)
         {
-            return new MqttNetScopedLogger(this, source);
+            return new MqttNetSourceLogger(this, source);
         }
 
         public void Publish(MqttNetLogLevel logLevel, string source, string message, object[] parameters,
@@ -37,14 +38,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
                 sb.Append("ClientId: " + clientOptions?.ClientId + " ");
             }
 
-            if (parameters != null && parameters.Length != 0)
-            {
-                sb.Append("\"" + message + "\"");
-            }
-            else
-            {
-                sb.Append("\"" + message + "\"");
-            }
+            sb.Append("\"" + message + "\"");
 
             if (tcpOptions != null)
             {
@@ -59,38 +53,35 @@ namespace Landalia.OpcUaPublisher.MqttTransport
             {
                 case MqttNetLogLevel.Error:
                 {
-                    Trace.LandaliaLogger.Error(exception, $"{sb}");
+                    LandaliaLogger.Error(exception, $"{sb}");
                     if (exception?.InnerException != null)
                     {
-                        Trace.LandaliaLogger.Error($"Exception: {exception.InnerException?.Message}");
+                        LandaliaLogger.Error($"Exception: {exception.InnerException?.Message}");
                     }
 
                     break;
                 }
                 case MqttNetLogLevel.Info:
                 {
-                    Trace.LandaliaLogger.Info(
-                        $"ClientId: {clientOptions?.ClientId} {sb} Address: {tcpOptions?.Server} Port: {tcpOptions?.Port} ");
+                    LandaliaLogger.Info($"{sb}");
                     break;
                 }
                 case MqttNetLogLevel.Warning:
                 {
-                    Trace.LandaliaLogger.Warning(
-                        $"ClientId: {clientOptions?.ClientId} {sb} Address: {tcpOptions?.Server} Port: {tcpOptions?.Port} ");
+                    LandaliaLogger.Warning($"{sb}");
                     break;
                 }
                 case MqttNetLogLevel.Verbose:
                 {
-                    LandaliaLogger.ProgramFlow(
-                        $"ClientId: {clientOptions?.ClientId} {sb} Address: {tcpOptions?.Server} Port: {tcpOptions?.Port} ");
+                    LandaliaLogger.ProgramFlow($"{sb}");
                     break;
                 }
                 default:
                 {
-                    Trace.LandaliaLogger.Error(exception,
+                    LandaliaLogger.Error(exception,
                         $"Unknown TraceMessage.Level ({logLevel}) {sb}");
-                    Trace.LandaliaLogger.Error(
-                        $"Unknown TraceMessage.Level ClientId: {clientOptions?.ClientId} {exception?.Message} Address: {tcpOptions?.Server} Port: {tcpOptions?.Port} ");
+                    LandaliaLogger.Error(
+                        $"Unknown TraceMessage.Level ClientId: {clientOptions?.ClientId} {exception?.Message} Address: {tcpOptions} ");
                     break;
                 }
             }

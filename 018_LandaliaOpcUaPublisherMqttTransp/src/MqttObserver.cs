@@ -1,14 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 using TorteRen.Core.Trace;
 using Landalia.OpcUaPublisher.Core.Protocol;
 using MQTTnet;
-using MQTTnet.Client;
-using MQTTnet.Client.Options;
-using MQTTnet.Client.Receiving;
-using MQTTnet.Client.Disconnecting;
-using MQTTnet.Client.Connecting;
 using MQTTnet.Protocol;
 using NormeTra.UaBase;
 using System.Reactive;
@@ -27,23 +25,26 @@ namespace Landalia.OpcUaPublisher.MqttTransport
 
             ClientOptions = CreateMqttClientOptions(connection);
 
-            var mqttFactory = new MqttFactory();
-            Client = mqttFactory.CreateMqttClient();
+            var mqttFactory = new MqttClientFactory();
+            Client = mqttFactory.CreateMqttClient(new MqttLogger(ClientOptions));
 
-            Client.UseConnectedHandler(args =>
+            Client.ConnectedAsync += args =>
             {
-                LandaliaLogger.Info($"Connected  SessionPresent = {args.AuthenticateResult.IsSessionPresent}");
-            });
+                LandaliaLogger.Info($"Connected  SessionPresent = {args.ConnectResult.IsSessionPresent}");
+                return Task.CompletedTask;
+            };
 
-            Client.UseDisconnectedHandler(args =>
+            Client.DisconnectedAsync += args =>
             {
                 LandaliaLogger.Info($"Disconnected {args.Exception}");
-            });
+                return Task.CompletedTask;
+            };
 
-            Client.UseApplicationMessageReceivedHandler(args =>
+            Client.ApplicationMessageReceivedAsync += args =>
             {
                 LandaliaLogger.ProgramFlow("ApplicationMessageReceived ClientId=" + args.ClientId + " Message=" + args.ApplicationMessage.Topic);
-            });
+                return Task.CompletedTask;
+            };
 
             ConnectClient();
             InnerObserver = CreateInnerObserver();
@@ -53,7 +54,9 @@ namespace Landalia.OpcUaPublisher.MqttTransport
 
         public IObserver<NetworkMessage> InnerObserver { get; }
 
-        internal IMqttClientOptions ClientOptions { get; }
+        internal MqttClientOptions ClientOptions { get; }
+
+        internal string ErrorMessage { get; private set; }
 
         public void Dispose()
         {
@@ -75,7 +78,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
             InnerObserver.OnNext(value);
         }
 
-        private static IMqttClientOptions CreateMqttClientOptions(ConnectionParameter connection)
+        private static MqttClientOptions CreateMqttClientOptions(ConnectionParameter connection)
         {
             string userName = null;
             string password = null;
@@ -97,6 +100,10 @@ namespace Landalia.OpcUaPublisher.MqttTransport
                 }
             }
 
+            // The broker logon configured on the server comes as the connection properties UserName and Password.
+            userName = userName ?? GetConnectionProperty(connection, "UserName") as string;
+            password = password ?? GetConnectionProperty(connection, "Password") as string;
+
             if (!string.IsNullOrEmpty(portAsString))
             {
                 port = Int32.Parse(portAsString);
@@ -108,20 +115,40 @@ namespace Landalia.OpcUaPublisher.MqttTransport
                 .WithCredentials(userName, password)
                 .WithKeepAlivePeriod(TimeSpan.FromSeconds(connection.KeepAlive.TotalSeconds*2));
 
+            if (connection.TransportSchema == "mqtts")
+            {
+                var thumbprints = (GetConnectionProperty(connection, "TrustedCertificates") as IEnumerable<string>)?.ToList() ?? new List<string>();
+                builder.WithTlsOptions(tls => tls.UseTls(true).WithCertificateValidationHandler(args => IsValidCertificate(args, thumbprints)));
+            }
+
             return builder.Build();
         }
 
-        private void ConnectClient()
+        private static object GetConnectionProperty(ConnectionParameter connection, string name)
+        {
+            return connection.ConnectionProperties?.FirstOrDefault(property => property.Key?.Name == name)?.Value.Value;
+        }
+
+        private static bool IsValidCertificate(MqttClientCertificateValidationEventArgs args, IList<string> thumbprints)
+        {
+            var validator = new CertificateValidator(new X509Certificate2(args.Certificate), args.Chain);
+            return args.SslPolicyErrors == SslPolicyErrors.None || validator.IsTrustedCertificate(thumbprints) ||
+                   (validator.IsChainValid() && validator.IsLandaliaMqttCertificate() && validator.IsLandaliaSigned());
+        }
+
+        internal void ConnectClient()
         {
             try
             {
                 Client.ConnectAsync(ClientOptions).Wait();
+                ErrorMessage = null;
 
                 LandaliaLogger.Debug($"Connected {ClientOptions?.ClientId} to {ClientOptions?.ChannelOptions}");
             }
 
             catch (AggregateException ex)
             {
+                ErrorMessage = ex.InnerExceptions.First().Message;
                 if (ex.InnerExceptions.Count > 1)
                 {
                     var details = new StringBuilder();
@@ -182,7 +209,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
                     var message = new MqttApplicationMessage
                     {
                         Topic = x.Parameter.QueueName,
-                        Payload = x.Payload,
+                        PayloadSegment = new ArraySegment<byte>(x.Payload),
                         QualityOfServiceLevel = ConvertQoS(x.Parameter.RequestedDeliveryGuarantee)
                     };
 

@@ -3,6 +3,7 @@ using System.IO.Abstractions;
 using System.Xml.Serialization;
 using TorteRen.Core.Application;
 using TorteRen.Core.Configuration;
+using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Core.ConsoleLogic;
 using TorteRen.Core.Trace;
 using JetBrains.Annotations;
@@ -17,7 +18,6 @@ namespace Landalia.OpcUaPublisher.Starter
 	using Microsoft.Extensions.Configuration;
 
 	using NormeTra.UaBase;
-	using NormeTra.UaBase.Windows;
 
     internal static class Program
     {
@@ -47,11 +47,13 @@ namespace Landalia.OpcUaPublisher.Starter
 				delegate(object state)
 				{
 					IsStarted = true;
+					// The server comes from the arguments, else from the setting serverHostName. The
+					// constructor takes the user certificate before the landalia certificate.
 					opcUaPublisher = new OpcUaPublisher(
 						state as ApplicationInstanceBase,
-						serverHostName,
-						landaliaCertFilePath,
-						userCertFilePath);
+						serverHostName ?? configRoot["serverHostName"],
+						userCertFilePath,
+						landaliaCertFilePath);
 					opcUaPublisher.Publish();
 			  }, applicationInstance);
         }

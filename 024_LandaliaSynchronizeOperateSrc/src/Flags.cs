@@ -130,22 +130,4 @@ namespace Landalia.SynchronizeOperateSrc
         PFCAsFile = 32,
         ZIPAsFile = 64
     }
-
-    [Flags]
-    public enum ItemPropertyFlags
-    {
-        None,
-        /// <summary>
-        /// Type has the value 1; All (255) is every property bit together.
-        /// </summary>
-        Type,
-        Name = 2,
-        Size = 4,
-        Attributes = 8,
-        TimeCreated = 16,
-        TimeAccess = 32,
-        TimeModified = 64,
-        EditMode = 128,
-        All = 255
-    }
 }

@@ -21,8 +21,6 @@ namespace TorteRen.Framework.Components.Tests
             {
                 FileSystem fileSystem = new FileSystem();
                 TelbeliaEnvironment environment = new TelbeliaEnvironment(fileSystem, TelbeliaTestServer.Configuration(root));
-                // The installation provides the service's folder below the common application data.
-                Directory.CreateDirectory(Path.Combine(root, "ProgramData", "Landalia", System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "OpcUaService"));
                 DiagnosticCounterPersistence persistence = new DiagnosticCounterPersistence(fileSystem, environment);
                 DiagnosticsCountersManager manager = new DiagnosticsCountersManager(persistence, new DateTimeClock());
 

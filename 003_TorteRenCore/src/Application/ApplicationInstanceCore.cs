@@ -1028,7 +1028,7 @@ namespace TorteRen.Core.Application
                     if (string.Compare(name, symbol.Key, StringComparison.OrdinalIgnoreCase) != 0)
                         continue;
 
-                    if (symbol.Value == null)
+                    if (string.IsNullOrEmpty(symbol.Value))
                         break;
 
                     if (symbol.Value[0] != '%')
@@ -1039,8 +1039,8 @@ namespace TorteRen.Core.Application
                     }
                     // A symbol whose value itself starts with '%' is not a folder. Its value
                     // replaces the name, and that name is looked up as an environment variable
-                    // below. A null value ends the search, and the original name is looked up
-                    // instead.
+                    // below. A null or empty value (a folder that does not exist) ends the
+                    // search, and the original name is looked up instead.
                     name = symbol.Value; // new name is the target for the environment variable lookup
                     break;
                 }

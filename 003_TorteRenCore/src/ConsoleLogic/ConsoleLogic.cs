@@ -143,8 +143,8 @@ namespace TorteRen.Core.ConsoleLogic
 
             public ConsoleConfig()
             {
-                // Services without a console neither save nor change the mode.
-                if (System.Environment.UserInteractive)
+                // Services without a console, and hosts other than Windows, neither save nor change the mode.
+                if (System.Environment.UserInteractive && System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
                 {
                     SaveConsoleMode();
                 }
@@ -172,7 +172,7 @@ namespace TorteRen.Core.ConsoleLogic
             /// </summary>
             public void DisableQuickEditInternal()
             {
-                if (!System.Environment.UserInteractive)
+                if (!System.Environment.UserInteractive || !System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
                 {
                     return;
                 }

@@ -242,7 +242,6 @@ namespace TorteRen.Framework.Implementation
                                                             {
                                                                 NodeId = nodeId,
                                                                 ReferenceTypeId = ReferenceTypeIds.HierarchicalReferences,
-                                                                IncludeSubtypes = true,
                                                                 BrowseDirection = BrowseDirection.Inverse,
                                                                 NodeClassMask = 127u,
                                                                 ResultMask = (uint) BrowseResultMask.All

@@ -20,7 +20,7 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
         /// elements always form the first merged state.
         /// </summary>
         public static IObservable<IEnumerable<ChangeElement<EcElement>>> CreateChangeListObservable(
-                IObservable<IEnumerable<EcElement>> eniObservable,
+                this IObservable<IEnumerable<EcElement>> eniObservable,
                 IObservable<IEnumerable<EcElement>> hookFileObservable,
                 IScheduler scheduler,
                 IRxLogger logger) =>
@@ -48,11 +48,11 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
         /// the hook file.
         /// </summary>
         public static IObservable<IEnumerable<EcElement>> EniToObservable(
-            IFileInfo eniFile,
+            this IFileInfo eniFile,
             IScheduler scheduler,
             IRxLogger logger = null) =>
             Observable.Start(() => EniParser.Parse(eniFile), scheduler)
-                .Log(logger, $"afterEniParse_{eniFile.Name}", LogLevel.Debug, toStringFunc: JoinEcElements, scheduler: scheduler);
+                .Log(logger, $"afterEniParse_{eniFile.Name}", LogLevel.Debug, selector: JoinEcElements, scheduler: scheduler);
 
         /// <summary>
         /// Emits once for the initial state and again after each file change, re-parsing the whole
@@ -63,13 +63,13 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
             TimeSpan delayTime,
             IScheduler scheduler,
             IRxLogger logger = null) =>
-            hookFile
-                .ObserveFileChangesWithInitialState(delayTime, scheduler: scheduler)
+            ObservableFileSystemWatcher
+                .ObserveFileChangesWithInitialState(hookFile, delayTime, 1, scheduler)
                 .Where(c => !c.IsDirectory)
                 .Log(logger, $"afterFWHook_{hookFile.Name}", LogLevel.Debug, scheduler: scheduler)
                 .Select(changed => hookFile)
                 .Select(HookParser.ParseHook)
-                .Log(logger, $"afterHookParse_{hookFile.Name}", LogLevel.Debug, toStringFunc: JoinEcElements, scheduler: scheduler);
+                .Log(logger, $"afterHookParse_{hookFile.Name}", LogLevel.Debug, selector: JoinEcElements, scheduler: scheduler);
 
         /// <summary>
         /// Puts each element on its own indented line to keep the log readable.

@@ -10,7 +10,9 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using JetBrains.Annotations;
 using TorteRen.Core.Configuration;
+using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Core.Time;
+using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.DataSource;
@@ -133,14 +135,14 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
       var ecComponent = new EcComponent(ecElement, clock, environment, ecAddress);
       // A duplicate Add for an address already tracked (for example one created by Get or Query)
       // is dropped and reported as no change.
-      return components.TryAdd(ecAddress, ecComponent) ? new DataSourceChange(DataSourceChangeTypes.FolderItemAdded, new EcObjectInfo(ecComponent)) : null;
+      return components.TryAdd(ecAddress, ecComponent) ? new DataSourceChange(DataSourceChangeTypes.Created, new EcObjectInfo(ecComponent)) : null;
     }
 
     private DataSourceChange DeleteComponent(EcElement ecElement)
     {
       var ecAddress = GetAddress(ecElement);
       // Deleting an address that isn't tracked reports no change.
-      return components.TryRemove(ecAddress, out var ecComponent) ? new DataSourceChange(DataSourceChangeTypes.FolderItemRemoved, new EcObjectInfo(ecComponent)) : null;
+      return components.TryRemove(ecAddress, out var ecComponent) ? new DataSourceChange(DataSourceChangeTypes.Deleted, new EcObjectInfo(ecComponent)) : null;
     }
 
     private IEnumerable<DataInfo.DataInfo> EnumerateBusDevices(EcElement.EcBusId ecBusId)
@@ -293,14 +295,14 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
       public DataAddress Address { get; }
       public EcComponent Update(EcElement ecElement)
       {
-        SerialNumber?.OnNext(ecElement.SerialNo);
-        HardwareRevision?.OnNext(ecElement.HwVersion);
-        SoftwareRevision?.OnNext(ecElement.SwVersion);
+        (SerialNumber as PushBinding<string>)?.OnNext(ecElement.SerialNo);
+        (HardwareRevision as PushBinding<string>)?.OnNext(ecElement.HwVersion);
+        (SoftwareRevision as PushBinding<string>)?.OnNext(ecElement.SwVersion);
 
         // These entries are always created in the constructor, so indexing them here is valid.
-        Parameter["Online"].OnNext(ecElement.IsOnline);
-        Parameter[nameof(EcElement.DeviceName)].OnNext(ecElement.DeviceName);
-        Parameter[nameof(EcElement.ArticleNumber)].OnNext(ecElement.ArticleNumber);
+        ((PushBinding<bool>)Parameter["Online"]).OnNext(ecElement.IsOnline);
+        ((PushBinding<string>)Parameter[nameof(EcElement.DeviceName)]).OnNext(ecElement.DeviceName);
+        ((PushBinding<string>)Parameter[nameof(EcElement.ArticleNumber)]).OnNext(ecElement.ArticleNumber);
 
         return this;
       }

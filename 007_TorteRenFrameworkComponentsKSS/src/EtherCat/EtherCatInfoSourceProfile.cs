@@ -9,10 +9,10 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
 
     public EtherCatInfoSourceProfile() : base(new Uri("etherCat://"), "EtherCAT")
     {
-      Application = AppDependency.KRC4;
-      OperatingSystem = OsDependency.Any;
-      // The source is read-only and protected, and it can watch structure changes.
-      Capabilities = SourceCapabilities.CanWatchStructureChanges | SourceCapabilities.CanRead | SourceCapabilities.IsProtected;
+      Application = AppDependency.Kss;
+      OperatingSystem = OsDependency.None;
+      // The source is read-only, and it can watch structure changes.
+      Capabilities = SourceCapabilities.StructureChangeNotify | SourceCapabilities.Read;
       MinimumSamplingInterval = TimeSpan.FromMilliseconds(1000);
     }
   }

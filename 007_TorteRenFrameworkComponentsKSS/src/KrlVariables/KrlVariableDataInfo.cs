@@ -14,6 +14,7 @@ using TorteRen.Framework.Components.KSS.KrlVariables.KrlParser.DataListModel;
 using Landalia.UaLandaliaRobotics;
 using NormeTra.UaBase;
 using VariableTypeIds = Landalia.UaLandaliaRobotics.VariableTypeIds;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.KSS.KrlVariables
 {
@@ -39,6 +40,27 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             // The inline comment wins over the preceding comment line when both exist.
             Description = krlSignalDeclaration.Comment ?? krlSignalDeclaration.PreComment;
             SourceDataType = GetSignalSystemType();
+            StartIndex = 1;
+            EngineeringUnits = OpcTypeMapper.GetUnitInformation(TypeDefinition.Name);
+        }
+
+        /// <summary>
+        /// Variable constructor: constants are read-only, the initial value is the one the data list declares, and
+        /// the system and generic types come from the KRL type; element numbering starts at 1.
+        /// </summary>
+        public KrlVariableDataInfo(DataAddress address,
+            IVariableReader<KrlVariableSourceProfile> reader,
+            IVariableWriter<KrlVariableSourceProfile> writer,
+            KrlVariableDeclaration krlVariableDeclaration)
+            : base(address, KrlVariableSourceProfile.Instance, reader, writer, krlVariableDeclaration.Access, krlVariableDeclaration.InitialValue ?? Variant.Null)
+        {
+            NameHandling = DataInfo.DataInfo.NameHandlingFlag.None;
+            Declaration = krlVariableDeclaration;
+            Dimensions = Array.ConvertAll(krlVariableDeclaration.ArrayDimensions, dimension => (uint)dimension);
+            TypeDefinition = krlVariableDeclaration.TypeDefinition;
+            Description = krlVariableDeclaration.Comment ?? krlVariableDeclaration.PreComment;
+            SourceDataType = GetVariableSystemType(out var genericDataType);
+            GenericOpcType = genericDataType;
             StartIndex = 1;
             EngineeringUnits = OpcTypeMapper.GetUnitInformation(TypeDefinition.Name);
         }

@@ -19,7 +19,6 @@ using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.SourceProfile;
 using Landalia.Reactive;
 using Landalia.Reactive.FileSystem;
 using Landalia.Reactive.Logger;
@@ -37,6 +36,10 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
         private bool TypesRegistered { get; set; }
 
         private readonly object typesRegisterLock = new object();
+
+        // The base keeps the reader and writer untyped; the repository takes the typed ones the constructor was given.
+        private new IVariableReader<KrlVariableSourceProfile> Reader => (IVariableReader<KrlVariableSourceProfile>)base.Reader;
+        private new IVariableWriter<KrlVariableSourceProfile> Writer => (IVariableWriter<KrlVariableSourceProfile>)base.Writer;
 
         /// <summary>
         /// The repository must be a KrlVariablesDataRepository; the cast throws
@@ -138,9 +141,9 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             // start address, change types, filter or subdirectory flag they pass.
             return structureChangeObservable ??
                 (structureChangeObservable =
-                    environment
-                        .GetFolderPath(KnownFolder.Components)
-                        .ObserveFileChanges(new Wildcard("*.dat"), TimeSpan.FromMilliseconds(500), true, 4, DefaultScheduler.Instance)
+                    ObservableFileSystemWatcher.ObserveFileChanges(
+                        environment.GetFolderPath(KnownFolder.Components),
+                        new Wildcard("*.dat"), TimeSpan.FromMilliseconds(500), true, 4, DefaultScheduler.Instance)
                         .Where(changed => !changed.IsDirectory)
                         .Where(IsNoSystemModule)
                         .Log(DebugRxLogger.Instance, "krlFileEventStream")
@@ -150,7 +153,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
                         .Select(change => new DataSourceChange(change.ChangeType, change.Address))
                         .Publish()
                         .RefCount()
-                        .Log(DebugRxLogger.Instance, "krlVariablesStream", LogLevel.Trace7, null, change => $"Changes: changeType: {change.ChangeType} address: {change.Address} oldAddress: {change.OldAddress}"));
+                        .Log(DebugRxLogger.Instance, "krlVariablesStream", LogLevel.Debug, null, change => $"Changes: changeType: {change.ChangeType} address: {change.Address} oldAddress: {change.OldAddress}"));
         }
 
         public override void ManageDataTypeChanges(IStructureProviderManager nodeManager, DataAddress rootAddress)
@@ -160,7 +163,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             if (this.structureChangeObservable != null)
                 return;
 
-            IObservable<DataSourceChange> structureObservable = this.WatchStructureChanges(rootAddress, DataSourceChangeTypes.TypeAdded | DataSourceChangeTypes.TypeRemoved | DataSourceChangeTypes.TypeModified, "*", true);
+            IObservable<DataSourceChange> structureObservable = this.WatchStructureChanges(rootAddress, DataSourceChangeTypes.Created | DataSourceChangeTypes.Deleted | DataSourceChangeTypes.Changed, "*", true);
 
             // Type registration runs as a side effect for every change, but only changes in this
             // profile's scheme pass downstream.
@@ -183,7 +186,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             string typeName = change.Address.LocalPath.TrimStart('/');
             switch (change.ChangeType)
             {
-                case DataSourceChangeTypes.TypeAdded:
+                case DataSourceChangeTypes.Created:
                     // An added type absent from the current model is skipped instead of throwing
                     // on the dictionary lookup.
                     if (!krlVariablesDataRepository.KrlModel.Types.ContainsKey(typeName))
@@ -191,10 +194,10 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
 
                     nodeManager.RegisterType(krlVariablesDataRepository.KrlModel.Types[typeName].GenericDataType, Profile.Scheme);
                     break;
-                case DataSourceChangeTypes.TypeRemoved:
+                case DataSourceChangeTypes.Deleted:
                     nodeManager.RemoveDataType(typeName, Profile.Scheme);
                     break;
-                case DataSourceChangeTypes.TypeModified:
+                case DataSourceChangeTypes.Changed:
                     if (!krlVariablesDataRepository.KrlModel.Types.ContainsKey(typeName))
                         break;
 

@@ -1,7 +1,5 @@
 using System;
-using TorteRen.Framework.DataInfo.Binding;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.SourceProfile;
 
 namespace TorteRen.Framework.Components.KSS.KrlVariables
 {
@@ -10,10 +8,10 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
         public KrlVariableSourceProfile()
             : base(new Uri("krlVar://"), "KrlVariable")
         {
-            Application = AppDependency.Any;
-            OperatingSystem = OsDependency.Independent;
+            Application = AppDependency.None;
+            OperatingSystem = OsDependency.None;
             MinimumSamplingInterval = TimeSpan.FromMilliseconds(10.0);
-            Capabilities = SourceCapabilities.ReadAccess | SourceCapabilities.WriteAccess | SourceCapabilities.AccessStructureInfo | SourceCapabilities.GenericTypeSystem;
+            Capabilities = SourceCapabilities.Read | SourceCapabilities.Write | SourceCapabilities.CreateTypeInfo;
         }
 
         /// <summary>

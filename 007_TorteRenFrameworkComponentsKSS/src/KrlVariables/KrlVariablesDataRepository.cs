@@ -597,7 +597,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
         }
 
         /// <summary>
-        /// Types that differ after the re-parse are reported as MetaData. Types that only exist
+        /// Types that differ after the re-parse are reported as Changed. Types that only exist
         /// afterwards are reported as Created, and types that only existed before as Deleted. All
         /// of them use the "krlTypes:/" + key address.
         /// </summary>
@@ -609,7 +609,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             result.AddRange(
                 changedDataTypes.Select(
                     d => new DataSourceChange(
-                        DataSourceChangeTypes.MetaData,
+                        DataSourceChangeTypes.Changed,
                         new DataAddress( new Uri( "krlTypes:/" + d.Key ) )
                     )
                 )

@@ -8,13 +8,14 @@ using TorteRen.Core.Trace;
 using TorteRen.Framework;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.Components.KSS.KrlVariables;
-using TorteRen.Framework.Components.KSS.TraceModule;
+using static TorteRen.Framework.Components.KSS.TraceModule;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.SourceProfiles;
 using OpcFoundation.UaRobotics;
 using NormeTra.UaBase;
 using Range = NormeTra.UaBase.Range;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.KSS.MotionDevice
 {
@@ -81,7 +82,7 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
                 .GetBinding(KrlVarProfile.CreateAddress("@", "$VEL_AXIS_ACT[]"))
                 ?.GetElementBinding((uint) axesId)
                 ?.SetBrowseName("ActualSpeedRelative")
-                .MaskAccessLevel(AccessLevels.CurrentRead);
+                .MaskAccessLevel(AccessLevels.CurrentWrite);
             ActualSpeed = GetActualSpeedBinding(axisType, axesId, velMax, gearRatio);
             ActualPosition = GetActualPositionBinding(axesId, axisType);
             TransmissionRatio = dsr.CreateBinding(gearRatio, "TransmissionRatio");
@@ -271,7 +272,7 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             // fixed ±358 instrument range.
             switch (axisType)
             {
-                case AxisMotionProfileEnumeration.Rotary:
+                case AxisMotionProfileEnumeration.ROTARY:
                     eu = EngineeringUnits.Degree_Unit_Of_Angle;
                     instrumentRange = new Range
                     {
@@ -279,11 +280,11 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
                         Low = -358.0
                     };
                     break;
-                case AxisMotionProfileEnumeration.Finallyrotary:
+                case AxisMotionProfileEnumeration.OTHER:
                     eu = EngineeringUnits.Degree_Unit_Of_Angle;
                     break;
-                case AxisMotionProfileEnumeration.Linear:
-                case AxisMotionProfileEnumeration.EndlessRotary:
+                case AxisMotionProfileEnumeration.LINEAR:
+                case AxisMotionProfileEnumeration.ROTARY_ENDLESS:
                     eu = EngineeringUnits.Millimetre;
                     break;
                 default:
@@ -293,7 +294,7 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             // The position is measured in axis coordinates. The display of gear-driven axes is converted according to the axis-specific translation into motor coordinates
 
             var actualPos = dsr.GetBinding(KrlVarProfile.CreateAddress("@", "$AXIS_ACT_MEAS"))?
-                .MaskAccessLevel(AccessLevels.CurrentRead)
+                .MaskAccessLevel(AccessLevels.CurrentWrite)
                 .GetElementBinding(axesId.ToString())
                 ?.SetBrowseName("ActualPosition");
             if (actualPos == null)
@@ -338,13 +339,13 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             Range instrumentRange = null;
             switch (axisType)
             {
-                case AxisMotionProfileEnumeration.Linear:
+                case AxisMotionProfileEnumeration.LINEAR:
                     // Factor 1000/60 turns a per-minute value into mm per second; with
                     // velBaseRatio 6 the factor is 100, so 50 % reads as 5000 mm/s.
                     factor = velBaseRatio * (1000.0 / 60);
                     eu = EngineeringUnits.Millimetre_Per_Second;
                     break;
-                case AxisMotionProfileEnumeration.Rotary:
+                case AxisMotionProfileEnumeration.ROTARY:
                     // Factor 360/60 = 6, so with velBaseRatio 6 the factor is 36 and 100 % reads
                     // as 3600 °/s.
                     factor = velBaseRatio * (360.0 / 60);
@@ -355,7 +356,7 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
                         Low = -27000.0
                     };
                     break;
-                case AxisMotionProfileEnumeration.Finallyrotary:
+                case AxisMotionProfileEnumeration.OTHER:
                     factor = velBaseRatio * (360.0 / 60);
                     eu = EngineeringUnits.Degree_Per_Second;
                     break;

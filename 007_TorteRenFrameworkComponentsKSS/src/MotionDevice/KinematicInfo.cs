@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.DataInfo.Object;
-using TorteRen.Framework.Types;
 using OpcFoundation.UaRobotics;
 
 namespace TorteRen.Framework.Components.KSS.MotionDevice
@@ -19,9 +18,9 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
         {
             Axes = new List<AxisInfo>();
             PowerTrains = new List<PowerTrainInfo>();
-            // isMachine selects the external-kinematic usage, otherwise the kinematic is treated
-            // as the robot's own.
-            ComponentType = isMachine ? ComponentUsage.MachineExtKinematic : ComponentUsage.RobotKinematic;
+            // A kinematic with isMachine (the robot's main arm) is a machine, any other a machinery
+            // component.
+            ComponentType = isMachine ? ComponentUsage.Machine : ComponentUsage.MachineryComponent;
         }
 
         public LoadInfo FlangeLoad { get; set; }

@@ -23,10 +23,10 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
         {
             // When the variable is missing, every member becomes null; these setters store null as
             // it is, unlike the guarded setters in the other classes.
-            var load = dsr.GetBinding(KrlVarProfile.CreateAddress("@", loadVarName))?.MaskAccessLevel(AccessLevels.CurrentRead);
-            Inertia = load?.GetElementBinding("Inertia")?.MaskAccessLevel(AccessLevels.CurrentRead);
-            Mass = load?.GetElementBinding("Mass")?.MaskAccessLevel(AccessLevels.CurrentRead);
-            CenterOfMass = load?.GetElementBinding("CenterOfMass")?.MaskAccessLevel(AccessLevels.CurrentRead);
+            var load = dsr.GetBinding(KrlVarProfile.CreateAddress("@", loadVarName))?.MaskAccessLevel(AccessLevels.CurrentWrite);
+            Inertia = load?.GetElementBinding("Inertia")?.MaskAccessLevel(AccessLevels.CurrentWrite);
+            Mass = load?.GetElementBinding("Mass")?.MaskAccessLevel(AccessLevels.CurrentWrite);
+            CenterOfMass = load?.GetElementBinding("CenterOfMass")?.MaskAccessLevel(AccessLevels.CurrentWrite);
         }
 
         public VariableBinding CenterOfMass

@@ -2,7 +2,7 @@ using TorteRen.Core.Configuration.XmlSchemaTypes.NGAxisXsd;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Binding;
 using TorteRen.Framework.Components.KSS.KrlVariables;
-using TorteRen.Framework.Components.KSS.TraceModule;
+using static TorteRen.Framework.Components.KSS.TraceModule;
 using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.SourceProfiles;
@@ -10,6 +10,7 @@ using OpcFoundation.UaRobotics;
 using NormeTra.UaBase;
 using JetBrains.Annotations;
 using Range = NormeTra.UaBase.Range;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.KSS.MotionDevice
 {
@@ -29,9 +30,9 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             int axesIndex, bool isMainKinematic) :
             base(browseName, browseName)
         {
-            // isMainKinematic maps to the machine-internal usage, otherwise the robot kinematic
-            // usage.
-            ComponentType = isMainKinematic ? ComponentUsage.MachineIntKinematic : ComponentUsage.RobotKinematic;
+            // Motors of the main kinematic (machine-internal) and of the others are machinery
+            // components alike.
+            ComponentType = isMainKinematic ? ComponentUsage.MachineryComponent : ComponentUsage.MachineryComponent;
 
             var krlVarProfile = KrlVariableSourceProfile.Instance;
             dsr = dataSourceRepository;
@@ -44,8 +45,8 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             ProductCode = dsr.CreateBinding(string.Empty, "ProductCode");
             // Each new $BRAKE_SIG value is reduced to the single bit for this axis.
             BrakeReleased = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$BRAKE_SIG"), v => GetBrakeReleased(v, axesIndex),"BrakeReleased");
-            MaxTorqueDifference = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$TORQ_DIFF[]"))?.GetElementBinding((uint) axesIndex)?.SetBrowseName("MaxTorqueDifference").MaskAccessLevel(AccessLevels.CurrentRead);
-            MaxTorqueDifferenceDerivation = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$TORQ_DIFF2[]"))?.GetElementBinding((uint) axesIndex)?.SetBrowseName("MaxTorqueDifferenceDerivation").MaskAccessLevel(AccessLevels.CurrentRead);
+            MaxTorqueDifference = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$TORQ_DIFF[]"))?.GetElementBinding((uint) axesIndex)?.SetBrowseName("MaxTorqueDifference").MaskAccessLevel(AccessLevels.CurrentWrite);
+            MaxTorqueDifferenceDerivation = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$TORQ_DIFF2[]"))?.GetElementBinding((uint) axesIndex)?.SetBrowseName("MaxTorqueDifferenceDerivation").MaskAccessLevel(AccessLevels.CurrentWrite);
             MotorTemperature = GetMotorTemperature(axesIndex);
         }
 

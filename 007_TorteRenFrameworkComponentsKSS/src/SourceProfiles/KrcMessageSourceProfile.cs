@@ -1,7 +1,7 @@
 namespace TorteRen.Framework.Components.KSS.SourceProfiles
 {
     using System;
-    using DataSource.Event;
+    using TorteRen.Framework.DataSource.Event;
     using JetBrains.Annotations;
 
     /// <summary>
@@ -12,8 +12,8 @@ namespace TorteRen.Framework.Components.KSS.SourceProfiles
         public KrcMessageSourceProfile()
             : base(new Uri("krcMessage://"), "KrcMessage")
         {
-            this.Application = AppDependency.AppIndependent;
-            this.OperatingSystem = OsDependency.OsIndependent;
+            this.Application = AppDependency.None;
+            this.OperatingSystem = OsDependency.None;
         }
 
         /// <summary>

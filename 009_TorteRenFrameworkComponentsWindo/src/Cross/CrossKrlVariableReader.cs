@@ -192,13 +192,13 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross
                         // NoData maps to Good, so a parser failure of this kind still produces a
                         // good status, but with no value, since callers build a DataValue only
                         // from the status code.
-                        case KrlParserException.Failures.NoData: // Value read successfully => no error
+                        case KrlParserException.Failures.InputEmpty: // Value read successfully => no error
                             return new StatusException(ex, StatusCodes.Good);
-                        case KrlParserException.Failures.MissingResult: // MISSING DATA => transient error
+                        case KrlParserException.Failures.ArrayInitializationIncomplete: // MISSING DATA => transient error
                             return new StatusException(ex, StatusCodes.BadWaitingForInitialData);
-                        case KrlParserException.Failures.UnknownResult: // UNKNOWN DATA => transient error
+                        case KrlParserException.Failures.UnknownFieldType: // UNKNOWN DATA => transient error
                             return new StatusException(ex, StatusCodes.Uncertain);
-                        case KrlParserException.Failures.InsufficientArraySize: // INSUFFICIENT ARRAY SIZE PROVIDED
+                        case KrlParserException.Failures.ArrayResultGreaterAsVariable: // INSUFFICIENT ARRAY SIZE PROVIDED
                             return new StatusException(ex, StatusCodes.BadWaitingForInitialData);
                         default:
                             return new StatusException(ex, StatusCodes.BadUnexpectedError);
@@ -309,11 +309,11 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross
 
             // The blacklist is looked up once per variable and cached in ErrorState. Later changes
             // to BlackIndicator do not affect a variable that has already been checked.
-            if (krlVariableDataInfo.ErrorState.CurrentBlackState == ErrorState.BlackState.NotCheckedYet)
+            if (krlVariableDataInfo.ErrorState.CurrentBlackState == ErrorState.BlackState.None)
             {
                 krlVariableDataInfo.ErrorState.CurrentBlackState = blackIndicator.IsBlack(variableInfo.BrowseName)
-                                                                       ? ErrorState.BlackState.YesItsBlack
-                                                                       : ErrorState.BlackState.NoItsNotBlack;
+                                                                       ? ErrorState.BlackState.Blocked
+                                                                       : ErrorState.BlackState.Valid;
             }
 
             if (!variableInfo.CanBeRead)

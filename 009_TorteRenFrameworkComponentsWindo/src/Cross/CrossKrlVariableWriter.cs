@@ -8,7 +8,6 @@ using JetBrains.Annotations;
 using TorteRen.Core.Trace;
 using TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc;
 using TorteRen.Framework.Components.Windows.KSS.Cross.Implementation;
-using TorteRen.Framework.Components.Windows.KSS.Extensions;
 using TorteRen.Framework.Components.Windows.KSS.NullObjects;
 using NormeTra.UaBase;
 
@@ -16,6 +15,7 @@ using NormeTra.UaBase;
 
 namespace TorteRen.Framework.Components.Windows.KSS.Cross
 {
+    using DataSource = TorteRen.Framework.DataSource;
     using KrlVariables = TorteRen.Framework.Components.KSS.KrlVariables;
 
     [UsedImplicitly]

@@ -14,7 +14,6 @@ using TorteRen.Core.Trace;
 using TorteRen.Core.XmlResourceManager;
 using TorteRen.Framework.Components.ServerManager;
 using TorteRen.Framework.Components.Windows.KSS.Cross.Implementation;
-using TorteRen.Framework.DataInfo.Event.EventData;
 using Landalia.Reactive;
 using Landalia.Reactive.Logger;
 using NormeTra.UaBase;
@@ -378,7 +377,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross
                     string msgId = ((splitIndex >= 0) ? substring.Substring(splitIndex + 1) : substring);
                     // If the referenced text is not found, the original parameter including any
                     // '%' is shown instead.
-                    if (!kxrResourceManager.TryGetString(moduleId, msgId, out string sParam, returnId: false))
+                    if (!kxrResourceManager.TryGetString(moduleId, msgId, out string sParam, logIfNotFound: false))
                     {
                         parameters[i] = msgData.Parameter[i];
                     }
@@ -440,6 +439,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross
             // The consumer is kept across calls so existing event subscriptions stay attached to
             // the same object.
             MessageConsumer = MessageConsumer ?? new KrcMessageConsumer(kxrResourceManager, ServerManager);
+            // Confirms and answers of the received messages go through MessageImpl's consumer.
+            if (MessageImpl.Instance.Consumer is MessageConsumerImpl consumerImpl) consumerImpl.Consumer = MessageConsumer;
             MessageConsumer.InitMessagesAdvise(false);
             return Observable.Create(delegate (IObserver<MessageEventArgs> observer)
                     {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.Extensions.Configuration;
 using TorteRen.Core;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
@@ -15,6 +16,7 @@ using TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts;
 using TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.DataAccess;
 using TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Facade;
 using TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Monitoring;
+using DataValue = TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.DataAccess.DataValue;
 
 namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 {
@@ -33,15 +35,19 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
         private readonly object initLock = new object();
         private bool initializeFailed = false;
         private IMonitoringFacade monitoringFacade;
+        private readonly bool useTestMonitoringFacade;
 
         #endregion
 
 
         // ctor
         public KssDiagnosisDataRepository([NotNull] IClock clock, IServerShutDownNotifier serverShutDownNotifier,
-            IReconfigNotifier reconfigNotifier)
+            IReconfigNotifier reconfigNotifier, IConfigurationRoot configuration)
             : base(KssDiagnosisVariableSourceProfile.Instance, serverShutDownNotifier, reconfigNotifier, clock)
         {
+            // "kssDiagnosis:testMonitoringFacade" = true serves the built-in TestMonitoringFacade in place of the
+            // controller's monitoring service; without it the real service is used.
+            useTestMonitoringFacade = bool.TryParse(configuration["kssDiagnosis:testMonitoringFacade"], out bool test) && test;
             LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow(nameof(KssDiagnosisDataRepository), ".ctor");
         }
 
@@ -108,7 +114,7 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
             // is how a reconfig or release leads to a fresh connection on the next initialization.
             if (!(monitoringFacade?.IsDisposed ?? true))
                 return;
-            monitoringFacade = new MonitoringFacade(new ProxyFactoryImpl(), null);
+            monitoringFacade = useTestMonitoringFacade ? new TestMonitoringFacade() : new MonitoringFacade(new ProxyFactoryImpl());
             LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow("-> " + GetType().Name);
             Initialize().Wait();
             LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow("<- " + GetType().Name + ".");
@@ -197,9 +203,9 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
         {
             foreach (var dataSource in facade.GetDataSources(UriSystemDiagnosisManager))
             {
-                // The point lookup id is the source path joined with its name, so the path is
-                // expected to end with a separator or Path.Combine inserts one.
-                string id = System.IO.Path.Combine(dataSource.Path, dataSource.Name);
+                // The point lookup id is the source path joined with its name by the controller's
+                // separator '\', which is inserted when the path does not end with one.
+                string id = (dataSource.Path.EndsWith(@"\") ? dataSource.Path : dataSource.Path + @"\") + dataSource.Name;
                 var points = facade.GetDataPoints(id);
                 LandaliaLoggerTemplate<TraceModule.ModuleInfo>.ProgramFlow($"Found DataSource {id} with {points.Count} points. DisplayName: {dataSource.DisplayName}; " +
                                                  $"Group: '{dataSource.Group}' Name: '{dataSource.Name}'", nameof(Initialize));

@@ -2,7 +2,6 @@ using System;
 using TorteRen.Core.Time;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
-using TorteRen.Framework.KssDiagnosisMonitorSource.Implementation.UnitConv;
 using TorteRen.Framework.Components.Windows.KSS;
 using NormeTra.UaBase;
 using TorteRen.Framework.Binding;
@@ -37,11 +36,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 		/// <param name="reader">The reader.</param>
 		public KssDiagnosisVariableDataInfo([NotNull] DataAddress address,
 		                                    [NotNull] DataPointDescription dataPointDescription,
-		                                    [NotNull] IVariableReader<KssDiagnosisVariableSourceProfile> reader)
+		                                    [NotNull] IVariableReader reader)
 			: base(address: address,
-			       profile: KssDiagnosisVariableSourceProfile.Instance,
-			       reader: reader,
-			       writer: NullObjects.NullVariableWriter<KssDiagnosisVariableSourceProfile>.Instance)
+			       variableSourceProfile: KssDiagnosisVariableSourceProfile.Instance,
+			       reader: (IVariableReader<KssDiagnosisVariableSourceProfile>) reader,
+			       writer: NullObjects.NullVariableWriter<KssDiagnosisVariableSourceProfile>.Instance,
+			       accessLevels: DataInfo.AccessLevels.CurrentRead,
+			       initialValue: Variant.Null)
 		{
 			DataPointDescription = dataPointDescription ?? throw new ArgumentNullException(nameof(dataPointDescription));
 

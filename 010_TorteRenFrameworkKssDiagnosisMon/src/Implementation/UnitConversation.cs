@@ -44,17 +44,17 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 
         /// <summary>
         /// Returns the unit, with restFactor holding the multiplier still to apply to raw values.
-        /// Null is returned for NoneOrUnknown and for some unmatched scales, so callers must handle
+        /// Null is returned for NoUnit and for some unmatched scales, so callers must handle
         /// a null unit. A PhysicalQuantity value not listed here throws
         /// ArgumentOutOfRangeException.
         /// </summary>
         public static EUInformation GetUnits(PhysicalQuantity physicalQuantity, double scalingFactor, out double restFactor)
         {
-            // The out parameter must be assigned before the early return, so NoneOrUnknown always
+            // The out parameter must be assigned before the early return, so NoUnit always
             // reports a rest factor of 1.
             restFactor = 1;
 
-            if (physicalQuantity == PhysicalQuantity.NoneOrUnknown)
+            if (physicalQuantity == PhysicalQuantity.NoUnit)
             {
                 return null;
             }

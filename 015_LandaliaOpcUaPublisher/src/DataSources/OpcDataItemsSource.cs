@@ -10,7 +10,6 @@ using Landalia.OpcUaPublisher.Core.DataSetMessage;
 using Landalia.OpcUaPublisher.Core.PublishedDataSet;
 using Landalia.OpcUaPublisher.Wrapper;
 using Landalia.Reactive.Logger;
-using Landalia.OpcUaModel.AlarmAndConditions;
 using NormeTra.UaBase;
 using NormeTra.UaClient;
 

@@ -1,4 +1,3 @@
-using TorteRen.Core.Linq;
 using TorteRen.Core.String;
 using TorteRen.Core.Trace;
 using Landalia.Reactive.Logger;
@@ -17,7 +16,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using NormeTra.UaBase;
 using NormeTra.UaClient;
-using static TorteRen.Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>;
+using static TorteRen.Core.Trace.LandaliaLoggerTemplate<Landalia.OpcUaPublisher.TraceModule.ModuleInfo>;
 
 namespace Landalia.OpcUaPublisher.DataSources
 {

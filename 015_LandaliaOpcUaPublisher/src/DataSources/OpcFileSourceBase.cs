@@ -5,7 +5,7 @@ using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using JetBrains.Annotations;
 using TorteRen.Core.Trace;
-using Landalia.OpcUaModel.Integration;
+using LandaliaLog = Landalia.OpcUaPublisher.TraceModule;
 using Landalia.OpcUaPublisher.Core.Configuration;
 using Landalia.OpcUaPublisher.Core.DataSetMessage;
 using Landalia.OpcUaPublisher.Core.PublishedDataSet;
@@ -30,7 +30,7 @@ namespace Landalia.OpcUaPublisher.DataSources
 
             return CreateFileTriggerObservable(scheduler, logger)
                 .SelectMany(fileData => OpcFileToObservable(fileData, createFileReader: data => new OpcFileReader(Session, data.Update(Session))))
-                .Log(logger, "file_" + DataSetDefinition.Name, onNextMessageFormatter: sample => $"{sample.FileName} seq:{sample.Sequence} buf:{sample.Buffer?.Length}")
+                .Log(logger, "file_" + DataSetDefinition.Name, selector: sample => $"{sample.FileName} seq:{sample.Sequence} buf:{sample.Buffer?.Length}")
                 .Publish()
                 .RefCount();
         }
@@ -293,7 +293,7 @@ namespace Landalia.OpcUaPublisher.DataSources
                 fileObjectNodeId: fileObjectNodeId, 
                 session: this.Session, 
                 fileDefinition: fileDefinition, 
-                persistenceKey: this.PersistenceKey);
+                key: this.PersistenceKey);
         }
 
         protected Node ReadNode(NodeId id)

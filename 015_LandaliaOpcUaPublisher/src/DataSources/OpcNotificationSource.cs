@@ -63,7 +63,8 @@ namespace Landalia.OpcUaPublisher.DataSources
 
         public override OpcDataSource<PublishedEventsDefinition> Create(Landalia.OpcUaPublisher.Wrapper.IOpcSession session, PublishedEventsDefinition dataSetDefinition, TimeSpan publishingInterval)
         {
-            var result = base.Create(session, dataSetDefinition, PublishingInterval);
+            // The parameter is passed on; the PublishingInterval property is still unset here.
+            var result = base.Create(session, dataSetDefinition, publishingInterval);
             // Runs after base.Create so that DataSetDefinition is already set.
             persistenceKey = GetPersistenceKey(DataSetDefinition);
             if (persistenceKey != null)

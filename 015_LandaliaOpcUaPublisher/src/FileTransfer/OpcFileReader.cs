@@ -285,15 +285,15 @@ namespace Landalia.OpcUaPublisher.FileTransfer
         {
             switch (publishedDataHashAlgorithm)
             {
-                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.Md5:
+                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.MD5:
                     return MD5.Create();
-                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.Sha1:
+                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.SHA1:
                     return SHA1.Create();
-                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.Sha256:
+                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.SHA256:
                     return SHA256.Create();
-                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.Sha384:
+                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.SHA384:
                     return SHA384.Create();
-                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.Sha512:
+                case Landalia.OpcUaPublisher.Core.PublishedDataSet.HashAlgorithm.SHA512:
                     return SHA512.Create();
                 default:
                     // Unknown values mean no hashing: ComputeHash skips, and Hash stays null.
@@ -345,14 +345,13 @@ namespace Landalia.OpcUaPublisher.FileTransfer
             switch (fileData.PublishedDataSet.CompressStrategy)
             {
                 case CompressionStrategy.None:
-                // Always leaves Compressed false here, the same as None.
-                case CompressionStrategy.Always:
+                case CompressionStrategy.Never:
                     Compressed = false;
                     break;
-                case CompressionStrategy.Zipped:
+                case CompressionStrategy.Always:
                     Compressed = true;
                     break;
-                case CompressionStrategy.ExceptZipped:
+                case CompressionStrategy.Auto:
                     // Compress unless the name ends in .zip (any case); a name with no extension
                     // is compressed.
                     Compressed = Path.GetExtension(fileData.DisplayName)

@@ -75,9 +75,9 @@ namespace Landalia.OpcUaPublisher.PubSubConfiguration
             // Lifetime 10 s and keep-alive 2 min are requested values; the server may revise them,
             // and the revised lifetime is logged after Create.
             this.OpcUaSubscription = this.Session.CreateSubscription(
-                requestedPublishingInterval: publishingInterval,
-                requestedLifetimeInterval: TimeSpan.FromSeconds(10),
-                requestedMaxKeepAliveInterval: TimeSpan.FromMinutes(2),
+                publishingInterval: publishingInterval,
+                lifetime: TimeSpan.FromSeconds(10),
+                maxKeepAliveTime: TimeSpan.FromMinutes(2),
                 publishingEnabled: true);
 
             // Any exception while creating the subscription or its items is logged and reported as

@@ -19,15 +19,15 @@ namespace Landalia.OpcUaPublisher.Core.Protocol
 
     public enum SenderStatus
     {
-        None,
+        NotConnected,
         StandardConnection,
         AdvancedConnectionTriggered,
         /// <summary>
-        /// The explicit values leave 3 unused; the numbers may be stored or compared, so keep them
-        /// fixed.
+        /// The numbers may be stored or compared, so keep them fixed.
         /// </summary>
+        Disconnected = 3,
         AdvancedConnection = 4,
-        Error = 5,
+        Failed = 5,
         Disabled = 6
     }
 }

@@ -37,7 +37,7 @@ namespace Landalia.OpcUaPublisher.Core.PublishedDataSet
         }
 
         /// <summary>
-        /// Convenience overload with Snappy compression, MD5 hashing and 16 * 1024 = 16384-byte
+        /// Convenience overload with Auto compression, MD5 hashing and 16 * 1024 = 16384-byte
         /// chunks. Both transmit flags default to true.
         /// </summary>
         public PublishedFileDefinition(
@@ -50,7 +50,7 @@ namespace Landalia.OpcUaPublisher.Core.PublishedDataSet
             TimeSpan          interval,
             bool              transmitOnce = true,
             bool              transmitChanges = true)
-         : this(opcServerUri, nodeId, name, connections, dirId, fileName, interval, CompressionStrategy.Snappy, HashAlgorithm.MD5, 16 * 1024, transmitOnce, transmitChanges)
+         : this(opcServerUri, nodeId, name, connections, dirId, fileName, interval, CompressionStrategy.Auto, HashAlgorithm.MD5, 16 * 1024, transmitOnce, transmitChanges)
         {}
 
         public bool Equals(PublishedFileDefinition other)

@@ -51,7 +51,7 @@ namespace Landalia.OpcUaPublisher.Core.PublishedDataSet
         }
 
         /// <summary>
-        /// Convenience overload: the file is kept after transfer, with MD5 hashing, Snappy
+        /// Convenience overload: the file is kept after transfer, with MD5 hashing, Auto
         /// compression and 16 * 1024 = 16384-byte chunks. The hash and compression arguments come
         /// in the opposite order to the file definition's constructor.
         /// </summary>
@@ -73,7 +73,7 @@ namespace Landalia.OpcUaPublisher.Core.PublishedDataSet
             TimeSpan        triggerInterval,
             int             retryCount,
             TimeSpan        retryDelay) 
-            : this(opcServerUri, id, name, connections, stateMachineId, triggerMethodId, inputArguments, false, HashAlgorithm.MD5, CompressionStrategy.Snappy, 16*1024, triggerInterval, retryCount, retryDelay)
+            : this(opcServerUri, id, name, connections, stateMachineId, triggerMethodId, inputArguments, false, HashAlgorithm.MD5, CompressionStrategy.Auto, 16*1024, triggerInterval, retryCount, retryDelay)
         {}
 
         public bool Equals(PublishedTriggeredFileDefinition other)

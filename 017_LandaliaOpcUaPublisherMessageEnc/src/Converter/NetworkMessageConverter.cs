@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Newtonsoft.Json;
+using NetworkMessageContentMask = NormeTra.UaBase.JsonNetworkMessageContentMask;
 
 namespace Landalia.OpcUaPublisher.MessageEncoder.Json.Converter
 {

@@ -60,8 +60,16 @@ namespace Landalia.Reactive.Logger {
 
 		private static LogLevel ToLogLevel(TraceLevel logLevel) {
 			switch (logLevel) {
+				case TraceLevel.Default:
 				case TraceLevel.None:
 					return LogLevel.None;
+				case TraceLevel.System:
+					return LogLevel.Info;
+				case TraceLevel.InterfaceCall:
+				case TraceLevel.ProgramFlow:
+					return LogLevel.Trace;
+				case TraceLevel.Data:
+					return LogLevel.Debug;
 				case TraceLevel.Abort:
 					return LogLevel.Info;
 				case TraceLevel.Alwayson:

@@ -426,7 +426,7 @@ namespace NormeTra.UaBase
                 {
                     continue;
                 }
-                NodeId typeId = ExpandedNodeId.ToNodeId(extension.TypeId, namespaceUris);
+                NodeId typeId = ExpandedNodeId.ToNodeId(extension.Body is IEncodeable encodeable ? encodeable.TypeId : extension.TypeId, namespaceUris);
                 if (typeId != expectedDataTypeId && (typeTree == null || !typeTree.IsTypeOf(typeId, expectedDataTypeId)))
                 {
                     return false;

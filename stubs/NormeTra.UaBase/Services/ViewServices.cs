@@ -39,7 +39,7 @@ namespace NormeTra.UaBase
         public NodeId NodeId { get; set; }
         public BrowseDirection BrowseDirection { get; set; }
         public NodeId ReferenceTypeId { get; set; }
-        public bool IncludeSubtypes { get; set; }
+        public bool IncludeSubtypes { get; set; } = true;
         public uint NodeClassMask { get; set; }
         public uint ResultMask { get; set; }
 

@@ -24,6 +24,7 @@ namespace NormeTra.UaServer
                 Message = template.Message;
                 Severity = template.Severity;
                 NodeAccessInfo = template.NodeAccessInfo;
+                LocalTime = template.LocalTime;
             }
         }
 
@@ -36,6 +37,7 @@ namespace NormeTra.UaServer
         public LocalizedText Message { get; set; }
         public ushort Severity { get; set; }
         public INodeAccessInfo NodeAccessInfo { get; set; }
+        public TimeZoneDataType LocalTime { get; set; }
 
         public GenericEvent CreateEvent(FilterManager manager)
         {
@@ -60,6 +62,10 @@ namespace NormeTra.UaServer
             e.Initialize(EventId, EventType, SourceNode, SourceName, (EventSeverity)Severity, Message);
             e.Time = Time == DateTime.MinValue ? DateTime.UtcNow : Time;
             e.Set("ReceiveTime", ReceiveTime == DateTime.MinValue ? DateTime.UtcNow : ReceiveTime);
+            if (LocalTime != null)
+            {
+                e.Set("LocalTime", LocalTime);
+            }
         }
     }
 

@@ -29,6 +29,12 @@ namespace NormeTra.UaServer
                 throw new ArgumentNullException(nameof(settings));
             }
 
+            if (!String.IsNullOrEmpty(settings.NamespaceUriForNodes))
+            {
+                // the dictionary's types are nodes of this namespace, owned by this manager.
+                AddNamespaceUri(settings.NamespaceUriForNodes);
+            }
+
             SchemaBuilder builder = new SchemaBuilder(settings);
             CreateDictionaryNode(context, s_opcBinarySchemaTypeSystem, settings.BinaryDictionaryNodeId, settings.BrowseName, settings.NamespaceUriForSchema);
             CreateDictionaryNode(context, s_xmlSchemaTypeSystem, settings.XmlDictionaryNodeId, settings.BrowseName, settings.NamespaceUriForSchema);

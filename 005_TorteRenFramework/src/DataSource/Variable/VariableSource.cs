@@ -75,9 +75,8 @@ namespace TorteRen.Framework.DataSource.Variable
 			// and callers see the same contract.
 			if (startAddress == null)
 				throw new ArgumentNullException(nameof(startAddress));
-			// Enum.IsDefined fails for combined flag values unless that combination is itself a
-			// declared member.
-			if (!Enum.IsDefined(typeof(DataSourceChangeTypes), changeTypes))
+			// Any combination of the declared flags is valid.
+			if ((changeTypes & ~(DataSourceChangeTypes.All | DataSourceChangeTypes.Changed)) != 0)
 				throw new InvalidEnumArgumentException(nameof(changeTypes), (int)changeTypes, typeof(DataSourceChangeTypes));
 			// Base sources have no structure changes, so the sequence never completes and never
 			// emits.

@@ -55,11 +55,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter {
       // Any unrecognised text, including Unknown, falls back to GO.
       return value.ToUpperInvariant() switch
                  {
-                     "BSTEP" => ProModeEnum.BSTEP,
-                     "CSTEP" => ProModeEnum.CSTEP,
-                     "ISTEP" => ProModeEnum.ISTEP,
-                     "MSTEP" => ProModeEnum.MSTEP,
-                     "PSTEP" => ProModeEnum.PSTEP,
+                     "BSTEP" => ProModeEnum.BStep,
+                     "CSTEP" => ProModeEnum.CStep,
+                     "ISTEP" => ProModeEnum.IStep,
+                     "MSTEP" => ProModeEnum.MStep,
+                     "PSTEP" => ProModeEnum.PStep,
                      "GO"    => ProModeEnum.GO,
                      _       => ProModeEnum.GO
                  };
@@ -80,13 +80,13 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter {
       // Any unrecognised text falls back to P_FREE.
       return value.ToUpperInvariant() switch
                  {
-                     "P_FREE"  => ProStateEnum.P_FREE,
-                     "P_STOP"  => ProStateEnum.P_STOP,
-                     "P_STOPBP"=> ProStateEnum.P_STOPBP,
-                     "P_RESET" => ProStateEnum.P_RESET,
-                     "P_ACTIVE"=> ProStateEnum.P_ACTIVE,
-                     "P_END"   => ProStateEnum.P_END,
-                     _         => ProStateEnum.P_FREE
+                     "P_FREE"  => ProStateEnum.P_Free,
+                     "P_STOP"  => ProStateEnum.P_Stop,
+                     "P_STOPBP"=> ProStateEnum.P_StopBP,
+                     "P_RESET" => ProStateEnum.P_Reset,
+                     "P_ACTIVE"=> ProStateEnum.P_Active,
+                     "P_END"   => ProStateEnum.P_End,
+                     _         => ProStateEnum.P_Free
                  };
     }
 
@@ -101,12 +101,12 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter {
     public static string? ToAdsString(ProModeEnum value) {
       return value switch {
         ProModeEnum.Unknown => null,
-        ProModeEnum.ISTEP => "#ISTEP",
-        ProModeEnum.PSTEP => "#PSTEP",
-        ProModeEnum.MSTEP => "#MSTEP",
-        ProModeEnum.CSTEP => "#CSTEP",
+        ProModeEnum.IStep => "#ISTEP",
+        ProModeEnum.PStep => "#PSTEP",
+        ProModeEnum.MStep => "#MSTEP",
+        ProModeEnum.CStep => "#CSTEP",
         ProModeEnum.GO => "#GO",
-        ProModeEnum.BSTEP => "#BSTEP",
+        ProModeEnum.BStep => "#BSTEP",
         _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
         };
     }
@@ -114,12 +114,12 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter {
     public static string? ToAdsString(ProStateEnum value) {
       return value switch {
         ProStateEnum.Unknown=>null,
-        ProStateEnum.P_FREE => "#P_FREE",
-        ProStateEnum.P_RESET => "#P_RESET",
-        ProStateEnum.P_ACTIVE => "#P_ACTIVE",
-        ProStateEnum.P_STOP => "#P_STOP",
-        ProStateEnum.P_END => "#P_END",
-        ProStateEnum.P_STOPBP => "#P_STOPBP",
+        ProStateEnum.P_Free => "#P_FREE",
+        ProStateEnum.P_Reset => "#P_RESET",
+        ProStateEnum.P_Active => "#P_ACTIVE",
+        ProStateEnum.P_Stop => "#P_STOP",
+        ProStateEnum.P_End => "#P_END",
+        ProStateEnum.P_StopBP => "#P_STOPBP",
         _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
         };
     }

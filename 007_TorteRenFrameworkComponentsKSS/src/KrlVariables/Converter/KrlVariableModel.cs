@@ -38,7 +38,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter
             DefaultErrorStrategy defaultErrorStrategy = new DefaultErrorStrategy();
 
             var operateFiles = cacheDirectory != null && cacheDirectory.Exists
-                ? cacheDirectory.EnumerateFiles("*.src").Where(info => info.Extension.Equals(".src", StringComparison.OrdinalIgnoreCase)).ToArray()
+                ? cacheDirectory.EnumerateFiles("*.src", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive }).Where(info => info.Extension.Equals(".src", StringComparison.OrdinalIgnoreCase)).ToArray()
                 : Array.Empty<IFileInfo>();
 
             // The cache is used only when it holds exactly three .src files. With any other count,
@@ -94,7 +94,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter
 
             // The second extension check keeps only files whose extension is exactly .dat,
             // ignoring case; the search pattern on its own can also return longer extensions.
-            foreach (var dat in rootDirectory.EnumerateFiles("*.dat", SearchOption.AllDirectories).Where(info => info.Extension.Equals(".dat", StringComparison.OrdinalIgnoreCase)))
+            foreach (var dat in rootDirectory.EnumerateFiles("*.dat", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive, RecurseSubdirectories = true }).Where(info => info.Extension.Equals(".dat", StringComparison.OrdinalIgnoreCase)))
             {
                 if (optionMachineCustomRobcorfileMatcher.IsMatch(dat.FullName))
                 {

@@ -6,6 +6,7 @@ using TorteRen.Framework.DataInfo;
 using TorteRen.Framework.DataSource.Variable;
 using NormeTra.UaBase;
 using StatusCode = NormeTra.UaBase.StatusCode;
+using AccessLevels = TorteRen.Framework.DataInfo.AccessLevels;
 
 namespace TorteRen.Framework.Components.KSS.KrlVariables.ElementBindings {
     /// <summary>
@@ -69,7 +70,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.ElementBindings {
             Dimensions = Array.Empty<uint>();
             // Read-only because the value comes from the binding's configuration, not from the
             // controller.
-            MaskedAccessLevels = AccessLevels.Read;
+            MaskedAccessLevels = AccessLevels.CurrentWrite;
             AsProperty();
             Address = Profile.CreateAddress(
                binding.Address.AbsolutePath,

@@ -899,7 +899,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			}
 			// The value is flagged as partial when the object has no type definition or when fewer
 			// elements than fields were given.
-			return new KrlValue(complexObject, complexObject.TypeDefinition == null || structElements.Length < complexObject.TypeDefinition.Count);
+			return new KrlValue(new Variant(complexObject), complexObject.TypeDefinition == null || structElements.Length < complexObject.TypeDefinition.Count);
 		}
 
 		private KrlValue CreateKrlStructValue<T>(KrlVariableParser.StructElementContext[] structElements, T encodeable, Action<T, string, KrlValue> fill) where T : IEncodeable

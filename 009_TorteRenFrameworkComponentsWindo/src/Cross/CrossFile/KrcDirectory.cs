@@ -142,9 +142,9 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
             {
                 searchPattern = string.Empty;
             }
-            // TouchUp is set only for AllDirectories searches; top-level searches start from no
+            // Recursive is set only for AllDirectories searches; top-level searches start from no
             // flags.
-            ItemListFlags flags = searchOption == SearchOption.TopDirectoryOnly ? 0 : ItemListFlags.TouchUp;
+            ItemListFlags flags = searchOption == SearchOption.TopDirectoryOnly ? 0 : ItemListFlags.Recursive;
             flags = expanded ? flags | ItemListFlags.Expand : flags;
             flags = excludePfc ? flags | ItemListFlags.NoPFC : flags;
             // The command returns names relative to path, so each one is joined back onto path.
@@ -299,7 +299,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
 
             // Unlike GetFilesInternal, this sets neither Expand nor NoPFC, and an empty pattern is
             // not rejected here.
-            ItemListFlags flags = searchOption == SearchOption.TopDirectoryOnly ? 0 : ItemListFlags.TouchUp;
+            ItemListFlags flags = searchOption == SearchOption.TopDirectoryOnly ? 0 : ItemListFlags.Recursive;
 
             //search and return directories
             return KrcSyncFileCommands
@@ -341,5 +341,36 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
             files.AddRange(GetDirectories(path, searchPattern, searchOption));
             return files;
         }
+
+        // The members System.IO.Abstractions adds over the search calls above; the controller keeps no access control lists.
+        public override IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) =>
+            EnumerateDirectories(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        public override IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) =>
+            EnumerateFiles(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        public override IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) =>
+            EnumerateFileSystemEntries(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        public override string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetDirectories(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        public override string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetFiles(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        public override IDirectoryInfo CreateDirectory(string path, System.Security.AccessControl.DirectorySecurity directorySecurity) =>
+            throw new NotSupportedException("KrcDirectory does not support access control!");
+
+        public override System.Security.AccessControl.DirectorySecurity GetAccessControl(string path) =>
+            throw new NotSupportedException("KrcDirectory does not support access control!");
+
+        public override System.Security.AccessControl.DirectorySecurity GetAccessControl(string path, System.Security.AccessControl.AccessControlSections includeSections) =>
+            throw new NotSupportedException("KrcDirectory does not support access control!");
+
+        public override void SetAccessControl(string path, System.Security.AccessControl.DirectorySecurity directorySecurity) =>
+            throw new NotSupportedException("KrcDirectory does not support access control!");
+
+        internal static SearchOption ToSearchOption(EnumerationOptions enumerationOptions) =>
+            enumerationOptions != null && enumerationOptions.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
     }
 }

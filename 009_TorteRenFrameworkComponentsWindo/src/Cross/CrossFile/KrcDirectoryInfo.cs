@@ -197,5 +197,38 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         private IDirectoryInfo[] ConvertStringsToDirectories(IEnumerable<string> paths) => paths.Select(FileSystem.DirectoryInfo.FromDirectoryName).ToArray();
 
         private IFileInfo[] ConvertStringsToFiles(IEnumerable<string> paths) => paths.Select(FileSystem.FileInfo.FromFileName).ToArray();
+
+        // The members System.IO.Abstractions adds over the search calls above; the controller keeps no access control lists or links.
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetDirectories(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetFiles(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetFileSystemInfos(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override IDirectoryInfo[] GetDirectories(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetDirectories(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override IFileInfo[] GetFiles(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetFiles(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) =>
+            GetFileSystemInfos(searchPattern, KrcDirectory.ToSearchOption(enumerationOptions));
+
+        public override string LinkTarget => null;
+
+        public override void Create(System.Security.AccessControl.DirectorySecurity directorySecurity) =>
+            throw new NotSupportedException("KrcDirectoryInfo does not support access control!");
+
+        public override System.Security.AccessControl.DirectorySecurity GetAccessControl() =>
+            throw new NotSupportedException("KrcDirectoryInfo does not support access control!");
+
+        public override System.Security.AccessControl.DirectorySecurity GetAccessControl(System.Security.AccessControl.AccessControlSections includeSections) =>
+            throw new NotSupportedException("KrcDirectoryInfo does not support access control!");
+
+        public override void SetAccessControl(System.Security.AccessControl.DirectorySecurity directorySecurity) =>
+            throw new NotSupportedException("KrcDirectoryInfo does not support access control!");
     }
 }

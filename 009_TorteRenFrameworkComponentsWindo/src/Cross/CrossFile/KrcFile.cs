@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Encoding = System.Text.Encoding;
-using TorteRen.Core.Exceptions;
 using System.Linq;
 using JetBrains.Annotations;
 using System.IO.Abstractions;
@@ -58,7 +57,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override void AppendAllText(string path, string contents, Encoding encoding)
         {
-            this.krcFileSystem.VerifyIsKrcPath(path, isFile : true);
+            this.krcFileSystem.VerifyIsKrcPath(path);
             this.krcFileSystem.VerifyValueIsNotNull(encoding, nameof(encoding));
 
             // The parent folder is checked only for a file that does not exist yet, so appending
@@ -85,7 +84,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override StreamWriter AppendText(string path)
         {
-            this.krcFileSystem.VerifyIsKrcPath(path, isFile: true);
+            this.krcFileSystem.VerifyIsKrcPath(path);
             // Append mode creates the file when it is missing and positions the stream at its end
             // when it exists.
             return new StreamWriter(krcFileSystem.FileStream.Create(path, FileMode.Append)); 
@@ -120,7 +119,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override Stream Create(string path, int bufferSize, FileOptions options)
         {
-            this.krcFileSystem.VerifyIsKrcPath(path, isFile: true);
+            this.krcFileSystem.VerifyIsKrcPath(path);
             // The file is truncated or created and opened for read and write, while other readers
             // may still open it for reading.
             return this.krcFileSystem.FileStream.Create(path, FileMode.Create, FileAccess.ReadWrite, FileShare.Read, bufferSize, options);
@@ -621,5 +620,74 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
                 throw new DirectoryNotFoundException("Could not find part of path '" + path + "'");
             }
         }
+
+        // The members System.IO.Abstractions adds over the calls above: the async forms run the synchronous ones on the thread pool;
+        // the controller keeps no access control lists.
+        public override System.Threading.Tasks.Task AppendAllLinesAsync(string path, IEnumerable<string> contents, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.AppendAllLines(path, contents), cancellationToken);
+
+        public override System.Threading.Tasks.Task AppendAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.AppendAllLines(path, contents, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task AppendAllTextAsync(string path, string contents, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.AppendAllText(path, contents), cancellationToken);
+
+        public override System.Threading.Tasks.Task AppendAllTextAsync(string path, string contents, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.AppendAllText(path, contents, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task<byte[]> ReadAllBytesAsync(string path, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.ReadAllBytes(path), cancellationToken);
+
+        public override System.Threading.Tasks.Task<string[]> ReadAllLinesAsync(string path, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.ReadAllLines(path), cancellationToken);
+
+        public override System.Threading.Tasks.Task<string[]> ReadAllLinesAsync(string path, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.ReadAllLines(path, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task<string> ReadAllTextAsync(string path, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.ReadAllText(path), cancellationToken);
+
+        public override System.Threading.Tasks.Task<string> ReadAllTextAsync(string path, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.ReadAllText(path, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllBytesAsync(string path, byte[] bytes, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllBytes(path, bytes), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllLinesAsync(string path, IEnumerable<string> contents, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllLines(path, contents), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllLines(path, contents, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllLinesAsync(string path, string[] contents, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllLines(path, contents), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllLinesAsync(string path, string[] contents, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllLines(path, contents, encoding), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllTextAsync(string path, string contents, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllText(path, contents), cancellationToken);
+
+        public override System.Threading.Tasks.Task WriteAllTextAsync(string path, string contents, Encoding encoding, System.Threading.CancellationToken cancellationToken = default) =>
+            System.Threading.Tasks.Task.Run(() => this.WriteAllText(path, contents, encoding), cancellationToken);
+
+        public override void Move(string sourceFileName, string destFileName, bool overwrite)
+        {
+            if (overwrite && this.Exists(destFileName))
+            {
+                this.Delete(destFileName);
+            }
+
+            this.Move(sourceFileName, destFileName);
+        }
+
+        public override System.Security.AccessControl.FileSecurity GetAccessControl(string path) =>
+            throw new System.NotSupportedException("KrcFile does not support access control!");
+
+        public override System.Security.AccessControl.FileSecurity GetAccessControl(string path, System.Security.AccessControl.AccessControlSections includeSections) =>
+            throw new System.NotSupportedException("KrcFile does not support access control!");
+
+        public override void SetAccessControl(string path, System.Security.AccessControl.FileSecurity fileSecurity) =>
+            throw new System.NotSupportedException("KrcFile does not support access control!");
     }
 }

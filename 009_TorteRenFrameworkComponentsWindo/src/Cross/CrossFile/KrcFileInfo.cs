@@ -1,4 +1,3 @@
-using TorteRen.Core.Exceptions;
 using System;
 using System.IO;
 using Encoding = System.Text.Encoding;
@@ -335,6 +334,23 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
             // in messages.
             return this.originalPath;
         }
+
+        // The members System.IO.Abstractions adds over the calls above; the controller keeps no access control lists or links.
+        public override string LinkTarget => null;
+
+        public override void MoveTo(string destFileName, bool overwrite)
+        {
+            this.krcFileSystem.File.Move(this.FullName, destFileName, overwrite);
+        }
+
+        public override System.Security.AccessControl.FileSecurity GetAccessControl() =>
+            throw new NotSupportedException("KrcFileInfo does not support access control!");
+
+        public override System.Security.AccessControl.FileSecurity GetAccessControl(System.Security.AccessControl.AccessControlSections includeSections) =>
+            throw new NotSupportedException("KrcFileInfo does not support access control!");
+
+        public override void SetAccessControl(System.Security.AccessControl.FileSecurity fileSecurity) =>
+            throw new NotSupportedException("KrcFileInfo does not support access control!");
     }
 
     /// <summary>

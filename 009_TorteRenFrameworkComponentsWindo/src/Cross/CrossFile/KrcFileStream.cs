@@ -148,7 +148,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
                 try
                 {
                     ((MemoryStream)innerStream).Capacity = (int)innerStream.Length;
-                    KrcSyncFileCommands.CopyMem2File(((MemoryStream)innerStream).GetBuffer(), fullPath, CopyFlags.OverwriteExist | CopyFlags.NoVersionCheck | CopyFlags.OverwriteReadonly);
+                    KrcSyncFileCommands.CopyMem2File(((MemoryStream)innerStream).ToArray(), fullPath, CopyFlags.OverwriteExist | CopyFlags.NoVersionCheck | CopyFlags.OverwriteReadonly);
                 }
                 finally
                 {

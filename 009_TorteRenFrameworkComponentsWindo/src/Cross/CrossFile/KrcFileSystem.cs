@@ -72,8 +72,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
             if (pathName == string.Empty) return string.Empty;
             pathName = ExpandToKrcPath(pathName, addExtension);
             // Skips the five characters of "KRC:\". Anything shorter than five characters maps to
-            // the mirror root.
-            if (IsKrcPath(pathName)) pathName = (pathName.Length < 5) ? krcMirrorPath : Path.Combine(krcMirrorPath, pathName.Substring(5));
+            // the mirror root. The controller's separators become the local ones.
+            if (IsKrcPath(pathName)) pathName = (pathName.Length < 5) ? krcMirrorPath : Path.Combine(krcMirrorPath, pathName.Substring(5).Replace('\\', Path.DirectorySeparatorChar).TrimStart(Path.DirectorySeparatorChar));
             return Path.GetFullPath(pathName);
         }
 
@@ -160,7 +160,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        internal bool VerifyIsKrcPath([NotNull] string path, bool restrictToKrc, string parameterName)
+        internal bool VerifyIsKrcPath([NotNull] string path, bool restrictToKrc = false, [CallerArgumentExpression(nameof(path))] string parameterName = null)
         {
             if (path == null) throw new ArgumentNullException(parameterName);
             if (path == string.Empty) throw new ArgumentOutOfRangeException(parameterName, path, "path is empty!");

@@ -28,7 +28,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                     asyncEdit = (ICKAsyncEdit2)((IKServiceFactory)factory).GetService("WBC_KrcLib.AsyncEdit", "KrcFileLib");
                     // Only the factory is released; the obtained service is kept for the process
                     // lifetime.
-                    Marshal.ReleaseComObject(factory);
+                    if (Marshal.IsComObject(factory)) Marshal.ReleaseComObject(factory);
                 }
 
                 return asyncEdit;

@@ -183,7 +183,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
           asyncFile = (ICKAsyncFile3)((IKServiceFactory)krcServiceFactory).GetService("WBC_KrcLib.AsyncFile", "KrcFileLib");
           // Only the factory is released; the obtained service stays referenced by the static
           // field.
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
+          if (System.Runtime.InteropServices.Marshal.IsComObject(krcServiceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
         }
         return asyncFile;
       }
@@ -218,8 +218,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
     }
     public static IAsyncResult BeginDelete(string fullName, bool deleteAlways, AsyncCallback callback, object asyncState)
     {
-      // With deleteAlways false no flags are set; with true only the Write flag is set.
-      Cross.CrossFile.DeleteFlags flags = deleteAlways ? Cross.CrossFile.DeleteFlags.Write : 0;
+      // With deleteAlways false no flags are set; with true only the DeleteAlways flag is set.
+      Cross.CrossFile.DeleteFlags flags = deleteAlways ? Cross.CrossFile.DeleteFlags.DeleteAlways : 0;
       return BeginDelete(fullName, flags, callback, asyncState);
     }
     public static IAsyncResult BeginDelete(string fullName, Cross.CrossFile.DeleteFlags flags, AsyncCallback callback, object asyncState)

@@ -44,7 +44,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
       public void OnGetProperties(int nJobId, EKSourceType eSourceType, int nDataSize, int nSourceSize, int nSonCounter, int nRelease, bool bPredefined, bool bOldParent, bool bParent, bool bVisible, bool bReadable, bool bErrors, bool bChanged, bool bHasData, string bstrUser, string bstrComment, EKItemState eItemState0, EKItemState eItemState1)
       {
         CrossFile.ModuleProperties moduleProperties;
-        moduleProperties.SourceType = eSourceType;
+        moduleProperties.SourceType = (CrossFile.SourceTypes)eSourceType;
         moduleProperties.DataSize = nDataSize;
         moduleProperties.SourceSize = nSourceSize;
         moduleProperties.SonCounter = nSonCounter;
@@ -59,8 +59,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         moduleProperties.HasData = bHasData;
         moduleProperties.User = bstrUser;
         moduleProperties.Comment = bstrComment;
-        moduleProperties.ItemState0 = eItemState0;
-        moduleProperties.ItemState1 = eItemState1;
+        moduleProperties.ItemState0 = (CrossFile.ItemStates)eItemState0;
+        moduleProperties.ItemState1 = (CrossFile.ItemStates)eItemState1;
 
         SetCompleted(new object[] { moduleProperties });
       }
@@ -142,7 +142,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         {
           KrcServiceFactoryClass krcServiceFactory = new KrcServiceFactoryClass();
           asyncModule = (ICKAsyncModule)((IKServiceFactory)krcServiceFactory).GetService("WBC_KrcLib.AsyncModule", "KrcFileLib");
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
+          if (System.Runtime.InteropServices.Marshal.IsComObject(krcServiceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
         }
         return asyncModule;
       }

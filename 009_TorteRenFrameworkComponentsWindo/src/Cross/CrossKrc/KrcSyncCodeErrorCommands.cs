@@ -22,7 +22,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
           KrcServiceFactoryClass krcServiceFactory = new KrcServiceFactoryClass();
           // This uses the "KrcFile" library name, whereas the async services pass "KrcFileLib".
           syncCodeError = (ICKSyncCodeError)((IKServiceFactory)krcServiceFactory).GetService("WBC_KrcLib.SyncCodeError", "KrcFile");
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
+          if (System.Runtime.InteropServices.Marshal.IsComObject(krcServiceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(krcServiceFactory);
         }
         return syncCodeError;
       }

@@ -34,7 +34,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                     // and the returned service stays cached for this thread.
                     KrcServiceFactoryClass fab = new KrcServiceFactoryClass();
                     syncEdit = (ICKSyncEdit2)fab.GetService("WBC_KrcLib.SyncEdit", "KrcFile");
-                    Marshal.ReleaseComObject(fab);
+                    if (Marshal.IsComObject(fab)) Marshal.ReleaseComObject(fab);
                 }
                 return syncEdit;
             }
@@ -49,7 +49,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
             {
                 SyncEdit.Close(handle, save);
             }
-            catch (COMException comExc) { ComError.Handling((IKSyncError)SyncEdit, comExc); }
+            catch (COMException comExc) { throw ComError.Handling((IKSyncError)SyncEdit, comExc); }
         }
 
         public static void DeleteLines(int handle, int start, int count)

@@ -30,7 +30,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                     // itself is cached.
                     KrcServiceFactoryClass fab = new KrcServiceFactoryClass();
                     syncFile = (ICKSyncFile2)fab.GetService("WBC_KrcLib.SyncFile", "KrcFile");
-                    Marshal.ReleaseComObject(fab);
+                    if (Marshal.IsComObject(fab)) Marshal.ReleaseComObject(fab);
                 }
                 return syncFile;
             }
@@ -81,7 +81,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
             {
                 // This overload only maps the bool to flags and then delegates to the flag
                 // overload.
-                DeleteFlags flags = deleteAlways ? DeleteFlags.DeleteAlways : DeleteFlags.Default;
+                DeleteFlags flags = deleteAlways ? DeleteFlags.DeleteAlways : DeleteFlags.None;
                 Delete(fullName, flags);
             }
             catch (COMException comExc) { throw ComError.Handling((IKSyncError)SyncFile, comExc); }

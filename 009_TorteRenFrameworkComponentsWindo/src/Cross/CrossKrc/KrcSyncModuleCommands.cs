@@ -27,7 +27,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                 {
                     KrcServiceFactoryClass fab = new KrcServiceFactoryClass();
                     syncModule = (ICKSyncModule)fab.GetService("WBC_KrcLib.SyncModule", "KrcFile");
-                    Marshal.ReleaseComObject(fab);
+                    if (Marshal.IsComObject(fab)) Marshal.ReleaseComObject(fab);
                 }
                 return syncModule;
             }
@@ -68,9 +68,9 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                     ref s2);
 
                 // Enum results go through locals and are copied into props after the call.
-                props.SourceType = source;
-                props.ItemState0 = s1;
-                props.ItemState1 = s2;
+                props.SourceType = (SourceTypes)source;
+                props.ItemState0 = (ItemStates)s1;
+                props.ItemState1 = (ItemStates)s2;
 
                 return props;
             }

@@ -308,7 +308,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                 {
                     if (serviceFactory != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(serviceFactory);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(serviceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(serviceFactory);
                     }
                 }
 
@@ -352,7 +352,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
                 {
                     if (serviceFactory != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(serviceFactory);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(serviceFactory)) System.Runtime.InteropServices.Marshal.ReleaseComObject(serviceFactory);
                     }
                 }
 

@@ -4,9 +4,7 @@ using System.Runtime.InteropServices;
 
 using TorteRen.Core;
 using TorteRen.Framework.Components.KSS;
-using TorteRen.Framework.Components.KSS.Cross.CrossKrc;
 using TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc;
-using Landalia.OpcUaModel.Instrumentation.Diagnostics;
 
 using PrimaryInterOp.Cross3Krc;
 
@@ -93,7 +91,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
             // held.
             if (this.asyncMessage != null)
             {
-                Marshal.ReleaseComObject(this.asyncMessage);
+                if (Marshal.IsComObject(this.asyncMessage)) Marshal.ReleaseComObject(this.asyncMessage);
                 this.asyncMessage = null;
             }
 
@@ -129,7 +127,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
                             = new KrcServiceFactoryClass();
                         this.asyncMessage = ( ICKAsyncMessage ) serviceFactory
                             .GetService("WBC_KrcLib.AsyncMessage", "OpcUaService");
-                        Marshal.ReleaseComObject(serviceFactory);
+                        if (Marshal.IsComObject(serviceFactory)) Marshal.ReleaseComObject(serviceFactory);
                     }
                 }
                 catch (Exception ex)
@@ -172,7 +170,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
             // Handle 0 means the controller did not accept the message, so it is not tracked.
             if (message.TkMsg.nMessageHandle != 0)
                 if (message.Type != MessageData.MessageTypes.Event
-                    || message.Type != MessageData.MessageTypes.Info)
+                    && message.Type != MessageData.MessageTypes.Info)
                     if (this.sendMessageTable.TryAdd(message.TkMsg.nMessageHandle, message) == false)
                         Core.Trace.LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Warning(string.Format("Cannot add Message! {0}-{1}", message.Source, message.MessageNo));
 

@@ -6,9 +6,7 @@ using System.Threading.Tasks;
 using JetBrains.Annotations;
 
 using TorteRen.Core;
-using TorteRen.Framework.Components.KSS.Cross.CrossKrc;
 using TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc;
-using Landalia.OpcUaModel.Entities.Services.Agents;
 
 using PrimaryInterOp.Cross3Krc;
 using NormeTra.UaServer;
@@ -31,7 +29,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
         private ICKAdviseMessage adviseMessage;
         private int currentAdviseFilter;
         private bool disposed;
-        private readonly ServerManager serverManager;
+        private readonly NormeTra.UaServer.ServerManager serverManager;
         private readonly ConcurrentDictionary<int, int> pendingSubTable =
             new ConcurrentDictionary<int, int> ();
 
@@ -39,7 +37,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
 
         public KrcMessageConsumer(
             [NotNull] IKxrResourceManager resourceManager,
-            [NotNull] ServerManager manager)
+            [NotNull] NormeTra.UaServer.ServerManager manager)
         {
             ProgramFlow ("KRCMessageConsumer()");
             this.MessageTable = new ConcurrentDictionary<int, MessageData> ();
@@ -163,7 +161,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
 
             // Releases the reference taken in AdviseMessage; afterwards the getter will not
             // recreate it because disposed is set.
-            Marshal.ReleaseComObject (this.adviseMessage);
+            if (Marshal.IsComObject(this.adviseMessage)) Marshal.ReleaseComObject(this.adviseMessage);
             this.adviseMessage = null;
         }
 
@@ -221,7 +219,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
                                 "OpcUaService");
                         // The factory is only needed to obtain the service, so its reference is
                         // released right away.
-                        Marshal.ReleaseComObject (serviceFactory);
+                        if (Marshal.IsComObject(serviceFactory)) Marshal.ReleaseComObject(serviceFactory);
 
                         Debug("KRCMessageConsumer AdviseMessage Create Leave");
                     }

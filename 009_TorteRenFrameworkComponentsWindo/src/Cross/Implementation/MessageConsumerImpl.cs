@@ -48,6 +48,12 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
             this.consumer.Confirm(message);
         }
 
+        /// <summary>
+        /// The consumer that receives the controller's messages; the message source sets it when it
+        /// creates one, so confirms and answers reach the messages it holds.
+        /// </summary>
+        internal KrcMessageConsumer Consumer { set => this.consumer = value; }
+
         /// <inheritdoc cref="IMessageConsumer.MessageTable"/>
         public ConcurrentDictionary<int, MessageData> MessageTable => this.consumer?.MessageTable;
 
@@ -90,9 +96,9 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
             // still subscribes the handler only once.
             if ((typeFilter & (MessageData.MessageTypes.Wait | MessageData.MessageTypes.Dialog)) != 0)
                 consumer.AddDialog += messageHandler;
-            // All four set-type flags share the SubMessage event and are delivered through it
-            // together.
-            if ((typeFilter & (MessageData.MessageTypes.SetVariable | MessageData.MessageTypes.SetPosition | MessageData.MessageTypes.SetStatus | MessageData.MessageTypes.HsAttachData)) != 0)
+            // The removal of State, Quitt, Wait and Dialog messages comes through the SubMessage
+            // event.
+            if ((typeFilter & (MessageData.MessageTypes.State | MessageData.MessageTypes.Quitt | MessageData.MessageTypes.Wait | MessageData.MessageTypes.Dialog)) != 0)
                 consumer.SubMessage += messageHandler;
 
             // This runs on every Advise, even when the filter matched none of the events above.

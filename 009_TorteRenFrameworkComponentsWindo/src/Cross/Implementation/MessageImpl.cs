@@ -13,7 +13,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
     {
         private MessageImpl()
         {
-            TraceModule.ModuleInfo.ProgramFlow("internal class MessageImpl created!");
+            TraceModule.ProgramFlow("internal class MessageImpl created!");
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
             // being recreated.
             if (this.sender == null)
             {
-                TraceModule.ModuleInfo.Debug("IMessage.Add CreateSender");
+                TraceModule.Debug("IMessage.Add CreateSender");
                 this.sender = new KRCMessageSender();
             }
 

@@ -149,6 +149,12 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts
 			this.Revision = revision;
 		}
 
+		/// <summary>A copy of this version.</summary>
+		public object Clone()
+		{
+			return new Version(this);
+		}
+
 		/// <summary>
 		/// Compares this instance with another object for equality.
 		/// </summary>

@@ -11,10 +11,8 @@ namespace Landalia.OpcUaPublisher.DataSources.TriggeredFile
     using System.Text;
     using NormeTra.UaBase;
     using NormeTra.UaClient;
-    using Utils;
     using Wrapper;
     using TorteRen.Core.Trace;
-    using Utils.Extension;
 
     /// <summary>
     /// Runs a server-side job through its state machine on a schedule and turns each Result or

@@ -507,11 +507,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter.AdsValueParse
                 // type ids so that later enum handling can recognise them by name.
                 if (type == typeof(ProModeEnum))
                 {
-                    return new KrlTypeDefinitionSimple(type.Name, type, UaLandaliaRobotics.DataTypeIds.ProModeEnum, null);
+                    return new KrlTypeDefinitionSimple(type.Name, type, Landalia.UaLandaliaRobotics.DataTypeIds.ProModeEnum, null);
                 }
                 if (type == typeof(ProStateEnum))
                 {
-                    return new KrlTypeDefinitionSimple(type.Name, type, UaLandaliaRobotics.DataTypeIds.ProStateEnum, null);
+                    return new KrlTypeDefinitionSimple(type.Name, type, Landalia.UaLandaliaRobotics.DataTypeIds.ProStateEnum, null);
                 }
 
                 // Nested encodeable members produce a new simple type definition, allowing the

@@ -16,7 +16,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser.DataListModel
 		/// <summary>
 		/// Constant declarations are read-only, and all others can be read and written.
 		/// </summary>
-		public Access Access => this.IsConst ? Access.OpcRead : Access.OpcRead | Access.OpcWrite;
+		public Access Access => this.IsConst ? Access.CurrentRead : Access.CurrentRead | Access.CurrentWrite;
 
 		public int StringLength { get; set; }
 		/// <summary>

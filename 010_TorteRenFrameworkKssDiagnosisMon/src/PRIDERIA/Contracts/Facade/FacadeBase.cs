@@ -5,7 +5,7 @@ using TorteRen.Core.Trace;
 using TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Implementation;
 using Landalia.Reactive.Logger;
 
-using TraceModule;
+using ModuleInfo = TorteRen.Framework.KssDiagnosisMonitorSource.TraceModule.ModuleInfo;
 using ExceptionHandler = TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Implementation.ExceptionHandler;
 
 namespace TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Facade

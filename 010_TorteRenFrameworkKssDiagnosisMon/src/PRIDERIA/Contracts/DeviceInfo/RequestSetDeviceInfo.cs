@@ -1,0 +1,10 @@
+using System.ServiceModel;
+
+namespace TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.DeviceInfo
+{
+    /// <summary>This is the body of an request.</summary>
+    [MessageContract(IsWrapped = false)]
+    public class RequestSetDeviceInfo
+    {
+    }
+}
