@@ -294,24 +294,23 @@ namespace NormeTra.UaBase
                     
                     byte[] decryptedBytes = null;
 
-                    // Pkcs1 and OaepSha1 rely on RSACryptoServiceProvider; the cast throws for any
-                    // other RSA implementation.
                     switch (PaddingMode)
                     {
                         case RsaPaddingMode.Pkcs1:
                         {
-                            decryptedBytes = ((RSACryptoServiceProvider)rsa).Decrypt(buffer, false);
+                            decryptedBytes = rsa.Decrypt(buffer, RSAEncryptionPadding.Pkcs1);
                             break;
                         }
 
                         case RsaPaddingMode.OaepSha1:
                         {
-                            decryptedBytes = ((RSACryptoServiceProvider)rsa).Decrypt(buffer, true);
+                            decryptedBytes = rsa.Decrypt(buffer, RSAEncryptionPadding.OaepSHA1);
                             break;
                         }
 
                         case RsaPaddingMode.OaepSha256:
                         {
+                            decryptedBytes = rsa.Decrypt(buffer, RSAEncryptionPadding.OaepSHA256);
                             break;
                         }
                     }
@@ -405,19 +404,20 @@ namespace NormeTra.UaBase
                     {
                         case RsaPaddingMode.Pkcs1:
                         {
-                            decryptedBytes = ((RSACryptoServiceProvider)rsa).Encrypt(buffer, false);
+                            decryptedBytes = rsa.Encrypt(buffer, RSAEncryptionPadding.Pkcs1);
                             break;
                         }
 
 
                         case RsaPaddingMode.OaepSha1:
                         {
-                            decryptedBytes = ((RSACryptoServiceProvider)rsa).Encrypt(buffer, true);
+                            decryptedBytes = rsa.Encrypt(buffer, RSAEncryptionPadding.OaepSHA1);
                             break;
                         }
 
                         case RsaPaddingMode.OaepSha256:
                         {
+                            decryptedBytes = rsa.Encrypt(buffer, RSAEncryptionPadding.OaepSHA256);
                             break;
                         }
                     }
@@ -445,7 +445,7 @@ namespace NormeTra.UaBase
             }
 
             // custom key container required if you want to call RSACryptoServiceProvider.SignData
-            if (((RSACryptoServiceProvider)rsa).CspKeyContainerInfo.ProviderType == 1)
+            if (rsa is RSACryptoServiceProvider && ((RSACryptoServiceProvider)rsa).CspKeyContainerInfo.ProviderType == 1)
             {
                 // Exporting with true requires the private key to be exportable; otherwise this
                 // call throws.
@@ -517,7 +517,7 @@ namespace NormeTra.UaBase
             }
 
             // custom key container required if you want to call RSACryptoServiceProvider.VerifyData
-            if (((RSACryptoServiceProvider)rsa).CspKeyContainerInfo.ProviderType == 1)
+            if (rsa is RSACryptoServiceProvider && ((RSACryptoServiceProvider)rsa).CspKeyContainerInfo.ProviderType == 1)
             {
                 // Only public parameters are moved, since verification never needs the private
                 // key.
@@ -874,9 +874,9 @@ namespace NormeTra.UaBase
             using (SHA1 hash = SHA1.Create())
             {
                 byte[] hashvalue = hash.ComputeHash(dataToSign, offset, count);
-                // SignHash needs the algorithm OID so the digest is wrapped with the matching
+                // SignHash needs the hash algorithm so the digest is wrapped with the matching
                 // identifier.
-                return ((RSACryptoServiceProvider)rsa).SignHash(hashvalue, CryptoConfig.MapNameToOID("SHA1"));
+                return rsa.SignHash(hashvalue, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
             }
         }
 
@@ -894,7 +894,7 @@ namespace NormeTra.UaBase
                 byte[] hashvalue = hash.ComputeHash(data.Array, data.Offset, data.Count);
                 byte[] signaturevalue = new byte[signature.Count];
                 Buffer.BlockCopy(signature.Array, signature.Offset, signaturevalue, 0, signaturevalue.Length);
-                return ((RSACryptoServiceProvider)rsa).VerifyHash(hashvalue, CryptoConfig.MapNameToOID("SHA1"), signaturevalue);
+                return rsa.VerifyHash(hashvalue, signaturevalue, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
             }
         }
 
@@ -911,7 +911,7 @@ namespace NormeTra.UaBase
             using (SHA256 hash = SHA256.Create())
             {
                 byte[] hashvalue = hash.ComputeHash(dataToSign, offset, count);
-                return ((RSACryptoServiceProvider)rsa).SignHash(hashvalue, CryptoConfig.MapNameToOID("SHA256"));
+                return rsa.SignHash(hashvalue, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             }
         }
 
@@ -929,7 +929,7 @@ namespace NormeTra.UaBase
                 byte[] hashvalue = hash.ComputeHash(data.Array, data.Offset, data.Count);
                 byte[] signaturevalue = new byte[signature.Count];
                 Buffer.BlockCopy(signature.Array, signature.Offset, signaturevalue, 0, signaturevalue.Length);
-                return ((RSACryptoServiceProvider)rsa).VerifyHash(hashvalue, CryptoConfig.MapNameToOID("SHA256"), signaturevalue);
+                return rsa.VerifyHash(hashvalue, signaturevalue, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             }
         }
         #endregion

@@ -21,7 +21,7 @@ namespace Landalia.OpcUaPublisher.Tests
     {
         private readonly string storeFolder = Path.Combine(Path.GetTempPath(), "OpcUaPublisherTest-" + Guid.NewGuid().ToString("N"));
 
-        [Fact(Skip = "The publisher logs on with an encrypted user password: needs 025 DefaultRsaCryptoProvider without its RSACryptoServiceProvider casts and the server stand-in decrypting the user token under its token policy")]
+        [Fact]
         public async Task DataItemsConfiguredOnTheServerArePublishedAsKeyFrameThenDeltaFrame()
         {
             int brokerPort = FreePort();

@@ -40,11 +40,13 @@ namespace NormeTra.UaBase
     // The security provider the programs select for their platform; it works as the default provider.
     public class WindowsSecurityProvider : DefaultSecurityProvider
     {
+        public override ICertificateFactory CreateCertificateFactory() { return new SelfSignedCertificateFactory(this); }
     }
 
     // The security provider for platforms without the Windows crypto API; it works as the default provider.
     public class BouncyCastleSecurityProvider : DefaultSecurityProvider
     {
+        public override ICertificateFactory CreateCertificateFactory() { return new SelfSignedCertificateFactory(this); }
     }
 }
 

@@ -218,7 +218,10 @@ namespace NormeTra.UaServer
 
             if (token is UserNameIdentityToken userName && userName.DecryptedPassword == null && userName.Password != null)
             {
-                string policyUri = SecureChannelContext.Current?.EndpointDescription?.SecurityPolicyUri;
+                // The token's policy names the security policy of the secret; without one it is the endpoint's.
+                EndpointDescription endpoint = Application.Endpoints.FirstOrDefault(e => e.UserIdentityTokens.Any(p => p.PolicyId == userName.PolicyId));
+                string policyUri = endpoint?.UserIdentityTokens.First(p => p.PolicyId == userName.PolicyId).SecurityPolicyUri;
+                if (String.IsNullOrEmpty(policyUri)) policyUri = endpoint?.SecurityPolicyUri;
                 userName.Decrypt(SecurityProvider, Application.ApplicationCertificate, session.ServerNonce, policyUri);
             }
 
