@@ -7,6 +7,7 @@ using System.Text;
 using JetBrains.Annotations;
 using TorteRen.Core.ConsoleLogic;
 using TorteRen.Core.Configuration;
+using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Core.Software;
 using TorteRen.Core.Time;
 using TorteRen.Core.Trace;
@@ -115,7 +116,7 @@ namespace TorteRen.Starter
             TraceModule.Error($"Runtime terminating: {args.IsTerminating}");
             errorStateManager?.AddInfoMsg(
                 nameof(ErrorStateMessages.DevCon_7), 
-                (uint)ErrorStateMessages.DevCon_7,
+                (int)ErrorStateMessages.DevCon_7,
                 Assembly.GetExecutingAssembly().FullName ?? string.Empty);
         }
 

@@ -15,7 +15,7 @@ namespace TorteRen.Starter.Application
         /// Returns true when running as a service, so no input is read. Returns false after the
         /// user presses Q.
         /// </summary>
-        public static bool ProcessUserInput(ServerManager server)
+        public static bool ProcessUserInput(NormeTra.UaServer.ServerManager server)
         {
             if (!Environment.UserInteractive)
             {

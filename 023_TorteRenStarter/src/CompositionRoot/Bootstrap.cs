@@ -24,6 +24,7 @@ using TorteRen.Framework.Components.KSS.KrlVariables.Configuration;
 using TorteRen.Framework.Components.Windows;
 using TorteRen.Framework.Components.Windows.KSS;
 using TorteRen.Framework.Components.Windows.KSS.Cross;
+using CrossFile = TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile;
 using TorteRen.Framework.Components.Windows.KSS.MessageHandling;
 using TorteRen.Framework.Diagnostic;
 using TorteRen.Framework.DataSource.Variable;

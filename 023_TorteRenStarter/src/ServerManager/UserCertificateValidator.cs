@@ -15,8 +15,9 @@ namespace TorteRen.Starter.ServerManager
 {
     internal class UserCertificateValidator : IUserValidator<X509IdentityToken>
     {
+        // The subject names the role attribute (2.5.4.72) by its OID on Windows and as "role" on Linux.
         private static readonly Regex OidRegex = new(
-            pattern: @"^(.*?OID\.2\.5\.4\.72=OPC:(?<role>[^,&]*)(&(?<role>[^,&]*))*.*?)+$",
+            pattern: @"^(.*?(OID\.2\.5\.4\.72|role)=OPC:(?<role>[^,&]*)(&(?<role>[^,&]*))*.*?)+$",
             options: RegexOptions.CultureInvariant | RegexOptions.ExplicitCapture | RegexOptions.Singleline |
                      RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace | RegexOptions.Compiled);
 
@@ -76,7 +77,7 @@ namespace TorteRen.Starter.ServerManager
                         userIdentity.IsAdministrator = true;
                         break;
 
-                    case "kukapublisher":
+                    case "landaliapublisher":
                         if (!isLandaliaSigned)
                         {
                             throw new StatusException(StatusCodes.BadUserAccessDenied,

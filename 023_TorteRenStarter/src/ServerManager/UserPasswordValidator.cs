@@ -67,13 +67,13 @@ namespace TorteRen.Starter.ServerManager
                     defaultUserName = UserPasswordValidator.UserPrefix + ((WellKnownScopes) scope).ToString();
                     str = UserPasswordValidator.RolePrefix + ((WellKnownScopes) scope).ToString();
                     break;
-                case (int) AdditionalScopes.TechPackageWrite:
+                case (int) AdditionalScopes.OpcRoleLandaliaTechPackage:
                     defaultUserName = "TechPackageUser";
-                    str = AdditionalScopes.TechPackageWrite.ToString();
+                    str = AdditionalScopes.OpcRoleLandaliaTechPackage.ToString();
                     break;
-                case (int) AdditionalScopes.TechPackageRead:
+                case (int) AdditionalScopes.OpcRoleExternalTechPackage:
                     defaultUserName = "TechPackageUser";
-                    str = AdditionalScopes.TechPackageRead.ToString();
+                    str = AdditionalScopes.OpcRoleExternalTechPackage.ToString();
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof (scope), (object) scope, (string) null);
@@ -194,29 +194,29 @@ namespace TorteRen.Starter.ServerManager
                     userIdentity.IsAdministrator = true;
                 }
 
-                if (windowsPrincipal.IsInRole(TranslateWindowsNames((int) AdditionalScopes.TechPackageWrite, out defaultUserName)))
+                if (windowsPrincipal.IsInRole(TranslateWindowsNames((int) AdditionalScopes.OpcRoleLandaliaTechPackage, out defaultUserName)))
                 {
                     if (IsLocalAccessAllowed(session))
                     {
-                        userIdentity.ScopeIds.Add((uint) AdditionalScopes.TechPackageWrite);
+                        userIdentity.ScopeIds.Add((uint) AdditionalScopes.OpcRoleLandaliaTechPackage);
                         userIdentity.IsAdministrator = false;
                     }
                     else
                     {
-                        LandaliaLogger.Warning(string.Format("User is in the specified role, but the access is not from a local client or the application certificate is not correct. role: {0}", (object) AdditionalScopes.TechPackageWrite));
+                        LandaliaLogger.Warning(string.Format("User is in the specified role, but the access is not from a local client or the application certificate is not correct. role: {0}", (object) AdditionalScopes.OpcRoleLandaliaTechPackage));
                     }
                 }
 
-                if (windowsPrincipal.IsInRole(TranslateWindowsNames((int) AdditionalScopes.TechPackageRead, out defaultUserName)))
+                if (windowsPrincipal.IsInRole(TranslateWindowsNames((int) AdditionalScopes.OpcRoleExternalTechPackage, out defaultUserName)))
                 {
                     if (IsLocalAccessAllowed(session))
                     {
-                        userIdentity.ScopeIds.Add((uint) AdditionalScopes.TechPackageRead);
+                        userIdentity.ScopeIds.Add((uint) AdditionalScopes.OpcRoleExternalTechPackage);
                         userIdentity.IsAdministrator = false;
                     }
                     else
                     {
-                        LandaliaLogger.Warning(string.Format("User is in the specified role, but the access is not from a local client or the application certificate is not correct. role: {0}", (object) AdditionalScopes.TechPackageRead));
+                        LandaliaLogger.Warning(string.Format("User is in the specified role, but the access is not from a local client or the application certificate is not correct. role: {0}", (object) AdditionalScopes.OpcRoleExternalTechPackage));
                     }
                 }
 
