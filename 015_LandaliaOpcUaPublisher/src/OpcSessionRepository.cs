@@ -100,7 +100,8 @@ namespace Landalia.OpcUaPublisher
 
         public UserIdentity GetUserIdentity(PublisherIdentity publisherIdentity)
         {
-            return CreateUserIdentity(publisherIdentity);
+            // A publisher started with a user certificate samples under that certificate too.
+            return DefaultUserIdentity.IdentityType == UserIdentityType.Certificate ? DefaultUserIdentity : CreateUserIdentity(publisherIdentity);
         }
 
         public IOpcSession GetSession(PublisherIdentity identity, Uri discoveryUri, string language)

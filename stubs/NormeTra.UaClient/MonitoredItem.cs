@@ -189,7 +189,8 @@ namespace NormeTra.UaClient
             {
                 TypeDefinitionId = typeDefinitionId,
                 BrowsePath = new QualifiedNameCollection(browsePath),
-                AttributeId = Attributes.Value
+                // An empty path selects the event's node itself: its NodeId (a condition's id).
+                AttributeId = browsePath.Length == 0 ? Attributes.NodeId : Attributes.Value
             });
         }
     }

@@ -176,7 +176,7 @@ namespace Landalia.OpcUaPublisher.Tests
             return subscriber;
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

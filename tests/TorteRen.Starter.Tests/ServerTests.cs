@@ -16,7 +16,7 @@ namespace TorteRen.Starter.Tests
         /// there to a node of it, and the attribute read at that node.
         private static readonly Dictionary<string, (NodeId Start, string[] Root, string[] Node, uint Attribute)> Roots = new Dictionary<string, (NodeId, string[], string[], uint)>
         {
-            ["http://landalia.com/UA/Management/"] = (ObjectIds.ObjectsFolder, new[] { "configuration" }, new[] { "NodeVersion" }, Attributes.Value),
+            ["http://landalia.com/UA/Management/Instances/"] = (ObjectIds.ObjectsFolder, new[] { "configuration" }, new[] { "NodeVersion" }, Attributes.Value),
             ["http://landalia.com/UA/Robotics/"] = (ObjectIds.ObjectsFolder, new[] { "DeviceSet", "MotionDeviceSystem" }, new[] { "ParameterSet", "Name" }, Attributes.Value),
             ["http://opcfoundation.org/UA/PROFINET/"] = (ObjectIds.ObjectsFolder, new[] { "DeviceSet", "PROFINET®" }, new[] { "robot-controller", "I&M", "HardwareRevision" }, Attributes.Value),
             ["http://PLCopen.org/OpcUa/IEC61131-3/"] = (ObjectTypeIds.BaseObjectType, new[] { "CtrlTaskType" }, Array.Empty<string>(), Attributes.DisplayName),

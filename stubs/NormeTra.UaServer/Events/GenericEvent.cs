@@ -107,7 +107,8 @@ namespace NormeTra.UaServer
             return Variant.Null;
         }
 
-        /// True for the server itself, or when the event's access info lets the session read events.
+        /// True for the server itself, or when the event's access info lets the session read its source (the project's
+        /// access rules grant no separate event right).
         internal bool IsVisibleTo(RequestContext context)
         {
             if (context == null || context.IsDefaultServerContext || NodeAccessInfo == null)
@@ -115,7 +116,7 @@ namespace NormeTra.UaServer
                 return true;
             }
 
-            return NodeAccessInfo.HasAccess(PermissionType.EventReadable, context.ScopeIds, context.SecurityMode);
+            return NodeAccessInfo.HasAccess(PermissionType.Read, context.ScopeIds, context.SecurityMode);
         }
 
         private T Get<T>(string name)

@@ -223,7 +223,7 @@ namespace NormeTra.UaServer
             return result ?? new DataValue(StatusCodes.BadWaitingForInitialData);
         }
 
-        private static bool HasChanged(DataValue last, DataValue current, DataChangeTrigger trigger)
+        internal static bool HasChanged(DataValue last, DataValue current, DataChangeTrigger trigger)
         {
             if (last.StatusCode != current.StatusCode)
             {

@@ -210,6 +210,7 @@ namespace NormeTra.UaServer
             ClientHandle = request.RequestedParameters.ClientHandle;
             DiscardOldest = request.RequestedParameters.DiscardOldest;
             Filter = request.RequestedParameters.Filter?.Body as EventFilter;
+            Trigger = (request.RequestedParameters.Filter?.Body as DataChangeFilter)?.Trigger ?? DataChangeTrigger.StatusValue;
         }
 
         public uint Id { get; private set; }
@@ -223,9 +224,22 @@ namespace NormeTra.UaServer
         public uint QueueSize { get; set; }
         public bool DiscardOldest { get; set; }
         public EventFilter Filter { get; set; }
+        public DataChangeTrigger Trigger { get; set; }
+        private DataValue m_lastValue;
 
+        /// Queues the value when it changed as the item's data change trigger asks; node managers report every sample.
         public void OnDataChange(RequestContext context, MonitoredItemHandle itemHandle, DataValue value, bool doNotBlock)
         {
+            lock (m_queue)
+            {
+                if (m_lastValue != null && !BaseNodeManager.HasChanged(m_lastValue, value, Trigger))
+                {
+                    return;
+                }
+
+                m_lastValue = value;
+            }
+
             DataValue copy = (DataValue)value.Clone();
             copy.ApplyTimestampFilter(TimestampsToReturn);
             Enqueue(copy);

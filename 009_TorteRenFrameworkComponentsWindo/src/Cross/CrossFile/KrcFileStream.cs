@@ -8,7 +8,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
     /// <summary>
     /// Stream over a controller file. Valid KRL modules are buffered in a MemoryStream and written
     /// back through the controller file services on Flush or Dispose; any other path goes straight
-    /// to a FileStream on the expanded path.
+    /// to a FileStream on its local mirror path.
     /// </summary>
     public class KrcFileStream : Stream
     {
@@ -62,7 +62,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
                     return;
                 }
             }
-            fullPath = krcFileSystem.ExpandToKrcPath(fileName);
+            // Other files are opened in the local mirror of the controller's drive.
+            fullPath = krcFileSystem.ExpandToAbsoluteKrcPath(fileName);
             innerStream = new FileStream(fullPath, mode, access, share);
         }
 

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading.Tasks;
+using MQTTnet;
+using MQTTnet.Protocol;
+using MQTTnet.Server;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PrimaryInterOp.Cross3Krc;
+using TorteRen.Starter.Tests;
+using Xunit;
+using PublisherProgram = Landalia.OpcUaPublisher.Starter.Program;
+
+namespace Landalia.OpcUaPublisher.Tests
+{
+    /// The publisher as its Program.Start starts it behind the licence check, logged in with a user certificate at the
+    /// server 023 as its Program.Start starts it, publishing the data sets of a PubSub configuration file (.pscj) of the
+    /// server to the broker stand-in.
+    public sealed class PublisherProgramTests : IClassFixture<PublisherProgramTests.StartedPublisher>
+    {
+        private readonly StartedPublisher started;
+
+        public PublisherProgramTests(StartedPublisher started)
+        {
+            this.started = started;
+        }
+
+        [Fact]
+        public void TheDataItemsOfTheController_ArePublishedAsKeyFrame_ThenAChangeAsDeltaFrame()
+        {
+            Assert.Equal(3, (int)started.FirstKeyFrame["Payload"]["CellCount"]["Value"]);
+            Assert.Equal(0.5, (double)started.FirstKeyFrame["Payload"]["Speed"]["Value"]);
+
+            Controller<ICKSyncVar2>("WBC_KrcLib.SyncVar").SetVar("SPEED", "1.25");
+
+            JObject deltaFrame = started.Next("Cell", m => (double?)m["Payload"]["Speed"]?["Value"] == 1.25);
+            Assert.Equal(new[] { "Speed" }, ((JObject)deltaFrame["Payload"]).Properties().Select(p => p.Name));
+        }
+
+        [Fact]
+        public void AMessageOfTheController_IsPublishedAsEvent()
+        {
+            TKMessage message = new TKMessage
+            {
+                eMessageType = EKMessageType.ek_MsgType_Quitt, bstrCause = "Controller", nMessage = 1234, bstrDBModule = "CrossMeld",
+                bstrDBMessage = "DriveOverheated", varParams = Array.Empty<string>(), varDBParams = Array.Empty<bool>()
+            };
+            Controller<ICKAsyncMessage>("WBC_KrcLib.AsyncMessage").AddMessage(new Sender(), 1, ref message);
+
+            JObject published = started.Next("Messages", m => (string)m["Payload"]["MessageId"]?["Value"] == "KSS1234");
+            Assert.Equal("Acknowledge", (string)published["Payload"]["Category"]["Value"]);
+            Assert.True((bool)published["Payload"]["AddMessage"]["Value"]);
+            Assert.Equal("KRC", (string)published["Payload"]["SourceName"]["Value"]);
+        }
+
+        [Fact]
+        public void AFileDroppedIntoTheWatchedFolder_IsPublished()
+        {
+            // A new name each run: the publisher keeps which files it sent in the machine's application data.
+            string name = "Cell" + Guid.NewGuid().ToString("N") + ".log";
+            File.WriteAllText(Path.Combine(started.Server.Directory, "Data", "Roboter", "KRC", "R1", "System", name), "cell ready");
+
+            JObject published = started.Next("Logs", m => (string)m["Payload"]["FileName"]?["Value"] == name);
+            // The whole file in one chunk (sequence -2), with its SHA-256 hash.
+            Assert.Equal(-2, (int)published["Payload"]["Sequence"]["Value"]);
+            Assert.Equal("cell ready", Encoding.UTF8.GetString(Convert.FromBase64String((string)published["Payload"]["Buffer"]["Value"])));
+            Assert.Equal(Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes("cell ready"))), (string)published["Payload"]["Hash"]["Value"]);
+        }
+
+        [Fact]
+        public void S_StopsThePublisher_AndStartingItAgainResumesPublishing()
+        {
+            PublisherProgram.Stop();
+            Assert.False(PublisherProgram.IsStarted);
+            started.Drain("Cell");
+
+            PublisherProgram.Start();
+
+            JObject keyFrame = started.Next("Cell", m => (int)m["SequenceNumber"] == 0);
+            Assert.True(PublisherProgram.IsStarted);
+            Assert.NotNull(keyFrame["Payload"]["CellCount"]);
+        }
+
+        private sealed class Sender : ICKCallbackMessage
+        {
+            public void OnAnswer(int nID, int nMessageHandle, short nAnswer)
+            {
+            }
+
+            public void OnConfirm(int nID, int nMessageHandle)
+            {
+            }
+        }
+
+        private static T Controller<T>(string service) => (T)new KrcServiceFactoryClass().GetService(service, nameof(PublisherProgramTests));
+
+        /// The broker, the server with a .pscj of the publisher's data sets, and the publisher, started as Main does
+        /// after the licence check with the arguments server URL and user certificate.
+        public sealed class StartedPublisher : IDisposable
+        {
+            private readonly MqttServer broker;
+            private readonly IMqttClient subscriber;
+            private readonly ConcurrentDictionary<string, BlockingCollection<JObject>> received = new ConcurrentDictionary<string, BlockingCollection<JObject>>();
+            private readonly X509Certificate2 user = StarterServer.UserCertificate("Publisher", "observer");
+
+            public StartedPublisher()
+            {
+                int port = MqttMessageSenderTests.FreePort();
+                broker = MqttBroker.Program.StartAsync(port).GetAwaiter().GetResult();
+                subscriber = SubscribeAsync(port).GetAwaiter().GetResult();
+                Server = StarterServer.Prepare();
+                string pscj = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Publisher.pscj")).Replace("%PORT%", port.ToString());
+                string folder = Directory.CreateDirectory(Path.Combine(Server.Directory, "Data", "Roboter", "Log", "Diagnosis", "Common")).FullName;
+                File.WriteAllText(Path.Combine(folder, "Publisher.pscj"), pscj);
+                Server.Trust(user);
+                Server.Start().Grant("Observer", "re");
+
+                string certificateFile = Path.Combine(Server.Directory, "publisher.pfx");
+                File.WriteAllBytes(certificateFile, user.Export(X509ContentType.Pfx, string.Empty));
+                SetArgument("serverHostName", StarterServer.Url);
+                SetArgument("landaliaCertFilePath", certificateFile);
+                PublisherProgram.Start();
+                // Publishing has begun once the data items sent their key frame and the event source its reset event.
+                FirstKeyFrame = Next("Cell", m => m["Payload"]["CellCount"] != null && m["Payload"]["Speed"] != null);
+                Next("Messages", m => (string)m["Payload"]["Category"]?["Value"] == "Reset");
+            }
+
+            internal StarterServer Server { get; }
+
+            public JObject FirstKeyFrame { get; }
+
+            /// The next data set message of the data set on its topic that matches; others are skipped.
+            public JObject Next(string dataSet, Func<JObject, bool> match)
+            {
+                DateTime end = DateTime.UtcNow.AddSeconds(90);
+                BlockingCollection<JObject> messages = received.GetOrAdd(dataSet, _ => new BlockingCollection<JObject>());
+                while (messages.TryTake(out JObject networkMessage, end - DateTime.UtcNow > TimeSpan.Zero ? end - DateTime.UtcNow : TimeSpan.Zero))
+                {
+                    Assert.Equal("ua-data", (string)networkMessage["MessageType"]);
+                    JObject message = networkMessage["Messages"].Cast<JObject>().FirstOrDefault(match);
+                    if (message != null)
+                    {
+                        return message;
+                    }
+                }
+
+                throw new TimeoutException("no matching message of " + dataSet + " was published");
+            }
+
+            /// Drops what the data set published so far.
+            public void Drain(string dataSet)
+            {
+                BlockingCollection<JObject> messages = received.GetOrAdd(dataSet, _ => new BlockingCollection<JObject>());
+                while (messages.TryTake(out _))
+                {
+                }
+            }
+
+            public void Dispose()
+            {
+                if (PublisherProgram.IsStarted)
+                {
+                    PublisherProgram.Stop();
+                }
+
+                Server.Dispose();
+                subscriber.Dispose();
+                broker.Dispose();
+                user.Dispose();
+            }
+
+            /// Sets what Main takes from its arguments.
+            private static void SetArgument(string field, string value)
+            {
+                typeof(PublisherProgram).GetField(field, BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, value);
+            }
+
+            private async Task<IMqttClient> SubscribeAsync(int port)
+            {
+                IMqttClient client = new MqttClientFactory().CreateMqttClient();
+                client.ApplicationMessageReceivedAsync += e =>
+                {
+                    received.GetOrAdd(e.ApplicationMessage.Topic, _ => new BlockingCollection<JObject>()).Add(JsonConvert.DeserializeObject<JObject>(e.ApplicationMessage.ConvertPayloadToString()));
+                    return Task.CompletedTask;
+                };
+                await client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", port).Build());
+                await client.SubscribeAsync("#", MqttQualityOfServiceLevel.AtLeastOnce);
+                return client;
+            }
+        }
+    }
+}
