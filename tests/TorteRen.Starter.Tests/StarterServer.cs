@@ -30,11 +30,13 @@ namespace TorteRen.Starter.Tests
         public const string Url = "opc.tcp://localhost:4841";
 
         private readonly PlcSimulator plc;
+        private readonly FileStream portsLock;
 
-        private StarterServer(string directory, PlcSimulator plc)
+        private StarterServer(string directory, PlcSimulator plc, FileStream portsLock)
         {
             Directory = directory;
             this.plc = plc;
+            this.portsLock = portsLock;
         }
 
         public string Directory { get; }
@@ -48,6 +50,7 @@ namespace TorteRen.Starter.Tests
         /// A working directory with a fresh copy of the shipped data root; the server is not started yet.
         public static StarterServer Prepare()
         {
+            FileStream portsLock = LockPorts();
             string directory = Path.Combine(Path.GetTempPath(), "StarterTest-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(AppContext.BaseDirectory, "Data"), Path.Combine(directory, "Data"));
             foreach (string nodeSet in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.NodeSet2.xml"))
@@ -59,7 +62,7 @@ namespace TorteRen.Starter.Tests
             Environment.SetEnvironmentVariable("CROSS3KRC_ROOT", Path.Combine(directory, "Data", "Roboter", "KRC"));
             PlcSimulator plc = new PlcSimulator(int.Parse(Configuration()["proConOS:port"]));
             plc.Start();
-            return new StarterServer(directory, plc);
+            return new StarterServer(directory, plc, portsLock);
         }
 
         /// The configuration as Program.Start builds it.
@@ -166,6 +169,7 @@ namespace TorteRen.Starter.Tests
             finally
             {
                 plc.Dispose();
+                portsLock.Dispose();
                 Environment.CurrentDirectory = AppContext.BaseDirectory;
                 try
                 {
@@ -173,6 +177,23 @@ namespace TorteRen.Starter.Tests
                 }
                 catch (IOException)
                 {
+                }
+            }
+        }
+
+        /// The shipped endpoint and PLC port are fixed, so one test process at a time starts the server.
+        private static FileStream LockPorts()
+        {
+            DateTime end = DateTime.UtcNow.AddMinutes(10);
+            while (true)
+            {
+                try
+                {
+                    return new FileStream(Path.Combine(Path.GetTempPath(), "StarterServer.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                }
+                catch (IOException) when (DateTime.UtcNow < end)
+                {
+                    System.Threading.Thread.Sleep(500);
                 }
             }
         }
