@@ -78,12 +78,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -139,12 +139,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -199,12 +199,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -248,12 +248,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -305,12 +305,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -366,12 +366,12 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
@@ -426,173 +426,77 @@ namespace NormeTra.UaBase
 
         public virtual bool IsEqual(IEncodeable encodeable)
         {
-            return EncodeableCopier.AreEqual(this, encodeable);
+            return EncodeableHelper.IsEqual(this, encodeable);
         }
 
         public virtual object Clone()
         {
-            return EncodeableCopier.Copy(this);
+            return EncodeableHelper.Clone(MemberwiseClone());
         }
     }
 
-    public class StructureFieldCollection : List<StructureField>, ICloneable
+    public class StructureFieldCollection : CloneableList<StructureField>
     {
         public StructureFieldCollection() {}
 
         public StructureFieldCollection(IEnumerable<StructureField> values) : base(values) {}
 
-        public StructureFieldCollection(int capacity) : base(capacity) {}
-
         public static implicit operator StructureFieldCollection(StructureField[] values)
         {
             return values != null ? new StructureFieldCollection(values) : new StructureFieldCollection();
         }
-
-        public static explicit operator StructureFieldCollection(Array values)
-        {
-            return values != null ? new StructureFieldCollection(values.Cast<StructureField>()) : new StructureFieldCollection();
-        }
-
-        public object Clone()
-        {
-            return new StructureFieldCollection(this.Select(value => (StructureField)value?.Clone()));
-        }
     }
 
-    public class EnumFieldCollection : List<EnumField>, ICloneable
+    public class EnumFieldCollection : CloneableList<EnumField>
     {
         public EnumFieldCollection() {}
 
         public EnumFieldCollection(IEnumerable<EnumField> values) : base(values) {}
 
-        public EnumFieldCollection(int capacity) : base(capacity) {}
-
         public static implicit operator EnumFieldCollection(EnumField[] values)
         {
             return values != null ? new EnumFieldCollection(values) : new EnumFieldCollection();
         }
-
-        public static explicit operator EnumFieldCollection(Array values)
-        {
-            return values != null ? new EnumFieldCollection(values.Cast<EnumField>()) : new EnumFieldCollection();
-        }
-
-        public object Clone()
-        {
-            return new EnumFieldCollection(this.Select(value => (EnumField)value?.Clone()));
-        }
     }
 
-    public class StructureDescriptionCollection : List<StructureDescription>, ICloneable
+    public class StructureDescriptionCollection : CloneableList<StructureDescription>
     {
         public StructureDescriptionCollection() {}
 
         public StructureDescriptionCollection(IEnumerable<StructureDescription> values) : base(values) {}
 
-        public StructureDescriptionCollection(int capacity) : base(capacity) {}
-
         public static implicit operator StructureDescriptionCollection(StructureDescription[] values)
         {
             return values != null ? new StructureDescriptionCollection(values) : new StructureDescriptionCollection();
         }
-
-        public static explicit operator StructureDescriptionCollection(Array values)
-        {
-            return values != null ? new StructureDescriptionCollection(values.Cast<StructureDescription>()) : new StructureDescriptionCollection();
-        }
-
-        public object Clone()
-        {
-            return new StructureDescriptionCollection(this.Select(value => (StructureDescription)value?.Clone()));
-        }
     }
 
-    public class EnumDescriptionCollection : List<EnumDescription>, ICloneable
+    public class EnumDescriptionCollection : CloneableList<EnumDescription>
     {
         public EnumDescriptionCollection() {}
 
         public EnumDescriptionCollection(IEnumerable<EnumDescription> values) : base(values) {}
 
-        public EnumDescriptionCollection(int capacity) : base(capacity) {}
-
         public static implicit operator EnumDescriptionCollection(EnumDescription[] values)
         {
             return values != null ? new EnumDescriptionCollection(values) : new EnumDescriptionCollection();
         }
-
-        public static explicit operator EnumDescriptionCollection(Array values)
-        {
-            return values != null ? new EnumDescriptionCollection(values.Cast<EnumDescription>()) : new EnumDescriptionCollection();
-        }
-
-        public object Clone()
-        {
-            return new EnumDescriptionCollection(this.Select(value => (EnumDescription)value?.Clone()));
-        }
     }
 
-    public class SimpleTypeDescriptionCollection : List<SimpleTypeDescription>, ICloneable
+    public class SimpleTypeDescriptionCollection : CloneableList<SimpleTypeDescription>
     {
         public SimpleTypeDescriptionCollection() {}
 
         public SimpleTypeDescriptionCollection(IEnumerable<SimpleTypeDescription> values) : base(values) {}
 
-        public SimpleTypeDescriptionCollection(int capacity) : base(capacity) {}
-
         public static implicit operator SimpleTypeDescriptionCollection(SimpleTypeDescription[] values)
         {
             return values != null ? new SimpleTypeDescriptionCollection(values) : new SimpleTypeDescriptionCollection();
-        }
-
-        public static explicit operator SimpleTypeDescriptionCollection(Array values)
-        {
-            return values != null ? new SimpleTypeDescriptionCollection(values.Cast<SimpleTypeDescription>()) : new SimpleTypeDescriptionCollection();
-        }
-
-        public object Clone()
-        {
-            return new SimpleTypeDescriptionCollection(this.Select(value => (SimpleTypeDescription)value?.Clone()));
         }
     }
 
     internal static class EncodeableCopier
     {
         public const string TypesNamespace = "http://opcfoundation.org/UA/2008/02/Types.xsd";
-
-        public static bool AreEqual(IEncodeable value1, IEncodeable value2)
-        {
-            if (ReferenceEquals(value1, value2))
-            {
-                return true;
-            }
-
-            if (value1 == null || value2 == null || value1.GetType() != value2.GetType())
-            {
-                return false;
-            }
-
-            return Encode(value1).SequenceEqual(Encode(value2));
-        }
-
-        public static object Copy(IEncodeable value)
-        {
-            var copy = (IEncodeable)Activator.CreateInstance(value.GetType());
-
-            using (var decoder = new BinaryDecoder(Encode(value), MessageContext.GlobalContext))
-            {
-                copy.Decode(decoder);
-            }
-
-            return copy;
-        }
-
-        private static byte[] Encode(IEncodeable value)
-        {
-            using (var encoder = new BinaryEncoder(MessageContext.GlobalContext))
-            {
-                value.Encode(encoder);
-                return encoder.CloseAndReturnBuffer();
-            }
-        }
     }
 }

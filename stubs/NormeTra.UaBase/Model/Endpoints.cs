@@ -69,17 +69,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class ApplicationDescriptionCollection : List<ApplicationDescription>, ICloneable
+    public class ApplicationDescriptionCollection : CloneableList<ApplicationDescription>
     {
         public ApplicationDescriptionCollection() { }
-        public ApplicationDescriptionCollection(int capacity) : base(capacity) { }
+
         public ApplicationDescriptionCollection(IEnumerable<ApplicationDescription> collection) : base(collection) { }
 
         public static implicit operator ApplicationDescriptionCollection(ApplicationDescription[] values) => values != null ? new ApplicationDescriptionCollection(values) : new ApplicationDescriptionCollection();
-
-        public static explicit operator ApplicationDescription[](ApplicationDescriptionCollection values) => values != null ? values.ToArray() : new ApplicationDescription[0];
-
-        public object Clone() => new ApplicationDescriptionCollection(this.Select(value => (ApplicationDescription)value?.Clone()));
     }
 
     public class UserTokenPolicy : IEncodeable, ICloneable
@@ -118,17 +114,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class UserTokenPolicyCollection : List<UserTokenPolicy>, ICloneable
+    public class UserTokenPolicyCollection : CloneableList<UserTokenPolicy>
     {
         public UserTokenPolicyCollection() { }
-        public UserTokenPolicyCollection(int capacity) : base(capacity) { }
+
         public UserTokenPolicyCollection(IEnumerable<UserTokenPolicy> collection) : base(collection) { }
 
         public static implicit operator UserTokenPolicyCollection(UserTokenPolicy[] values) => values != null ? new UserTokenPolicyCollection(values) : new UserTokenPolicyCollection();
-
-        public static explicit operator UserTokenPolicy[](UserTokenPolicyCollection values) => values != null ? values.ToArray() : new UserTokenPolicy[0];
-
-        public object Clone() => new UserTokenPolicyCollection(this.Select(value => (UserTokenPolicy)value?.Clone()));
     }
 
     public class EndpointDescription : IEncodeable, ICloneable
@@ -185,17 +177,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class EndpointDescriptionCollection : List<EndpointDescription>, ICloneable
+    public class EndpointDescriptionCollection : CloneableList<EndpointDescription>
     {
         public EndpointDescriptionCollection() { }
-        public EndpointDescriptionCollection(int capacity) : base(capacity) { }
+
         public EndpointDescriptionCollection(IEnumerable<EndpointDescription> collection) : base(collection) { }
 
         public static implicit operator EndpointDescriptionCollection(EndpointDescription[] values) => values != null ? new EndpointDescriptionCollection(values) : new EndpointDescriptionCollection();
-
-        public static explicit operator EndpointDescription[](EndpointDescriptionCollection values) => values != null ? values.ToArray() : new EndpointDescription[0];
-
-        public object Clone() => new EndpointDescriptionCollection(this.Select(value => (EndpointDescription)value?.Clone()));
     }
 
     public class ServerOnNetwork : IEncodeable, ICloneable
@@ -236,17 +224,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class ServerOnNetworkCollection : List<ServerOnNetwork>, ICloneable
+    public class ServerOnNetworkCollection : CloneableList<ServerOnNetwork>
     {
         public ServerOnNetworkCollection() { }
-        public ServerOnNetworkCollection(int capacity) : base(capacity) { }
+
         public ServerOnNetworkCollection(IEnumerable<ServerOnNetwork> collection) : base(collection) { }
 
         public static implicit operator ServerOnNetworkCollection(ServerOnNetwork[] values) => values != null ? new ServerOnNetworkCollection(values) : new ServerOnNetworkCollection();
-
-        public static explicit operator ServerOnNetwork[](ServerOnNetworkCollection values) => values != null ? values.ToArray() : new ServerOnNetwork[0];
-
-        public object Clone() => new ServerOnNetworkCollection(this.Select(value => (ServerOnNetwork)value?.Clone()));
     }
 
     public class SignatureData : IEncodeable, ICloneable
@@ -302,17 +286,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class SignedSoftwareCertificateCollection : List<SignedSoftwareCertificate>, ICloneable
+    public class SignedSoftwareCertificateCollection : CloneableList<SignedSoftwareCertificate>
     {
         public SignedSoftwareCertificateCollection() { }
-        public SignedSoftwareCertificateCollection(int capacity) : base(capacity) { }
+
         public SignedSoftwareCertificateCollection(IEnumerable<SignedSoftwareCertificate> collection) : base(collection) { }
 
         public static implicit operator SignedSoftwareCertificateCollection(SignedSoftwareCertificate[] values) => values != null ? new SignedSoftwareCertificateCollection(values) : new SignedSoftwareCertificateCollection();
-
-        public static explicit operator SignedSoftwareCertificate[](SignedSoftwareCertificateCollection values) => values != null ? values.ToArray() : new SignedSoftwareCertificate[0];
-
-        public object Clone() => new SignedSoftwareCertificateCollection(this.Select(value => (SignedSoftwareCertificate)value?.Clone()));
     }
 
     [DataContract(Namespace = SettingsNamespaces.SecuredApplication)]

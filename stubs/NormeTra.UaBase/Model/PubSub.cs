@@ -173,19 +173,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class FieldMetaDataCollection : List<FieldMetaData>, ICloneable
+    public class FieldMetaDataCollection : CloneableList<FieldMetaData>
     {
         public FieldMetaDataCollection() { }
-        public FieldMetaDataCollection(int capacity) : base(capacity) { }
+
         public FieldMetaDataCollection(IEnumerable<FieldMetaData> collection) : base(collection) { }
 
         public static implicit operator FieldMetaDataCollection(FieldMetaData[] values) => values != null ? new FieldMetaDataCollection(values) : new FieldMetaDataCollection();
-
-        public static explicit operator FieldMetaData[](FieldMetaDataCollection values) => values != null ? values.ToArray() : new FieldMetaData[0];
-
-        public static explicit operator FieldMetaDataCollection(Array values) => values != null ? new FieldMetaDataCollection(values.Cast<FieldMetaData>()) : new FieldMetaDataCollection();
-
-        public object Clone() => new FieldMetaDataCollection(this.Select(value => (FieldMetaData)value?.Clone()));
     }
 
     public class DataSetMetaDataType : IEncodeable, ICloneable
@@ -314,17 +308,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class PublishedVariableDataTypeCollection : List<PublishedVariableDataType>, ICloneable
+    public class PublishedVariableDataTypeCollection : CloneableList<PublishedVariableDataType>
     {
         public PublishedVariableDataTypeCollection() { }
-        public PublishedVariableDataTypeCollection(int capacity) : base(capacity) { }
+
         public PublishedVariableDataTypeCollection(IEnumerable<PublishedVariableDataType> collection) : base(collection) { }
 
         public static implicit operator PublishedVariableDataTypeCollection(PublishedVariableDataType[] values) => values != null ? new PublishedVariableDataTypeCollection(values) : new PublishedVariableDataTypeCollection();
-
-        public static explicit operator PublishedVariableDataType[](PublishedVariableDataTypeCollection values) => values != null ? values.ToArray() : new PublishedVariableDataType[0];
-
-        public object Clone() => new PublishedVariableDataTypeCollection(this.Select(value => (PublishedVariableDataType)value?.Clone()));
     }
 
     public class PublishedDataItemsDataType : PublishedDataSetSourceDataType
@@ -429,17 +419,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class PublishedDataSetDataTypeCollection : List<PublishedDataSetDataType>, ICloneable
+    public class PublishedDataSetDataTypeCollection : CloneableList<PublishedDataSetDataType>
     {
         public PublishedDataSetDataTypeCollection() { }
-        public PublishedDataSetDataTypeCollection(int capacity) : base(capacity) { }
+
         public PublishedDataSetDataTypeCollection(IEnumerable<PublishedDataSetDataType> collection) : base(collection) { }
 
         public static implicit operator PublishedDataSetDataTypeCollection(PublishedDataSetDataType[] values) => values != null ? new PublishedDataSetDataTypeCollection(values) : new PublishedDataSetDataTypeCollection();
-
-        public static explicit operator PublishedDataSetDataType[](PublishedDataSetDataTypeCollection values) => values != null ? values.ToArray() : new PublishedDataSetDataType[0];
-
-        public object Clone() => new PublishedDataSetDataTypeCollection(this.Select(value => (PublishedDataSetDataType)value?.Clone()));
     }
 
     public class DataSetWriterDataType : IEncodeable, ICloneable
@@ -495,17 +481,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class DataSetWriterDataTypeCollection : List<DataSetWriterDataType>, ICloneable
+    public class DataSetWriterDataTypeCollection : CloneableList<DataSetWriterDataType>
     {
         public DataSetWriterDataTypeCollection() { }
-        public DataSetWriterDataTypeCollection(int capacity) : base(capacity) { }
+
         public DataSetWriterDataTypeCollection(IEnumerable<DataSetWriterDataType> collection) : base(collection) { }
 
         public static implicit operator DataSetWriterDataTypeCollection(DataSetWriterDataType[] values) => values != null ? new DataSetWriterDataTypeCollection(values) : new DataSetWriterDataTypeCollection();
-
-        public static explicit operator DataSetWriterDataType[](DataSetWriterDataTypeCollection values) => values != null ? values.ToArray() : new DataSetWriterDataType[0];
-
-        public object Clone() => new DataSetWriterDataTypeCollection(this.Select(value => (DataSetWriterDataType)value?.Clone()));
     }
 
     public class PubSubGroupDataType : IEncodeable, ICloneable
@@ -607,17 +589,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class WriterGroupDataTypeCollection : List<WriterGroupDataType>, ICloneable
+    public class WriterGroupDataTypeCollection : CloneableList<WriterGroupDataType>
     {
         public WriterGroupDataTypeCollection() { }
-        public WriterGroupDataTypeCollection(int capacity) : base(capacity) { }
+
         public WriterGroupDataTypeCollection(IEnumerable<WriterGroupDataType> collection) : base(collection) { }
 
         public static implicit operator WriterGroupDataTypeCollection(WriterGroupDataType[] values) => values != null ? new WriterGroupDataTypeCollection(values) : new WriterGroupDataTypeCollection();
-
-        public static explicit operator WriterGroupDataType[](WriterGroupDataTypeCollection values) => values != null ? values.ToArray() : new WriterGroupDataType[0];
-
-        public object Clone() => new WriterGroupDataTypeCollection(this.Select(value => (WriterGroupDataType)value?.Clone()));
     }
 
     public class ReaderGroupDataType : PubSubGroupDataType
@@ -645,17 +623,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class ReaderGroupDataTypeCollection : List<ReaderGroupDataType>, ICloneable
+    public class ReaderGroupDataTypeCollection : CloneableList<ReaderGroupDataType>
     {
         public ReaderGroupDataTypeCollection() { }
-        public ReaderGroupDataTypeCollection(int capacity) : base(capacity) { }
+
         public ReaderGroupDataTypeCollection(IEnumerable<ReaderGroupDataType> collection) : base(collection) { }
 
         public static implicit operator ReaderGroupDataTypeCollection(ReaderGroupDataType[] values) => values != null ? new ReaderGroupDataTypeCollection(values) : new ReaderGroupDataTypeCollection();
-
-        public static explicit operator ReaderGroupDataType[](ReaderGroupDataTypeCollection values) => values != null ? values.ToArray() : new ReaderGroupDataType[0];
-
-        public object Clone() => new ReaderGroupDataTypeCollection(this.Select(value => (ReaderGroupDataType)value?.Clone()));
     }
 
     public class PubSubConnectionDataType : IEncodeable, ICloneable
@@ -713,17 +687,13 @@ namespace NormeTra.UaBase
     }
 
 
-    public class PubSubConnectionDataTypeCollection : List<PubSubConnectionDataType>, ICloneable
+    public class PubSubConnectionDataTypeCollection : CloneableList<PubSubConnectionDataType>
     {
         public PubSubConnectionDataTypeCollection() { }
-        public PubSubConnectionDataTypeCollection(int capacity) : base(capacity) { }
+
         public PubSubConnectionDataTypeCollection(IEnumerable<PubSubConnectionDataType> collection) : base(collection) { }
 
         public static implicit operator PubSubConnectionDataTypeCollection(PubSubConnectionDataType[] values) => values != null ? new PubSubConnectionDataTypeCollection(values) : new PubSubConnectionDataTypeCollection();
-
-        public static explicit operator PubSubConnectionDataType[](PubSubConnectionDataTypeCollection values) => values != null ? values.ToArray() : new PubSubConnectionDataType[0];
-
-        public object Clone() => new PubSubConnectionDataTypeCollection(this.Select(value => (PubSubConnectionDataType)value?.Clone()));
     }
 
     public class PubSubConfigurationDataType : IEncodeable, ICloneable

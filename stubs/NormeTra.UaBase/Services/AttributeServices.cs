@@ -37,17 +37,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ReadValueIdCollection : List<ReadValueId>, ICloneable
+    public class ReadValueIdCollection : CloneableList<ReadValueId>
     {
         public ReadValueIdCollection() { }
-        public ReadValueIdCollection(int capacity) : base(capacity) { }
+
         public ReadValueIdCollection(IEnumerable<ReadValueId> collection) : base(collection) { }
 
         public static implicit operator ReadValueIdCollection(ReadValueId[] values) => values != null ? new ReadValueIdCollection(values) : new ReadValueIdCollection();
-
-        public static explicit operator ReadValueId[](ReadValueIdCollection values) => values != null ? values.ToArray() : new ReadValueId[0];
-
-        public object Clone() => new ReadValueIdCollection(this.Select(value => (ReadValueId)value?.Clone()));
     }
 
     public class ReadRequest : ICloneable, IServiceRequest
@@ -143,17 +139,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class WriteValueCollection : List<WriteValue>, ICloneable
+    public class WriteValueCollection : CloneableList<WriteValue>
     {
         public WriteValueCollection() { }
-        public WriteValueCollection(int capacity) : base(capacity) { }
+
         public WriteValueCollection(IEnumerable<WriteValue> collection) : base(collection) { }
 
         public static implicit operator WriteValueCollection(WriteValue[] values) => values != null ? new WriteValueCollection(values) : new WriteValueCollection();
-
-        public static explicit operator WriteValue[](WriteValueCollection values) => values != null ? values.ToArray() : new WriteValue[0];
-
-        public object Clone() => new WriteValueCollection(this.Select(value => (WriteValue)value?.Clone()));
     }
 
     public class WriteRequest : ICloneable, IServiceRequest
@@ -246,17 +238,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ArgumentCollection : List<Argument>, ICloneable
+    public class ArgumentCollection : CloneableList<Argument>
     {
         public ArgumentCollection() { }
-        public ArgumentCollection(int capacity) : base(capacity) { }
+
         public ArgumentCollection(IEnumerable<Argument> collection) : base(collection) { }
 
         public static implicit operator ArgumentCollection(Argument[] values) => values != null ? new ArgumentCollection(values) : new ArgumentCollection();
-
-        public static explicit operator Argument[](ArgumentCollection values) => values != null ? values.ToArray() : new Argument[0];
-
-        public object Clone() => new ArgumentCollection(this.Select(value => (Argument)value?.Clone()));
     }
 
     public class CallMethodRequest : IEncodeable, ICloneable
@@ -288,17 +276,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class CallMethodRequestCollection : List<CallMethodRequest>, ICloneable
+    public class CallMethodRequestCollection : CloneableList<CallMethodRequest>
     {
         public CallMethodRequestCollection() { }
-        public CallMethodRequestCollection(int capacity) : base(capacity) { }
+
         public CallMethodRequestCollection(IEnumerable<CallMethodRequest> collection) : base(collection) { }
 
         public static implicit operator CallMethodRequestCollection(CallMethodRequest[] values) => values != null ? new CallMethodRequestCollection(values) : new CallMethodRequestCollection();
-
-        public static explicit operator CallMethodRequest[](CallMethodRequestCollection values) => values != null ? values.ToArray() : new CallMethodRequest[0];
-
-        public object Clone() => new CallMethodRequestCollection(this.Select(value => (CallMethodRequest)value?.Clone()));
     }
 
     public class CallMethodResult : IEncodeable, ICloneable
@@ -333,17 +317,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class CallMethodResultCollection : List<CallMethodResult>, ICloneable
+    public class CallMethodResultCollection : CloneableList<CallMethodResult>
     {
         public CallMethodResultCollection() { }
-        public CallMethodResultCollection(int capacity) : base(capacity) { }
+
         public CallMethodResultCollection(IEnumerable<CallMethodResult> collection) : base(collection) { }
 
         public static implicit operator CallMethodResultCollection(CallMethodResult[] values) => values != null ? new CallMethodResultCollection(values) : new CallMethodResultCollection();
-
-        public static explicit operator CallMethodResult[](CallMethodResultCollection values) => values != null ? values.ToArray() : new CallMethodResult[0];
-
-        public object Clone() => new CallMethodResultCollection(this.Select(value => (CallMethodResult)value?.Clone()));
     }
 
     public class CallRequest : ICloneable, IServiceRequest

@@ -31,17 +31,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ContentFilterElementCollection : List<ContentFilterElement>, ICloneable
+    public class ContentFilterElementCollection : CloneableList<ContentFilterElement>
     {
         public ContentFilterElementCollection() { }
-        public ContentFilterElementCollection(int capacity) : base(capacity) { }
+
         public ContentFilterElementCollection(IEnumerable<ContentFilterElement> collection) : base(collection) { }
 
         public static implicit operator ContentFilterElementCollection(ContentFilterElement[] values) => values != null ? new ContentFilterElementCollection(values) : new ContentFilterElementCollection();
-
-        public static explicit operator ContentFilterElement[](ContentFilterElementCollection values) => values != null ? values.ToArray() : new ContentFilterElement[0];
-
-        public object Clone() => new ContentFilterElementCollection(this.Select(value => (ContentFilterElement)value?.Clone()));
     }
 
     public class ContentFilter : IEncodeable, ICloneable
@@ -191,17 +187,13 @@ namespace NormeTra.UaBase
         }
     }
 
-    public class SimpleAttributeOperandCollection : List<SimpleAttributeOperand>, ICloneable
+    public class SimpleAttributeOperandCollection : CloneableList<SimpleAttributeOperand>
     {
         public SimpleAttributeOperandCollection() { }
-        public SimpleAttributeOperandCollection(int capacity) : base(capacity) { }
+
         public SimpleAttributeOperandCollection(IEnumerable<SimpleAttributeOperand> collection) : base(collection) { }
 
         public static implicit operator SimpleAttributeOperandCollection(SimpleAttributeOperand[] values) => values != null ? new SimpleAttributeOperandCollection(values) : new SimpleAttributeOperandCollection();
-
-        public static explicit operator SimpleAttributeOperand[](SimpleAttributeOperandCollection values) => values != null ? values.ToArray() : new SimpleAttributeOperand[0];
-
-        public object Clone() => new SimpleAttributeOperandCollection(this.Select(value => (SimpleAttributeOperand)value?.Clone()));
     }
 
     public class ContentFilterElementResult : IEncodeable, ICloneable
@@ -233,17 +225,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ContentFilterElementResultCollection : List<ContentFilterElementResult>, ICloneable
+    public class ContentFilterElementResultCollection : CloneableList<ContentFilterElementResult>
     {
         public ContentFilterElementResultCollection() { }
-        public ContentFilterElementResultCollection(int capacity) : base(capacity) { }
+
         public ContentFilterElementResultCollection(IEnumerable<ContentFilterElementResult> collection) : base(collection) { }
 
         public static implicit operator ContentFilterElementResultCollection(ContentFilterElementResult[] values) => values != null ? new ContentFilterElementResultCollection(values) : new ContentFilterElementResultCollection();
-
-        public static explicit operator ContentFilterElementResult[](ContentFilterElementResultCollection values) => values != null ? values.ToArray() : new ContentFilterElementResult[0];
-
-        public object Clone() => new ContentFilterElementResultCollection(this.Select(value => (ContentFilterElementResult)value?.Clone()));
     }
 
     public class ContentFilterResult : IEncodeable, ICloneable

@@ -37,17 +37,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class HistoryReadValueIdCollection : List<HistoryReadValueId>, ICloneable
+    public class HistoryReadValueIdCollection : CloneableList<HistoryReadValueId>
     {
         public HistoryReadValueIdCollection() { }
-        public HistoryReadValueIdCollection(int capacity) : base(capacity) { }
+
         public HistoryReadValueIdCollection(IEnumerable<HistoryReadValueId> collection) : base(collection) { }
 
         public static implicit operator HistoryReadValueIdCollection(HistoryReadValueId[] values) => values != null ? new HistoryReadValueIdCollection(values) : new HistoryReadValueIdCollection();
-
-        public static explicit operator HistoryReadValueId[](HistoryReadValueIdCollection values) => values != null ? values.ToArray() : new HistoryReadValueId[0];
-
-        public object Clone() => new HistoryReadValueIdCollection(this.Select(value => (HistoryReadValueId)value?.Clone()));
     }
 
     public class HistoryReadResult : IEncodeable, ICloneable
@@ -79,17 +75,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class HistoryReadResultCollection : List<HistoryReadResult>, ICloneable
+    public class HistoryReadResultCollection : CloneableList<HistoryReadResult>
     {
         public HistoryReadResultCollection() { }
-        public HistoryReadResultCollection(int capacity) : base(capacity) { }
+
         public HistoryReadResultCollection(IEnumerable<HistoryReadResult> collection) : base(collection) { }
 
         public static implicit operator HistoryReadResultCollection(HistoryReadResult[] values) => values != null ? new HistoryReadResultCollection(values) : new HistoryReadResultCollection();
-
-        public static explicit operator HistoryReadResult[](HistoryReadResultCollection values) => values != null ? values.ToArray() : new HistoryReadResult[0];
-
-        public object Clone() => new HistoryReadResultCollection(this.Select(value => (HistoryReadResult)value?.Clone()));
     }
 
     public class HistoryReadDetails : IEncodeable, ICloneable
@@ -318,17 +310,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ModificationInfoCollection : List<ModificationInfo>, ICloneable
+    public class ModificationInfoCollection : CloneableList<ModificationInfo>
     {
         public ModificationInfoCollection() { }
-        public ModificationInfoCollection(int capacity) : base(capacity) { }
+
         public ModificationInfoCollection(IEnumerable<ModificationInfo> collection) : base(collection) { }
 
         public static implicit operator ModificationInfoCollection(ModificationInfo[] values) => values != null ? new ModificationInfoCollection(values) : new ModificationInfoCollection();
-
-        public static explicit operator ModificationInfo[](ModificationInfoCollection values) => values != null ? values.ToArray() : new ModificationInfo[0];
-
-        public object Clone() => new ModificationInfoCollection(this.Select(value => (ModificationInfo)value?.Clone()));
     }
 
     public class HistoryModifiedData : HistoryData
@@ -375,17 +363,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class HistoryEventFieldListCollection : List<HistoryEventFieldList>, ICloneable
+    public class HistoryEventFieldListCollection : CloneableList<HistoryEventFieldList>
     {
         public HistoryEventFieldListCollection() { }
-        public HistoryEventFieldListCollection(int capacity) : base(capacity) { }
+
         public HistoryEventFieldListCollection(IEnumerable<HistoryEventFieldList> collection) : base(collection) { }
 
         public static implicit operator HistoryEventFieldListCollection(HistoryEventFieldList[] values) => values != null ? new HistoryEventFieldListCollection(values) : new HistoryEventFieldListCollection();
-
-        public static explicit operator HistoryEventFieldList[](HistoryEventFieldListCollection values) => values != null ? values.ToArray() : new HistoryEventFieldList[0];
-
-        public object Clone() => new HistoryEventFieldListCollection(this.Select(value => (HistoryEventFieldList)value?.Clone()));
     }
 
     public class HistoryEvent : IEncodeable, ICloneable
@@ -671,17 +655,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class HistoryUpdateResultCollection : List<HistoryUpdateResult>, ICloneable
+    public class HistoryUpdateResultCollection : CloneableList<HistoryUpdateResult>
     {
         public HistoryUpdateResultCollection() { }
-        public HistoryUpdateResultCollection(int capacity) : base(capacity) { }
+
         public HistoryUpdateResultCollection(IEnumerable<HistoryUpdateResult> collection) : base(collection) { }
 
         public static implicit operator HistoryUpdateResultCollection(HistoryUpdateResult[] values) => values != null ? new HistoryUpdateResultCollection(values) : new HistoryUpdateResultCollection();
-
-        public static explicit operator HistoryUpdateResult[](HistoryUpdateResultCollection values) => values != null ? values.ToArray() : new HistoryUpdateResult[0];
-
-        public object Clone() => new HistoryUpdateResultCollection(this.Select(value => (HistoryUpdateResult)value?.Clone()));
     }
 
     public class HistoryUpdateRequest : ICloneable, IServiceRequest

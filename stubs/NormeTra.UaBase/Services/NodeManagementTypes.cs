@@ -46,17 +46,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class AddNodesItemCollection : List<AddNodesItem>, ICloneable
+    public class AddNodesItemCollection : CloneableList<AddNodesItem>
     {
         public AddNodesItemCollection() { }
-        public AddNodesItemCollection(int capacity) : base(capacity) { }
+
         public AddNodesItemCollection(IEnumerable<AddNodesItem> collection) : base(collection) { }
 
         public static implicit operator AddNodesItemCollection(AddNodesItem[] values) => values != null ? new AddNodesItemCollection(values) : new AddNodesItemCollection();
-
-        public static explicit operator AddNodesItem[](AddNodesItemCollection values) => values != null ? values.ToArray() : new AddNodesItem[0];
-
-        public object Clone() => new AddNodesItemCollection(this.Select(value => (AddNodesItem)value?.Clone()));
     }
 
     public class AddNodesResult : IEncodeable, ICloneable
@@ -85,17 +81,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class AddNodesResultCollection : List<AddNodesResult>, ICloneable
+    public class AddNodesResultCollection : CloneableList<AddNodesResult>
     {
         public AddNodesResultCollection() { }
-        public AddNodesResultCollection(int capacity) : base(capacity) { }
+
         public AddNodesResultCollection(IEnumerable<AddNodesResult> collection) : base(collection) { }
 
         public static implicit operator AddNodesResultCollection(AddNodesResult[] values) => values != null ? new AddNodesResultCollection(values) : new AddNodesResultCollection();
-
-        public static explicit operator AddNodesResult[](AddNodesResultCollection values) => values != null ? values.ToArray() : new AddNodesResult[0];
-
-        public object Clone() => new AddNodesResultCollection(this.Select(value => (AddNodesResult)value?.Clone()));
     }
 
     public class AddNodesRequest : ICloneable, IServiceRequest
@@ -191,17 +183,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class AddReferencesItemCollection : List<AddReferencesItem>, ICloneable
+    public class AddReferencesItemCollection : CloneableList<AddReferencesItem>
     {
         public AddReferencesItemCollection() { }
-        public AddReferencesItemCollection(int capacity) : base(capacity) { }
+
         public AddReferencesItemCollection(IEnumerable<AddReferencesItem> collection) : base(collection) { }
 
         public static implicit operator AddReferencesItemCollection(AddReferencesItem[] values) => values != null ? new AddReferencesItemCollection(values) : new AddReferencesItemCollection();
-
-        public static explicit operator AddReferencesItem[](AddReferencesItemCollection values) => values != null ? values.ToArray() : new AddReferencesItem[0];
-
-        public object Clone() => new AddReferencesItemCollection(this.Select(value => (AddReferencesItem)value?.Clone()));
     }
 
     public class AddReferencesRequest : ICloneable, IServiceRequest
@@ -285,17 +273,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class DeleteNodesItemCollection : List<DeleteNodesItem>, ICloneable
+    public class DeleteNodesItemCollection : CloneableList<DeleteNodesItem>
     {
         public DeleteNodesItemCollection() { }
-        public DeleteNodesItemCollection(int capacity) : base(capacity) { }
+
         public DeleteNodesItemCollection(IEnumerable<DeleteNodesItem> collection) : base(collection) { }
 
         public static implicit operator DeleteNodesItemCollection(DeleteNodesItem[] values) => values != null ? new DeleteNodesItemCollection(values) : new DeleteNodesItemCollection();
-
-        public static explicit operator DeleteNodesItem[](DeleteNodesItemCollection values) => values != null ? values.ToArray() : new DeleteNodesItem[0];
-
-        public object Clone() => new DeleteNodesItemCollection(this.Select(value => (DeleteNodesItem)value?.Clone()));
     }
 
     public class DeleteNodesRequest : ICloneable, IServiceRequest
@@ -388,17 +372,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class DeleteReferencesItemCollection : List<DeleteReferencesItem>, ICloneable
+    public class DeleteReferencesItemCollection : CloneableList<DeleteReferencesItem>
     {
         public DeleteReferencesItemCollection() { }
-        public DeleteReferencesItemCollection(int capacity) : base(capacity) { }
+
         public DeleteReferencesItemCollection(IEnumerable<DeleteReferencesItem> collection) : base(collection) { }
 
         public static implicit operator DeleteReferencesItemCollection(DeleteReferencesItem[] values) => values != null ? new DeleteReferencesItemCollection(values) : new DeleteReferencesItemCollection();
-
-        public static explicit operator DeleteReferencesItem[](DeleteReferencesItemCollection values) => values != null ? values.ToArray() : new DeleteReferencesItem[0];
-
-        public object Clone() => new DeleteReferencesItemCollection(this.Select(value => (DeleteReferencesItem)value?.Clone()));
     }
 
     public class DeleteReferencesRequest : ICloneable, IServiceRequest

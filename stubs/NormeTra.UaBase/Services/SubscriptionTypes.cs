@@ -69,17 +69,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class MonitoredItemCreateRequestCollection : List<MonitoredItemCreateRequest>, ICloneable
+    public class MonitoredItemCreateRequestCollection : CloneableList<MonitoredItemCreateRequest>
     {
         public MonitoredItemCreateRequestCollection() { }
-        public MonitoredItemCreateRequestCollection(int capacity) : base(capacity) { }
+
         public MonitoredItemCreateRequestCollection(IEnumerable<MonitoredItemCreateRequest> collection) : base(collection) { }
 
         public static implicit operator MonitoredItemCreateRequestCollection(MonitoredItemCreateRequest[] values) => values != null ? new MonitoredItemCreateRequestCollection(values) : new MonitoredItemCreateRequestCollection();
-
-        public static explicit operator MonitoredItemCreateRequest[](MonitoredItemCreateRequestCollection values) => values != null ? values.ToArray() : new MonitoredItemCreateRequest[0];
-
-        public object Clone() => new MonitoredItemCreateRequestCollection(this.Select(value => (MonitoredItemCreateRequest)value?.Clone()));
     }
 
     public class MonitoredItemCreateResult : IEncodeable, ICloneable
@@ -117,17 +113,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class MonitoredItemCreateResultCollection : List<MonitoredItemCreateResult>, ICloneable
+    public class MonitoredItemCreateResultCollection : CloneableList<MonitoredItemCreateResult>
     {
         public MonitoredItemCreateResultCollection() { }
-        public MonitoredItemCreateResultCollection(int capacity) : base(capacity) { }
+
         public MonitoredItemCreateResultCollection(IEnumerable<MonitoredItemCreateResult> collection) : base(collection) { }
 
         public static implicit operator MonitoredItemCreateResultCollection(MonitoredItemCreateResult[] values) => values != null ? new MonitoredItemCreateResultCollection(values) : new MonitoredItemCreateResultCollection();
-
-        public static explicit operator MonitoredItemCreateResult[](MonitoredItemCreateResultCollection values) => values != null ? values.ToArray() : new MonitoredItemCreateResult[0];
-
-        public object Clone() => new MonitoredItemCreateResultCollection(this.Select(value => (MonitoredItemCreateResult)value?.Clone()));
     }
 
     public class CreateMonitoredItemsRequest : ICloneable, IServiceRequest
@@ -217,17 +209,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class MonitoredItemModifyRequestCollection : List<MonitoredItemModifyRequest>, ICloneable
+    public class MonitoredItemModifyRequestCollection : CloneableList<MonitoredItemModifyRequest>
     {
         public MonitoredItemModifyRequestCollection() { }
-        public MonitoredItemModifyRequestCollection(int capacity) : base(capacity) { }
+
         public MonitoredItemModifyRequestCollection(IEnumerable<MonitoredItemModifyRequest> collection) : base(collection) { }
 
         public static implicit operator MonitoredItemModifyRequestCollection(MonitoredItemModifyRequest[] values) => values != null ? new MonitoredItemModifyRequestCollection(values) : new MonitoredItemModifyRequestCollection();
-
-        public static explicit operator MonitoredItemModifyRequest[](MonitoredItemModifyRequestCollection values) => values != null ? values.ToArray() : new MonitoredItemModifyRequest[0];
-
-        public object Clone() => new MonitoredItemModifyRequestCollection(this.Select(value => (MonitoredItemModifyRequest)value?.Clone()));
     }
 
     public class MonitoredItemModifyResult : IEncodeable, ICloneable
@@ -262,17 +250,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class MonitoredItemModifyResultCollection : List<MonitoredItemModifyResult>, ICloneable
+    public class MonitoredItemModifyResultCollection : CloneableList<MonitoredItemModifyResult>
     {
         public MonitoredItemModifyResultCollection() { }
-        public MonitoredItemModifyResultCollection(int capacity) : base(capacity) { }
+
         public MonitoredItemModifyResultCollection(IEnumerable<MonitoredItemModifyResult> collection) : base(collection) { }
 
         public static implicit operator MonitoredItemModifyResultCollection(MonitoredItemModifyResult[] values) => values != null ? new MonitoredItemModifyResultCollection(values) : new MonitoredItemModifyResultCollection();
-
-        public static explicit operator MonitoredItemModifyResult[](MonitoredItemModifyResultCollection values) => values != null ? values.ToArray() : new MonitoredItemModifyResult[0];
-
-        public object Clone() => new MonitoredItemModifyResultCollection(this.Select(value => (MonitoredItemModifyResult)value?.Clone()));
     }
 
     public class ModifyMonitoredItemsRequest : ICloneable, IServiceRequest
@@ -806,17 +790,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class MonitoredItemNotificationCollection : List<MonitoredItemNotification>, ICloneable
+    public class MonitoredItemNotificationCollection : CloneableList<MonitoredItemNotification>
     {
         public MonitoredItemNotificationCollection() { }
-        public MonitoredItemNotificationCollection(int capacity) : base(capacity) { }
+
         public MonitoredItemNotificationCollection(IEnumerable<MonitoredItemNotification> collection) : base(collection) { }
 
         public static implicit operator MonitoredItemNotificationCollection(MonitoredItemNotification[] values) => values != null ? new MonitoredItemNotificationCollection(values) : new MonitoredItemNotificationCollection();
-
-        public static explicit operator MonitoredItemNotification[](MonitoredItemNotificationCollection values) => values != null ? values.ToArray() : new MonitoredItemNotification[0];
-
-        public object Clone() => new MonitoredItemNotificationCollection(this.Select(value => (MonitoredItemNotification)value?.Clone()));
     }
 
     public class DataChangeNotification : NotificationData
@@ -869,17 +849,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class EventFieldListCollection : List<EventFieldList>, ICloneable
+    public class EventFieldListCollection : CloneableList<EventFieldList>
     {
         public EventFieldListCollection() { }
-        public EventFieldListCollection(int capacity) : base(capacity) { }
+
         public EventFieldListCollection(IEnumerable<EventFieldList> collection) : base(collection) { }
 
         public static implicit operator EventFieldListCollection(EventFieldList[] values) => values != null ? new EventFieldListCollection(values) : new EventFieldListCollection();
-
-        public static explicit operator EventFieldList[](EventFieldListCollection values) => values != null ? values.ToArray() : new EventFieldList[0];
-
-        public object Clone() => new EventFieldListCollection(this.Select(value => (EventFieldList)value?.Clone()));
     }
 
     public class EventNotificationList : NotificationData
@@ -953,17 +929,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class SubscriptionAcknowledgementCollection : List<SubscriptionAcknowledgement>, ICloneable
+    public class SubscriptionAcknowledgementCollection : CloneableList<SubscriptionAcknowledgement>
     {
         public SubscriptionAcknowledgementCollection() { }
-        public SubscriptionAcknowledgementCollection(int capacity) : base(capacity) { }
+
         public SubscriptionAcknowledgementCollection(IEnumerable<SubscriptionAcknowledgement> collection) : base(collection) { }
 
         public static implicit operator SubscriptionAcknowledgementCollection(SubscriptionAcknowledgement[] values) => values != null ? new SubscriptionAcknowledgementCollection(values) : new SubscriptionAcknowledgementCollection();
-
-        public static explicit operator SubscriptionAcknowledgement[](SubscriptionAcknowledgementCollection values) => values != null ? values.ToArray() : new SubscriptionAcknowledgement[0];
-
-        public object Clone() => new SubscriptionAcknowledgementCollection(this.Select(value => (SubscriptionAcknowledgement)value?.Clone()));
     }
 
     public class PublishRequest : ICloneable, IServiceRequest
@@ -1114,17 +1086,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class TransferResultCollection : List<TransferResult>, ICloneable
+    public class TransferResultCollection : CloneableList<TransferResult>
     {
         public TransferResultCollection() { }
-        public TransferResultCollection(int capacity) : base(capacity) { }
+
         public TransferResultCollection(IEnumerable<TransferResult> collection) : base(collection) { }
 
         public static implicit operator TransferResultCollection(TransferResult[] values) => values != null ? new TransferResultCollection(values) : new TransferResultCollection();
-
-        public static explicit operator TransferResult[](TransferResultCollection values) => values != null ? values.ToArray() : new TransferResult[0];
-
-        public object Clone() => new TransferResultCollection(this.Select(value => (TransferResult)value?.Clone()));
     }
 
     public class TransferSubscriptionsRequest : ICloneable, IServiceRequest

@@ -72,17 +72,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class BrowseDescriptionCollection : List<BrowseDescription>, ICloneable
+    public class BrowseDescriptionCollection : CloneableList<BrowseDescription>
     {
         public BrowseDescriptionCollection() { }
-        public BrowseDescriptionCollection(int capacity) : base(capacity) { }
+
         public BrowseDescriptionCollection(IEnumerable<BrowseDescription> collection) : base(collection) { }
 
         public static implicit operator BrowseDescriptionCollection(BrowseDescription[] values) => values != null ? new BrowseDescriptionCollection(values) : new BrowseDescriptionCollection();
-
-        public static explicit operator BrowseDescription[](BrowseDescriptionCollection values) => values != null ? values.ToArray() : new BrowseDescription[0];
-
-        public object Clone() => new BrowseDescriptionCollection(this.Select(value => (BrowseDescription)value?.Clone()));
     }
 
     public class ReferenceDescription : IEncodeable, ICloneable
@@ -126,17 +122,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ReferenceDescriptionCollection : List<ReferenceDescription>, ICloneable
+    public class ReferenceDescriptionCollection : CloneableList<ReferenceDescription>
     {
         public ReferenceDescriptionCollection() { }
-        public ReferenceDescriptionCollection(int capacity) : base(capacity) { }
+
         public ReferenceDescriptionCollection(IEnumerable<ReferenceDescription> collection) : base(collection) { }
 
         public static implicit operator ReferenceDescriptionCollection(ReferenceDescription[] values) => values != null ? new ReferenceDescriptionCollection(values) : new ReferenceDescriptionCollection();
-
-        public static explicit operator ReferenceDescription[](ReferenceDescriptionCollection values) => values != null ? values.ToArray() : new ReferenceDescription[0];
-
-        public object Clone() => new ReferenceDescriptionCollection(this.Select(value => (ReferenceDescription)value?.Clone()));
     }
 
     public class BrowseResult : IEncodeable, ICloneable
@@ -168,17 +160,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class BrowseResultCollection : List<BrowseResult>, ICloneable
+    public class BrowseResultCollection : CloneableList<BrowseResult>
     {
         public BrowseResultCollection() { }
-        public BrowseResultCollection(int capacity) : base(capacity) { }
+
         public BrowseResultCollection(IEnumerable<BrowseResult> collection) : base(collection) { }
 
         public static implicit operator BrowseResultCollection(BrowseResult[] values) => values != null ? new BrowseResultCollection(values) : new BrowseResultCollection();
-
-        public static explicit operator BrowseResult[](BrowseResultCollection values) => values != null ? values.ToArray() : new BrowseResult[0];
-
-        public object Clone() => new BrowseResultCollection(this.Select(value => (BrowseResult)value?.Clone()));
     }
 
     public class BrowseRequest : ICloneable, IServiceRequest
@@ -332,17 +320,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class RelativePathElementCollection : List<RelativePathElement>, ICloneable
+    public class RelativePathElementCollection : CloneableList<RelativePathElement>
     {
         public RelativePathElementCollection() { }
-        public RelativePathElementCollection(int capacity) : base(capacity) { }
+
         public RelativePathElementCollection(IEnumerable<RelativePathElement> collection) : base(collection) { }
 
         public static implicit operator RelativePathElementCollection(RelativePathElement[] values) => values != null ? new RelativePathElementCollection(values) : new RelativePathElementCollection();
-
-        public static explicit operator RelativePathElement[](RelativePathElementCollection values) => values != null ? values.ToArray() : new RelativePathElement[0];
-
-        public object Clone() => new RelativePathElementCollection(this.Select(value => (RelativePathElement)value?.Clone()));
     }
 
     public class RelativePath : IEncodeable, ICloneable
@@ -401,17 +385,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class BrowsePathCollection : List<BrowsePath>, ICloneable
+    public class BrowsePathCollection : CloneableList<BrowsePath>
     {
         public BrowsePathCollection() { }
-        public BrowsePathCollection(int capacity) : base(capacity) { }
+
         public BrowsePathCollection(IEnumerable<BrowsePath> collection) : base(collection) { }
 
         public static implicit operator BrowsePathCollection(BrowsePath[] values) => values != null ? new BrowsePathCollection(values) : new BrowsePathCollection();
-
-        public static explicit operator BrowsePath[](BrowsePathCollection values) => values != null ? values.ToArray() : new BrowsePath[0];
-
-        public object Clone() => new BrowsePathCollection(this.Select(value => (BrowsePath)value?.Clone()));
     }
 
     public class BrowsePathTarget : IEncodeable, ICloneable
@@ -440,17 +420,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class BrowsePathTargetCollection : List<BrowsePathTarget>, ICloneable
+    public class BrowsePathTargetCollection : CloneableList<BrowsePathTarget>
     {
         public BrowsePathTargetCollection() { }
-        public BrowsePathTargetCollection(int capacity) : base(capacity) { }
+
         public BrowsePathTargetCollection(IEnumerable<BrowsePathTarget> collection) : base(collection) { }
 
         public static implicit operator BrowsePathTargetCollection(BrowsePathTarget[] values) => values != null ? new BrowsePathTargetCollection(values) : new BrowsePathTargetCollection();
-
-        public static explicit operator BrowsePathTarget[](BrowsePathTargetCollection values) => values != null ? values.ToArray() : new BrowsePathTarget[0];
-
-        public object Clone() => new BrowsePathTargetCollection(this.Select(value => (BrowsePathTarget)value?.Clone()));
     }
 
     public class BrowsePathResult : IEncodeable, ICloneable
@@ -479,17 +455,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class BrowsePathResultCollection : List<BrowsePathResult>, ICloneable
+    public class BrowsePathResultCollection : CloneableList<BrowsePathResult>
     {
         public BrowsePathResultCollection() { }
-        public BrowsePathResultCollection(int capacity) : base(capacity) { }
+
         public BrowsePathResultCollection(IEnumerable<BrowsePathResult> collection) : base(collection) { }
 
         public static implicit operator BrowsePathResultCollection(BrowsePathResult[] values) => values != null ? new BrowsePathResultCollection(values) : new BrowsePathResultCollection();
-
-        public static explicit operator BrowsePathResult[](BrowsePathResultCollection values) => values != null ? values.ToArray() : new BrowsePathResult[0];
-
-        public object Clone() => new BrowsePathResultCollection(this.Select(value => (BrowsePathResult)value?.Clone()));
     }
 
     public class TranslateBrowsePathsToNodeIdsRequest : ICloneable, IServiceRequest
@@ -677,17 +649,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class QueryDataDescriptionCollection : List<QueryDataDescription>, ICloneable
+    public class QueryDataDescriptionCollection : CloneableList<QueryDataDescription>
     {
         public QueryDataDescriptionCollection() { }
-        public QueryDataDescriptionCollection(int capacity) : base(capacity) { }
+
         public QueryDataDescriptionCollection(IEnumerable<QueryDataDescription> collection) : base(collection) { }
 
         public static implicit operator QueryDataDescriptionCollection(QueryDataDescription[] values) => values != null ? new QueryDataDescriptionCollection(values) : new QueryDataDescriptionCollection();
-
-        public static explicit operator QueryDataDescription[](QueryDataDescriptionCollection values) => values != null ? values.ToArray() : new QueryDataDescription[0];
-
-        public object Clone() => new QueryDataDescriptionCollection(this.Select(value => (QueryDataDescription)value?.Clone()));
     }
 
     public class NodeTypeDescription : IEncodeable, ICloneable
@@ -719,17 +687,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class NodeTypeDescriptionCollection : List<NodeTypeDescription>, ICloneable
+    public class NodeTypeDescriptionCollection : CloneableList<NodeTypeDescription>
     {
         public NodeTypeDescriptionCollection() { }
-        public NodeTypeDescriptionCollection(int capacity) : base(capacity) { }
+
         public NodeTypeDescriptionCollection(IEnumerable<NodeTypeDescription> collection) : base(collection) { }
 
         public static implicit operator NodeTypeDescriptionCollection(NodeTypeDescription[] values) => values != null ? new NodeTypeDescriptionCollection(values) : new NodeTypeDescriptionCollection();
-
-        public static explicit operator NodeTypeDescription[](NodeTypeDescriptionCollection values) => values != null ? values.ToArray() : new NodeTypeDescription[0];
-
-        public object Clone() => new NodeTypeDescriptionCollection(this.Select(value => (NodeTypeDescription)value?.Clone()));
     }
 
     public class QueryDataSet : IEncodeable, ICloneable
@@ -761,17 +725,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class QueryDataSetCollection : List<QueryDataSet>, ICloneable
+    public class QueryDataSetCollection : CloneableList<QueryDataSet>
     {
         public QueryDataSetCollection() { }
-        public QueryDataSetCollection(int capacity) : base(capacity) { }
+
         public QueryDataSetCollection(IEnumerable<QueryDataSet> collection) : base(collection) { }
 
         public static implicit operator QueryDataSetCollection(QueryDataSet[] values) => values != null ? new QueryDataSetCollection(values) : new QueryDataSetCollection();
-
-        public static explicit operator QueryDataSet[](QueryDataSetCollection values) => values != null ? values.ToArray() : new QueryDataSet[0];
-
-        public object Clone() => new QueryDataSetCollection(this.Select(value => (QueryDataSet)value?.Clone()));
     }
 
     public class ParsingResult : IEncodeable, ICloneable
@@ -803,17 +763,13 @@ namespace NormeTra.UaBase
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
     }
 
-    public class ParsingResultCollection : List<ParsingResult>, ICloneable
+    public class ParsingResultCollection : CloneableList<ParsingResult>
     {
         public ParsingResultCollection() { }
-        public ParsingResultCollection(int capacity) : base(capacity) { }
+
         public ParsingResultCollection(IEnumerable<ParsingResult> collection) : base(collection) { }
 
         public static implicit operator ParsingResultCollection(ParsingResult[] values) => values != null ? new ParsingResultCollection(values) : new ParsingResultCollection();
-
-        public static explicit operator ParsingResult[](ParsingResultCollection values) => values != null ? values.ToArray() : new ParsingResult[0];
-
-        public object Clone() => new ParsingResultCollection(this.Select(value => (ParsingResult)value?.Clone()));
     }
 
     public class QueryFirstRequest : ICloneable, IServiceRequest
