@@ -26,15 +26,15 @@ namespace Libraries.Tests
             Assert.Equal(1, BinaryPrimitives.ReadUInt16BigEndian(req.AsSpan(100 + 30))); // subslot
             Assert.Equal(0xAFF0, BinaryPrimitives.ReadUInt16BigEndian(req.AsSpan(100 + 34))); // index I&M0
 
-            // The device's answer: the request header turned into a response, a read result header and I&M0.
+            // The device's answer: the request header turned into a response, the read header turned into a read
+            // result header with the record's length, and I&M0.
             byte[] res = new byte[80 + 20 + 64 + 60];
-            Array.Copy(req, res, 80);
+            Array.Copy(req, res, 100 + 64);
             res[1] = (byte)DceRpcPacketType.Response;
             BinaryPrimitives.WriteUInt32LittleEndian(res.AsSpan(84), 124);
             var header = res.AsSpan(100);
             BinaryPrimitives.WriteUInt16BigEndian(header, 0x8009);
-            BinaryPrimitives.WriteUInt16BigEndian(header.Slice(2), 60);
-            BinaryPrimitives.WriteUInt16BigEndian(header.Slice(30), 1);
+            BinaryPrimitives.WriteUInt32BigEndian(header.Slice(36), 60);
             var im0 = res.AsSpan(164);
             BinaryPrimitives.WriteUInt16BigEndian(im0, 0x0020);
             BinaryPrimitives.WriteUInt16BigEndian(im0.Slice(2), 56);
@@ -46,7 +46,8 @@ namespace Libraries.Tests
 
             var response = Assert.IsType<PnioDatagram>(DceRpcDatagram.Parse(res));
             Assert.Equal(PnioOperations.ReadImplicit, response.Operation);
-            Assert.Equal(1, response.Blocks.OfType<ReadHeader>().Single().SubslotNumber);
+            var readHeader = response.Blocks.OfType<ReadHeader>().Single();
+            Assert.Equal(((ushort)1, 60u, target), (readHeader.SubslotNumber, readHeader.RecordDataLength, readHeader.TargetUuid));
             var identification = response.Blocks.OfType<IdentificationAndMaintenance0>().Single();
             Assert.Equal(0x002A, identification.VendorID);
             Assert.Equal("6ES7 123-4AB00-0AB0", identification.OrderID);

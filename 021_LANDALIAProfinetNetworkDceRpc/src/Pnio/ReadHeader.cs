@@ -46,7 +46,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
 
         public Guid ArUuid => this.Bytes.ReadUuid(8);
 
-        public UInt32 RecordDataLength => this.Bytes.ReadUint(34);
+        public UInt32 RecordDataLength => this.Bytes.ReadUint(36);
 
         public UInt16 SequenceNumber => this.Bytes.ReadUshort(6);
 
@@ -54,6 +54,6 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
 
         public UInt16 SubslotNumber => this.Bytes.ReadUshort(30);
 
-        public Guid TargetUuid => this.Bytes.ReadUuid(38);
+        public Guid TargetUuid => this.Bytes.ReadUuid(40);
     }
 }
