@@ -350,7 +350,7 @@ namespace TorteRen.Profinet
                             // properties is bound exactly once.
                             continue;
                         case "SoftwareRevision":
-                            this.BindVariable(pnIdentificationType, this.DataSourceRepository.CreateBinding(this.GetProfinetVersion, propertyName), true);
+                            this.BindVariable(pnIdentificationType, this.DataSourceRepository.CreateBinding<string>(this.GetProfinetVersion, propertyName, string.Empty), true);
                             continue;
                     }
                 }

@@ -57,6 +57,22 @@ namespace TorteRen.Starter.Tests
         }
 
         [Fact]
+        public void TheControllerInterface_OfTheShippedKliConfiguration_IsAControllerConnection_AndThePnControllersAddress()
+        {
+            using (Session session = started.Server.Connect(started.Operator))
+            {
+                NodeId deviceSet = Browse(session, ObjectIds.ObjectsFolder, "DeviceSet");
+                NodeId kli = Browse(session, deviceSet, "MotionDeviceSystem", "Controllers", "KRC", "ControllerConnects", "KLI", "ParameterSet");
+                NodeId controller = Browse(session, deviceSet, "PROFINET®", "robot-controller");
+
+                Assert.Equal("KLI", Read(session, Browse(session, kli, "SocketName"), Attributes.Value).Value);
+                Assert.Equal("127.0.0.1", Read(session, Browse(session, controller, "Interfaces", "1", "ParameterSet", "IpAddress"), Attributes.Value).Value);
+                Assert.IsType<string>(Read(session, Browse(session, controller, "I&M", "SoftwareRevision"), Attributes.Value).Value);
+                session.Disconnect();
+            }
+        }
+
+        [Fact]
         public void AUserCertificateLogin_GetsTheRolesOfItsCertificate()
         {
             NodeId name = started.Server.Server.NamespaceUris.IndexOf("http://landalia.com/UA/Robotics/") is var robotics and >= 0
