@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using NormeTra.UaBase;
 using Xunit;
 using Session = NormeTra.UaClient.Session;
@@ -37,6 +39,29 @@ namespace TorteRen.Framework.Components.Tests
                     TelbeliaTestServer.Call(session, file, "Close", new Variant(handle));
                     Assert.Equal("written", File.ReadAllText(Path.Combine(folder, "Note.txt")));
 
+                    session.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
+        public void AFileGoneBeforeItsChangeIsHandled_IsSkipped_AndTheServerShowsTheFileItWasMovedTo()
+        {
+            string root = TelbeliaTestServer.NewRoot();
+            string folder = Directory.CreateDirectory(Path.Combine(root, "files")).FullName;
+
+            using (TelbeliaTestServer server = TelbeliaTestServer.Start(root, new RecordingErrorStateListener(),
+                new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaManagementNodeManager), TelbeliaTestServer.Config(ManagementUri),
+                    (typeof(SystemFileProvider), TelbeliaTestServer.Config(ManagementUri, ("StartPath", folder), ("BrowseName", "Files"))))))
+            {
+                server.Grant("Objects\\/files.*$", "rwe");
+                // Created and moved at once: the change of Created.txt is handled when the file is gone.
+                File.WriteAllText(Path.Combine(folder, "Created.txt"), "hello");
+                File.Move(Path.Combine(folder, "Created.txt"), Path.Combine(folder, "Moved.txt"));
+
+                using (Session session = server.Connect())
+                {
+                    Assert.True(SpinWait.SpinUntil(() => TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "files", "moved.txt") != null, TimeSpan.FromSeconds(10)));
                     session.Disconnect();
                 }
             }

@@ -9,7 +9,8 @@ using Session = NormeTra.UaClient.Session;
 namespace TorteRen.Starter.Tests
 {
     /// What the console keys of UserInteraction do to the server started behind the licence check: s stops a started
-    /// server (Program.Stop) and starts a stopped one, r stops it with the reconfiguration reason in the server status.
+    /// server (Program.Stop) and starts a stopped one, r stops it with the reconfiguration reason in the server status and
+    /// starts it again.
     public sealed class ConsoleKeyTests : IDisposable
     {
         private readonly StarterServer started = StarterServer.Prepare().Start();
@@ -38,20 +39,22 @@ namespace TorteRen.Starter.Tests
         }
 
         [Fact]
-        public void R_AnnouncesTheReconfigurationInTheServerStatus_ThenStopsTheServer()
+        public void R_AnnouncesTheReconfigurationInTheServerStatus_ThenRestartsTheServer_WhichAClientBrowsesAgain()
         {
-            ManualResetEventSlim stopped = new ManualResetEventSlim(false);
-            started.Server.ServerStopped += (sender, e) => stopped.Set();
-
             Task reconfiguration = Task.Run(() => started.Server.Stop(3, new LocalizedText("I/O Drivers Reconfiguration"), true));
             SpinWait.SpinUntil(() => started.Server.CurrentState == ServerState.Shutdown, TimeSpan.FromSeconds(5));
 
             Assert.Equal((int)ServerState.Shutdown, Convert.ToInt32(ReadInternal(VariableIds.Server_ServerStatus_State).Value));
             Assert.Equal("I/O Drivers Reconfiguration", ((LocalizedText)ReadInternal(VariableIds.Server_ServerStatus_ShutdownReason).Value).Text);
-            Assert.False(stopped.IsSet);
-            Assert.True(reconfiguration.Wait(TimeSpan.FromSeconds(20)));
-            Assert.True(stopped.IsSet);
-            Assert.Throws<StatusException>(() => started.Connect().Dispose());
+            Assert.True(reconfiguration.Wait(TimeSpan.FromMinutes(2)));
+            using (Session session = started.Connect())
+            {
+                Assert.Equal((int)ServerState.Running, Convert.ToInt32(Read(session, VariableIds.Server_ServerStatus_State).Value));
+                // the node managers started again: the robot's and the demo's nodes are there again.
+                Assert.NotNull(ServerTests.Browse(session, ObjectIds.ObjectsFolder, "DeviceSet", "MotionDeviceSystem", "ParameterSet"));
+                Assert.True(StatusCode.IsGood(Read(session, ServerTests.Browse(session, ObjectIds.ObjectsFolder, "Demo", "SimulationSpeed")).StatusCode));
+                session.Disconnect();
+            }
         }
 
         public void Dispose() => started.Dispose();

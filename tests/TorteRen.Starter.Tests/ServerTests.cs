@@ -82,6 +82,19 @@ namespace TorteRen.Starter.Tests
         }
 
         [Fact]
+        public void NamespaceOne_IsTheServersOwn_SoThePubSubMethodNodesBrowseAndRead()
+        {
+            using (Session session = started.Server.Connect(started.Operator))
+            {
+                Assert.Equal(started.Server.Server.Application.ApplicationUri, session.NamespaceUris[1]);
+                NodeId method = Browse(session, ObjectIds.PublishSubscribe, "PublishedDataSets", "AddPublishedDataItems");
+                Assert.Equal(1, method.NamespaceIndex);
+                Assert.Equal("AddPublishedDataItems", ((QualifiedName)Read(session, method, Attributes.BrowseName).Value).Name);
+                session.Disconnect();
+            }
+        }
+
+        [Fact]
         public void AnUnknownUserCertificate_IsRefused()
         {
             using X509Certificate2 unknown = StarterServer.UserCertificate("Intruder", "administrator");
@@ -91,7 +104,7 @@ namespace TorteRen.Starter.Tests
             Assert.Equal(StatusCodes.BadCertificateUntrusted, refused.StatusCode.Code);
         }
 
-        private static NodeId Browse(Session session, NodeId start, params string[] path)
+        internal static NodeId Browse(Session session, NodeId start, params string[] path)
         {
             NodeId current = start;
             foreach (string browseName in path)

@@ -36,6 +36,13 @@ namespace NormeTra.UaBase
                     return index >= 0 && index < m_strings.Count ? m_strings[index] : null;
                 }
             }
+            set
+            {
+                lock (m_lock)
+                {
+                    m_strings[index] = value;
+                }
+            }
         }
 
         public int IndexOf(string value)

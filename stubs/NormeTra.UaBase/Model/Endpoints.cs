@@ -172,6 +172,8 @@ namespace NormeTra.UaBase
 
         public virtual object Clone() => EncodeableHelper.Clone(MemberwiseClone());
 
+        public override string ToString() => EndpointUrl;
+
         // Not encoded: the configuration the endpoint was built from (UaSchema.EndpointConfiguration).
         public object UserData { get; set; }
     }

@@ -75,6 +75,10 @@ namespace NormeTra.UaServer
         public virtual void Startup()
         {
             Server.RegisterNodeManager(this);
+            foreach (string namespaceUri in m_namespaceUris)
+            {
+                AddNamespaceUri(namespaceUri);
+            }
         }
 
         public virtual void Shutdown()
@@ -208,6 +212,14 @@ namespace NormeTra.UaServer
             lock (m_inMemoryNodeLock)
             {
                 return m_nodes.Remove(nodeId);
+            }
+        }
+
+        internal void ClearNodeTable()
+        {
+            lock (m_inMemoryNodeLock)
+            {
+                m_nodes.Clear();
             }
         }
     }

@@ -18,10 +18,12 @@ namespace NormeTra.UaServer
         private RootNodeManager m_rootNodeManager;
         private CoreNodeManager m_coreNodeManager;
         private bool m_stopped;
+        private bool m_restarting;
 
         public ServerManager()
         {
-            NamespaceUris = new NamespaceTable();
+            // index 1 is kept for the server's own namespace, its application URI, set when the server starts.
+            NamespaceUris = new NamespaceTable(new[] { Namespaces.OpcUa, String.Empty });
             DefaultRequestContext = new RequestContext(this, null, RequestType.Internal) { IsDefaultServerContext = true };
             InternalClient = new ServerInternalClient(this);
             TypeManager = new TypeManager(this);
@@ -48,17 +50,7 @@ namespace NormeTra.UaServer
             base.OnServerStarting(application);
             m_stopped = false;
 
-            if (!String.IsNullOrEmpty(application.ApplicationUri))
-            {
-                if (NamespaceUris.Count == 1)
-                {
-                    NamespaceUris.Add(application.ApplicationUri);
-                }
-                else if (NamespaceUris.IndexOf(application.ApplicationUri) < 0)
-                {
-                    NamespaceUris.Add(application.ApplicationUri);
-                }
-            }
+            NamespaceUris[1] = application.ApplicationUri;
 
             if (MessageContext != null)
             {
@@ -106,7 +98,8 @@ namespace NormeTra.UaServer
             return StatusCodes.Good;
         }
 
-        /// Announces the shutdown through the ServerStatus variables, counts the seconds down, then stops the server.
+        /// Announces the shutdown through the ServerStatus variables, counts the seconds down, then stops the server; with
+        /// restart the same server starts again (listeners, core node manager, the application's node managers).
         public virtual void Stop(uint secondsTillShutdown, LocalizedText shutdownReason, bool restart)
         {
             ChangeServerState(ServerState.Shutdown, DateTime.UtcNow.AddSeconds(secondsTillShutdown));
@@ -119,7 +112,13 @@ namespace NormeTra.UaServer
                 Thread.Sleep(1000);
             }
 
+            m_restarting = restart;
             Stop();
+            if (restart)
+            {
+                m_restarting = false;
+                Start(Application);
+            }
         }
 
         /// Stops the listeners, shuts the node managers down (last created first) and raises ServerStopped.
@@ -150,11 +149,28 @@ namespace NormeTra.UaServer
                 try
                 {
                     manager.Shutdown();
-                    (manager as IDisposable)?.Dispose();
+                    if (!m_restarting)
+                    {
+                        (manager as IDisposable)?.Dispose();
+                    }
+                    else
+                    {
+                        // a restart builds the address space anew: the managers that start again register again.
+                        (manager as BaseNodeManager)?.ClearNodeTable();
+                    }
                 }
                 catch (Exception e)
                 {
                     TraceBase<TraceStackModuleInfo>.Error(e, "Error shutting down the node manager {0}.", manager.GetType().Name);
+                }
+            }
+
+            if (m_restarting)
+            {
+                lock (m_lock)
+                {
+                    m_nodeManagers.Clear();
+                    m_namespaceOwners.Clear();
                 }
             }
 
@@ -206,6 +222,7 @@ namespace NormeTra.UaServer
                 if (owner != null && !m_namespaceOwners.ContainsKey(index))
                 {
                     m_namespaceOwners[index] = owner;
+                    RegisterNodeManager(owner);
                 }
             }
 

@@ -207,13 +207,14 @@ namespace TorteRen.Framework.DataSource.File
                                 LogLevel.Debug, scheduler: DefaultScheduler.Instance,
                                 selector: changed => $"{changed.Name} {changed.ChangeType.ToString()}")
                             .Select(ToDataSourceChanged)
+                            .Where(change => change != null)
                             .Publish().RefCount();
                 });
         }
 
         /// <summary>
-        /// Created, changed and renamed entries are resolved again with Get, so a file already gone
-        /// can yield a null data info; deleted entries carry only their address.
+        /// Created, changed and renamed entries are resolved again with Get; an entry already gone
+        /// gives no change (null), which is skipped. Deleted entries carry only their address.
         /// </summary>
         private DataSourceChange ToDataSourceChanged(FileSystemChanged changed)
         {
@@ -223,18 +224,18 @@ namespace TorteRen.Framework.DataSource.File
             switch (changed.ChangeType)
             {
                 case WatcherChangeTypes.Changed:
-                    return new DataSourceChange(DataSourceChangeTypes.Changed, Get(address));
+                    return Get(address) is { } changedInfo ? new DataSourceChange(DataSourceChangeTypes.Changed, changedInfo) : null;
 
                 case WatcherChangeTypes.Created:
-                    return new DataSourceChange(DataSourceChangeTypes.Created, Get(address));
+                    return Get(address) is { } createdInfo ? new DataSourceChange(DataSourceChangeTypes.Created, createdInfo) : null;
 
                 case WatcherChangeTypes.Deleted:
                     return new DataSourceChange(DataSourceChangeTypes.Deleted, address);
 
                 case WatcherChangeTypes.Renamed:
                     // A rename carries the new entry together with the old path's address.
-                    return new DataSourceChange(Get(address),
-                        Profile.CreateAddress(((FileSystemRenamed) changed).OldFullPath));
+                    return Get(address) is { } renamedInfo ? new DataSourceChange(renamedInfo,
+                        Profile.CreateAddress(((FileSystemRenamed) changed).OldFullPath)) : null;
 
                 case WatcherChangeTypes.All: // This will never be sent as event notification
                 default:

@@ -64,7 +64,7 @@ namespace TorteRen.Framework.Components
                     CreateFolderHierarchy(infos);
                     Subscription = DataSourceRepository.WatchStructureChanges(
                         rootAddress,
-                        DataSourceChangeTypes.Created | DataSourceChangeTypes.Deleted,
+                        DataSourceChangeTypes.All,
                         "*",
                         true).Subscribe(HandleChange);
                 }

@@ -61,7 +61,7 @@ namespace TorteRen.Framework.Components
                     // for MaxDepth > 0, e.g. 0 or -1 pass false.
                     Subscription = DataSourceRepository.WatchStructureChanges(
                         rootAddress,
-                        DataSourceChangeTypes.Created | DataSourceChangeTypes.Deleted,
+                        DataSourceChangeTypes.All,
                         param.Filter,
                         param.MaxDepth > 0).Subscribe(HandleChange);
                 }
