@@ -1,10 +1,9 @@
-// Tests of 020: XML-DSig signing, verification against the embedded Landalia CAs, and JSON reading.
+// Tests of 020: XML-DSig verification against the embedded Landalia CAs (stand-ins), and JSON reading.
 using System;
 using System.IO;
 using System.IO.Abstractions;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Xml;
 using Landalia.SignXmlConfig;
@@ -14,13 +13,12 @@ namespace Libraries.Tests
 {
     public class SignXmlConfigTests
     {
-        private static X509Certificate2 MakeCertificate(string name, X509Certificate2 issuer, bool authority)
+        private static X509Certificate2 MakeCa(string name, X509Certificate2 issuer)
         {
             using var key = RSA.Create(2048);
             var request = new CertificateRequest("CN=" + name, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            request.CertificateExtensions.Add(new X509BasicConstraintsExtension(authority, false, 0, true));
-            request.CertificateExtensions.Add(new X509KeyUsageExtension(
-                authority ? X509KeyUsageFlags.KeyCertSign : X509KeyUsageFlags.DigitalSignature, true));
+            request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+            request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign, true));
             var from = new DateTimeOffset(DateTime.UtcNow.Date.AddDays(-1));
             if (issuer == null)
             {
@@ -31,28 +29,6 @@ namespace Libraries.Tests
             return certificate.CopyWithPrivateKey(key);
         }
 
-        // The test's own enveloped signature (SHA-256, C14N, chain in KeyInfo), by a signer under a
-        // test-made two-level CA: 020 signs only with a certificate chained to the embedded Landalia CAs.
-        private static XmlDocument SignWithTestChain(string xml)
-        {
-            var root = MakeCertificate("Test Root CA", null, true);
-            var signCa = MakeCertificate("Test SignConfig CA", root, true);
-            var signer = MakeCertificate("Test Signer", signCa, false);
-            var document = Load(xml);
-            var signedXml = new SignedXml(document) { SigningKey = signer.GetRSAPrivateKey(), KeyInfo = new KeyInfo() };
-            var reference = new Reference("") { DigestMethod = SignedXml.XmlDsigSHA256Url };
-            reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
-            reference.AddTransform(new XmlDsigC14NTransform());
-            signedXml.AddReference(reference);
-            var certificates = new KeyInfoX509Data(signer);
-            certificates.AddCertificate(signCa);
-            certificates.AddCertificate(root);
-            signedXml.KeyInfo.AddClause(certificates);
-            signedXml.ComputeSignature();
-            document.DocumentElement.AppendChild(document.ImportNode(signedXml.GetXml(), true));
-            return document;
-        }
-
         private static XmlDocument Load(string xml)
         {
             var document = new XmlDocument { PreserveWhitespace = true };
@@ -60,26 +36,20 @@ namespace Libraries.Tests
             return document;
         }
 
-        private static bool SignatureValueHolds(XmlDocument document)
-        {
-            var signedXml = new SignedXml(document);
-            signedXml.LoadXml((XmlElement)document.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0]);
-            return signedXml.CheckSignature();
-        }
-
         [Fact]
-        public void SignatureNotChainedToTheLandaliaCasIsRefused()
+        public void OnlyAnUnchangedSignatureUnderTheLandaliaCasIsAccepted()
         {
-            var signed = SignWithTestChain("<config><value>1</value></config>");
-            var tampered = Load(signed.OuterXml.Replace("<value>1</value>", "<value>2</value>"));
-            Assert.True(SignatureValueHolds(signed));
-            Assert.False(SignatureValueHolds(tampered));
+            var signed = TestSignature.Sign("<config><value>1</value></config>");
+            Assert.True(SerializationUtil.VerifySignatureFromDocument(signed));
 
-            foreach (var document in new[] { signed, tampered })
-            {
-                var exception = Assert.Throws<SecureConfigurationException>(() => SerializationUtil.VerifySignatureFromDocument(document));
-                Assert.Equal(SecureConfigurationException.Failure.NoLandaliaSignedCertificate, exception.Failures);
-            }
+            var tampered = Load(signed.OuterXml.Replace("<value>1</value>", "<value>2</value>"));
+            var exception = Assert.Throws<SecureConfigurationException>(() => SerializationUtil.VerifySignatureFromDocument(tampered));
+            Assert.Equal(SecureConfigurationException.Failure.SignatureInvalid, exception.Failures);
+
+            var root = MakeCa("Test Root CA", null);
+            var foreign = TestSignature.Sign("<config><value>1</value></config>", MakeCa("Test SignConfig CA", root), root);
+            exception = Assert.Throws<SecureConfigurationException>(() => SerializationUtil.VerifySignatureFromDocument(foreign));
+            Assert.Equal(SecureConfigurationException.Failure.NoLandaliaSignedCertificate, exception.Failures);
 
             Assert.Equal("<config><value>1</value></config>", new SerializationUtil(new FileSystem()).StripSignature(signed).OuterXml);
         }

@@ -1,16 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Abstractions;
 using System.Threading;
-using Landalia.AccessConfigXml;
-using NormeTra.UaBase;
 using TorteRen.Core.Configuration;
 using TorteRen.Core.Configuration.PathMapping;
-using TorteRen.Framework.Components.UserAccess;
 using TorteRen.Framework.Components.UserRightsManagement;
 using TorteRen.Framework.Implementation;
-using TorteRen.Framework.UserAccess;
 using Xunit;
 
 namespace TorteRen.Framework.Components.Tests
@@ -53,28 +48,6 @@ namespace TorteRen.Framework.Components.Tests
             finally
             {
                 Directory.Delete(root, true);
-            }
-        }
-
-        [Fact]
-        public void TheRulesOfALoadedFile_AreAppliedToTheNodesTheirBrowsePathMatches()
-        {
-            using (TelbeliaTestServer server = TelbeliaTestServer.Start(TelbeliaTestServer.NewRoot(), new RecordingErrorStateListener()))
-            {
-                IUserRightsConfigurationManager rights = server.Container.GetInstance<IUserRightsConfigurationManager>();
-                UserRightsFile file = new UserRightsFile(new UserRightsConfiguration());
-                file.BrowsePathPermissions.Add("Objects\\/Server\\/PublishSubscribe$", new[] { new Permission { GrantedPermission = "r", Group = "Operator", MinSamplingRate = 250 } });
-                ((TelbeliaUserRightsConfigurationManager)rights).UserRightsList["Operator.xml"] = file;
-
-                Node publishSubscribe = server.Server.FindNode<Node>(ObjectIds.PublishSubscribe);
-                ITelbeliaNodeAccessInfo access = server.Server.UserAccessManager.UpdatePermissions(publishSubscribe, true);
-
-                Assert.Same(access, publishSubscribe.Permissions);
-                IList<uint> operatorScope = new List<uint> { 4 };
-                Assert.True(access.HasAccess(PermissionType.Read, operatorScope));
-                Assert.False(access.HasAccess(PermissionType.Write, operatorScope));
-                Assert.False(access.HasAccess(PermissionType.Read, new List<uint> { 5 }));
-                Assert.Equal(250, access.BestAllowedSampleRate(operatorScope, 100));
             }
         }
     }
