@@ -377,8 +377,11 @@ namespace TorteRen.Framework.Components.UserRightsManagement
             try
             {
                 // The signature is checked on the same XmlDocument instance that was
-                // schema-validated, so the parsed tree is not rebuilt.
-                doc = util.ReadXmlDocument(fileSystemChanged.FullPath, out _);
+                // schema-validated, so the parsed tree is not rebuilt. Access configurations are XML only,
+                // so a file that is not well-formed fails with its XML error.
+                doc = new XmlDocument { PreserveWhitespace = true, XmlResolver = null };
+                using var input = fileSystem.File.OpenRead(fileSystemChanged.FullPath);
+                doc.Load(input);
 
                 var xmlSchemaSet = new XmlSchemaSet();
                 AddSchema(xmlSchemaSet, "TorteRen.Framework.Components.UserRightsManagement.AccessConfigSchema1.xsd");
