@@ -114,6 +114,7 @@ namespace TorteRen.Framework.Components.Windows
                 // The binding is stored in UserData so that the node manager can route event and
                 // history requests for this node to the source.
                 eventLogObject.UserData = messageSource.CreateBinding(eventDataInfo, eventLogObject.NodeId, nodeManager);
+                eventDataInfo.Bind((BaseNodeManager)nodeManager, eventLogObject.NodeId);
 	            eventSources.Add(eventDataInfo);
 
 	            // HistoryRead and SubscribeToEvents together let clients both subscribe and read

@@ -12,7 +12,9 @@ using MQTTnet.Protocol;
 using MQTTnet.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using NormeTra.UaBase;
 using PrimaryInterOp.Cross3Krc;
+using TorteRen.Framework.Implementation;
 using TorteRen.Starter.Tests;
 using Xunit;
 using PublisherProgram = Landalia.OpcUaPublisher.Starter.Program;
@@ -74,6 +76,27 @@ namespace Landalia.OpcUaPublisher.Tests
         }
 
         [Fact]
+        public void TheEventsOfALogBookLog_ArePublishedAsHistoricalEvents()
+        {
+            // The Application log of the simulated Windows host (stubs/WindowsHost/windows-host.json).
+            JObject published = started.Next("LogBook", m => (string)m["Payload"]["Message"]?["Value"] == "Drive bus warning.");
+            Assert.Equal("Application", (string)published["Payload"]["SourceName"]["Value"]);
+            Assert.Equal(new DateTime(2024, 3, 14, 8, 5, 0, DateTimeKind.Utc), (DateTime)published["Payload"]["Time"]["Value"]);
+        }
+
+        [Fact]
+        public void ATriggeredFilesDataSet_IsCreated_WithItsStateMachineAndTrigger()
+        {
+            NormeTra.UaServer.ServerManager server = started.Server.Server;
+            NodeId dataSet = server.TranslateBrowsePathToNodeId(ObjectIds.PublishSubscribe_PublishedDataSets, "Diag");
+            string management = server.NamespaceUris.IndexOf("http://landalia.com/UA/Management/") + ":";
+
+            NodeId stateMachine = server.InternalClient.ReadValue<NodeId>(server.DefaultRequestContext, dataSet, management + "StateMachineId");
+            Assert.Equal(server.TranslateBrowsePathToNodeId(ObjectIds.ObjectsFolder, "DeviceSet", "MotionDeviceSystem", "Controllers", "KRC", "KRCDiag"), stateMachine);
+            Assert.NotNull(server.InternalClient.ReadValue<NodeId>(server.DefaultRequestContext, dataSet, management + "TriggerMethodId"));
+        }
+
+        [Fact]
         public void S_StopsThePublisher_AndStartingItAgainResumesPublishing()
         {
             PublisherProgram.Stop();
@@ -115,7 +138,8 @@ namespace Landalia.OpcUaPublisher.Tests
                 broker = MqttBroker.Program.StartAsync(port).GetAwaiter().GetResult();
                 subscriber = SubscribeAsync(port).GetAwaiter().GetResult();
                 Server = StarterServer.Prepare();
-                string pscj = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Publisher.pscj")).Replace("%PORT%", port.ToString());
+                // A new name of the historical events data set each run: the publisher keeps the time of the last event it sent in the machine's application data.
+                string pscj = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Publisher.pscj")).Replace("%PORT%", port.ToString()).Replace("%RUN%", Guid.NewGuid().ToString("N"));
                 string folder = Directory.CreateDirectory(Path.Combine(Server.Directory, "Data", "Roboter", "Log", "Diagnosis", "Common")).FullName;
                 File.WriteAllText(Path.Combine(folder, "Publisher.pscj"), pscj);
                 Server.Trust(user);

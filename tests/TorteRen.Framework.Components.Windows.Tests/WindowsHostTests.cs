@@ -10,11 +10,8 @@ using TorteRen.Framework.DataInfo.Object;
 using TorteRen.Framework.DataSource;
 using TorteRen.Framework.SourceProfiles;
 using Xunit;
-using EventMonitoredItem = NormeTra.UaClient.EventMonitoredItem;
 using HistoryEventReadResult = NormeTra.UaClient.HistoryEventReadResult;
-using MonitoredItem = NormeTra.UaClient.MonitoredItem;
 using ObjectTypeIds = NormeTra.UaBase.ObjectTypeIds;
-using Subscription = NormeTra.UaClient.Subscription;
 
 namespace TorteRen.Framework.Components.Windows.Tests
 {
@@ -63,10 +60,10 @@ namespace TorteRen.Framework.Components.Windows.Tests
         }
 
         [Fact]
-        public async Task PerformanceCounterQuery_OfAMultiInstanceCategory_GivesTheCountersOfEachInstance()
+        public async Task PerformanceCounterQuery_FromTheRoot_GivesTheCountersOfEachInstanceOfTheCategories()
         {
-            List<WinPerfVariableDataInfo> counters = host.Repository.Query(WinPerfMonVariableSourceProfile.Instance.CreateAddress("/Processor"), 2)
-                .OfType<WinPerfVariableDataInfo>().ToList();
+            List<WinPerfVariableDataInfo> counters = host.Repository.Query(WinPerfMonVariableSourceProfile.Instance.CreateAddress("/"), 3)
+                .OfType<WinPerfVariableDataInfo>().Where(info => info.Counter.CategoryName == "Processor").ToList();
 
             WinPerfVariableDataInfo counter = Assert.Single(counters, info => info.Counter.InstanceName == "1" && info.Counter.CounterName == "% Processor Time");
             DataValue value = (await counter.ReadAsync(null, TimeSpan.Zero)).DataValue;
@@ -141,47 +138,32 @@ namespace TorteRen.Framework.Components.Windows.Tests
             Assert.Equal("8.7.3.1234", Read(components["KSS"].SoftwareRevision));
         }
 
-        /// <summary>Reads the history of the Application log (Message, Severity) page by page while an event item watches it.</summary>
+        /// <summary>Reads the history of the Application log (Message, Severity) page by page, with no event item on it before.</summary>
         private List<HistoryEventFieldList> ReadHistory(ReadEventDetails details, out int pages)
         {
             NodeId log = host.NodeManager.FindNodeIdByBrowsePath(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem, new[] { "Diagnosis", "LogBook", "Application" }, 7);
             Assert.NotNull(log);
 
-            // An event item on the log starts its watcher, which prepares the log's event fields.
-            var subscription = new Subscription(host.Session) { PublishingInterval = 100, PublishingEnabled = true };
-            subscription.Create();
-            try
+            details.Filter = new EventFilter();
+            foreach (string field in new[] { "Message", "Severity" })
             {
-                var item = new EventMonitoredItem(log);
-                item.Filter.SelectClauses.Add(new QualifiedName("Message"));
-                List<StatusCode> created = subscription.CreateMonitoredItems(new List<MonitoredItem> { item });
-                Assert.True(StatusCode.IsGood(created[0]), created[0].ToString());
-
-                details.Filter = new EventFilter();
-                foreach (string field in new[] { "Message", "Severity" })
-                {
-                    details.Filter.SelectClauses.Add(new SimpleAttributeOperand { TypeDefinitionId = ObjectTypeIds.BaseEventType, BrowsePath = { new QualifiedName(field) }, AttributeId = Attributes.Value });
-                }
-
-                var events = new List<HistoryEventFieldList>();
-                pages = 0;
-                byte[] continuationPoint = null;
-                do
-                {
-                    HistoryEventReadResult page = host.Session.HistoryReadEvent(new[] { new HistoryReadValueId { NodeId = log, ContinuationPoint = continuationPoint } }, details)[0];
-                    Assert.True(StatusCode.IsGood(page.StatusCode), page.StatusCode.ToString());
-                    events.AddRange(page.Events);
-                    continuationPoint = page.ContinuationPoint;
-                    pages++;
-                }
-                while (continuationPoint?.Length > 0 && pages < 10);
-
-                return events;
+                details.Filter.SelectClauses.Add(new SimpleAttributeOperand { TypeDefinitionId = ObjectTypeIds.BaseEventType, BrowsePath = { new QualifiedName(field) }, AttributeId = Attributes.Value });
             }
-            finally
+
+            var events = new List<HistoryEventFieldList>();
+            pages = 0;
+            byte[] continuationPoint = null;
+            do
             {
-                subscription.Delete();
+                HistoryEventReadResult page = host.Session.HistoryReadEvent(new[] { new HistoryReadValueId { NodeId = log, ContinuationPoint = continuationPoint } }, details)[0];
+                Assert.True(StatusCode.IsGood(page.StatusCode), page.StatusCode.ToString());
+                events.AddRange(page.Events);
+                continuationPoint = page.ContinuationPoint;
+                pages++;
             }
+            while (continuationPoint?.Length > 0 && pages < 10);
+
+            return events;
         }
 
         private static object Body(object element)

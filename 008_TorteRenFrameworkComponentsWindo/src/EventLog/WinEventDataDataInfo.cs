@@ -96,17 +96,24 @@ namespace TorteRen.Framework.Components.Windows.EventLog
 
         public FilterManager EventFilterManager { get; set; }
 
-        public void StartLogWatcher(BaseNodeManager nodeManager, NodeId sourceNodeId)
+        /// <summary>
+        /// Binds the log to its node. Only the first call sets the node manager and builds the
+        /// filter; later calls only change SourceId. The provider binds each log when it creates
+        /// its node, so history reads work without a watcher.
+        /// </summary>
+        public void Bind(BaseNodeManager nodeManager, NodeId sourceNodeId)
         {
             SourceId = sourceNodeId;
-
-            // Only the first call sets the node manager and builds the filter; later calls only
-            // change SourceId.
             if (NodeManager is null)
             {
                 NodeManager = nodeManager;
                 Init();
             }
+        }
+
+        public void StartLogWatcher(BaseNodeManager nodeManager, NodeId sourceNodeId)
+        {
+            Bind(nodeManager, sourceNodeId);
 
             // The watcher is reference counted: only the first start creates it, and only the
             // matching last stop disposes it. The counter is not synchronized.
@@ -446,8 +453,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                     eventMessageData.Parameters.Select(parameter => parameter.Text).ToArray());
             }
 
-            // This needs Init to have set NodeManager, so history reads only work after
-            // StartLogWatcher has been called once.
+            // This needs Init to have set NodeManager, which Bind does.
             var node = NodeManager.FindInMemoryNode(SourceId);
             if (node.Permissions is TelbeliaNodeAccessInfo)
             {
@@ -560,7 +566,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
         /// <summary>
         /// The select clauses are added in a fixed order, and history results list their fields in
         /// the order of the request's own filter. Calling Init a second time would add the clauses
-        /// again, which is why StartLogWatcher only calls it while NodeManager is unset.
+        /// again, which is why Bind only calls it while NodeManager is unset.
         /// </summary>
         private void Init()
         {

@@ -56,20 +56,25 @@ namespace TorteRen.Framework.Components.Windows.PerformanceMonitor
                 yield break;
             }
 
-            // For the root, depth 1 yields only the categories. Deeper queries continue below,
-            // resolving the root itself through the helper.
+            // For the root, depth 1 yields only the categories. Deeper queries continue below
+            // each category, right after it.
             if (startAddress.IsRoot)
             {
                 foreach (IDataInfo item in IterateCategories())
                 {
                     yield return item;
+
+                    // Check if we should iterate more
+                    if (maxDepth > 1)
+                    {
+                        foreach (IDataInfo child in Query(item.Address, maxDepth - 1))
+                        {
+                            yield return child;
+                        }
+                    }
                 }
 
-                // Check if we should iterate more
-                if (maxDepth == 1)
-                {
-                    yield break;
-                }
+                yield break;
             }
 
             // Get info of start address and continue by enumerating the children

@@ -37,6 +37,8 @@ namespace NormeTra.UaServer
             }
             else
             {
+                // Without a session it is the server's own context, as the server's default context is.
+                IsDefaultServerContext = true;
                 SecurityMode = MessageSecurityMode.SignAndEncrypt;
             }
         }

@@ -397,6 +397,9 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
         private static PublishedDataSetDataType GetPublishedHistoricalEventsDataType(PubSubHistoricalEventsDataSet dsConfig, NamespaceTable namespaceUris)
         {
             PublishedHistoricalEventsDataType publishedEventType = new PublishedHistoricalEventsDataType();
+            // As for live events, the controller object stands as the notifier until the data
+            // set's model resolves the log book named by EventSourceName.
+            publishedEventType.EventNotifier = ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC.ToNodeId(namespaceUris);
 
             // Appends to the filter that the new PublishedHistoricalEventsDataType already holds.
             // The result is a single-element filter with its root at index 0.
