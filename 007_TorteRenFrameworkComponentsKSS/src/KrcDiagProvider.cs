@@ -149,7 +149,7 @@ namespace TorteRen.Framework.Components.KSS
       var model = new KrcDiagStateMachineModelImpl(nodeManager, environment, userAccessManager, krcDiagNode, landaliaTypeNsIndex)
       {
         ControllerIdentifier = controllerNode.NodeId,
-        KrcDiagPath = environment.GetFolderPath(KnownFolder.ProgramData, "KRCDiag")
+        KrcDiagPath = environment.GetFolderPath(KnownFolder.ProgramData, Environment.SpecialFolderOption.Create, "KRCDiag")
       };
       // Init is set before linking so the first value clients read is a defined state, not an
       // empty CurrentState.

@@ -1,12 +1,15 @@
 // Stand-in for the robot controller's COM server (PrimaryInterOp.Cross3Krc): the KRL variables of the simulated
 // controller, held in memory as KRL literals ("TRUE", "42", "#T1", "\"text\"", "{X 1.0, Y 2.0}"). A variable
 // exists once it has been set or declared with a value (below); names are case-insensitive, array elements are
-// variables of their own ("ARR[1,2]"), a member of a structure value is read and written by its path ("$POS.X"), and
-// setting a structure merges the given members into the stored ones. Module-local variables are kept per data list
-// path. $ROB_TIMER counts milliseconds. Like a controller booting, it starts from the declarations with a value
-// ("DECL INT COUNT=3") in the data lists (*.dat) of its folder (see ControllerFiles): each is a variable of its data
-// list, and also a global one when the list is $CONFIG.DAT or the declaration says GLOBAL. When the folder changes,
-// the variables start anew from it.
+// variables of their own ("ARR[1,2]") and "ARR[]" reads (and writes) the elements of a one-dimensional array in
+// order (a CHAR array is one string), a member of a structure value is read and written by its path ("$POS.X"), and
+// setting a structure merges the given members into the stored ones. Module-local variables are kept per module as
+// the caller names it: "/R1/NAME" for a data list below R1, "/NAME" elsewhere. $ROB_TIMER counts milliseconds. Like
+// a controller booting, it starts from the declarations with a value ("DECL INT COUNT=3") and the initialisation
+// lines ("ARR[1]=10", "TEXT[]="A"") in the data lists (*.dat) of its folder (see ControllerFiles): each is a variable
+// of its data list, and also a global one when the list is a system or config data list ($MACHINE, $ROBCOR, $OPTION,
+// $CUSTOM, $CONFIG) or the variable's declaration says GLOBAL. When the folder changes, the variables start anew from it.
+// Setting $TRACE.MODE drives the controller's trace (see ControllerTrace).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,7 +26,10 @@ namespace PrimaryInterOp.Cross3Krc
         private static readonly Stopwatch RobTimer = Stopwatch.StartNew();
         private static readonly Regex StructureType = new Regex(@"^\s*([A-Za-z_$][\w$]*)\s*:");
         private static readonly Regex Declaration = new Regex(
-            @"^\s*(?:DECL\s+)?(GLOBAL\s+)?(?:DECL\s+)?[A-Za-z_$][\w$]*\s+([A-Za-z_$][\w$]*(?:\[[^\]]*\])?)\s*=\s*(.+?)\s*$", RegexOptions.IgnoreCase);
+            @"^\s*(?:DECL\s+)?(?:GLOBAL\s+)?(?:DECL\s+)?(?:[A-Za-z_$][\w$]*\s+)?([A-Za-z_$][\w$]*(?:\[[^\]]*\])?)\s*=\s*(.+?)\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex GlobalDeclaration = new Regex(@"^\s*(?:DECL\s+)?GLOBAL\s+(?:DECL\s+)?[A-Za-z_$][\w$]*\s+([A-Za-z_$][\w$]*)", RegexOptions.IgnoreCase);
+        private static readonly Regex ArrayElement = new Regex(@"^(.+)\[(\d+)\]$");
+        private static readonly string[] GlobalLists = { "$MACHINE", "$ROBCOR", "$OPTION", "$CUSTOM", "$CONFIG" };
         private static readonly Regex Comment = new Regex(@";(?=(?:[^""]*""[^""]*"")*[^""]*$).*$");
         private static string loadedRoot;
 
@@ -38,6 +44,11 @@ namespace PrimaryInterOp.Cross3Krc
             lock (Values)
             {
                 Load();
+                if (parts.Length == 1 && !Values.ContainsKey(Key(path, parts)) && Elements(path, parts[0]) is { Count: > 0 } elements)
+                {
+                    return string.Join(" ", elements.Select(element => Values[element]));
+                }
+
                 for (int stored = parts.Length; stored > 0; stored--)
                 {
                     if (Values.TryGetValue(Key(path, parts.Take(stored)), out var value))
@@ -81,12 +92,54 @@ namespace PrimaryInterOp.Cross3Krc
                         throw Unknown(name);
                     }
 
-                    Values[key] = value.Trim();
-                    return;
+                    if (Elements(path, parts[0]).Count == 0)
+                    {
+                        Values[key] = value.Trim();
+                    }
+                    else
+                    {
+                        // An array given as a whole sets its elements in order.
+                        var literals = SplitTopLevel(value, ',').SelectMany(item => SplitTopLevel(item, ' ')).Where(item => item.Trim().Length > 0).ToList();
+                        for (int index = 0; index < literals.Count; index++)
+                        {
+                            Values[Key(path, new[] { $"{parts[0].Substring(0, parts[0].Length - 2)}[{index + 1}]" })] = literals[index].Trim();
+                        }
+                    }
                 }
-
-                Values[key] = Assign(current, parts.Skip(stored).ToArray(), value.Trim(), name);
+                else
+                {
+                    Values[key] = Assign(current, parts.Skip(stored).ToArray(), value.Trim(), name);
+                }
             }
+
+            if (string.Equals(parts[0], "$TRACE", StringComparison.OrdinalIgnoreCase) && (parts.Length == 1 || string.Equals(parts[1], "MODE", StringComparison.OrdinalIgnoreCase)))
+            {
+                ControllerTrace.ModeSet();
+            }
+        }
+
+        /// <summary>The keys of the elements 1, 2, ... of the one-dimensional array "NAME[]" up to the last one set.</summary>
+        private static List<string> Elements(string path, string name)
+        {
+            var elements = new List<string>();
+            if (!name.EndsWith("[]"))
+            {
+                return elements;
+            }
+
+            var prefix = Key(path, new[] { name.Substring(0, name.Length - 2) });
+            int last = Values.Keys.Select(key => ArrayElement.Match(key)).Where(match => match.Success && string.Equals(match.Groups[1].Value, prefix, StringComparison.OrdinalIgnoreCase))
+                .Select(match => int.Parse(match.Groups[2].Value)).DefaultIfEmpty(0).Max();
+            for (int index = 1; index <= last; index++)
+            {
+                elements.Add(Key(path, new[] { $"{name.Substring(0, name.Length - 2)}[{index}]" }));
+                if (!Values.ContainsKey(elements[index - 1]))
+                {
+                    throw Unknown(name);
+                }
+            }
+
+            return elements;
         }
 
         private static void Load()
@@ -107,21 +160,30 @@ namespace PrimaryInterOp.Cross3Krc
             var options = new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive, RecurseSubdirectories = true };
             foreach (var file in Directory.EnumerateFiles(root, "*.dat", options))
             {
-                var path = ControllerFiles.KrcName(file);
-                bool config = string.Equals(Path.GetFileName(file), "$CONFIG.DAT", StringComparison.OrdinalIgnoreCase);
-                foreach (var line in File.ReadLines(file))
+                var segments = ControllerFiles.Segments(ControllerFiles.KrcName(file));
+                var module = Path.GetFileNameWithoutExtension(file);
+                var path = (segments.Length > 1 && string.Equals(segments[0], "R1", StringComparison.OrdinalIgnoreCase) ? "/R1/" : "/") + module;
+                bool global = GlobalLists.Contains(module, StringComparer.OrdinalIgnoreCase);
+                var globals = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                foreach (var line in File.ReadLines(file).Select(line => Comment.Replace(line, string.Empty)))
                 {
-                    var declaration = Declaration.Match(Comment.Replace(line, string.Empty));
+                    var globalDeclaration = GlobalDeclaration.Match(line);
+                    if (globalDeclaration.Success)
+                    {
+                        globals.Add(globalDeclaration.Groups[1].Value);
+                    }
+
+                    var declaration = Declaration.Match(line);
                     if (!declaration.Success)
                     {
                         continue;
                     }
 
-                    var name = new[] { Normalize(declaration.Groups[2].Value) };
-                    Values[Key(path, name)] = declaration.Groups[3].Value;
-                    if (config || declaration.Groups[1].Success)
+                    var name = new[] { Normalize(declaration.Groups[1].Value) };
+                    Values[Key(path, name)] = declaration.Groups[2].Value;
+                    if (global || globals.Contains(name[0].Split('[')[0]))
                     {
-                        Values[Key(null, name)] = declaration.Groups[3].Value;
+                        Values[Key(null, name)] = declaration.Groups[2].Value;
                     }
                 }
             }

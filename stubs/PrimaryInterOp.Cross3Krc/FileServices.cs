@@ -66,6 +66,7 @@ namespace PrimaryInterOp.Cross3Krc
 
             int parts = Convert.ToInt32(eModulePart);
             var module = Path.Combine(Path.GetDirectoryName(local), Path.GetFileNameWithoutExtension(local));
+            var given = Path.GetExtension(local);
             var name = Path.GetFileName(module);
             foreach (var (extension, part) in new[] { (".src", ModuleSrc), (".sub", ModuleSub), (".dat", ModuleDat) })
             {
@@ -79,7 +80,7 @@ namespace PrimaryInterOp.Cross3Krc
                     ? (extension == ".dat" ? $"DEFDAT {name}\r\nENDDAT\r\n" : $"DEF {name}()\r\nEND\r\n")
                     : Regex.Replace(File.ReadAllText(source), @"^(\s*(?:GLOBAL\s+)?DEF(?:DAT)?\s+)" + Regex.Escape(Path.GetFileNameWithoutExtension(source)) + @"\b",
                         "${1}" + name, RegexOptions.Multiline | RegexOptions.IgnoreCase);
-                CreateFile(module + extension, bstrFullName, bCreateAlways, System.Text.Encoding.UTF8.GetBytes(text));
+                CreateFile(module + Spelled(extension, given), bstrFullName, bCreateAlways, System.Text.Encoding.UTF8.GetBytes(text));
             }
         });
 
@@ -268,6 +269,10 @@ namespace PrimaryInterOp.Cross3Krc
                 }
             }
         }
+
+        /// <summary>A module part's extension as the caller spelled the extension of the name it gave: the same or upper case.</summary>
+        private static string Spelled(string extension, string given) =>
+            string.Equals(extension, given, StringComparison.OrdinalIgnoreCase) ? given : given.Length > 0 && given == given.ToUpperInvariant() ? extension.ToUpperInvariant() : extension;
 
         private static void TransferFolder(string folder, string target, string destination, int flags, bool move)
         {

@@ -631,7 +631,7 @@ namespace TorteRen.Framework.Components
                     {
                         // The configured value may name a special folder, which the environment
                         // resolves to a path before use.
-                        string folderPath = environment.GetFolderPath(path);
+                        string folderPath = environment.GetFolderPath(path, Environment.SpecialFolderOption.DoNotVerify);
                         try
                         {
                             // A plain path becomes an address of the profile's URI scheme.
