@@ -1,5 +1,8 @@
-// Stand-in for the OPC UA SDK (NormeTra.UaBase): structures and small enums of the specification (Part 3, 5, 8).
+// Stand-in for the OPC UA SDK (NormeTra.UaBase): structures and small enums of the specification (Part 3, 5, 8); the
+// structures of the robotics types (rational number, 3D vector and frame) name their fields as data members, which the
+// project exposes as child variables.
 using System;
+using System.Runtime.Serialization;
 
 namespace NormeTra.UaBase
 {
@@ -75,7 +78,9 @@ namespace NormeTra.UaBase
 
     public class RationalNumber : IEncodeable, ICloneable
     {
+        [DataMember(Name = "Numerator", IsRequired = false, Order = 1)]
         public int Numerator { get; set; }
+        [DataMember(Name = "Denominator", IsRequired = false, Order = 2)]
         public uint Denominator { get; set; }
 
         public virtual ExpandedNodeId TypeId => DataTypeIds.RationalNumber;
@@ -101,8 +106,11 @@ namespace NormeTra.UaBase
 
     public class ThreeDVector : IEncodeable, ICloneable
     {
+        [DataMember(Name = "X", IsRequired = false, Order = 1)]
         public double X { get; set; }
+        [DataMember(Name = "Y", IsRequired = false, Order = 2)]
         public double Y { get; set; }
+        [DataMember(Name = "Z", IsRequired = false, Order = 3)]
         public double Z { get; set; }
 
         public virtual ExpandedNodeId TypeId => DataTypeIds.ThreeDVector;
@@ -130,8 +138,11 @@ namespace NormeTra.UaBase
 
     public class ThreeDCartesianCoordinates : IEncodeable, ICloneable
     {
+        [DataMember(Name = "X", IsRequired = false, Order = 1)]
         public double X { get; set; }
+        [DataMember(Name = "Y", IsRequired = false, Order = 2)]
         public double Y { get; set; }
+        [DataMember(Name = "Z", IsRequired = false, Order = 3)]
         public double Z { get; set; }
 
         public virtual ExpandedNodeId TypeId => DataTypeIds.ThreeDCartesianCoordinates;
@@ -159,8 +170,11 @@ namespace NormeTra.UaBase
 
     public class ThreeDOrientation : IEncodeable, ICloneable
     {
+        [DataMember(Name = "A", IsRequired = false, Order = 1)]
         public double A { get; set; }
+        [DataMember(Name = "B", IsRequired = false, Order = 2)]
         public double B { get; set; }
+        [DataMember(Name = "C", IsRequired = false, Order = 3)]
         public double C { get; set; }
 
         public virtual ExpandedNodeId TypeId => DataTypeIds.ThreeDOrientation;
@@ -194,7 +208,9 @@ namespace NormeTra.UaBase
             Orientation = new ThreeDOrientation();
         }
 
+        [DataMember(Name = "CartesianCoordinates", IsRequired = false, Order = 1)]
         public ThreeDCartesianCoordinates CartesianCoordinates { get; set; }
+        [DataMember(Name = "Orientation", IsRequired = false, Order = 2)]
         public ThreeDOrientation Orientation { get; set; }
 
         public virtual ExpandedNodeId TypeId => DataTypeIds.ThreeDFrame;
