@@ -8,8 +8,8 @@
 // a controller booting, it starts from the declarations with a value ("DECL INT COUNT=3") and the initialisation
 // lines ("ARR[1]=10", "TEXT[]="A"") in the data lists (*.dat) of its folder (see ControllerFiles): each is a variable
 // of its data list, and also a global one when the list is a system or config data list ($MACHINE, $ROBCOR, $OPTION,
-// $CUSTOM, $CONFIG) or the variable's declaration says GLOBAL. When the folder changes, the variables start anew from it.
-// Setting $TRACE.MODE drives the controller's trace (see ControllerTrace).
+// $CUSTOM, $CONFIG) or the variable's declaration says GLOBAL. When the folder changes, the variables start anew from
+// it. Setting $TRACE.MODE drives the controller's trace (see ControllerTrace).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
