@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -12,9 +14,7 @@ using MQTTnet.Protocol;
 using MQTTnet.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NormeTra.UaBase;
 using PrimaryInterOp.Cross3Krc;
-using TorteRen.Framework.Implementation;
 using TorteRen.Starter.Tests;
 using Xunit;
 using PublisherProgram = Landalia.OpcUaPublisher.Starter.Program;
@@ -85,15 +85,19 @@ namespace Landalia.OpcUaPublisher.Tests
         }
 
         [Fact]
-        public void ATriggeredFilesDataSet_IsCreated_WithItsStateMachineAndTrigger()
+        public void TheTriggeredFilesDataSet_StartsKRCDiag_AndPublishesItsResultZip()
         {
-            NormeTra.UaServer.ServerManager server = started.Server.Server;
-            NodeId dataSet = server.TranslateBrowsePathToNodeId(ObjectIds.PublishSubscribe_PublishedDataSets, "Diag");
-            string management = server.NamespaceUris.IndexOf("http://landalia.com/UA/Management/") + ":";
+            // The publisher calls KRCDiag's Start and sends its result zip in chunks, the last with the SHA-256 hash of all.
+            using MemoryStream zip = new MemoryStream();
+            JObject chunk = started.Messages("Diag").First(m =>
+            {
+                zip.Write(Convert.FromBase64String((string)m["Payload"]["Buffer"]["Value"]));
+                return (int)m["Payload"]["Sequence"]["Value"] < 0;
+            });
 
-            NodeId stateMachine = server.InternalClient.ReadValue<NodeId>(server.DefaultRequestContext, dataSet, management + "StateMachineId");
-            Assert.Equal(server.TranslateBrowsePathToNodeId(ObjectIds.ObjectsFolder, "DeviceSet", "MotionDeviceSystem", "Controllers", "KRC", "KRCDiag"), stateMachine);
-            Assert.NotNull(server.InternalClient.ReadValue<NodeId>(server.DefaultRequestContext, dataSet, management + "TriggerMethodId"));
+            Assert.StartsWith("KRCDiag_", (string)chunk["Payload"]["FileName"]["Value"]);
+            Assert.Equal(Convert.ToBase64String(SHA256.HashData(zip.ToArray())), (string)chunk["Payload"]["Hash"]["Value"]);
+            Assert.NotEmpty(new ZipArchive(zip).Entries);
         }
 
         [Fact]
@@ -138,7 +142,7 @@ namespace Landalia.OpcUaPublisher.Tests
                 broker = MqttBroker.Program.StartAsync(port).GetAwaiter().GetResult();
                 subscriber = SubscribeAsync(port).GetAwaiter().GetResult();
                 Server = StarterServer.Prepare();
-                // A new name of the historical events data set each run: the publisher keeps the time of the last event it sent in the machine's application data.
+                // A new name of the historical events and triggered files data sets each run: the publisher keeps the time of the last event it sent and of its last trigger in the machine's application data.
                 string pscj = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Publisher.pscj")).Replace("%PORT%", port.ToString()).Replace("%RUN%", Guid.NewGuid().ToString("N"));
                 string folder = Directory.CreateDirectory(Path.Combine(Server.Directory, "Data", "Roboter", "Log", "Diagnosis", "Common")).FullName;
                 File.WriteAllText(Path.Combine(folder, "Publisher.pscj"), pscj);
@@ -160,21 +164,22 @@ namespace Landalia.OpcUaPublisher.Tests
             public JObject FirstKeyFrame { get; }
 
             /// The next data set message of the data set on its topic that matches; others are skipped.
-            public JObject Next(string dataSet, Func<JObject, bool> match)
+            public JObject Next(string dataSet, Func<JObject, bool> match) =>
+                Messages(dataSet).FirstOrDefault(match) ?? throw new TimeoutException("no matching message of " + dataSet + " was published");
+
+            /// The data set messages of the data set on its topic as they arrive, for at most 90 s.
+            public IEnumerable<JObject> Messages(string dataSet)
             {
                 DateTime end = DateTime.UtcNow.AddSeconds(90);
                 BlockingCollection<JObject> messages = received.GetOrAdd(dataSet, _ => new BlockingCollection<JObject>());
                 while (messages.TryTake(out JObject networkMessage, end - DateTime.UtcNow > TimeSpan.Zero ? end - DateTime.UtcNow : TimeSpan.Zero))
                 {
                     Assert.Equal("ua-data", (string)networkMessage["MessageType"]);
-                    JObject message = networkMessage["Messages"].Cast<JObject>().FirstOrDefault(match);
-                    if (message != null)
+                    foreach (JObject message in networkMessage["Messages"].Cast<JObject>())
                     {
-                        return message;
+                        yield return message;
                     }
                 }
-
-                throw new TimeoutException("no matching message of " + dataSet + " was published");
             }
 
             /// Drops what the data set published so far.
