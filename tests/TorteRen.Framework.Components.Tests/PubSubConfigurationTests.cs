@@ -49,8 +49,9 @@ namespace TorteRen.Framework.Components.Tests
 
                 // The configuration is saved once the changes have settled (10 s after the last one).
                 string file = Path.Combine(TelbeliaTestServer.Folder(root, KnownFolder.DiagnosticLogVendorFiles, "Common", "OpcUa"), "PublisherConfiguration.json");
-                Assert.True(SpinWait.SpinUntil(() => File.Exists(file), TimeSpan.FromSeconds(20)), "PublisherConfiguration.json was not saved");
-                saved = File.ReadAllText(file);
+                // The file exists as soon as its writing begins: it counts as saved once it is whole JSON.
+                saved = null;
+                Assert.True(SpinWait.SpinUntil(() => (saved = Whole(file)) != null, TimeSpan.FromSeconds(20)), "PublisherConfiguration.json was not saved");
             }
 
             string nextRoot = TelbeliaTestServer.NewRoot();
@@ -63,6 +64,20 @@ namespace TorteRen.Framework.Components.Tests
                 ExtensionObject[] publishedData = (ExtensionObject[])TelbeliaTestServer.Read(session, TelbeliaTestServer.Child(session, ObjectIds.PublishSubscribe, "PublishedDataSets", "Axes", "PublishedData")).Value;
                 Assert.Equal(VariableIds.Server_ServerStatus_CurrentTime, ((PublishedVariableDataType)Assert.Single(publishedData).Body).PublishedVariable);
                 Assert.Null(TelbeliaTestServer.Child(session, ObjectIds.PublishSubscribe, "PublishedDataSets", "Temporary"));
+            }
+        }
+
+        private static string Whole(string file)
+        {
+            try
+            {
+                string text = File.ReadAllText(file);
+                Newtonsoft.Json.Linq.JToken.Parse(text);
+                return text;
+            }
+            catch (Exception e) when (e is IOException || e is Newtonsoft.Json.JsonException)
+            {
+                return null;
             }
         }
 
