@@ -238,11 +238,10 @@ namespace NormeTra.UaServer
                 }
 
                 m_lastValue = value;
+                DataValue copy = (DataValue)value.Clone();
+                copy.ApplyTimestampFilter(TimestampsToReturn);
+                Enqueue(copy);
             }
-
-            DataValue copy = (DataValue)value.Clone();
-            copy.ApplyTimestampFilter(TimestampsToReturn);
-            Enqueue(copy);
         }
 
         /// Applies the where clause and the session's event access, then queues the fields the select clauses name.
