@@ -90,12 +90,15 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
                 return null;
             }
 
-            // Created on the first Add only; after Dispose the disposed check above keeps it from
-            // being recreated.
-            if (this.sender == null)
+            // Created on the first Add only, under the lock so that messages added at once share one
+            // sender; after Dispose the disposed check above keeps it from being recreated.
+            lock (this.senderLock)
             {
-                TraceModule.Debug("IMessage.Add CreateSender");
-                this.sender = new KRCMessageSender();
+                if (this.sender == null)
+                {
+                    TraceModule.Debug("IMessage.Add CreateSender");
+                    this.sender = new KRCMessageSender();
+                }
             }
 
             switch (message)
@@ -165,5 +168,6 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.Implementation
         internal MessageConsumerImpl ConsumerImpl;
         private bool disposed;
         private KRCMessageSender sender;
+        private readonly object senderLock = new object();
     }
 }
