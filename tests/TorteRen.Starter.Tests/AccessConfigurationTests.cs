@@ -47,6 +47,13 @@ namespace TorteRen.Starter.Tests
             Assert.Equal("Cell 1", Read(session, new NodeId("5000.ParameterSet.Name", robotics)).Value);
             Assert.Equal(StatusCodes.BadUserAccessDenied, Read(session, new NodeId("5000.ComponentName", robotics)).StatusCode.Code);
             session.Disconnect();
+
+            // Overwritten in place by the tampered copy: the group keeps none of the old file's rights.
+            File.Copy(Path.Combine(folder, "Tampered.xml"), Path.Combine(folder, "Operator.xml"), true);
+            Assert.True(SpinWait.SpinUntil(() => rights.AccessConfigsVersion == 2, TimeSpan.FromSeconds(30)));
+            using Session later = server.Connect(user);
+            Assert.Equal(StatusCodes.BadUserAccessDenied, Read(later, new NodeId("5000.ParameterSet.Name", robotics)).StatusCode.Code);
+            later.Disconnect();
         }
 
         private static DataValue Read(Session session, NodeId node)

@@ -27,8 +27,7 @@ namespace TorteRen.Framework.Components.UserRightsManagement
 {
     /// <summary>
     /// Keeps, per watched access-config file path, the permission rules taken from signed XML files
-    /// in three folders. AccessConfigsVersion goes up after each successful load and each removal
-    /// on delete.
+    /// in three folders. AccessConfigsVersion goes up after each successful load and each removal.
     /// </summary>
     [UsedImplicitly]
     public class TelbeliaUserRightsConfigurationManager : IUserRightsConfigurationManager
@@ -374,6 +373,13 @@ namespace TorteRen.Framework.Components.UserRightsManagement
             XmlDocument doc;
             UserRightsConfiguration newUserRights;
             UserRightsFile currentUserRightsFile;
+            // The old rules are dropped first, so a replaced file that fails to load loses its
+            // earlier permissions instead of keeping them.
+            if (UserRightsList.TryRemove(fileSystemChanged.FullPath, out _))
+            {
+                Interlocked.Increment(ref accessConfigsVersion);
+            }
+
             try
             {
                 // The signature is checked on the same XmlDocument instance that was
@@ -452,13 +458,6 @@ namespace TorteRen.Framework.Components.UserRightsManagement
                 {
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info(
                         "AccessConfigFile '" + fileSystemChanged.Name + "' Changed");
-                    // The old rules are dropped first, so a changed file that fails validation
-                    // loses its earlier permissions instead of keeping them.
-                    if (UserRightsList.ContainsKey(fileSystemChanged.FullPath))
-                    {
-                        UserRightsList.TryRemove(fileSystemChanged.FullPath, out _);
-                    }
-
                     AddNewAccessConfig(fileSystemChanged);
                     break;
                 }
