@@ -195,6 +195,51 @@ namespace NormeTra.UaClient.Tests
         }
 
         [Fact]
+        public void Subscription_EventAfterIdleLongerThanThePublishTimeout_Arrives()
+        {
+            // The keep-alive time (10 s) is longer than the publish requests' timeout hint (1.5 s), which is shorter than the idle time.
+            Subscription subscription = new Subscription(Session) { PublishingInterval = 100, MaxKeepAliveTime = 10000, PublishingEnabled = true };
+            EventMonitoredItem item = new EventMonitoredItem(ObjectIds.Server);
+            item.Filter.SelectClauses.Add(new QualifiedName("Message"));
+            ManualResetEventSlim arrived = new ManualResetEventSlim(false);
+            subscription.NewEvents += (sender, e) => arrived.Set();
+            UnknownPublishErrors errors = new UnknownPublishErrors();
+            TraceBase<TraceClientModuleInfo>.Level = NormeTra.UaBase.TraceLevel.Info;
+            TraceBase.AddListener(errors);
+            Session.PublishTimeout = 1500;
+            subscription.Create();
+
+            try
+            {
+                subscription.CreateMonitoredItems(new List<MonitoredItem> { item });
+                Thread.Sleep(4000);
+
+                BaseEventModel model = new BaseEventModel { EventType = ObjectTypeIds.BaseEventType, SourceNode = ObjectIds.Server, SourceName = "Server", Message = new LocalizedText("Configuration changed") };
+                connected.NodeManager.ReportEvent(ObjectIds.Server, model.CreateEvent(connected.NodeManager.Server.FilterManager));
+
+                Assert.True(arrived.Wait(TimeSpan.FromSeconds(5)), "the event went out on a publish request the client had given up");
+                Assert.Equal(0, errors.Count);
+            }
+            finally
+            {
+                subscription.Delete();
+                Session.PublishTimeout = 0;
+                TraceBase.RemoveListener(errors);
+                TraceBase<TraceClientModuleInfo>.Level = NormeTra.UaBase.TraceLevel.Default;
+            }
+        }
+
+        /// Counts the client's traces of publish requests that failed with an unknown error (BadTimeout among them).
+        private sealed class UnknownPublishErrors : ITraceListener
+        {
+            public int Count { get; private set; }
+            public void Open() { }
+            public void Close() { }
+            public void Dispose() { }
+            public void Output(TraceEntry entry) => Count += entry.Message?.StartsWith("SendPublish=True due to unknown error") == true ? 1 : 0;
+        }
+
+        [Fact]
         public void Connect_WithoutServer_FailsWithoutRetry()
         {
             using (Session session = new Session(connected.ClientApplication))

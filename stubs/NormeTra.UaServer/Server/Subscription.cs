@@ -143,8 +143,8 @@ namespace NormeTra.UaServer
             }
         }
 
-        /// The next message to send: a waiting notification message, else a due keep-alive (carrying the next sequence number), else null.
-        internal NotificationMessage TakeMessage(out bool moreNotifications)
+        /// The next message to send: a waiting notification message, else a keep-alive (carrying the next sequence number) when due or asked for, else null.
+        internal NotificationMessage TakeMessage(out bool moreNotifications, bool keepAlive = false)
         {
             lock (m_lock)
             {
@@ -157,7 +157,7 @@ namespace NormeTra.UaServer
                     return message;
                 }
 
-                if (m_keepAliveCounter < MaxKeepAliveCount)
+                if (m_keepAliveCounter < MaxKeepAliveCount && !keepAlive)
                 {
                     return null;
                 }

@@ -20,6 +20,8 @@ namespace NormeTra.UaServer
             public IEndpointIncomingRequest Request;
             public RequestHeader RequestHeader;
             public StatusCodeCollection Results;
+            public long Deadline;
+            public long KeepAliveDue;
         }
 
         internal SubscriptionManager(ServerManager server)
@@ -270,7 +272,8 @@ namespace NormeTra.UaServer
                 {
                     m_publishRequests[context.Session] = queue = new Queue<PendingPublish>();
                 }
-                queue.Enqueue(new PendingPublish { Request = incoming, RequestHeader = request.RequestHeader, Results = results });
+                long now = Utils.GetTickCount();
+                queue.Enqueue(new PendingPublish { Request = incoming, RequestHeader = request.RequestHeader, Results = results, Deadline = context.OperationDeadline, KeepAliveDue = now + (context.OperationDeadline - now) / 2 });
                 subscriptions.ForEach(s => s.LifetimeCounter = 0);
             }
 
@@ -303,11 +306,14 @@ namespace NormeTra.UaServer
             }
         }
 
-        /// Answers queued Publish requests while a subscription of the session (highest priority first) has something to send.
+        /// Answers queued Publish requests while a subscription of the session (highest priority first) has something to send;
+        /// the oldest request gets a keep-alive once it has waited half its timeout hint, and one whose hint has passed (the
+        /// client has given it up) is answered with BadTimeout, never with notifications.
         private void Publish(Session session)
         {
             while (true)
             {
+                FailPublishRequests(session, StatusCodes.BadTimeout, Utils.GetTickCount());
                 PendingPublish pending;
                 Subscription subscription = null;
                 NotificationMessage message = null;
@@ -320,7 +326,13 @@ namespace NormeTra.UaServer
                         return;
                     }
 
-                    foreach (Subscription candidate in GetSubscriptions(session).OrderByDescending(s => s.Priority))
+                    if (queue.Peek().Deadline <= Utils.GetTickCount())
+                    {
+                        continue;
+                    }
+
+                    List<Subscription> candidates = GetSubscriptions(session).OrderByDescending(s => s.Priority).ToList();
+                    foreach (Subscription candidate in candidates)
                     {
                         message = candidate.TakeMessage(out moreNotifications);
                         if (message != null)
@@ -328,6 +340,12 @@ namespace NormeTra.UaServer
                             subscription = candidate;
                             break;
                         }
+                    }
+
+                    if (message == null && candidates.Count > 0 && queue.Peek().KeepAliveDue <= Utils.GetTickCount())
+                    {
+                        subscription = candidates[0];
+                        message = subscription.TakeMessage(out moreNotifications, true);
                     }
 
                     if (message == null)
@@ -350,7 +368,8 @@ namespace NormeTra.UaServer
             }
         }
 
-        private void FailPublishRequests(Session session, StatusCode error)
+        /// Answers the session's queued Publish requests (those whose deadline is not after the given tick count) with the error.
+        private void FailPublishRequests(Session session, StatusCode error, long deadline = long.MaxValue)
         {
             List<PendingPublish> requests;
             lock (m_publishRequests)
@@ -360,8 +379,15 @@ namespace NormeTra.UaServer
                 {
                     return;
                 }
-                requests = queue.ToList();
-                m_publishRequests.Remove(session);
+                requests = queue.Where(p => p.Deadline <= deadline).ToList();
+                if (requests.Count == queue.Count)
+                {
+                    m_publishRequests.Remove(session);
+                }
+                else if (requests.Count > 0)
+                {
+                    m_publishRequests[session] = new Queue<PendingPublish>(queue.Except(requests));
+                }
             }
 
             foreach (PendingPublish pending in requests)
