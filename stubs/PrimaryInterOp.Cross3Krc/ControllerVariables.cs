@@ -9,7 +9,8 @@
 // lines ("ARR[1]=10", "TEXT[]="A"") in the data lists (*.dat) of its folder (see ControllerFiles): each is a variable
 // of its data list, and also a global one when the list is a system or config data list ($MACHINE, $ROBCOR, $OPTION,
 // $CUSTOM, $CONFIG) or the variable's declaration says GLOBAL. When the folder changes, the variables start anew from
-// it. Setting $TRACE.MODE drives the controller's trace (see ControllerTrace).
+// it. Setting $TRACE.MODE drives the controller's trace (see ControllerTrace). A variable declared REAL with a value
+// keeps its type: a whole number written to it is kept as a REAL literal ("77" as "77.0").
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,10 +24,11 @@ namespace PrimaryInterOp.Cross3Krc
     internal static class ControllerVariables
     {
         private static readonly Dictionary<string, string> Values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private static readonly HashSet<string> Reals = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private static readonly Stopwatch RobTimer = Stopwatch.StartNew();
         private static readonly Regex StructureType = new Regex(@"^\s*([A-Za-z_$][\w$]*)\s*:");
         private static readonly Regex Declaration = new Regex(
-            @"^\s*(?:DECL\s+)?(?:GLOBAL\s+)?(?:DECL\s+)?(?:[A-Za-z_$][\w$]*\s+)?([A-Za-z_$][\w$]*(?:\[[^\]]*\])?)\s*=\s*(.+?)\s*$", RegexOptions.IgnoreCase);
+            @"^\s*(?:DECL\s+)?(?:GLOBAL\s+)?(?:DECL\s+)?(?:(?<type>[A-Za-z_$][\w$]*)\s+)?([A-Za-z_$][\w$]*(?:\[[^\]]*\])?)\s*=\s*(.+?)\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex GlobalDeclaration = new Regex(@"^\s*(?:DECL\s+)?GLOBAL\s+(?:DECL\s+)?[A-Za-z_$][\w$]*\s+([A-Za-z_$][\w$]*)", RegexOptions.IgnoreCase);
         private static readonly Regex ArrayElement = new Regex(@"^(.+)\[(\d+)\]$");
         private static readonly string[] GlobalLists = { "$MACHINE", "$ROBCOR", "$OPTION", "$CUSTOM", "$CONFIG" };
@@ -85,6 +87,11 @@ namespace PrimaryInterOp.Cross3Krc
                 }
 
                 var key = Key(path, parts.Take(stored));
+                if (parts.Length == 1 && Reals.Contains(key) && Regex.IsMatch(value, @"^\s*[+-]?\d+\s*$"))
+                {
+                    value = value.Trim() + ".0";
+                }
+
                 if (!Values.TryGetValue(key, out var current))
                 {
                     if (stored < parts.Length)
@@ -152,6 +159,7 @@ namespace PrimaryInterOp.Cross3Krc
 
             loadedRoot = root;
             Values.Clear();
+            Reals.Clear();
             if (!Directory.Exists(root))
             {
                 return;
@@ -184,6 +192,12 @@ namespace PrimaryInterOp.Cross3Krc
                     if (global || globals.Contains(name[0].Split('[')[0]))
                     {
                         Values[Key(null, name)] = declaration.Groups[2].Value;
+                    }
+
+                    if (string.Equals(declaration.Groups["type"].Value, "REAL", StringComparison.OrdinalIgnoreCase))
+                    {
+                        Reals.Add(Key(path, name));
+                        Reals.Add(Key(global || globals.Contains(name[0]) ? null : path, name));
                     }
                 }
             }

@@ -45,6 +45,11 @@ namespace TorteRen.Starter.Tests
             Assert.Equal(new[] { 1.5f, 2.5f, 3.5f }, (float[])Read(session, times));
             Assert.True(StatusCode.IsGood(Write(session, count, new Variant(7))));
             Assert.True(StatusCode.IsGood(Write(session, Browse(session, times, "H2_TIMES[2]"), new Variant(9.5f))));
+            // A REAL written as a whole number reads back from the controller (once past the sampling interval) as a REAL.
+            NodeId speed = Browse(session, ObjectIds.ObjectsFolder, "KrlVariables", "System", "$CONFIG", "SPEED");
+            Assert.True(StatusCode.IsGood(Write(session, speed, new Variant(77f))));
+            Thread.Sleep(100);
+            Assert.Equal(77f, Read(session, speed));
 
             // The controller's variable service, as another client of the controller reads the module.
             ICKSyncVar2 controller = (ICKSyncVar2)new KrcServiceFactoryClass().GetService("WBC_KrcLib.SyncVar", nameof(ControllerTests));
