@@ -18,9 +18,10 @@ namespace Landalia.OpcUaPublisher.MqttTransport
         // Cache root CA for performance benefit.
         private static X509Certificate2 rootCa;
 
+        // The subject names the role attribute (2.5.4.72) by its OID on Windows and as "role" on Linux.
         // ReSharper disable once InconsistentNaming
         private static readonly Regex OidRegex = new Regex(
-            "^(.*?OID\\.2\\.5\\.4\\.72=MQTT:(?<role>[^,&]*)(&(?<role>[^,&]*))*.*?)+$",
+            "^(.*?(OID\\.2\\.5\\.4\\.72|role)=MQTT:(?<role>[^,&]*)(&(?<role>[^,&]*))*.*?)+$",
             RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled |
             RegexOptions.CultureInvariant | RegexOptions.ExplicitCapture | RegexOptions.IgnorePatternWhitespace);
 

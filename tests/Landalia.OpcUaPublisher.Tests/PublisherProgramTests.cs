@@ -8,16 +8,19 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using MQTTnet;
 using MQTTnet.Protocol;
 using MQTTnet.Server;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using NormeTra.UaBase;
 using PrimaryInterOp.Cross3Krc;
 using TorteRen.Starter.Tests;
 using Xunit;
 using PublisherProgram = Landalia.OpcUaPublisher.Starter.Program;
+using Session = NormeTra.UaClient.Session;
 
 namespace Landalia.OpcUaPublisher.Tests
 {
@@ -114,6 +117,32 @@ namespace Landalia.OpcUaPublisher.Tests
             Assert.NotNull(keyFrame["Payload"]["CellCount"]);
         }
 
+        [Fact]
+        public void OverMqtts_ABrokerCertificateOfTheRootWithTheLandaliaRoleIsAccepted_ASelfSignedOneIsRefusedAndReportedToTheServer()
+        {
+            // The refused connection's error as the publisher reported it (SetError) to the server.
+            using Session session = started.Server.Connect(started.User);
+            NodeId errorMessage = ObjectIds.PublishSubscribe;
+            foreach (string browseName in new[] { "SelfSigned", "Status", "ErrorMessage" })
+            {
+                errorMessage = ExpandedNodeId.ToNodeId(session.Browse(errorMessage, out _).First(reference => reference.BrowseName.Name == browseName).NodeId, session.NamespaceUris);
+            }
+
+            string error = null;
+            for (int i = 0; i < 100 && string.IsNullOrEmpty(error); i++)
+            {
+                Thread.Sleep(300);
+                error = (string)session.Read(new[] { new ReadValueId { NodeId = errorMessage, AttributeId = Attributes.Value } })[0].Value;
+            }
+
+            Assert.Contains("certificate was rejected", error);
+            // The other connection goes on publishing.
+            started.Drain("Landalia");
+            Assert.Equal(3, (int)started.Next("Landalia", m => m["Payload"]["CellCount"] != null)["Payload"]["CellCount"]["Value"]);
+            Assert.True(PublisherProgram.IsStarted);
+            session.Disconnect();
+        }
+
         private sealed class Sender : ICKCallbackMessage
         {
             public void OnAnswer(int nID, int nMessageHandle, short nAnswer)
@@ -134,7 +163,7 @@ namespace Landalia.OpcUaPublisher.Tests
             private readonly MqttServer broker;
             private readonly IMqttClient subscriber;
             private readonly ConcurrentDictionary<string, BlockingCollection<JObject>> received = new ConcurrentDictionary<string, BlockingCollection<JObject>>();
-            private readonly X509Certificate2 user = StarterServer.UserCertificate("Publisher", "observer");
+            private readonly List<IDisposable> tlsEndpoints = new List<IDisposable>();
 
             public StartedPublisher()
             {
@@ -146,11 +175,27 @@ namespace Landalia.OpcUaPublisher.Tests
                 string pscj = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Publisher.pscj")).Replace("%PORT%", port.ToString()).Replace("%RUN%", Guid.NewGuid().ToString("N"));
                 string folder = Directory.CreateDirectory(Path.Combine(Server.Directory, "Data", "Roboter", "Log", "Diagnosis", "Common")).FullName;
                 File.WriteAllText(Path.Combine(folder, "Publisher.pscj"), pscj);
-                Server.Trust(user);
+                // Two mqtts connections to TLS endpoints of the broker: its certificate issued by the stand-in root with the
+                // role MQTT:landalia, and a self-signed one without role.
+                using X509Certificate2 root = StandInCa("Root"), userCa = StandInCa("User");
+                foreach ((string name, X509Certificate2 issuer) in new[] { ("Landalia", root), ("SelfSigned", null) })
+                {
+                    using X509Certificate2 broker = Issue(issuer == null ? "CN=broker" : "CN=broker, OID.2.5.4.72=MQTT:landalia", issuer);
+                    string file = Path.Combine(Server.Directory, name + ".pfx");
+                    File.WriteAllBytes(file, new X509Certificate2Collection { broker, X509CertificateLoader.LoadCertificate(root.RawData) }.Export(X509ContentType.Pfx, string.Empty));
+                    int tlsPort = MqttMessageSenderTests.FreePort();
+                    tlsEndpoints.Add(MqttBroker.Program.StartTls(tlsPort, file, string.Empty, port));
+                    File.WriteAllText(Path.Combine(folder, name + ".pscj"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Mqtts.pscj")).Replace("%NAME%", name).Replace("%PORT%", tlsPort.ToString()));
+                }
+
+                // The publisher logs in as landaliapublisher (allowed to report a connection's error) and observer.
+                User = Issue("CN=Publisher, OID.2.5.4.72=OPC:landaliapublisher&observer", userCa);
+                Server.Trust(userCa);
+                Server.Trust(root);
                 Server.Start().Grant("Observer", "re");
 
                 string certificateFile = Path.Combine(Server.Directory, "publisher.pfx");
-                File.WriteAllBytes(certificateFile, user.Export(X509ContentType.Pfx, string.Empty));
+                File.WriteAllBytes(certificateFile, User.Export(X509ContentType.Pfx, string.Empty));
                 SetArgument("serverHostName", StarterServer.Url);
                 SetArgument("landaliaCertFilePath", certificateFile);
                 PublisherProgram.Start();
@@ -160,6 +205,8 @@ namespace Landalia.OpcUaPublisher.Tests
             }
 
             internal StarterServer Server { get; }
+
+            internal X509Certificate2 User { get; }
 
             public JObject FirstKeyFrame { get; }
 
@@ -201,7 +248,24 @@ namespace Landalia.OpcUaPublisher.Tests
                 Server.Dispose();
                 subscriber.Dispose();
                 broker.Dispose();
-                user.Dispose();
+                tlsEndpoints.ForEach(endpoint => endpoint.Dispose());
+                User.Dispose();
+            }
+
+            /// A stand-in CA of stubs/LandaliaCa (copied beside the tests) with its private key.
+            private static X509Certificate2 StandInCa(string name)
+            {
+                string file = Path.Combine(AppContext.BaseDirectory, "LandaliaCa", "landalia_Opc_UA_" + name + "_CA");
+                return X509Certificate2.CreateFromPem(PemEncoding.WriteString("CERTIFICATE", File.ReadAllBytes(file + ".der")), File.ReadAllText(file + ".key"));
+            }
+
+            /// A certificate with its key, issued by the CA or self-signed.
+            private static X509Certificate2 Issue(string subject, X509Certificate2 issuer)
+            {
+                using RSA key = RSA.Create(2048);
+                var request = new CertificateRequest(subject, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                return issuer == null ? request.CreateSelfSigned(DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddDays(1))
+                    : request.Create(issuer, DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddDays(1), Guid.NewGuid().ToByteArray()).CopyWithPrivateKey(key);
             }
 
             /// Sets what Main takes from its arguments.
