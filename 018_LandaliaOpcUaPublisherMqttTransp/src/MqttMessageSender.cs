@@ -59,7 +59,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
                 ConnectClient();
             }
 
-            observer.OnNext(message);
+            observer?.OnNext(message);
             UpdateStatus();
         }
 
@@ -75,7 +75,15 @@ namespace Landalia.OpcUaPublisher.MqttTransport
 
         private void UpdateStatus()
         {
-            if (!observer.Client.IsConnected)
+            // Dispose (ClearSenderCash on a configuration change) may run while a Send waits on a connect: a disposed
+            // sender has no observer and stays Disconnected.
+            var current = observer;
+            if (current == null)
+            {
+                return;
+            }
+
+            if (!current.Client.IsConnected)
             {
                 Status = SenderStatus.Failed;
             }

@@ -141,6 +141,26 @@ namespace Landalia.OpcUaPublisher.Tests
             ((IDisposable)trusted).Dispose();
         }
 
+        [Fact]
+        public async Task SenderDisposedWhileItsSendWaitsOnAConnect_EndsThatSendWithoutException()
+        {
+            // As the publisher factory's ClearSenderCash disposes a sender whose stream still sends: a refused mqtts
+            // connection, then a send whose new connect waits on a broker that accepted but does not answer the handshake.
+            int port = FreePort();
+            IMessageSender sender = new MqttMessageSender("mqtts").WithConnectionParameter(CreateConnection(port, "Connection1", "mqtts"));
+            sender.ConnectClient();
+            Assert.Equal(SenderStatus.Failed, sender.Status);
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+
+            Task send = Task.Run(() => sender.Send(CreateMessage(sender.Connection, new byte[] { 1 })));
+            using TcpClient connecting = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
+            ((IDisposable)sender).Dispose();
+
+            await send.WaitAsync(TimeSpan.FromSeconds(10));
+            listener.Stop();
+        }
+
         private static ConnectionParameter CreateConnection(int port, string name, params KeyValuePair[] properties)
         {
             return CreateConnection(port, name, "mqtt", properties);
