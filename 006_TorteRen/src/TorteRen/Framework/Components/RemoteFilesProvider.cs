@@ -1029,7 +1029,7 @@ namespace TorteRen.Framework.Components
         private void OnFileLocationAddedEvent(NewFileLocationEventArgs e)
         {
             LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info($"OnFileLocationAdded Path {e.Path} LocationName {e.LocationName}");
-            this.FileLocationChangedEvent?.BeginInvoke(this, e, null, null);
+            Task.Run(() => this.FileLocationChangedEvent?.Invoke(this, e));
         }
 
         private StatusCode AddFileLocationByNodeId(string locationName, NodeId nodeWithPathValue, string userName, string password)
