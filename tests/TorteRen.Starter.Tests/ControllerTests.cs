@@ -104,10 +104,11 @@ namespace TorteRen.Starter.Tests
         private static StatusCode Write(Session session, NodeId node, Variant value) =>
             session.Write(new[] { new WriteValue { NodeId = node, AttributeId = Attributes.Value, Value = new DataValue(value) } })[0];
 
-        private static void Call(Session session, NodeId node, string method, params Variant[] inputs)
+        internal static List<Variant> Call(Session session, NodeId node, string method, params Variant[] inputs)
         {
-            StatusCode status = session.Call(node, Browse(session, node, method), inputs.ToList(), out _, out List<Variant> _);
+            StatusCode status = session.Call(node, Browse(session, node, method), inputs.ToList(), out _, out List<Variant> outputs);
             Assert.True(StatusCode.IsGood(status), method + ": " + status);
+            return outputs;
         }
 
         /// The state machine's current state once the condition no longer holds, or after the given seconds.

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -28,22 +27,15 @@ namespace TorteRen.Starter.Tests
             NodeId configuration = ServerTests.Browse(session, ObjectIds.Server, "Configuration");
             NodeId locations = ServerTests.Browse(session, configuration, "AccessConfigFileLocations");
 
-            Call(session, locations, "AddFileLocationByPath", new Variant("Share1"), new Variant(new Uri(folder).AbsoluteUri), new Variant(string.Empty), new Variant(string.Empty));
+            ControllerTests.Call(session, locations, "AddFileLocationByPath", new Variant("Share1"), new Variant(new Uri(folder).AbsoluteUri), new Variant(string.Empty), new Variant(string.Empty));
 
             NodeId cache = ServerTests.Browse(session, configuration, "ConfigurationCache", "AccessConfigurations");
             Assert.True(SpinWait.SpinUntil(() => Names(session, cache, "Share1").Length > 0, TimeSpan.FromSeconds(30)));
             Assert.Equal(new[] { "Operator.xml" }, Names(session, cache, "Share1"));
             NodeId file = ServerTests.Browse(session, cache, "Share1", "Operator.xml");
-            uint handle = Call(session, file, "Open", new Variant((byte)1))[0].ToUInt32();
-            Assert.Equal(File.ReadAllBytes(Path.Combine(folder, "Operator.xml")), (byte[])Call(session, file, "Read", new Variant(handle), new Variant(1000))[0].Value);
+            uint handle = ControllerTests.Call(session, file, "Open", new Variant((byte)1))[0].ToUInt32();
+            Assert.Equal(File.ReadAllBytes(Path.Combine(folder, "Operator.xml")), (byte[])ControllerTests.Call(session, file, "Read", new Variant(handle), new Variant(1000))[0].Value);
             session.Disconnect();
-        }
-
-        private static List<Variant> Call(Session session, NodeId node, string method, params Variant[] inputs)
-        {
-            StatusCode status = session.Call(node, ServerTests.Browse(session, node, method), inputs.ToList(), out _, out List<Variant> outputs);
-            Assert.True(StatusCode.IsGood(status), method + ": " + status);
-            return outputs;
         }
 
         /// The browse names of the objects in the cached folder of a location (none while it is not there).
