@@ -38,6 +38,35 @@ namespace TorteRen.Starter.Tests
             session.Disconnect();
         }
 
+        [Fact]
+        public void ALocationChangedAfterTheServersReconfiguration_IsSavedToTheLocationsFile()
+        {
+            using X509Certificate2 user = StarterServer.UserCertificate("Operator1", "operator");
+            using StarterServer server = StarterServer.Prepare();
+            string folder = new Uri(Directory.CreateDirectory(Path.Combine(server.Directory, "Share")).FullName).AbsoluteUri;
+            string saved = Path.Combine(server.Directory, "Data", "Data", "LandaliaApps", "AccessConfigFileLocations.json");
+            server.Trust(user);
+            server.Start().Grant("Operator", "rwe");
+            using (Session session = server.Connect(user))
+            {
+                ControllerTests.Call(session, ServerTests.Browse(session, ObjectIds.Server, "Configuration", "AccessConfigFileLocations"), "AddFileLocationByPath", new Variant("Share1"), new Variant(folder), new Variant(string.Empty), new Variant(string.Empty));
+                session.Disconnect();
+            }
+            Assert.True(SpinWait.SpinUntil(() => File.ReadAllText(saved).Contains("Share1"), TimeSpan.FromSeconds(30)));
+
+            // key r: the server stops with the reconfiguration reason and starts the same providers again.
+            server.Server.Stop(3, new LocalizedText("I/O Drivers Reconfiguration"), true);
+            using (Session session = server.Connect(user))
+            {
+                NodeId locations = ServerTests.Browse(session, ObjectIds.Server, "Configuration", "AccessConfigFileLocations");
+                ControllerTests.Call(session, locations, "DeleteFileLocation", new Variant("Share1"));
+                ControllerTests.Call(session, locations, "AddFileLocationByPath", new Variant("Share2"), new Variant(folder), new Variant(string.Empty), new Variant(string.Empty));
+                session.Disconnect();
+            }
+
+            Assert.True(SpinWait.SpinUntil(() => File.ReadAllText(saved).Contains("Share2") && !File.ReadAllText(saved).Contains("Share1"), TimeSpan.FromSeconds(30)));
+        }
+
         /// The browse names of the objects in the cached folder of a location (none while it is not there).
         private static string[] Names(Session session, NodeId cache, string location)
         {

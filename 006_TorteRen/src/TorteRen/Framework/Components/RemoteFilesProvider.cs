@@ -917,6 +917,8 @@ namespace TorteRen.Framework.Components
             if (this.SaveTimer != null)
             {
                 this.SaveTimer.Elapsed -= this.OnSave;
+                this.SaveTimer.Dispose();
+                this.SaveTimer = null;
             }
         }
 
