@@ -33,6 +33,9 @@ namespace TorteRen.Starter.Tests
             Assert.True(SpinWait.SpinUntil(() => Names(session, cache, "Share1").Length > 0, TimeSpan.FromSeconds(30)));
             Assert.Equal(new[] { "Operator.xml" }, Names(session, cache, "Share1"));
             NodeId file = ServerTests.Browse(session, cache, "Share1", "Operator.xml");
+            // the poll writes the content just after it adds the file: its Size tells when the file can be opened.
+            NodeId size = ServerTests.Browse(session, file, "Size");
+            Assert.True(SpinWait.SpinUntil(() => Convert.ToInt64(ServerTests.Read(session, size, Attributes.Value).Value) == new FileInfo(Path.Combine(folder, "Operator.xml")).Length, TimeSpan.FromSeconds(5)));
             uint handle = ControllerTests.Call(session, file, "Open", new Variant((byte)1))[0].ToUInt32();
             Assert.Equal(File.ReadAllBytes(Path.Combine(folder, "Operator.xml")), (byte[])ControllerTests.Call(session, file, "Read", new Variant(handle), new Variant(1000))[0].Value);
             session.Disconnect();

@@ -133,7 +133,7 @@ namespace TorteRen.Starter.Tests
             return current;
         }
 
-        private static DataValue Read(Session session, NodeId node, uint attribute)
+        internal static DataValue Read(Session session, NodeId node, uint attribute)
         {
             return session.Read(new[] { new ReadValueId { NodeId = node, AttributeId = attribute } })[0];
         }
