@@ -55,12 +55,22 @@ namespace TorteRen.Framework.Components.Tests
                     (typeof(SystemFileProvider), TelbeliaTestServer.Config(ManagementUri, ("StartPath", folder), ("BrowseName", "Files"))))))
             {
                 server.Grant("Objects\\/files.*$", "rwe");
-                // Created and moved at once: the change of Created.txt is handled when the file is gone.
-                File.WriteAllText(Path.Combine(folder, "Created.txt"), "hello");
-                File.Move(Path.Combine(folder, "Created.txt"), Path.Combine(folder, "Moved.txt"));
 
                 using (Session session = server.Connect())
                 {
+                    // The watcher starts on a scheduler after the server's start: a probe file written again until it
+                    // shows tells that it watches.
+                    string probe = Path.Combine(folder, "Probe.txt");
+                    Assert.True(SpinWait.SpinUntil(() =>
+                    {
+                        File.Delete(probe);
+                        File.WriteAllText(probe, string.Empty);
+                        Thread.Sleep(1000);
+                        return TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "files", "probe.txt") != null;
+                    }, TimeSpan.FromSeconds(20)));
+                    // Created and moved at once: the change of Created.txt is handled when the file is gone.
+                    File.WriteAllText(Path.Combine(folder, "Created.txt"), "hello");
+                    File.Move(Path.Combine(folder, "Created.txt"), Path.Combine(folder, "Moved.txt"));
                     Assert.True(SpinWait.SpinUntil(() => TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "files", "moved.txt") != null, TimeSpan.FromSeconds(10)));
                     session.Disconnect();
                 }
