@@ -62,7 +62,7 @@ namespace TorteRen.Core.Configuration
         /// value with optional quotes. Neither a key nor a value may contain '=' or '"', and an
         /// empty value does not match, so such lines are skipped.
         /// </summary>
-        private static readonly Regex IniLineRegex = new Regex(@"^\s* (?<comment>[;#].*) | (\[(?<section>\w+)\]) | (?<element> ""?(?<key>[^=""]+)""? \s* = \s* ""?(?<value>[^=""]+)""? ) \s*$",
+        private static readonly Regex IniLineRegex = new Regex(@"^\s* ((?<comment>[;#].*) | (\[(?<section>\w+)\]) | (?<element> ""?(?<key>[^=""]+)""? \s* = \s* ""?(?<value>[^=""]+)""? )) \s*$",
             RegexOptions.Singleline |
             RegexOptions.IgnorePatternWhitespace |
             RegexOptions.ExplicitCapture |
