@@ -85,7 +85,7 @@ namespace TorteRen.Core.Configuration
                     GetDirectoryInfo(PathMapping.KnownFolder.UserConfigurationDirectory, Environment.SpecialFolderOption.DoNotVerify, @"Common", directoryName),
                     GetDirectoryInfo(PathMapping.KnownFolder.SystemConfigurationDirectory, Environment.SpecialFolderOption.DoNotVerify, @"Cabinet", directoryName),
                     GetDirectoryInfo(PathMapping.KnownFolder.SystemConfigurationDirectory, Environment.SpecialFolderOption.DoNotVerify, @"Common", directoryName)
-                }.FirstOrDefault(directoryInfo => directoryInfo.Exists);
+                }.FirstOrDefault(directoryInfo => directoryInfo?.Exists ?? false);
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace TorteRen.Core.Configuration
             get
             {
                 var cfgFilePath = GetFileInfo(PathMapping.KnownFolder.SystemConfigurationDirectory, @"Common\KRC.xml");
-                if (cfgFilePath.Exists)
+                if (cfgFilePath?.Exists ?? false)
                 {
                     if (TryReadBooleanFromXmlConfig(cfgFilePath, MultiSubmitXmlNavigationPath, out bool isMultiSubmitOptionSet))
                     {
@@ -380,7 +380,7 @@ namespace TorteRen.Core.Configuration
             val = false;
             try
             {
-                if (!krcXmlConfigFilePath.Exists)
+                if (!(krcXmlConfigFilePath?.Exists ?? false))
                 {
                     return false;
                 }
@@ -420,8 +420,8 @@ namespace TorteRen.Core.Configuration
         /// </summary>
         public bool IsKrcDirectoryTreeValid()
         {
-            return GetDirectoryInfo(PathMapping.KnownFolder.SystemRootDirectory, @"User").Exists
-                   && GetDirectoryInfo(PathMapping.KnownFolder.SystemRootDirectory, @"Data").Exists;
+            return (GetDirectoryInfo(PathMapping.KnownFolder.SystemRootDirectory, @"User")?.Exists ?? false)
+                   && (GetDirectoryInfo(PathMapping.KnownFolder.SystemRootDirectory, @"Data")?.Exists ?? false);
         }
 
         /// <summary>
@@ -615,7 +615,7 @@ namespace TorteRen.Core.Configuration
         /// </summary>
         private KrcPlatformType ParseKrcConfigFile(IFileInfo configFilePath)
         {
-            if (!configFilePath.Exists)
+            if (!(configFilePath?.Exists ?? false))
             {
                 return KrcPlatformType.Unknown;
             }
@@ -654,6 +654,10 @@ namespace TorteRen.Core.Configuration
         private void ReadIpAddressFromKnet()
         {
             var knetDir = GetDirectoryInfo(PathMapping.KnownFolder.UserConfigurationDirectory, Environment.SpecialFolderOption.DoNotVerify, "Common", "VxWin");
+            if (knetDir == null)
+            {
+                return;
+            }
 
             var knetPath = FileSystem.Path.Combine(knetDir.FullName, "knet.config");
             var iniSection = ReadIniSection(FileSystem.FileInfo.FromFileName(knetPath), "HostTable");
