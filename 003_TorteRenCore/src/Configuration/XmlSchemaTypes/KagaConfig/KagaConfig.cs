@@ -41,10 +41,9 @@ namespace TorteRen.Core.Configuration.XmlSchemaTypes.KagaConfig
 
             Version = new VersionType(this).Read(xElement.Element("Version"));
             BusConfig = new BusConfigType(this).Read(xElement.Element("BusConfig"));
-            // Each NAT element gets its own NAT instance, since the method group is bound to a
-            // fresh instance per call only through Select's delegate target; the same instance is
-            // reused here for every element.
-            NatList = xElement.Elements("NAT").Select(new NAT(this).Read).ToList();
+            // Each NAT element gets its own NAT instance, since the lambda creates a fresh
+            // instance per call.
+            NatList = xElement.Elements("NAT").Select(x => new NAT(this).Read(x)).ToList();
             UserFilters = xElement.Elements("UserFilter").Select(x => new UserFilter(this).Read(x)).ToList();
             BridgeInterface = new BridgeInterface(this).Read(xElement.Element("BridgeInterface"));
             // BandwidthLimits stays null when the element is missing.
