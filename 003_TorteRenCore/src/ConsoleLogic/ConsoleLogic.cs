@@ -126,8 +126,8 @@ namespace TorteRen.Core.ConsoleLogic
         private class ConsoleConfig : IDisposable
         {
             /// <summary>
-            /// Setting ExtendedFlags is needed for changes to the QuickEdit bit to apply. Both are
-            /// cleared or set together.
+            /// Setting ExtendedFlags is needed for changes to the QuickEdit bit to apply. It is
+            /// set whenever the QuickEdit bit is cleared or set.
             /// </summary>
             private const int ExtendedFlags = 0x0080;
             private const int QuickEditMode = 0x0040;
@@ -191,7 +191,7 @@ namespace TorteRen.Core.ConsoleLogic
                 }
 
                 //clear the quick edit bit in the mode flags
-                lpMode &= ~(ExtendedFlags | QuickEditMode);
+                lpMode = (lpMode & ~QuickEditMode) | ExtendedFlags;
 
                 //set the new mode
                 if (!SetConsoleMode(hStdIn, lpMode))
