@@ -33,7 +33,7 @@ namespace TorteRen.Core.Time
 		public bool IsPrecise => InnerClock.IsPrecise;
 
 		/// <inheritdoc />
-		public DateTime Now => InnerClock.Now;
+		public DateTime Now => InnerClock.Now.Add(TimeOffset);
 
 		/// <inheritdoc />
 		public DateTime UtcNow => InnerClock.UtcNow.Add(TimeOffset);
