@@ -90,6 +90,10 @@ namespace TorteRen.Framework.Binding
                 // no convertion Function defined for write access and therefore no write allowed
                 Capabilities = base.Capabilities & ~SourceProfile.SourceCapabilities.Write;
             }
+            else
+            {
+                Capabilities = base.Capabilities;
+            }
         }
 
         #region IVariableInfo Override Methodes
