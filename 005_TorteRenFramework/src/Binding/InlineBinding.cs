@@ -77,8 +77,8 @@ namespace TorteRen.Framework.Binding
                     catch (Exception ex)
                     {
                         // A throwing delegate does not fault the read; the exception becomes a bad
-                        // status in the value with the current time.
-                        return new DataValue(new Variant(new StatusCode(ex, 0x80010000, "Inline reader failed!")), clock.UtcNow);
+                        // status code of the value with the current time.
+                        return new DataValue(new StatusCode(ex, 0x80010000, "Inline reader failed!")) { SourceTimestamp = clock.UtcNow };
                     }
                 });
             }
