@@ -65,7 +65,7 @@ namespace TorteRen.Framework.Binding
 
         public override Task<DataSourceValue> ReadAsync(object callerState, TimeSpan maxAge)
         {
-            return Task.FromResult(new DataSourceValue(InnerVariableInfo, subject.Value, null));
+            return Task.FromResult(new DataSourceValue(InnerVariableInfo, subject.Value, callerState));
         }
 
         public override IObservable<DataSourceValue> WatchChanges()
