@@ -437,8 +437,10 @@ namespace TorteRen.Framework.Binding
 				// notification.
 				if (Capabilities.HasFlag(SourceProfile.SourceCapabilities.DataChangeNotify))
 				{
-					using CancellationTokenSource cancellationTokenSource = new CancellationTokenSource(timeSpan);
-					return WatchChanges().Take(1).ToTask(cancellationTokenSource.Token);
+					CancellationTokenSource cancellationTokenSource = new CancellationTokenSource(timeSpan);
+					Task<DataSourceValue> readTask = WatchChanges().Take(1).ToTask(cancellationTokenSource.Token);
+					readTask.ContinueWith(_ => cancellationTokenSource.Dispose(), TaskScheduler.Default);
+					return readTask;
 				}
 				return Task.FromResult(new DataSourceValue(this, new DataValue(StatusCodes.BadNotReadable), callerState));
 			}
