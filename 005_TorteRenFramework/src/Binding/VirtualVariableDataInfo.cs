@@ -70,14 +70,15 @@ namespace TorteRen.Framework.Binding
                 value.SourceTimestamp = clock.UtcNow;
             }
 
-            // Array variables always go through the element path, with or without a range.
+            // Array variables go through the element path with a range; without one the whole array is replaced.
             if (numericRange.IsEmpty == false && SourceDataType.IsArray)
             {
                 return WriteArrayElement(value, numericRange);
             }
             else if (numericRange.IsEmpty && SourceDataType.IsArray)
             {
-                return WriteArrayElement(value, numericRange);
+                OnNext(value);
+                return Task.FromResult(new StatusCode(StatusCodes.Good));
             }
             else if (string.IsNullOrEmpty(elementName) == false)
             {
