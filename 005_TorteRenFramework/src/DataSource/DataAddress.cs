@@ -308,7 +308,7 @@ namespace TorteRen.Framework.DataSource
         /// </summary>
         /// <param name="startAddress"> Is the folder where the sub folder search starts. If startAddress is null or empty
         /// then the random search starts at the root; otherwise it starts from the specified address!</param>
-        public bool IsSubFolder(DataAddress startAddress) => IsSubFolder(startAddress.Uri);
+        public bool IsSubFolder(DataAddress startAddress) => IsSubFolder(startAddress?.Uri);
 
         /// <summary> 
         /// Tests if this address is a sub folder of the specified address i.e. if RelativeBrowsePath(startPathUri)
@@ -341,7 +341,7 @@ namespace TorteRen.Framework.DataSource
         /// <param name="startAddress">Is the node where the browse path starts.</param>
         /// <param name="addFragment">Specifies if the fragments of the folder paths has to be added to the result.</param>
         public string[] RelativeBrowsePath(DataAddress startAddress, bool addFragment = true)
-            => RelativeBrowsePath(startAddress.Uri, addFragment);
+            => RelativeBrowsePath(startAddress?.Uri, addFragment);
 
         /// <summary> 
         /// Returns the part of this address which is contained in the specified start path i.e. 
@@ -469,9 +469,9 @@ namespace TorteRen.Framework.DataSource
             int separatorIndex = id.IndexOf("??", StringComparison.Ordinal);
             if (separatorIndex == -1) return false;
 
-            // Only the "%3B" escaping that CreateNodeId applied to the root id is reversed here,
+            // The "%3B" and "%23" escaping that CreateNodeId applied to the root id is reversed here,
             // before NodeId.Parse reads it.
-            rootNodeIdentifier = id.Substring(0, separatorIndex).Replace("%3B", ";");
+            rootNodeIdentifier = id.Substring(0, separatorIndex).Replace("%3B", ";").Replace("%23", "#");
             // The URI part keeps its escaping, because FromVirtualNodeId parses it again with the
             // Uri constructor.
             addressUri = id.Substring(separatorIndex + 2);
