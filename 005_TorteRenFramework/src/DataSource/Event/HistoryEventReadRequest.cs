@@ -28,8 +28,8 @@ namespace TorteRen.Framework.DataSource.Event
         public bool CanContinue()
         {
             // A full page means more events may follow; a short page ends the read. With
-            // NumValuesPerNode of 0, reading continues only when the page is empty.
-            return Events.Count == NumValuesPerNode;
+            // NumValuesPerNode of 0, all events were returned and the read ends.
+            return NumValuesPerNode != 0 && Events.Count == NumValuesPerNode;
         }
     }
 }
