@@ -100,7 +100,8 @@ namespace TorteRen.Framework.Implementation
                 buffer.Append("=");
 
                 // The values list can be shorter than the type definition, for example after a
-                // union is decoded. Missing slots are skipped rather than indexed.
+                // union with an unknown switch value is decoded. Missing slots are skipped rather
+                // than indexed.
                 if (values.Count > ii)
                 {
                     var typeInfo = TypeDefinition[ii].TypeDescription;
@@ -447,9 +448,9 @@ namespace TorteRen.Framework.Implementation
                         return;
                     }
 
-                    // Fields before the selected one get empty slots so that indices stay aligned.
-                    // The loop stops after the selected field. For example, with fields [switch,
-                    // A, B, C] and B selected, the values are [2, null, B] and C gets no slot.
+                    // Every field other than the selected one gets an empty slot so that indices
+                    // stay aligned. For example, with fields [switch, A, B, C] and B selected, the
+                    // values are [2, null, B, null].
                     for (int ii = 1; ii < dataType.Count; ii++)
                     {
                         if (switchField != dataType[ii].Name)
@@ -460,8 +461,6 @@ namespace TorteRen.Framework.Implementation
                         }
 
                         values.Add(this.DecodeField(decoder, dataType[ii], GetDefaultValue(dataType[ii])));
-
-                        break;
                     }
 
                     break;
@@ -540,9 +539,8 @@ namespace TorteRen.Framework.Implementation
                 // value is unknown fail here.
                 if (this.TypeDefinition.Count > this.values.Count)
                 {
-                    // This exception and any later one are caught below and only logged. The
-                    // caller gets no error, and the encoder may already hold part of the
-                    // structure.
+                    // This exception and any later one are logged below and passed on to the
+                    // caller. The encoder may already hold part of the structure.
                     throw new StatusException(StatusCodes.BadDataEncodingInvalid, "Cannot encode structure with missing values. Expected={0} Actual={1}", TypeDefinition.Count, values.Count);
                 }
 
@@ -621,8 +619,9 @@ namespace TorteRen.Framework.Implementation
             }
             catch (Exception e)
             {
-                // Encoding errors are logged as warnings and not rethrown, as noted above.
+                // Encoding errors are logged as warnings and then rethrown, as noted above.
                 TraceBase<TraceStackModuleInfo>.Warning(e, "Error encoding Type:{0}.", TypeDefinition.Name);
+                throw;
             }
         }
 
@@ -1261,8 +1260,7 @@ namespace TorteRen.Framework.Implementation
 
         /// <summary>
         /// Gives the initial value for a scalar field. Structures get a defaulted nested instance,
-        /// which in turn builds its own defaults. Unions, optional-field structures and option sets
-        /// are not handled and throw.
+        /// which in turn builds its own defaults. Option sets are not handled and throw.
         /// </summary>
         private static Variant GetDefaultValue(GenericStructureDataTypeField field)
         {
@@ -1280,6 +1278,8 @@ namespace TorteRen.Framework.Implementation
                 }
 
                 case GenericDataTypeClass.Structure:
+                case GenericDataTypeClass.Union:
+                case GenericDataTypeClass.StructureWithOptionalFields:
                 {
                     return new Variant(new ComplexObject((GenericStructureDataType)field.TypeDescription));
                 }
@@ -1593,6 +1593,7 @@ namespace TorteRen.Framework.Implementation
                     // add default values for each of the fields.
                     for (int ii = 0; ii < this.TypeDefinition.Count; ii++)
                     {
+                        this.values.Add(Variant.Null);
                         this.AddFieldDefaultValue(this.TypeDefinition[ii], ii);
                     }
 
