@@ -21,7 +21,7 @@ namespace TorteRen.Framework.Implementation
 
         /// <summary>
         /// Parsed once and cached; a missing or unparsable "AddMachinery" option is retried on each
-        /// read and yields true.
+        /// read and yields the default (true unless set).
         /// </summary>
         public bool AddMachinery
         {
@@ -33,11 +33,10 @@ namespace TorteRen.Framework.Implementation
                     this.addMachinery = addMachinery;
                 }
 
-                return this.addMachinery ?? true;
+                return this.addMachinery ?? this.defaultAddMachinery;
             }
-            // Assigning caches the value directly, so a later configuration option is no longer
-            // consulted.
-            set => this.addMachinery = value;
+            // Assigning only changes the fallback; a valid configuration option still wins.
+            set => this.defaultAddMachinery = value;
         }
 
         public string BrowseName
@@ -147,6 +146,7 @@ namespace TorteRen.Framework.Implementation
 
         protected readonly TelbeliaComponentConfig Configuration;
         private bool? addMachinery;
+        private bool defaultAddMachinery = true;
         private string defaultBrowseName;
 
         private ExpandedNodeId defaultFolderTypeNodeId;
