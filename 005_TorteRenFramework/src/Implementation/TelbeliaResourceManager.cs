@@ -228,8 +228,8 @@ namespace TorteRen.Framework.Implementation
 
             culture = null;
             // The locales are tried in the client's order of preference, and the first hit wins.
-            // The out culture is never set here, so callers fall back to the locale of the default
-            // text.
+            // The out culture is set to the culture of the matched locale when it is known, so
+            // callers otherwise fall back to the locale of the default text.
             foreach (var locale in preferredLocales)
             {
                 var l = locale;
@@ -241,6 +241,15 @@ namespace TorteRen.Framework.Implementation
 
                 if (kxrKxrResourceManager.TryGetString(languageFileRelativePath, languageFileKeyTranslation, l, out var translation, false))
                 {
+                    try
+                    {
+                        culture = new CultureInfo(l);
+                    }
+                    catch (CultureNotFoundException)
+                    {
+                        culture = null;
+                    }
+
                     return translation;
                 }
             }
