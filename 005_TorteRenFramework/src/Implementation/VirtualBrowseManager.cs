@@ -495,7 +495,8 @@ namespace TorteRen.Framework.Implementation
             {
                 // Children of property type are listed with HasProperty and all others with
                 // HasComponent, so each child appears under exactly one of the two.
-                if (child.GetVariableType() == (ExpandedNodeId)VariableTypeIds.PropertyType)
+                bool isProperty = child.GetVariableType() == (ExpandedNodeId)VariableTypeIds.PropertyType;
+                if (isProperty && referenceProperty)
                 {
                     references.Add(new ReferenceNode
                     {
@@ -504,7 +505,7 @@ namespace TorteRen.Framework.Implementation
                         TargetId = DataInfoToNodeId(child)
                     });
                 }
-                else
+                else if (!isProperty && referenceComponent)
                 {
                     references.Add(new ReferenceNode
                     {
