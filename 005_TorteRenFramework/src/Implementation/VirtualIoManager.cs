@@ -157,7 +157,7 @@ namespace TorteRen.Framework.Implementation
             var handler = (UaServer.StopMonitoringCompleteEventHandler)operation.Callback;
             handler(operationHandle, operation.CallbackData, result, false);
 
-            return result;
+            return 0;
         }
 
         public override NormeTra.UaBase.StatusCode BeginWrite(UaServer.NodeAttributeOperationHandle operationHandle, NormeTra.UaBase.WriteValue settings)
