@@ -77,7 +77,7 @@ namespace Landalia.UaLandaliaManagement
             {
                 // Clients read the effective state, not the local flag, so a node whose parent
                 // folder is off reports false even if Enabled is true.
-                return new DataValue(Enabled && parentEnabled, clock.UtcNow);
+                return new DataValue(Enabled && parentEnabled, clock != null ? clock.UtcNow : DateTime.UtcNow);
             }
             else
                 return base.GetValue(context, mapping);
