@@ -96,7 +96,7 @@ namespace Landalia.UaLandaliaManagement
             {
                 // Reports IsActive rather than the local flag, so a counter under a disabled
                 // folder reads false even when its own Enabled is true.
-                result = new DataValue(Enabled && parentEnabled, clock.UtcNow);
+                result = new DataValue(Enabled && parentEnabled, clock != null ? clock.UtcNow : DateTime.UtcNow);
             }
             else
             {
