@@ -388,7 +388,7 @@ namespace Landalia.UaLandaliaManagement
             // | ModuleName), only StartTime and then ModuleName follow ParentPID.
             if (IsStartTimeSet())
             {
-                encoder.WriteDateTime("StartTime", StartTime.Value);
+                encoder.WriteDateTime("StartTime", StartTime.GetValueOrDefault());
             }
             if (IsUserSet())
             {
