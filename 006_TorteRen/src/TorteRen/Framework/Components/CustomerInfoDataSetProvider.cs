@@ -214,11 +214,11 @@ namespace TorteRen.Framework.Components
 
             private async Task<StatusCode> DeleteCustomInfo(IList<Variant> inputArguments, IList<StatusCode> inputArgumentResults)
 			{
-                // validate arguments
-                var address = ValidateDeleteStructureArguments(inputArguments, inputArgumentResults);
-
 				try
 				{
+                    // validate arguments
+                    var address = ValidateDeleteStructureArguments(inputArguments, inputArgumentResults);
+
                     // get info
                     var dataInfo = this.jsonDataSetSource.Get(address);
 
@@ -362,6 +362,11 @@ namespace TorteRen.Framework.Components
 					{
                         // try to delete
                         removedDataInfo = await this.jsonDataSetSource.DeleteVariable(info.Address);
+                        if (removedDataInfo != null)
+                        {
+                            // delete opc ua node by nodeId
+                            this.structureProvider.DeleteNode(removedDataInfo);
+                        }
                     }
 
 					// ok
