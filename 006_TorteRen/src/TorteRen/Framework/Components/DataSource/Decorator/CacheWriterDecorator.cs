@@ -58,7 +58,7 @@ namespace TorteRen.Framework.Components.DataSource.Decorator
         /// The values are cached before the actual write operation is executed.
         /// </summary>
         /// <param name="writeParameters">Specification for a values to be written</param>
-        public Task WriteAsync(IEnumerable<WriteParameter> writeParameters)
+        public async Task WriteAsync(IEnumerable<WriteParameter> writeParameters)
         {
             // The sequence is materialized once so caching and the decoratee's write use the same
             // items, even for a lazy source.
@@ -66,9 +66,18 @@ namespace TorteRen.Framework.Components.DataSource.Decorator
             foreach (var item in writableParameters)
                 this.cache.Update(item.VariableInfo, new DataSourceValue(item.VariableInfo, item.DataValue));
   
-            // Unlike the single write, a failure here leaves all cached values in place, since
-            // nothing catches it.
-            return this.decoratee.WriteAsync(writableParameters);
+            // As with the single write, a failure drops the cached values and the original
+            // exception is rethrown.
+            try
+            {
+                await this.decoratee.WriteAsync(writableParameters);
+            }
+            catch
+            {
+                foreach (var item in writableParameters)
+                    this.cache.Remove(item.VariableInfo);
+                throw;
+            }
         }
     }
 }
