@@ -128,6 +128,11 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration
             var json = fileSystem.FileInfo.FromFileName(string.IsNullOrEmpty(dataPoint.FilePath)
                                                             ? defaultPersistenceFilePath
                                                             : dataPoint.FilePath);
+            if (!GetParameter(dataPoint, out _, out _, out _))
+            {
+                return;
+            }
+
             DataSetConfiguration dataSetConfiguration = GetDataSetConfiguration(dataPoint, json);
             using Stream fs = json.Create();
             await JsonSerializer.SerializeAsync(fs, dataSetConfiguration, SerializerOptions);
@@ -153,12 +158,13 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration
                                .ToTask().Result;
             // When no file holds the set, the point goes to the default persistence file.
             var json = fileSystem.FileInfo.FromFileName(dataSet?.FilePath ?? defaultPersistenceFilePath);
-            // The file is re-read filtered by node, so only sets on this node can be found. The
-            // saved file then holds only those sets.
-            DataSetConfiguration dataSetConfiguration = ParseAsyncInternal(json, node);
+            // The whole file is re-read, and only sets on this node are matched. The saved file
+            // keeps all sets.
+            DataSetConfiguration dataSetConfiguration = ParseAsyncInternal(json, "*");
             DataSet? targetDataSet =
                 dataSetConfiguration.DataSets.FirstOrDefault(set =>
-                    datSetId.Equals(set.Id, StringComparison.OrdinalIgnoreCase));
+                    datSetId.Equals(set.Id, StringComparison.OrdinalIgnoreCase) &&
+                    (node == "*" || node.Equals(set.Node, StringComparison.OrdinalIgnoreCase)));
             if (targetDataSet == null)
             {
                 targetDataSet = new DataSet(datSetId)
@@ -204,12 +210,14 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration
             }
 
             var json = fileSystem.FileInfo.FromFileName(dataSet.FilePath);
-            // With a nodeFilter other than "*", sets on other nodes are left out of the
-            // configuration that is written back below.
-            DataSetConfiguration dataSetConfiguration = ParseAsyncInternal(json, nodeFilter);
+            // Sets on other nodes stay in the configuration that is written back below; the
+            // nodeFilter only narrows which set is matched.
+            DataSetConfiguration dataSetConfiguration = ParseAsyncInternal(json, "*");
             DataSet? targetDataSet = dataSetConfiguration.DataSets
                                                          .FirstOrDefault(set => datSetId.Equals(set.Id,
-                                                             StringComparison.OrdinalIgnoreCase));
+                                                             StringComparison.OrdinalIgnoreCase) &&
+                                                             (nodeFilter == "*" || nodeFilter.Equals(set.Node,
+                                                                 StringComparison.OrdinalIgnoreCase)));
             if (targetDataSet == null)
             {
                 return;
