@@ -152,7 +152,8 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
 
             // Variables are matched by Id, ignoring case, in line with the case-insensitive
             // address keys.
-            var variableInfo = obs.FirstOrDefaultAsync(ce => ce.Data.Id != null && ce.Data.Id.Equals(variableName, StringComparison.OrdinalIgnoreCase))
+            var variableInfo = obs.FirstOrDefaultAsync(ce => ce.Data.Id != null && ce.Data.Id.Equals(variableName, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(ce.Data.BrowsePath?.Trim('/'), address.NormalizedLocalPath.Trim('/'), StringComparison.OrdinalIgnoreCase))
                 .Select(ce => ce == null ? null : GetDataPointInfo(ce.Data, 100).FirstOrDefault())
                 .ToTask().Result;
 
@@ -239,13 +240,17 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet
 
         private static bool MatchPath(DataAddress address, DataPoint dataPoint)
         {
-            var path = address.NormalizedLocalPath.TrimStart('/');
+            var path = address.NormalizedLocalPath.Trim('/');
             var dataPointPath = dataPoint.BrowsePath;
+            var linkPath = dataPointPath + "/" + dataPoint.Id;
             // A data point matches when its browse path starts with the address path. A linked
             // data point also matches when the address points into it, which is checked by
             // appending its Id.
-            return dataPointPath.StartsWith(path, StringComparison.OrdinalIgnoreCase)
-                || (dataPoint.Url != null && (dataPointPath + "/" + dataPoint.Id).StartsWith(path, StringComparison.OrdinalIgnoreCase));
+            return path.Length == 0
+                || dataPointPath.Equals(path, StringComparison.OrdinalIgnoreCase)
+                || dataPointPath.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)
+                || (dataPoint.Url != null && (path.Equals(linkPath, StringComparison.OrdinalIgnoreCase)
+                    || path.StartsWith(linkPath + "/", StringComparison.OrdinalIgnoreCase)));
         }
 
         private IEnumerable<IDataInfo> EnumerateFolder(IFolderInfo folder, int maxDepth)
