@@ -407,6 +407,7 @@ namespace TorteRen.Framework.Components.DiagnosticsCounter
                     lock (fileLock)
                     {
                         var data = summaryParameter.ToJson(SerializerSettings);
+                        fileSystem.Directory.CreateDirectory(fileSystem.Path.GetDirectoryName(persistenceFilePath));
                         fileSystem.File.WriteAllText(persistenceFilePath, data);
 
                         changed = false;
