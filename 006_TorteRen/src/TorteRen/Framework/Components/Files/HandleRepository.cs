@@ -534,7 +534,8 @@ namespace TorteRen.Framework.Components.Files
 			/// <exception cref="NormeTra.UaBase.StatusException">The file was not opened for reading.</exception>
 			public byte[] Read(int length, int maxBufferSize, int minBufferSize)
 			{
-				if((this.Mode & FileAccessModes.Read) == 0)
+				if((this.Mode & FileAccessModes.Read) == 0
+					|| this.Stream.CanRead == false)
 				{
 					throw new StatusException(
 						new StatusCode(StatusCodes.BadInvalidState, "The file was not opened for reading."));
