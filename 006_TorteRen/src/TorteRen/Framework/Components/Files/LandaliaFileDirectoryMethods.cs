@@ -153,6 +153,12 @@ namespace TorteRen.Framework.Components.Files
 
             var dataInfo = model.Info.FileSystem.FileInfo.FromFileName(Path.Combine(model.Info.FullName, fileName));
 
+            if (dataInfo.Exists)
+            {
+                // File already exists
+                return new StatusCode(0x80610000U);
+            }
+
             var stream = dataInfo.Create();
 
             var fileModel = CreateFileModelNodes(dataInfo, this, out var fileNode);
@@ -347,6 +353,15 @@ namespace TorteRen.Framework.Components.Files
             var objectNode = nodeManager.Server.FindNode<ObjectNode>(objectToDelete);
 
             if (objectNode == null)
+            {
+                return 0x80AB0000U;
+            }
+
+            var childNode = nodeManager.Server.FindChildNode<ObjectNode>(directoryNode.NodeId,
+                new[] {ReferenceTypeIds.HasComponent, ReferenceTypeIds.Organizes}, objectNode.BrowseName);
+
+            if (childNode == null || !childNode.NodeId.Equals(objectToDelete) ||
+                !(objectNode.UserData is LandaliaFileDirectoryMethods<TProfile> || objectNode.UserData is LandaliaFileModel<TProfile>))
             {
                 return 0x80AB0000U;
             }
