@@ -267,7 +267,7 @@ namespace TorteRen.Framework.Components.Implementation
     {
       if (disposing)
       {
-        pollCancellation?.Dispose();
+        StopPolling();
       }
     }
 
