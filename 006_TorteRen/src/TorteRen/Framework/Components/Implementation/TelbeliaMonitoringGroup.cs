@@ -58,16 +58,18 @@ namespace TorteRen.Framework.Components.Implementation
                 {
                     // The token cancels when the deadline passes, so a slow batch can't run into
                     // the next sampling iteration.
-                    using var tokenSource = new CancellationTokenSource(absoluteDeadline);
+                    var remaining = absoluteDeadline - stopwatch.Elapsed;
+                    using var tokenSource = new CancellationTokenSource(remaining > TimeSpan.Zero ? remaining : TimeSpan.Zero);
                     results = await Reader.ReadAsync(readParameters, tokenSource.Token);
                 }
                 catch (TaskCanceledException cancellationException)
                 {
                     // On cancellation the faulted task may still carry the values read so far;
-                    // these are recovered for the three task types tried here, and otherwise the
-                    // result is empty.
-                    results =
-                        (cancellationException.Task as Task<IList<DataSourceValue>>)?.Result ??
+                    // these are recovered, if the task ran to completion, for the three task types
+                    // tried here, and otherwise the result is empty.
+                    results = cancellationException.Task?.Status != TaskStatus.RanToCompletion
+                        ? Array.Empty<DataSourceValue>()
+                        : (cancellationException.Task as Task<IList<DataSourceValue>>)?.Result ??
                         (cancellationException.Task as Task<DataSourceValue[]>)?.Result ??
                         (cancellationException.Task as Task<IEnumerable<DataSourceValue>>)?.Result ??
                         Array.Empty<DataSourceValue>();
