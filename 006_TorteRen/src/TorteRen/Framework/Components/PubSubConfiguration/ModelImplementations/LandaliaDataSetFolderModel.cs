@@ -567,10 +567,11 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
                 return StatusCodes.BadNodeIdUnknown;
             }
 
-            // Only nodes whose type definition is exactly PublishedDataItemsType or
-            // PublishedEventsType pass this check.
+            // Only nodes whose type definition is exactly PublishedDataItemsType,
+            // PublishedEventsType or PublishedHistoricalEventsType pass this check.
             if (nodeMetadata.TypeDefinitionId.Equals(ObjectTypeIds.PublishedDataItemsType) == false
-                && nodeMetadata.TypeDefinitionId.Equals(ObjectTypeIds.PublishedEventsType) == false)
+                && nodeMetadata.TypeDefinitionId.Equals(ObjectTypeIds.PublishedEventsType) == false
+                && nodeMetadata.TypeDefinitionId.Equals(UaLandaliaManagement.ObjectTypeIds.PublishedHistoricalEventsType.ToNodeId(NodeManager.Server.NamespaceUris)) == false)
             {
                 LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Error("Node to delete is not of type PublishedDataItemsType or " +
                                           "PublishedEventsType.");
