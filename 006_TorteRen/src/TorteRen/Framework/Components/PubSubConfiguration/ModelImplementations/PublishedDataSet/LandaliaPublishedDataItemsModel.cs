@@ -208,6 +208,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
                 //    or data types are changed.)
                 //  Server shall not change the ConfigurationVersion while there are pending RepublishRequests.
                 this.DataSetMetaData.ConfigurationVersion = newConfigurationVersion.SetConfigurationVersion();
+                this.ConfigurationVersion = newConfigurationVersion;
             }
 
             // save configuration in JSON file
@@ -245,6 +246,12 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             {
                 PublishedDataSetDataType publishedDataSet = GetPublishedDataItemsFromConfig(dataSet, this.NodeManager);
 
+                if (publishedDataSet.DataSetSource == null)
+                {
+                    LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info("Error in configuration!!");
+                    return;
+                }
+
                 // This replaces any PublishedData, metadata and version set before the first read.
                 this.PublishedData = ((PublishedDataItemsDataType)publishedDataSet.DataSetSource.Body).PublishedData.ToArray();
                 this.DataSetMetaData = publishedDataSet.DataSetMetaData;
@@ -263,7 +270,7 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             PublishedDataSetDataType publishedDataSet = new PublishedDataSetDataType();
 
             // Without a name the returned set has no metadata or source, so the caller in Init
-            // would fail reading DataSetSource.
+            // keeps the model's current contents.
             if (dataSet.Name is null)
             {
                 return publishedDataSet;
