@@ -105,10 +105,10 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             }
 
             this.SelectedFields = selectedFields.ToArray();
-            // The metadata records the version the caller passed in, not the new one just issued.
+            // The metadata records the new version just issued.
             this.DataSetMetaData = new DataSetMetaDataType
             {
-                ConfigurationVersion = configurationVersion,
+                ConfigurationVersion = this.ConfigurationVersion,
                 Name = this.Name,
                 Namespaces = context.Server.NamespaceUris.ToArray(),
                 Fields = fieldMetaDataCollection,
