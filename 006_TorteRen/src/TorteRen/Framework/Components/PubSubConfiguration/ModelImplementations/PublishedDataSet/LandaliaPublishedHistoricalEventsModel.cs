@@ -128,10 +128,10 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.ModelImplementations
             }
 
             SelectedFields = selectedFields.ToArray();
-            // The metadata records the version the caller passed in, not the newly issued one.
+            // The metadata records the newly issued version.
             DataSetMetaData = new DataSetMetaDataType
             {
-                ConfigurationVersion = configurationVersion,
+                ConfigurationVersion = ConfigurationVersion,
                 Name = Name,
                 Namespaces = context.Server.NamespaceUris.ToArray(),
                 Fields = fieldMetaDataCollection,
