@@ -1131,9 +1131,8 @@ namespace TorteRen.Framework.Components.PubSubConfiguration.PublisherConfigurati
                 
                 // Connections loaded from .pscj files are skipped because that file stays their
                 // source; only connections from PublisherConfiguration.json or added at runtime
-                // are written back. This check is case-sensitive, while IsFromDataSetConfiguration
-                // ignores case, so "X.PSCJ" connections are persisted but their data sets are not.
-                if (connectionModel.ConfigFileName.EndsWith(".pscj"))
+                // are written back. Like IsFromDataSetConfiguration, this check ignores case.
+                if (connectionModel.ConfigFileName.EndsWith(".pscj", StringComparison.OrdinalIgnoreCase))
                     continue;
 
                 var connection = GetConnectionDataTypeFromNodeAndModel(connectionNode, connectionModel);
