@@ -445,6 +445,7 @@ namespace TorteRen.Framework.Components.ServerManager
                         foreach (var activeSessions in this.SessionManager.GetSessions(this.DefaultRequestContext)
                             .Where(s => s.Activated && s.Id != session.Id))
                         {
+                            if (activeSessions.PreferredLocales != null)
                             foreach (var locale in activeSessions.PreferredLocales)
                             {
                                 try
@@ -468,6 +469,7 @@ namespace TorteRen.Framework.Components.ServerManager
                         foreach (var activeSessions in this.SessionManager.GetSessions(this.DefaultRequestContext)
                             .Where(s => s.Activated && s.Id != session.Id))
                         {
+                            if (activeSessions.PreferredLocales != null)
                             foreach (var locale in activeSessions.PreferredLocales)
                             {
                                 try
