@@ -54,8 +54,10 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
       if (!address.HasFragment)
         return GetObjectFolderInfo(busId);
 
-      // Blocks on the first snapshot of the bus's device list; if the bus has no configuration
-      // file the stream never emits and this call never returns.
+      // Blocks on the first snapshot of the bus's device list; a bus without a configuration
+      // file has no devices and yields null.
+      if (!busObservables.ContainsKey(busId) && environment.SelectKssConfigFile(EcElement.GetEniFileName(busId)) == null)
+        return null;
       return GetBusDevicesObservable(busId, OpcTraceRxLogger<TraceModule.ModuleInfo>.Instance).Take(1).SelectMany(b => b).Where(ce => ce.Data.Name.Equals(address.Fragment)).Select(ce => GetObjectDataInfo(ce.Data)).FirstOrDefaultAsync().ToTask(DefaultScheduler.Instance).Result;
     }
 
@@ -148,6 +150,8 @@ namespace TorteRen.Framework.Components.KSS.EtherCat
     private IEnumerable<DataInfo.DataInfo> EnumerateBusDevices(EcElement.EcBusId ecBusId)
     {
       // ToEnumerable blocks each iteration until the bus's first device snapshot arrives.
+      if (!busObservables.ContainsKey(ecBusId) && environment.SelectKssConfigFile(EcElement.GetEniFileName(ecBusId)) == null)
+        return Enumerable.Empty<DataInfo.DataInfo>();
       return GetBusDevicesObservable(ecBusId, DebugRxLogger.Instance).Take(1).SelectMany(b => b).Select(ce => ce.Data).Select(GetObjectDataInfo).ToEnumerable();
     }
 
