@@ -214,11 +214,11 @@ namespace TorteRen.Framework.Components.KSS
         /// <returns></returns>
         private static IDictionary<ExternalKinematic, ESYS> GetExternalKinematics(ComplexObject exKin)
         {
-            // Returns null rather than an empty set. The caller enumerates the result without a
-            // null check.
+            // Returns an empty set when there is no type definition, so the caller can enumerate
+            // the result without a null check.
             if (exKin.TypeDefinition == null)
             {
-                return null;
+                return new Dictionary<ExternalKinematic, ESYS>();
             }
 
             // Each field name of the $EX_KIN structure must parse, ignoring case, as an
@@ -233,7 +233,7 @@ namespace TorteRen.Framework.Components.KSS
         {
             if (exKinStructure.TypeDefinition == null)
             {
-                return null;
+                return Enumerable.Empty<AxisInfo.KnownAxesIds>();
             }
 
             return exKinStructure.TypeDefinition.Fields.Select(field => EaxToKnownAxis(exKinStructure[field].ToInt32()))
@@ -423,10 +423,10 @@ namespace TorteRen.Framework.Components.KSS
             // 8.5-or-later flag handed to each AxisInfo.
             var environmentVersion = new Version(environment.KssVersion);
             var axisInfos = new List<AxisInfo>();
-            // Runs from index 0 through Math.Min(6, numAxes) inclusive, so up to seven positions
-            // are tested. For example, numAxes 6 checks indexes 0 to 6, where index 6 maps to
-            // KnownAxesIds value 7.
-            for (var axisIndex = 0; axisIndex <= Math.Min(6, numAxes); axisIndex++)
+            // Runs from index 0 up to but excluding Math.Min(6, numAxes), so up to six positions
+            // are tested. For example, numAxes 6 checks indexes 0 to 5, where index 5 maps to
+            // KnownAxesIds value 6.
+            for (var axisIndex = 0; axisIndex < Math.Min(6, numAxes); axisIndex++)
             {
                 var flag = axisFlags[axisIndex];
                 if (flag)
@@ -469,10 +469,10 @@ namespace TorteRen.Framework.Components.KSS
 
             var externalKinematics = GetExternalKinematics(exKin);
 
-            // GetExternalMotionDeviceStructureInfo can return null for an entry. Such nulls stay
-            // in the list and are passed on to BindKinematic.
+            // GetExternalMotionDeviceStructureInfo can return null for an entry. Such nulls are
+            // dropped from the list and never reach BindKinematic.
             return externalKinematics.Where(d => d.Value != ESYS.Unknown).Select(GetExternalMotionDeviceStructureInfo)
-                .ToList();
+                .Where(k => k != null).ToList();
         }
 
         private KinematicInfo GetExternalMotionDeviceStructureInfo(KeyValuePair<ExternalKinematic, ESYS> extKinId)
