@@ -129,7 +129,6 @@ namespace TorteRen.Framework.Components.KSS
         // the handler in place.
         stateMachineRunning = true;
         krcDiagProcess.Exited += KrcDiagProcess_Exited;
-        krcDiagProcess.EnableRaisingEvents = true;
         // A Start while already Running matches no case, so no transition or event fires, though
         // Good is still returned.
         switch (State)
@@ -144,6 +143,7 @@ namespace TorteRen.Framework.Components.KSS
             TransitionErrorToRunning(this);
             break;
         }
+        krcDiagProcess.EnableRaisingEvents = true;
 
         return StatusCodes.Good;
       }
@@ -195,10 +195,18 @@ namespace TorteRen.Framework.Components.KSS
     /// </summary>
     private void SetResultValue()
     {
-      var directoryInfo = new DirectoryInfo(KrcDiagPath);
+      FileInfo resultFile = null;
+      try
+      {
+        var directoryInfo = new DirectoryInfo(KrcDiagPath);
 
-      var resultFile = directoryInfo.GetFiles("*.zip", SearchOption.TopDirectoryOnly)
-         .OrderByDescending(f => f.LastWriteTime).FirstOrDefault();
+        resultFile = directoryInfo.GetFiles("*.zip", SearchOption.TopDirectoryOnly)
+           .OrderByDescending(f => f.LastWriteTime).FirstOrDefault();
+      }
+      catch (Exception e)
+      {
+        TraceModule.Error(e, e.Message);
+      }
       if (resultFile == null)
       {
         TraceModule.Error("No krcDiag.zip was found in path " + KrcDiagPath + ".");
