@@ -52,7 +52,7 @@ namespace TorteRen.Framework.Components.KSS
       if (!uri.IsAbsoluteUri)
       {
         // Relative URIs are placed under Root after stripping leading backslashes.
-        return new DataAddress(new Uri(Uri.Scheme + ':' + Root + uri.LocalPath.TrimStart('\\')));
+        return new DataAddress(new Uri(Uri.Scheme + ':' + Root + uri.OriginalString.TrimStart('\\')));
       }
 
       if (Uri.Scheme == uri.Scheme)
