@@ -285,8 +285,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter.AdsValueParse
                         if (simpleDataType.BuiltInType == BuiltInType.String)
                         {
                             // For a declared STRING simple type with a declared string length of
-                            // zero, only the first character is written.
-                            return KrlStringConverter.Escape(value.ToString().Substring(0,1), stringLength);
+                            // zero, the length of the given value is used.
+                            return KrlStringConverter.Escape(value.ToString(), value.ToString().Length);
                         }
                     }
 
@@ -527,12 +527,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter.AdsValueParse
             // statically linked datatype accessed by reference to predeclared struct
             if (variableDeclarationTypeDefinition is KrlTypeDefinitionStruc structType)
             {
-                // Trailing brackets are trimmed so "b[]" matches the declared field "b"; an index
-                // such as "b[2]" keeps its digits, so only bare brackets are removed here.
-                var fieldName = elementName.TrimEnd(new[] {
-                    '[',
-                    ']'
-                });
+                // Index brackets are removed so "b[]" or "b[2]" matches the declared field "b".
+                var fieldName = StripDimensions(elementName);
 
                 var field = structType.StructureData.FirstOrDefault(pair => pair.Key.Equals(fieldName, StringComparison.OrdinalIgnoreCase));
 
