@@ -201,10 +201,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.Converter
 
         private ModuleScope GetModuleScope(string rootPath, string file)
         {
-            // rootPath must be a prefix of the file's directory. For example, root "C:\R" with
+            // The full form of rootPath must be a prefix of the file's directory. For example, root "C:\R" with
             // file "C:\R\KRC\A.dat" gives path "/KRC" and name "A"; a file placed directly in the
             // root gives the path "".
-            string modulePath = fileSystem.Path.GetDirectoryName(file).Substring(rootPath.Length).Replace('\\', '/');
+            string fullRoot = fileSystem.Path.GetFullPath(rootPath).TrimEnd(fileSystem.Path.DirectorySeparatorChar, fileSystem.Path.AltDirectorySeparatorChar);
+            string modulePath = fileSystem.Path.GetDirectoryName(file).Substring(fullRoot.Length).Replace('\\', '/');
             string moduleName = fileSystem.Path.GetFileNameWithoutExtension(file);
 
             return new ModuleScope(modulePath, moduleName);
