@@ -171,10 +171,10 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 
             if (!string.IsNullOrWhiteSpace(proIp.Name) && proIp.Snr > 0)
             {
-                // Opens a brace that no later line closes, and later parts depend on what the flag
+                // Later parts depend on what the flag
                 // returned here.
                 first = stringBuilder.Separate(true);
-                stringBuilder.Append($"{{NAME[] \"{proIp.Name}\", SNR {proIp.Snr}");
+                stringBuilder.Append($"NAME[] \"{proIp.Name}\", SNR {proIp.Snr}");
             }
 
             if (!string.IsNullOrWhiteSpace(proIp.Name_C) && proIp.Snr_C > 0)
