@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 
 using NormeTra.UaBase;
@@ -35,14 +36,13 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser.DataListModel
 				return false;
 			}
 
-			// This uses the Equals of the FieldLength collection, so the result depends on that
-			// type's equality and not necessarily on its contents.
-			if(!obj.FieldLength.Equals(this.FieldLength))
+			// The FieldLength entries are compared by their contents, regardless of their order.
+			if(!ContentEquals(obj.FieldLength, this.FieldLength, false))
 			{
 				return false;
 			}
 
-			if(obj.StructureData.Count != this.StructureData.Count || !obj.StructureData.Fields.Equals(this.StructureData.Fields))
+			if(obj.StructureData.Count != this.StructureData.Count || !ContentEquals(obj.StructureData.Fields, this.StructureData.Fields, true))
 			{
 				return false;
 			}
@@ -61,6 +61,23 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser.DataListModel
 			}
 
 			return true;
+		}
+
+		private static bool ContentEquals(System.Collections.IEnumerable a, System.Collections.IEnumerable b, bool ordered)
+		{
+			if(a == null || b == null)
+			{
+				return a == b;
+			}
+
+			var left = a.Cast<object>().ToList();
+			var right = b.Cast<object>().ToList();
+			if(left.Count != right.Count)
+			{
+				return false;
+			}
+
+			return ordered ? left.SequenceEqual(right) : left.All(right.Contains);
 		}
 
 		public override GenericDataType GenericDataType => this.StructureData;
