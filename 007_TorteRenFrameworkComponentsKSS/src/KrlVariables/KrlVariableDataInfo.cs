@@ -81,6 +81,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             Declaration = new KrlVariableDeclaration(BrowseName, new Scope {IsGlobal = true});
             Dimensions = dimensions;
             TypeDefinition = typeDefinition;
+            SourceDataType = GetVariableSystemType(out var genericDataType);
+            GenericOpcType = genericDataType;
         }
 
         /// <summary>
