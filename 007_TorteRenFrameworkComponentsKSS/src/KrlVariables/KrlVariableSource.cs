@@ -291,8 +291,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
                 }
 
                 // The data set is listed as a folder when it lies exactly at the requested depth,
-                // or when depth is more than one level past it.
-                if (depth == relativeDepth || (depth > relativeDepth + 1))
+                // or when depth is one or more levels past it.
+                if (depth == relativeDepth || (depth >= relativeDepth + 1))
                 {
                     // return folder content
                     string strAddress = dataSet.Address.NormalizedLocalPath.TrimStart('/');
