@@ -325,7 +325,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
                 UpdateModel(
                     group.Key.Module,
                     mirrorDirectory.FullName + group.Key.Module.ModulePath + ".dat",
-                    fullModulePath,
+                    group.Key.Module.ModulePath,
                     result
                 );
             }
