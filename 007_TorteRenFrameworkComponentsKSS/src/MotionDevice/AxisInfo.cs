@@ -89,7 +89,7 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
 
             // The flag chooses between the INI source and the XML source; both parse a decimal
             // bitfield string with IsAxisActivated.
-            if (!xmlBrakeTestConfig)
+            if (xmlBrakeTestConfig)
             {
                 BrakeTestForAxisActivated = dsr.GetBinding(
                     XmlVariableSourceProfile.Instance.CreateAddress(brakeTestConfig,
@@ -114,9 +114,9 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             int[] arrBitmask = {(int) (dsr.GetVariable(KrlVarProfile.CreateAddress("@", "$EX_AX_ASYNC"))?.InitialValue.Value ?? 0)};
             var bitArray = new BitArray(arrBitmask);
 
-            // Bit index is the enum value minus one: E1 = 7 reads bit 6, E6 = 12 reads bit 11. A
+            // Bit index is the enum value minus E1: E1 = 7 reads bit 0, E6 = 12 reads bit 5. A
             // set bit means asynchronous, hence the negation.
-            IsSync = dsr.CreateBinding(!bitArray[(int) axesId - 1], "IsSync");
+            IsSync = dsr.CreateBinding(!bitArray[(int) axesId - (int) KnownAxesIds.E1], "IsSync");
         }
 
         /// <summary>
