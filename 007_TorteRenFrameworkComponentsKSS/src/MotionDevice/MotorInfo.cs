@@ -39,9 +39,9 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             ToolMotor = toolMotor;
 
             SerialNumber = dsr.CreateBinding(string.Empty, "SerialNumber");
-            Manufacturer = dsr.CreateBinding(new LocalizedText(toolMotor.MotorConfiguration.MotorData.Vendor),
+            Manufacturer = dsr.CreateBinding(new LocalizedText(toolMotor.MotorConfiguration?.MotorData?.Vendor),
                 "Manufacturer");
-            Model = dsr.CreateBinding(new LocalizedText(toolMotor.MotorConfiguration.MotorData.Id), "Model");
+            Model = dsr.CreateBinding(new LocalizedText(toolMotor.MotorConfiguration?.MotorData?.Id), "Model");
             ProductCode = dsr.CreateBinding(string.Empty, "ProductCode");
             // Each new $BRAKE_SIG value is reduced to the single bit for this axis.
             BrakeReleased = dsr.GetBinding(krlVarProfile.CreateAddress("@", "$BRAKE_SIG"), v => GetBrakeReleased(v, axesIndex),"BrakeReleased");
@@ -74,6 +74,8 @@ namespace TorteRen.Framework.Components.KSS.MotionDevice
             // A value that cannot be read as int becomes -1 before conversion, so the reading
             // stays numeric.
             var binding = dsr.CreateBinding(temperature, v => System.Convert.ToDouble(v.GetValue<int>(-1)), "MotorTemperature");
+            if (ToolMotor.MotorConfiguration?.MotorData == null)
+                return binding;
 
             var euRange = dsr.CreateBinding(new Range
             {
