@@ -220,7 +220,7 @@ namespace TorteRen.Framework.Components.KSS
                     }
 
                     TransitionToError(this, "Cannot Start Trace " + Name + "! Current Mode: " + CurrentMode);
-                    return res2;
+                    return res2.IsBad() ? res2 : (StatusCode) StatusCodes.BadInvalidState;
             }
 
             return StatusCodes.BadInvalidState;
@@ -278,7 +278,7 @@ namespace TorteRen.Framework.Components.KSS
                     }
 
                     TransitionToError(this, "Cannot Stop Trace " + Name + "! Current Mode: " + CurrentMode);
-                    return res;
+                    return res.IsBad() ? res : (StatusCode) StatusCodes.BadInvalidState;
             }
 
             return StatusCodes.BadInvalidState;
@@ -319,7 +319,7 @@ namespace TorteRen.Framework.Components.KSS
 
             TransitionToError(this, "Cannot Trigger Trace " + Name + "! Current Mode: " + CurrentMode);
 
-            return result;
+            return result.IsBad() ? result : (StatusCode) StatusCodes.BadInvalidState;
         }
 
         public override StatusCode DispatchMethod(RequestContext context, MethodHandle methodHandle,
