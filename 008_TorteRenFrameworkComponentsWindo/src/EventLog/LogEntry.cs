@@ -67,7 +67,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                     return new Parameter
                     {
                         Text = parameterElement.Attribute("S")?.Value ?? "",
-                        IsTextDatabaseKey = (parameterElement.Attribute("K")?.Value ?? "0") != "0"
+                        IsTextDatabaseKey = !new[] { "0", "false" }.Contains(parameterElement.Attribute("K")?.Value ?? "0")
                     };
                 }).ToArray()
             };
