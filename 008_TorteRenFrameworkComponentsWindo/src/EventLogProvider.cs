@@ -159,6 +159,9 @@ namespace TorteRen.Framework.Components.Windows
             if (nodeManager.FindNodeByBrowsePath<ObjectNode>(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem, new[] { "Diagnosis" }, 7) == null)
                 nodeManager.CreateObject(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem, "Diagnosis", ObjectTypeIds.FolderType, ReferenceTypeIds.HasComponent);
 
+            if (ParentNodeId == null)
+                ParentNodeId = nodeManager.FindNodeIdByBrowsePath(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem, new[] { "Diagnosis" }, 7);
+
             var logBookNode = default(NodeId);
             lock (nodeManager.InMemoryNodeLock)
 			{
@@ -249,11 +252,15 @@ namespace TorteRen.Framework.Components.Windows
         /// </summary>
         private void ReadConfiguration()
         {
-            configuration.Options.TryGetValue("BrowseName", out string browseName);
-            configuration.Options.TryGetValue("MaxDepth", out string maxDepth);
-            configuration.Options.TryGetValue("ParentNodeId", out string parentNodeId);
-            configuration.Options.TryGetValue("LogNames", out string logNames);
-            configuration.Options.TryGetValue("StartPath", out string startPath);
+            string browseName = null, maxDepth = null, parentNodeId = null, logNames = null, startPath = null;
+            if (configuration != null)
+            {
+                configuration.Options.TryGetValue("BrowseName", out browseName);
+                configuration.Options.TryGetValue("MaxDepth", out maxDepth);
+                configuration.Options.TryGetValue("ParentNodeId", out parentNodeId);
+                configuration.Options.TryGetValue("LogNames", out logNames);
+                configuration.Options.TryGetValue("StartPath", out startPath);
+            }
             
             ParentNodeId = !string.IsNullOrEmpty(parentNodeId) ? ExpandedNodeId.Parse(parentNodeId).ToNodeId(nodeManager.Server.NamespaceUris) : nodeManager.FindNodeIdByBrowsePath(Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem, new[] { "Diagnosis" }, 7);
             BrowseName = !string.IsNullOrEmpty(browseName) ? browseName : "LogBook";
