@@ -167,6 +167,10 @@ namespace TorteRen.Framework.Components.Windows.Process
         values = valueList.ToArray();
       }
       // Max throws on an empty sequence, so this needs at least one good sample.
+      if (values.Length == 0)
+      {
+        return new DataValue(StatusCodes.BadInternalError);
+      }
       timeStamp = values.Max(d => d.SourceTimestamp);
       // The whole array takes the highest status of its elements.
       status = values.Max(d => d.StatusCode);
