@@ -87,8 +87,8 @@ namespace TorteRen.Framework.Components.Windows.SystemInfo.OperatingSystem
                                     .Select(m => new PartitionInformation
                                                  {
                                                      Name = m["Name"].ToString(),
-                                                     VolumeLabel = m["VolumeName"].ToString(),
-                                                     FileSystem = m["FileSystem"].ToString(),
+                                                     VolumeLabel = m["VolumeName"]?.ToString() ?? string.Empty,
+                                                     FileSystem = m["FileSystem"]?.ToString() ?? string.Empty,
                                                      Size = Convert.ToUInt64(m["Size"], CultureInfo.InvariantCulture),
                                                      FreeSpace = Convert.ToUInt64(m["FreeSpace"], CultureInfo.InvariantCulture)
                                                  })
