@@ -298,8 +298,8 @@ namespace TorteRen.Framework.Components.Windows.SystemInfo.SoftwareOption
 
             // Retry with the vendor prefix added, for options whose registered name carries it but
             // whose log file does not.
-            logName = "LANDALIA_" + logName;
-            return logName.Equals(optName, StringComparison.OrdinalIgnoreCase);
+            return ("LANDALIA_" + logName).Equals(optName, StringComparison.OrdinalIgnoreCase)
+                || ("LANDALIA" + logName).Equals(optName, StringComparison.OrdinalIgnoreCase);
         }
 
         private SetupLogInfo FindSetupLogInfo(OptionData opt)
