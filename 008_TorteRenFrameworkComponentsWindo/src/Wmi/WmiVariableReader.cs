@@ -149,8 +149,8 @@ namespace TorteRen.Framework.Components.Windows.Wmi
                     .Select(m => new PartitionInformation
                     {
                         Name = m["Name"].ToString(),
-                        VolumeLabel = m["VolumeName"].ToString(),
-                        FileSystem = m["FileSystem"].ToString(),
+                        VolumeLabel = m["VolumeName"]?.ToString(),
+                        FileSystem = m["FileSystem"]?.ToString(),
                         Size = Convert.ToUInt64(m["Size"], CultureInfo.InvariantCulture),
                         FreeSpace = Convert.ToUInt64(m["FreeSpace"], CultureInfo.InvariantCulture),
                     })
