@@ -3,7 +3,7 @@ using System;
 namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
 {
     /// <summary>
-    /// The bits match the Windows file attribute values.
+    /// The bits are the controller file service's attribute values, not the Windows file attribute values.
     /// </summary>
     [Flags]
     public enum ItemAttributes
