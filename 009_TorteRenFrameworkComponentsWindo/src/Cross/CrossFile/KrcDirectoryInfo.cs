@@ -125,7 +125,10 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
 
             // A case-insensitive prefix check keeps ".." segments from resolving outside this
             // directory.
-            if (string.Compare(directoryPath, 0, fullpath, 0, directoryPath.Length, true, CultureInfo.InvariantCulture) != 0)
+            if (string.Compare(directoryPath, 0, fullpath, 0, directoryPath.Length, true, CultureInfo.InvariantCulture) != 0
+                || (fullpath.Length > directoryPath.Length
+                    && fullpath[directoryPath.Length] != FileSystem.Path.DirectorySeparatorChar
+                    && fullpath[directoryPath.Length] != FileSystem.Path.AltDirectorySeparatorChar))
             {
                 throw new ArgumentException("The path '" + path + "' is not a valid SubPath of '" + krcPath + "'!", nameof(path));
             }
