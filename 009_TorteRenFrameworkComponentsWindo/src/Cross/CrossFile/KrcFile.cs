@@ -513,9 +513,9 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override void WriteAllBytes(string path, byte[] bytes)
         {
-            // OpenOrCreate does not truncate, so writing fewer bytes than the file already holds
-            // leaves its old tail in place.
-            using (Stream stream = this.OpenWrite(path))
+            // Create truncates an existing file, so the new bytes replace the whole previous
+            // contents.
+            using (Stream stream = this.Open(path, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 stream.Write(bytes, 0, bytes.Length);
             }
@@ -530,9 +530,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override void WriteAllLines(string path, IEnumerable<string> contents, Encoding encoding)
         {
-            // The same applies here: a shorter new text leaves the end of the previous contents
-            // behind.
-            using (StreamWriter stream = new StreamWriter(this.OpenWrite(path), encoding))
+            // The same applies here: the new text replaces the whole previous contents.
+            using (StreamWriter stream = new StreamWriter(this.Open(path, FileMode.Create, FileAccess.Write, FileShare.None), encoding))
             {
                 foreach (string content in contents)
                 {
@@ -562,7 +561,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         /// <inheritdoc />
         public override void WriteAllText(string path, string contents, Encoding encoding)
         {
-            using (StreamWriter stream = new StreamWriter(this.OpenWrite(path), encoding))
+            using (StreamWriter stream = new StreamWriter(this.Open(path, FileMode.Create, FileAccess.Write, FileShare.None), encoding))
             {
                 stream.Write(contents);
             }
@@ -582,16 +581,16 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
 
             if (sourceIsKrc || destinationIsKrc)
             {
-                // Only the local disk is asked whether the destination exists, so the overwrite
-                // guard works for local destinations.
-                if (!overwrite && System.IO.File.Exists(destFileName))
+                // The destination is checked through Exists, so the overwrite guard works for
+                // local and controller destinations.
+                if (!overwrite && this.Exists(destFileName))
                 {
                     throw new IOException("The file " + destFileName + " already exist!");
                 }
                 else
                 {
                     using (Stream source = this.OpenRead(sourceFileName))
-                    using (Stream destination = this.FileSystem.File.OpenWrite(destFileName))
+                    using (Stream destination = this.FileSystem.File.Open(destFileName, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
                         source.CopyTo(destination);
                     }
