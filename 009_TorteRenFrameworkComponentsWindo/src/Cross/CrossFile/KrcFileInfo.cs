@@ -197,9 +197,9 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
         {
             get
             {
-                // Controller files and extensionless files take their length from the module
+                // Controller files, extensionless ones included, take their length from the module
                 // details, because the local mirror need not show the module's real size.
-                if (this.isKrcFile || this.Extension == string.Empty) return this.moduleInfo.Length;
+                if ((this.isKrcFile || this.Extension == string.Empty) && this.moduleInfo != null) return this.moduleInfo.Length;
                 return this.instance.Length;
             }
         }
