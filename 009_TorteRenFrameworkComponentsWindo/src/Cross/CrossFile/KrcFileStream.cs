@@ -250,9 +250,8 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossFile
             }
             if (canWrite)
             {
-                // With write access, Truncate and Append are also rejected. This means the default
-                // access chosen for those modes always fails here.
-                if (mode == FileMode.Truncate || mode == FileMode.Append) throw new ArgumentException($"Argument_InvalidFileMode&AccessCombo {mode}, {access}");
+                // Truncate and Append are only accepted with write-only access.
+                if (canRead && (mode == FileMode.Truncate || mode == FileMode.Append)) throw new ArgumentException($"Argument_InvalidFileMode&AccessCombo {mode}, {access}");
             }
             return canWrite;
         }
