@@ -55,6 +55,11 @@ namespace TorteRen.Framework.Components.Windows.KSS
         /// <inheritdoc />
         public void ConditionRefresh(RequestContext context, NodeId notifierId, MonitoredItemHandle itemHandle, EventNotificationEventHandler callback)
         {
+            if (this.sourceNode == null)
+            {
+                return;
+            }
+
             // Replays every message the source still holds as active, each as an enabled condition
             // event. The node id is built the same way as in AddNewMessage, so a client sees the
             // same condition identity.
@@ -78,8 +83,8 @@ namespace TorteRen.Framework.Components.Windows.KSS
             this.nodeManager = frameworkNodeManager as IFrameworkNodeManager ?? throw new ArgumentNullException(nameof(frameworkNodeManager));
             
             // This may be null when the address space has no KRC controller node. Only the
-            // notifier setup below is skipped then, and message handling later dereferences
-            // sourceNode.
+            // notifier setup below is skipped then, and message handling later skips messages
+            // and refreshes.
             this.sourceNode = this.nodeManager.Server.FindNode<ObjectNode>(ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC);
 
             if (this.sourceNode != null)
@@ -131,7 +136,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
 
         /// <summary>
         /// When enable is false the condition is reported with severity 100 and disabled. Retain is
-        /// cleared only if EnabledState still reads as enabled after Disable. Time is read first
+        /// cleared only if EnabledState reads as disabled after Disable. Time is read first
         /// and written back after Enable or Disable, so the event keeps the message's own
         /// timestamp.
         /// </summary>
@@ -155,7 +160,7 @@ namespace TorteRen.Framework.Components.Windows.KSS
                 {
                     message.Severity = 100;
                     message.Disable(nodeManager.Server.DefaultRequestContext);
-                    if (message.EnabledState.Id)
+                    if (!message.EnabledState.Id)
                     {
                         message.Retain = false;
                     }
@@ -194,6 +199,11 @@ namespace TorteRen.Framework.Components.Windows.KSS
 
         private void AddNewMessage(MessageEventArgs args)
         {
+            if (this.sourceNode == null)
+            {
+                return;
+            }
+
             // Stateless messages become plain one-shot events and never enter conditionMessages,
             // so no Revoke is expected for them.
             if (args.MsgData.IsStateLess())
