@@ -117,10 +117,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 					return typeof(byte);
 
 				case global::TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Monitoring.ValueType.Short:
-					return typeof(short);
+					return scaleFactor ? typeof(double) : typeof(short);
 
 				case global::TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Monitoring.ValueType.UShort:
-					return typeof(ushort);
+					return scaleFactor ? typeof(double) : typeof(ushort);
 
 				case global::TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Monitoring.ValueType.Float:
 					return typeof(float);
