@@ -60,8 +60,8 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
             }
 
             // GetScale already leaves the remainder in restFactor for the chosen prefix. Cases
-            // below that return without assigning keep that remainder; cases that assign replace
-            // it.
+            // below that move a prefix into the factor multiply that remainder by it; cases that
+            // assign the raw scaling factor replace it.
             var scale = GetScale(scalingFactor, out restFactor);
 
             switch (physicalQuantity)
@@ -80,7 +80,7 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Centi:
                             // There is no centisecond unit, so seconds are used with the prefix
                             // moved into the factor: 1 cs = 1e-2 s.
-                            restFactor = 1e-2;
+                            restFactor *= 1e-2;
                             return EngineeringUnits.Second_Unit_Of_Time;
                         case Scale.One:
                             return EngineeringUnits.Second_Unit_Of_Time;
@@ -89,13 +89,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             // Above kilo, the unit stays at seconds and the prefix moves into the
                             // factor, for example 1 Ms = 1e6 s.
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Second_Unit_Of_Time;
                         case Scale.Giga:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Second_Unit_Of_Time;
                         case Scale.Tera:
-                            restFactor = 1e12;
+                            restFactor *= 1e12;
                             return EngineeringUnits.Second_Unit_Of_Time;
                         case Scale.None:
                             return EngineeringUnits.Second_Unit_Of_Time;
@@ -112,23 +112,23 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Only hertz and larger prefixes are used for frequency, so sub-unit
                             // prefixes go into the factor: 1 pHz = 1e-12 Hz.
-                            restFactor = 1e-12;
+                            restFactor *= 1e-12;
                             return EngineeringUnits.Hertz;
 
                         case Scale.Nano:
-                            restFactor = 1e-9;
+                            restFactor *= 1e-9;
                             return EngineeringUnits.Hertz;
 
                         case Scale.Micro:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Hertz;
 
                         case Scale.Milli:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Hertz;
 
                         case Scale.Centi:
-                            restFactor = 1e-2;
+                            restFactor *= 1e-2;
                             return EngineeringUnits.Hertz;
 
                         case Scale.One:
@@ -174,13 +174,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             // Kilometre is the largest length unit used here: 1 Mm = 1e3 km, 1 Gm
                             // = 1e6 km, 1 Tm = 1e9 km.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Kilometre;
                         case Scale.Giga:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Kilometre;
                         case Scale.Tera:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Kilometre;
                         case Scale.None:
                             // A zero factor gives Scale.None. Metre is returned with the factor
@@ -206,32 +206,32 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Speeds below milli are expressed in mm/s: 1 pm/s = 1e-9 mm/s, 1 nm/s
                             // = 1e-6 mm/s, 1 um/s = 1e-3 mm/s.
-                            restFactor = 1e-9;
+                            restFactor *= 1e-9;
                             return EngineeringUnits.Millimetre_Per_Second;
                         case Scale.Nano:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Millimetre_Per_Second;
                         case Scale.Micro:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Millimetre_Per_Second;
                         case Scale.Milli:
                             return EngineeringUnits.Millimetre_Per_Second;
                         case Scale.Centi:
                             // Centi is expressed in mm/s, since 1 cm/s = 10 mm/s.
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millimetre_Per_Second;
                         case Scale.One:
                             return EngineeringUnits.Metre_Per_Second;
                         case Scale.Kilo:
                             return EngineeringUnits.Kilometre_Per_Second_;
                         case Scale.Mega:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Kilometre_Per_Second_;
                         case Scale.Giga:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Kilometre_Per_Second_;
                         case Scale.Tera:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Kilometre_Per_Second_;
                         case Scale.None:
                             return EngineeringUnits.Metre_Per_Second;
@@ -254,13 +254,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Accelerations below milli are expressed in mm/s², following the same
                             // factors as linear speed.
-                            restFactor = 1e-9;
+                            restFactor *= 1e-9;
                             return EngineeringUnits.Millimetre_Per_Second_Squared;
                         case Scale.Nano:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Millimetre_Per_Second_Squared;
                         case Scale.Micro:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Millimetre_Per_Second_Squared;
                         case Scale.Milli:
                             return EngineeringUnits.Millimetre_Per_Second_Squared;
@@ -271,13 +271,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Kilo:
                             return EngineeringUnits.Kilometre_Per_Second_Squared;
                         case Scale.Mega:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Kilometre_Per_Second_Squared;
                         case Scale.Giga:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Kilometre_Per_Second_Squared;
                         case Scale.Tera:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Kilometre_Per_Second_Squared;
                         default:
                             restFactor = scalingFactor;
@@ -308,7 +308,7 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Centi:
                             // There is no centiampere unit, so centi becomes milliampere with 1 cA
                             // = 10 mA.
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Milliampere;
                         case Scale.One:
                             return EngineeringUnits.Ampere;
@@ -319,10 +319,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Giga:
                             // Megaampere is the largest current unit used here: 1 GA = 1e3 MA, 1
                             // TA = 1e6 MA.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Megaampere;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Megaampere;
                         default:
                             restFactor = scalingFactor;
@@ -350,13 +350,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             // Kiloampere-hour is the largest charge unit used here: 1 MAh = 1e3
                             // kAh.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Kiloampere_Hour_Thousand_Ampere_Hour;
                         case Scale.Giga:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Kiloampere_Hour_Thousand_Ampere_Hour;
                         case Scale.Tera:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Kiloampere_Hour_Thousand_Ampere_Hour;
 
                         default:
@@ -372,17 +372,17 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Power below micro is expressed in microwatts: 1 pW = 1e-6 uW, 1 nW =
                             // 1e-3 uW.
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Microwatt;
                         case Scale.Nano:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Microwatt;
                         case Scale.Micro:
                             return EngineeringUnits.Microwatt;
                         case Scale.Milli:
                             return EngineeringUnits.Milliwatt;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Milliwatt;
                         case Scale.One:
                             return EngineeringUnits.Watt;
@@ -394,7 +394,7 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                             return EngineeringUnits.Gigawatt;
                         case Scale.Tera:
                             // Gigawatt is the largest power unit used here, so 1 TW = 1e3 GW.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Gigawatt;
 
                         default:
@@ -411,14 +411,14 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                             return EngineeringUnits.Picovolt;
                         case Scale.Nano:
                             // Nano voltage is expressed in picovolts, since 1 nV = 1e3 pV.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Picovolt;
                         case Scale.Micro:
                             return EngineeringUnits.Microvolt;
                         case Scale.Milli:
                             return EngineeringUnits.Millivolt;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millivolt;
                         case Scale.One:
                             return EngineeringUnits.Volt;
@@ -427,10 +427,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             return EngineeringUnits.Megavolt;
                         case Scale.Giga:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Megavolt;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Megavolt;
 
                         default:
@@ -445,19 +445,19 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                             return EngineeringUnits.Joule;
                         case Scale.Pico:
                             // Small energies use femtojoules: 1 pJ = 1e3 fJ, 1 nJ = 1e6 fJ.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Femtojoule;
                         case Scale.Nano:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Femtojoule;
                         case Scale.Micro:
                             // Micro energy is expressed in millijoules, since 1 uJ = 1e-3 mJ.
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Millijoule;
                         case Scale.Milli:
                             return EngineeringUnits.Millijoule;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millijoule;
                         case Scale.One:
                             return EngineeringUnits.Joule;
@@ -483,17 +483,17 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Force below micro is expressed in micronewtons: 1 pN = 1e-6 uN, 1 nN
                             // = 1e-3 uN.
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Micronewton;
                         case Scale.Nano:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Micronewton;
                         case Scale.Micro:
                             return EngineeringUnits.Micronewton;
                         case Scale.Milli:
                             return EngineeringUnits.Millinewton;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millinewton;
                         case Scale.One:
                             return EngineeringUnits.Newton;
@@ -502,10 +502,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             return EngineeringUnits.Meganewton;
                         case Scale.Giga:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Meganewton;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Meganewton;
 
                         default:
@@ -521,10 +521,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Torque below micro is expressed in micronewton metres, using the
                             // same factors as force.
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Micronewton_Metre;
                         case Scale.Nano:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Micronewton_Metre;
                         case Scale.Micro:
                             return EngineeringUnits.Micronewton_Metre;
@@ -539,10 +539,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             return EngineeringUnits.Meganewton_Metre;
                         case Scale.Giga:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Meganewton_Metre;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Meganewton_Metre;
 
                         default:
@@ -558,18 +558,18 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Pressures below milli are expressed in millipascals: 1 pPa = 1e-9
                             // mPa.
-                            restFactor = 1e-9;
+                            restFactor *= 1e-9;
                             return EngineeringUnits.Millipascal;
                         case Scale.Nano:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Millipascal;
                         case Scale.Micro:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Millipascal;
                         case Scale.Milli:
                             return EngineeringUnits.Millipascal;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millipascal;
                         case Scale.One:
                             return EngineeringUnits.Pascal;
@@ -578,10 +578,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Mega:
                             return EngineeringUnits.Megapascal;
                         case Scale.Giga:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Megapascal;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Megapascal;
 
                         default:
@@ -603,10 +603,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                             // Scale.One both yield grams.
                             return EngineeringUnits.Gram;
                         case Scale.Pico:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Microgram;
                         case Scale.Nano:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Microgram;
                         case Scale.Micro:
                             return EngineeringUnits.Microgram;
@@ -622,10 +622,10 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                             return EngineeringUnits.Megagram;
                         case Scale.Giga:
                             // Megagram is the largest mass unit used here: 1 Gg = 1e3 Mg.
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Megagram;
                         case Scale.Tera:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Megagram;
 
                         default:
@@ -657,31 +657,31 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
                         case Scale.Pico:
                             // Stiffness below milli is expressed in mN/m, and above kilo in kN/m,
                             // with the prefix difference moved into the factor.
-                            restFactor = 1e-9;
+                            restFactor *= 1e-9;
                             return EngineeringUnits.Millinewton_Per_Metre;
                         case Scale.Nano:
-                            restFactor = 1e-6;
+                            restFactor *= 1e-6;
                             return EngineeringUnits.Millinewton_Per_Metre;
                         case Scale.Micro:
-                            restFactor = 1e-3;
+                            restFactor *= 1e-3;
                             return EngineeringUnits.Millinewton_Per_Metre;
                         case Scale.Milli:
                             return EngineeringUnits.Millinewton_Per_Metre;
                         case Scale.Centi:
-                            restFactor = 1e1;
+                            restFactor *= 1e1;
                             return EngineeringUnits.Millinewton_Per_Metre;
                         case Scale.One:
                             return EngineeringUnits.Newton_Per_Metre;
                         case Scale.Kilo:
                             return EngineeringUnits.Kilonewton_Per_Metre;
                         case Scale.Mega:
-                            restFactor = 1e3;
+                            restFactor *= 1e3;
                             return EngineeringUnits.Kilonewton_Per_Metre;
                         case Scale.Giga:
-                            restFactor = 1e6;
+                            restFactor *= 1e6;
                             return EngineeringUnits.Kilonewton_Per_Metre;
                         case Scale.Tera:
-                            restFactor = 1e9;
+                            restFactor *= 1e9;
                             return EngineeringUnits.Kilonewton_Per_Metre;
                         default:
                             restFactor = scalingFactor;
