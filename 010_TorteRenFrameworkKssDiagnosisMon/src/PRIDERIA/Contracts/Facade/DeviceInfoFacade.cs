@@ -60,7 +60,13 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.PRIDERIA.Contracts.Facade
         {
             try
             {
-                return Proxy.EndGetDeviceInfo(asyncResult).DeviceInfo;
+                var deviceInfo = Proxy.EndGetDeviceInfo(asyncResult).DeviceInfo;
+                if (deviceInfo != null)
+                {
+                    deviceInfo.BaseAddress = IpAddress;
+                }
+
+                return deviceInfo;
             }
             catch (Exception ex)
             {
