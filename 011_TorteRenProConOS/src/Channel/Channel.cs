@@ -26,7 +26,7 @@ namespace TorteRen.ProConOS.Channel
         /// The buffer is sized to exactly one confirm header and is reused for every read.
         /// </summary>
         private static readonly int FrameBufferLength = Marshal.SizeOf<ConfirmHeader>();
-        private static readonly byte[] FrameBuffer = new byte[FrameBufferLength];
+        private readonly byte[] FrameBuffer = new byte[FrameBufferLength];
         private static readonly uint ListHeaderLength = (uint) ByteSerializer.SizeOf<ProtocolWriteListReq>();
         /// <summary>
         /// This fixed list id is used for every single-variable overwrite.
@@ -600,7 +600,7 @@ namespace TorteRen.ProConOS.Channel
         private byte[] Receive(out ConfirmHeader confirmHeader, byte requestHeaderBid)
         {
             byte[] commandData = Array.Empty<byte>();
-            confirmHeader = new ConfirmHeader();
+            confirmHeader = new ConfirmHeader { arg1 = ConfirmHeader.ConfirmFlags.QS_ERROR };
             try
             {
                 int watchDog = 0;
@@ -643,7 +643,7 @@ namespace TorteRen.ProConOS.Channel
                     return Array.Empty<byte>();
                 }
 
-                // The header is read into the shared buffer first, and its datalen decides how
+                // The header is read into the instance buffer first, and its datalen decides how
                 // many payload bytes follow. The two trailing checksum bytes are always consumed,
                 // so the next frame starts at a header.
                 if (binaryReader.Read(FrameBuffer, 0, FrameBufferLength) == FrameBufferLength)
@@ -656,13 +656,15 @@ namespace TorteRen.ProConOS.Channel
                     ushort checksum = binaryReader.ReadUInt16();
                 }
 
-                // A bid mismatch is logged and counted toward the connection error, but the data
-                // is still returned.
+                // A bid mismatch is logged and counted toward the connection error, and the reply
+                // is reported as an error without its data.
                 if (requestHeaderBid != confirmHeader.bid)
                 {
                     HandleException(new InvalidDataException("ProConOS received data has unexpected BID"),
                         $" {confirmHeader.bid}! Expected {requestHeaderBid}.");
                     HandleConnectionError();
+                    confirmHeader.arg1 |= ConfirmHeader.ConfirmFlags.QS_ERROR;
+                    return Array.Empty<byte>();
                 }
 
                 // A zero low byte means no flags are set. This is the only place the fatal error
