@@ -203,7 +203,17 @@ namespace TorteRen.ProConOS.Configuration
                 foreach (XmlNode child in node.ChildNodes)
                 {
                     // Comments get no node, and they do not advance the counter.
-                    if (!child.Name.Equals("#comment"))
+                    // Text content is recorded as the value of the enclosing element.
+                    if (child.NodeType == XmlNodeType.Text || child.NodeType == XmlNodeType.CDATA)
+                    {
+                        XmlConfigList.Add(new PlcXmlConfig
+                        {
+                            Parent = objectNode.NodeId,
+                            Name = node.Name,
+                            Value = child.Value
+                        });
+                    }
+                    else if (!child.Name.Equals("#comment"))
                     {
                         // Create the Substructure of the PLC
                         var pNode = SetConfig(child, nodeManager, objectNode, counter);
