@@ -61,7 +61,7 @@ namespace TorteRen.ProConOS.Configuration
                         // "POE/Main/" gives the program name "Main".
                         if (innerFile[i].ToString().StartsWith(@"POE/") &&
                             innerFile[i].ToString().EndsWith("/") &&
-                            innerFile[i].ToString().Split('/').Length > 1)
+                            innerFile[i].ToString().Split('/').Length == 3)
                         {
                             PlcPrograms plcPrograms = GetPlcProgram(innerFile, i);
                             if (plcPrograms != null)
@@ -253,7 +253,11 @@ namespace TorteRen.ProConOS.Configuration
             // A file without external variables leaves the program's ExternalVars unchanged.
             if (split[1].Length > 1 && moduleExtVars.Any())
             {
-                plcPrograms.Find(programs1 => programs1.Name == split[1]).ExternalVars = moduleExtVars;
+                PlcPrograms program = plcPrograms.Find(programs1 => programs1.Name == split[1]);
+                if (program != null)
+                {
+                    program.ExternalVars = moduleExtVars;
+                }
             }
         }
 
