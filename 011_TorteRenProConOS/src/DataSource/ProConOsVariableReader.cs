@@ -59,9 +59,13 @@ namespace TorteRen.ProConOS.DataSource
         public Task<IEnumerable<DataSourceValue>> ReadAsync(IEnumerable<ReadParameter> readParameters,
             CancellationToken cancellationToken)
         {
-            // Select is lazy, so the reads run when the result is enumerated, not inside this
-            // task, and the token only stops the task from starting.
-            return Task.Run(() => readParameters.Select(info => ReadIntern(info.VariableInfo, info.CallerState)),
+            // All reads run inside this task and the results are collected once; the token is
+            // checked before each read.
+            return Task.Run<IEnumerable<DataSourceValue>>(() => readParameters.Select(info =>
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    return ReadIntern(info.VariableInfo, info.CallerState);
+                }).ToList(),
                 cancellationToken);
         }
 
@@ -133,10 +137,10 @@ namespace TorteRen.ProConOS.DataSource
                 }
                 else
                 {
-                    // Without a configured dimension the whole buffer is divided into elements,
-                    // ignoring the offset.
-                    arraySize = bytes.Length / elementSize;
-                    size = arraySize;
+                    // Without a configured dimension the buffer after the offset is divided into
+                    // elements.
+                    arraySize = (bytes.Length - offset) / elementSize;
+                    size = arraySize * elementSize;
                 }
             }
             else
@@ -303,9 +307,9 @@ namespace TorteRen.ProConOS.DataSource
                 }
                 if (dataType == typeof(DateTime[]))
                 {
-                    // Element count comes from the whole buffer length, not from the dimensions or
-                    // the offset.
-                    var result = new DateTime[bytes.Length / 8];
+                    // Element count comes from the buffer length after the offset, not from the
+                    // dimensions.
+                    var result = new DateTime[(bytes.Length - offset) / 8];
 
                     var curOffset = offset;
 
