@@ -74,11 +74,11 @@ namespace TorteRen.ProConOS.PLCopen
                 this.ConfigVars = new FunctionalGroupModel(template.ConfigVars);
                 this.Diagnostic = new FunctionalGroupModel(template.Diagnostic);
                 this.GlobalVars = new FunctionalGroupModel(template.GlobalVars);
-                // The cast reads the base-class MethodSet, which this class's own MethodSet
-                // property hides. A template without one leaves MethodSet null.
-                if (((TopologyElementModel)template).MethodSet != null)
+                // This reads the template's own MethodSet property, which hides the base-class
+                // MethodSet. A template without one leaves MethodSet null.
+                if (template.MethodSet != null)
                 {
-	                this.MethodSet = new BaseObjectModel(((TopologyElementModel)template).MethodSet);
+	                this.MethodSet = new BaseObjectModel(template.MethodSet);
                 }
                 this.Resources = new ConfigurableObjectModel(template.Resources);
             }
