@@ -76,10 +76,10 @@ namespace TorteRen.ProConOS.PLCopen
                 {
 	                this.GlobalVars = new FunctionalGroupModel(template.GlobalVars);
                 }
-                // The cast reads the base-class MethodSet, which the property declared here hides.
-                if (((TopologyElementModel)template).MethodSet != null)
+                // This reads the MethodSet declared here, which hides the base-class MethodSet.
+                if (template.MethodSet != null)
                 {
-	                this.MethodSet = new BaseObjectModel(((TopologyElementModel)template).MethodSet);
+	                this.MethodSet = new BaseObjectModel(template.MethodSet);
                 }
                 this.Programs = new ConfigurableObjectModel(template.Programs);
                 this.Tasks = new ConfigurableObjectModel(template.Tasks);
