@@ -32,6 +32,7 @@ namespace TorteRen.ProConOS
         private readonly ProConOSVariableSource variableSource;
         private IDisposable changedDataInfoObservable;
         private ObjectNode plcNode;
+        private readonly object setupLock = new object();
 
         public ProConOSProvider([NotNull] IDataSourceRepository dataSourceRepository, IClock clock, [NotNull] Core.Configuration.IEnvironment environment, ITelbeliaUserAccessManager userAccessManager, [CanBeNull] TelbeliaComponentConfig configuration) : base(dataSourceRepository, clock, configuration)
         {
@@ -73,13 +74,20 @@ namespace TorteRen.ProConOS
                 try
                 {
                     // The subscription is made before the first build, so a change raised while
-                    // that build runs also triggers a rebuild; both can run CreateAndSetup at the
-                    // same time on different threads.
-                    changedDataInfoObservable = variableSource.ChangedDataInfos().Subscribe(infos =>
+                    // that build runs also triggers a rebuild; the rebuild runs on a pool thread,
+                    // not on the thread that raised the change and may hold the channel, and waits
+                    // on setupLock until the running build has finished.
+                    changedDataInfoObservable = variableSource.ChangedDataInfos().Subscribe(infos => Task.Run(() =>
+                    {
+                        lock (setupLock)
+                        {
+                            CreateAndSetup();
+                        }
+                    }));
+                    lock (setupLock)
                     {
                         CreateAndSetup();
-                    });
-                    CreateAndSetup();
+                    }
                 }
                 catch (Exception ex)
                 {
