@@ -90,9 +90,15 @@ namespace TorteRen.Profinet.DataSource
                 return cacheElement;
             }
 
-            // The ContainsKey check runs outside the lock, so TryGetValue can still fail if DeInit
+            // The ContainsKey check takes the lock separately, so TryGetValue can still fail if DeInit
             // clears the cache in between; that case returns null.
-            if (Cache != null && Cache.Count > 0 && Cache.ContainsKey(pnMainInfo))
+            bool containsKey;
+            lock (sync)
+            {
+                containsKey = Cache != null && Cache.Count > 0 && Cache.ContainsKey(pnMainInfo);
+            }
+
+            if (containsKey)
             {
                 bool tryGetValueOk;
                 lock (sync)
