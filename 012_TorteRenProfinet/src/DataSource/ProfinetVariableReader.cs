@@ -44,9 +44,12 @@ namespace TorteRen.Profinet.DataSource
         /// <inheritdoc />
         public Task<IEnumerable<DataSourceValue>> ReadAsync(IEnumerable<ReadParameter> readParameters, CancellationToken cancellationToken)
         {
-            // Select is lazy, so the reads happen when the result is enumerated, not inside this
-            // task, and the token is not checked per item.
-            return Task.Run(() => readParameters.Select(info => ReadIntern(info.VariableInfo, info.CallerState)), cancellationToken);
+            // The reads happen inside this task, and the token is checked before each item.
+            return Task.Run<IEnumerable<DataSourceValue>>(() => readParameters.Select(info =>
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                return ReadIntern(info.VariableInfo, info.CallerState);
+            }).ToList(), cancellationToken);
         }
 
         /// <inheritdoc />
@@ -96,9 +99,8 @@ namespace TorteRen.Profinet.DataSource
                     }
 
                     var typeInfo = TypeInfo.Construct(variableInfo.SourceDataType);
-                    // Variables are timestamped with clock.Now, while initial values use
-                    // clock.UtcNow.
-                    return new DataSourceValue(variableInfo, new DataValue(new Variant(value, typeInfo), clock.Now), callerState);
+                    // Variables are timestamped with clock.UtcNow, like initial values.
+                    return new DataSourceValue(variableInfo, new DataValue(new Variant(value, typeInfo), clock.UtcNow), callerState);
                 }
             }
             catch (StatusException e)
