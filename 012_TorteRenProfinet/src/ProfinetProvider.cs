@@ -94,7 +94,11 @@ namespace TorteRen.Profinet
             // Init must run before CreateAndSetup, because CreateAndSetup reads PnMainInfos from
             // the variable source.
             this.variableSource.Init();
-            this.CreateAndSetup();
+            if (this.variableSource.PnMainInfos != null)
+            {
+                this.CreateAndSetup();
+            }
+
             base.AfterReconfig();
         }
 
