@@ -323,7 +323,7 @@ namespace Landalia.OpcUaClientLib
 
             config.CertificateValidator.CertificateValidation += (CertificateValidator s, CertificateValidationEventArgs e) =>
             {
-                e.Accept = (e.Error.StatusCode == StatusCodes.BadCertificateUntrusted);
+                e.Accept = config.SecurityConfiguration.AutoAcceptUntrustedCertificates && (e.Error.StatusCode == StatusCodes.BadCertificateUntrusted);
             };
 
             ApplicationInstance application = new ApplicationInstance
