@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 
 using TorteRen.Core.Trace;
 using Landalia.OpcUaPublisher.Core.Configuration;
@@ -62,7 +63,7 @@ namespace Landalia.OpcUaPublisher.DataSources
                 if (!(sources.AddOrUpdate(
                     dataSetDefinition.NodeId,
                     id => this.CreateOpcDataSource<TOpcDataSource, TDataSetDefinition>(session, dataSetDefinition, publishingInterval),
-                    (id, current) => ((TOpcDataSource)current).IsDisposed ? this.CreateOpcDataSource<TOpcDataSource, TDataSetDefinition>(session, dataSetDefinition, publishingInterval) : current)
+                    (id, current) => current is TOpcDataSource existing && existing.IsDisposed ? this.CreateOpcDataSource<TOpcDataSource, TDataSetDefinition>(session, dataSetDefinition, publishingInterval) : current)
                     is TOpcDataSource reuseableOpcDataSource))
                 {
                     Trace.LogInfo($"removing {dataSetDefinition.NodeId}");
@@ -96,7 +97,7 @@ namespace Landalia.OpcUaPublisher.DataSources
                 if (!(sources.AddOrUpdate(
                         dataSetDefinition.NodeId,
                         id => this.CreateDataSource<TDataSource, TDataSetDefinition>(dataSetDefinition, publishingInterval),
-                        (id, current) => ((TDataSource)current).IsDisposed ? this.CreateDataSource<TDataSource, TDataSetDefinition>(dataSetDefinition, publishingInterval) : current)
+                        (id, current) => current is TDataSource existing && existing.IsDisposed ? this.CreateDataSource<TDataSource, TDataSetDefinition>(dataSetDefinition, publishingInterval) : current)
                     is TDataSource reuseableOpcDataSource))
                 {
                     Trace.LogInfo($"removing {dataSetDefinition.NodeId}");
@@ -167,16 +168,17 @@ namespace Landalia.OpcUaPublisher.DataSources
                 return;
             }
 
-            // Removal is by key only, so a newer source stored under the same NodeId would be
-            // removed as well.
-            var removedStd = this.standard.TryRemove(source.Key, out _);
+            // Removal matches key and instance, so a different source stored under the same NodeId
+            // stays cached.
+            var entry = new KeyValuePair<NodeId, IDisposable>(source.Key, sender as IDisposable);
+            var removedStd = ((ICollection<KeyValuePair<NodeId, IDisposable>>)this.standard).Remove(entry);
             if (removedStd)
             {
                 // Datenquelle benuzt nicht mehr
                 source.Disposing -= this.OnDataSourceDisposing;
             }
 
-            var removedAdv = this.advanced.TryRemove(source.Key, out _);
+            var removedAdv = ((ICollection<KeyValuePair<NodeId, IDisposable>>)this.advanced).Remove(entry);
             if (removedAdv)
             {
                 // Datenquelle benuzt nicht mehr
