@@ -125,10 +125,9 @@ namespace Landalia.OpcUaPublisher.DataSources
                             // empty sequence.
                             if (eos.Length > 0)
                             {
-                                // The projection is lazy, so ParseValue runs when the sequence is
-                                // enumerated later, not inside this try block, and a decode error
-                                // there is not caught here.
-                                dataChange.Value.Value = eos.Select(ParseValue);
+                                // The projection is materialized here, so ParseValue runs once
+                                // inside this try block and a decode error is caught here.
+                                dataChange.Value.Value = eos.Select(ParseValue).ToList();
                             }
                         }
                         catch (Exception e)
