@@ -90,10 +90,11 @@ namespace Landalia.OpcUaPublisher.DataSources
 
             if (Session?.ConnectionStatus == ServerConnectionStatus.Connected)
             {
-                // ReadNode returns null when any attribute read is bad, so the next line would
-                // throw for a node that cannot be read.
+                // ReadNode returns null when any attribute read is bad; such a node adds no
+                // name of its own to the path.
                 var node = ReadNode(nodeId);
-                path.Add(node.BrowseName);
+                if (node != null)
+                    path.Add(node.BrowseName);
 
                 var parentId = nodeId;
                 // The loop climbs inverse hierarchical references and follows only the first
@@ -323,11 +324,13 @@ namespace Landalia.OpcUaPublisher.DataSources
         protected FileData UpdateLastWriteTime(FileData fileData)
         {
             var dataValue = Session.ReadSingleValue(fileData.LastWriteTimeId);
-            // The value is cast before its status is checked, so a bad read with a non-DateTime
-            // value throws here instead of falling back to the old FileData.
+            // The status is checked before the value is cast, so a bad read falls back to the
+            // old FileData.
+            if (dataValue.StatusCode.IsBad())
+                return fileData;
             var lastWriteTime = (DateTime)dataValue.Value;
             LandaliaLog.ProgramFlow($"LastWriteTime {lastWriteTime} file {fileData.BrowseName.Name}");
-            return dataValue.StatusCode.IsBad() ? fileData : fileData.SetLastWriteTime(lastWriteTime);
+            return fileData.SetLastWriteTime(lastWriteTime);
         }
 
         protected IEnumerable<FileData> UpdateLastWriteTimes(IEnumerable<FileData> fileData)
