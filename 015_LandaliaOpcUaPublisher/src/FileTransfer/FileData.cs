@@ -446,8 +446,6 @@ namespace Landalia.OpcUaPublisher.FileTransfer
                 hashCode = (hashCode * 397) ^ (Key != null ? Key.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ LastWriteTime.GetHashCode();
                 hashCode = (hashCode * 397) ^ (LastWriteTimeId != null ? LastWriteTimeId.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ Size.GetHashCode();
-                hashCode = (hashCode * 397) ^ (SizeId != null ? SizeId.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (NodeId != null ? NodeId.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (PublishedDataSet != null ? PublishedDataSet.GetHashCode() : 0);
                 return hashCode;
