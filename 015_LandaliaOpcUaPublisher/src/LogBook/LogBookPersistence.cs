@@ -115,6 +115,7 @@ namespace Landalia.OpcUaPublisher.LogBook
                 // apart.
                 lock (fileLock)
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(persistenceFilePath));
                     File.WriteAllText(persistenceFilePath, JsonConvert.SerializeObject(serEntries, Formatting.Indented));
                 }
             }
