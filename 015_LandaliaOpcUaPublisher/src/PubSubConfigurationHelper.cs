@@ -995,9 +995,9 @@ namespace Landalia.OpcUaPublisher
             BrowsePathResult fieldsMaskResult = list.ElementAt(4);
             BrowsePathResult keyFrameCountResult = list.ElementAt(5);
             BrowsePathResult browsePathResult3 = list.ElementAt(6);
-            // QueueName and RequestedDeliveryGuarantee are part of this check, so a writer without
-            // its own transport settings is rejected here.
-            if (browsePathResult != null && (browsePathResult.StatusCode.IsBad() || guaranteeResult.StatusCode.IsBad() || browsePathResult2.StatusCode.IsBad() || messageContentMaskResult.StatusCode.IsBad() || messageContentMaskResult.StatusCode.IsBad() || fieldsMaskResult.StatusCode.IsBad() || keyFrameCountResult.StatusCode.IsBad() || browsePathResult3.StatusCode.IsBad()))
+            // Only the writer state is required here. Transport settings fall back to the writer
+            // group and the masks fall back to their defaults.
+            if (browsePathResult3 == null || browsePathResult3.StatusCode.IsBad())
             {
                 Trace.Error("Failed to get WriterParameter. A BrowsePathResult is null " + writerRef.BrowseName.Name);
                 return null;
@@ -1021,6 +1021,10 @@ namespace Landalia.OpcUaPublisher
             }
             MessageParameter messageParameter = GetMessageParameter(session, writerRef, keyFrameCountResult, fieldsMaskResult, messageContentMaskResult);
             TransportParameter transportParameter = GetTransportParameter(session, browsePathResult, guaranteeResult, writerRef, writerGroupRef);
+            if (transportParameter == null)
+            {
+                return null;
+            }
             // The writer id is narrowed to UInt16.
             return new WriterParameter(writerGroupRef.NodeId.ToNodeId(session.NamespaceUris), value.WrappedValue.ToUInt16(), messageParameter, transportParameter);
         }
