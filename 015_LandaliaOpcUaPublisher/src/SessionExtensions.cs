@@ -416,10 +416,9 @@ namespace Landalia.OpcUaPublisher
                                                         browseContext,
                                                         requestSettings,
                                                         out continuationPoint);
-      // Paging continues only while the server hands back a continuation point of exactly 16
-      // bytes; a null or differently sized point ends the loop, and each page is appended in the
-      // order received.
-      while (continuationPoint != null && continuationPoint.Length == 16)
+      // Paging continues while the server hands back a non-empty continuation point; a null or
+      // empty point ends the loop, and each page is appended in the order received.
+      while (continuationPoint != null && continuationPoint.Length > 0)
       {
         List<ReferenceDescription> referenceDescriptionList = session.BrowseNext(
                                                                        ref continuationPoint);
