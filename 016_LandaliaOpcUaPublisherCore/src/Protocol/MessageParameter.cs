@@ -47,7 +47,8 @@ namespace Landalia.OpcUaPublisher.Core.Protocol
             // Masks compare as whole flag values, so a single differing flag makes the parameters
             // unequal.
             return DataSetMessageContentMask == other.DataSetMessageContentMask &&
-                   FieldContentMask == other.FieldContentMask;
+                   FieldContentMask == other.FieldContentMask &&
+                   KeyFrameCount == other.KeyFrameCount;
 
         }
 
