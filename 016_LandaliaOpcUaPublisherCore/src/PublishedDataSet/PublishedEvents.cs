@@ -104,9 +104,9 @@ namespace Landalia.OpcUaPublisher.Core.PublishedDataSet
             {
                 var hashCode = this.DaysToPast;
                 hashCode = (hashCode * 397) ^ (this.Notifier != null ? this.Notifier.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (this.Filter != null ? this.Filter.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (this.Filter != null ? this.Filter.Elements.Count : 0);
 
-                hashCode = (hashCode * 397) ^ (this.Filter != null ? this.Filter.Elements.Aggregate(0, (hc, s) => (hc * 397) ^ (s != null ? s.GetHashCode() : 0)) : 0);
+                hashCode = (hashCode * 397) ^ (this.Filter != null ? this.Filter.Elements.Aggregate(0, (hc, s) => (hc * 397) ^ (s != null ? s.FilterOperator.GetHashCode() : 0)) : 0);
                 // Names are folded in order, matching the ordered comparison in Equals.
                 hashCode = (hashCode * 397) ^ (this.FieldNames != null ? this.FieldNames.Aggregate(0, (hc, s) => (hc * 397) ^ (s != null ? s.GetHashCode() : 0)) : 0);
                 // unchecked lets the multiplication by 397 wrap instead of throwing on overflow.
