@@ -57,7 +57,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
             {
                 if (!IsCertificateAuthority(chainElement.Certificate)) continue;
 
-                if (RootCaCertificate.Equals(chainElement.Certificate))
+                if (RootCaCertificate.RawData.SequenceEqual(chainElement.Certificate.RawData))
                 {
                     return true;
                 }
