@@ -90,7 +90,7 @@ namespace Landalia.OpcUaPublisher.MqttTransport
             {
                 if (authentication.Contains(":"))
                 {
-                    var split = authentication.Split(new[] {':'});
+                    var split = authentication.Split(new[] {':'}, 2);
                     userName = split[0];
                     password = split.Length > 1 ? split[1] : null;
                 }
