@@ -31,7 +31,7 @@ namespace Landalia.Reactive.MergeChanges
 
             if (this == other) { return true; }
 
-            return Data.Equals(other.Data) && Change == other.Change;
+            return Object.Equals(Data, other.Data) && Change == other.Change;
         }
 
         public override bool Equals(Object obj)
