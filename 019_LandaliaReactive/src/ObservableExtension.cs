@@ -387,15 +387,15 @@ namespace Landalia.Reactive
 			=> source.Publish(
 				xs =>
 				{
-					// The windows are shared through RefCount so that the head and tail branches
+					// The windows are shared through Publish so that the head and tail branches
 					// see the same windows instead of creating two separate sets.
-					var window = xs.Window(timeSpan, scheduler).Publish().RefCount();
+					var windows = xs.Window(timeSpan, scheduler);
 					// In each window, the tail emits the last value only when the window held at
 					// least two values, at window close.
-					var tail = window.SelectMany(win => win.Skip(1).TakeLast(1));
+					IObservable<T> Tail(IObservable<IObservable<T>> window) => window.SelectMany(win => win.Skip(1).TakeLast(1));
 					// Each window therefore yields its first value immediately and its last value
 					// at the end; for example, the values a, b, c in one window give a and then c.
-					return window.SelectMany(win => win.Take(1)).Merge(tail);
+					return windows.Publish(window => window.SelectMany(win => win.Take(1)).Merge(Tail(window)));
 				});
 
 		/// <summary>
