@@ -52,10 +52,12 @@ namespace Landalia.Reactive
                 throw new ArgumentException("The full path " + fullPath + " must start with " + rootPath,
                     nameof(fullPath));
 
-            // The name is the part after the root plus one separator character. For root "C:\a"
+            // The name is the part after the root, without leading separators. For root "C:\a"
             // and full path "C:\a\b.txt" the name is "b.txt". When the full path equals the root,
             // the name is empty.
-            var name = fullPath.Length > rootPath.Length ? fullPath.Substring(rootPath.Length + 1) : string.Empty;
+            var name = fullPath.Length > rootPath.Length
+                ? fullPath.Substring(rootPath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)
+                : string.Empty;
 
             if (changeType != WatcherChangeTypes.Renamed)
                 return new FileSystemChanged(new FileSystemEventArgs(changeType, rootPath, name), isDirectory);
