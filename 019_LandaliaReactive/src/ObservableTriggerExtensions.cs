@@ -179,8 +179,8 @@ namespace Landalia.Reactive
                 this.LastSample = lastSample;
                 this.IsTime = isTime;
                 this.sendFirst = false;
-                // A state built by Update holds a sample that has not yet been taken. Take() sets
-                // this flag to true after the value is emitted.
+                // A state built here holds a sample that has not yet been taken, unless Update
+                // marks it as already sent. Take() sets this flag to true after the value is emitted.
                 this.sampleTaken = false;
             }
 
@@ -254,6 +254,8 @@ namespace Landalia.Reactive
                     // must run before the next Update. That order is kept because Select runs
                     // synchronously right after Where.
                     result = this.sampleTaken ? new TimeScanner<T>(this.LastTriggered, this.LastSample, false) : new TimeScanner<T>(now, this.LastSample, true);
+                    // A tick with nothing held keeps the sample marked as already sent.
+                    result.sampleTaken = this.sampleTaken;
                 }
                 else
                 {
