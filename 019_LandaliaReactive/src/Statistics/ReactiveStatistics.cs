@@ -65,9 +65,9 @@ namespace Landalia.Reactive.Statistics
         /// </summary>
         public static IObservable<StatisticsData<int, double>> Statistics(this IObservable<int> source, Range<double> expectedRange, int binCount, IScheduler scheduler, IClock clock, IRxLogger logger = null)
         {
-            return source
+            return Observable.Defer(() => source
                 .Scan(new StatisticsData<int, double>(TimeSpan.MaxValue, expectedRange, binCount, clock.UtcNow), (data, value) => CalculateInPlace(data, value, clock))
-                .Select(StatisticsData<int, double>.SwallowCopy)
+                .Select(StatisticsData<int, double>.SwallowCopy))
                 .Log(logger, $"statistics", LogLevel.Trace, scheduler: scheduler);
         }
 
@@ -221,9 +221,9 @@ namespace Landalia.Reactive.Statistics
 
         public static IObservable<StatisticsData<long, double>> Statistics(this IObservable<long> source, Range<double> expectedRange, int binCount, IScheduler scheduler, IClock clock, IRxLogger logger = null)
         {
-            return source
+            return Observable.Defer(() => source
                 .Scan(new StatisticsData<long, double>(TimeSpan.MaxValue, expectedRange, binCount, clock.UtcNow), (data, value) => CalculateInPlace(data, value, clock))
-                .Select(StatisticsData<long, double>.SwallowCopy)
+                .Select(StatisticsData<long, double>.SwallowCopy))
                 .Log(logger, $"statistics", LogLevel.Trace, scheduler: scheduler);
         }
 
@@ -341,9 +341,9 @@ namespace Landalia.Reactive.Statistics
 
         public static IObservable<StatisticsData<decimal, decimal>> Statistics(this IObservable<decimal> source, Range<double> expectedRange, int binCount, IScheduler scheduler, IClock clock, IRxLogger logger = null)
         {
-            return source
+            return Observable.Defer(() => source
                 .Scan(new StatisticsData<decimal, decimal>(TimeSpan.MaxValue, expectedRange, binCount, clock.UtcNow), (data, value) => CalculateInPlace(data, value, clock))
-                .Select(StatisticsData<decimal, decimal>.SwallowCopy)
+                .Select(StatisticsData<decimal, decimal>.SwallowCopy))
                 .Log(logger, $"statistics", LogLevel.Trace, scheduler: scheduler);
         }
 
@@ -465,9 +465,9 @@ namespace Landalia.Reactive.Statistics
 
         public static IObservable<StatisticsData<float, float>> Statistics(this IObservable<float> source, Range<double> expectedRange, int binCount, IScheduler scheduler, IClock clock, IRxLogger logger = null)
         {
-            return source
+            return Observable.Defer(() => source
                 .Scan(new StatisticsData<float, float>(TimeSpan.MaxValue, expectedRange, binCount, clock.UtcNow), (data, value) => CalculateInPlace(data, value, clock))
-                .Select(StatisticsData<float, float>.SwallowCopy)
+                .Select(StatisticsData<float, float>.SwallowCopy))
                 .Log(logger, $"statistics", LogLevel.Trace, scheduler: scheduler);
         }
 
@@ -586,9 +586,9 @@ namespace Landalia.Reactive.Statistics
 
         public static IObservable<StatisticsData<double, double>> Statistics(this IObservable<double> source, Range<double> expectedRange, int binCount, IScheduler scheduler, IClock clock, IRxLogger logger = null)
         {
-            return source
+            return Observable.Defer(() => source
                 .Scan(new StatisticsData<double, double>(TimeSpan.MaxValue, expectedRange, binCount, clock.UtcNow), (data, value) => CalculateInPlace(data, value, clock))
-                .Select(StatisticsData<double, double>.SwallowCopy)
+                .Select(StatisticsData<double, double>.SwallowCopy))
                 .Log(logger, $"statistics", LogLevel.Trace, scheduler: scheduler);
         }
 
