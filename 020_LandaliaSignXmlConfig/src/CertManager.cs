@@ -88,6 +88,8 @@ namespace Landalia.SignXmlConfig
 
                 if (!CfX509Chain.Build(certificate))
                 {
+                    certificate.Dispose();
+                    certificate = null;
                     return null;
                 }
 
