@@ -17,7 +17,7 @@ namespace LANDALIA.Profinet.Network.DceRpc
       for (var i = 0; i < bitArray.Count; i++)
       {
         if (bitArray[bitArray.Count - i - 1])
-          value += Convert.ToInt16(Math.Pow(2, i));
+          value += Convert.ToInt32(Math.Pow(2, i));
       }
 
       return value;
