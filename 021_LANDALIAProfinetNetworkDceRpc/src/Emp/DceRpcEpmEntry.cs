@@ -17,6 +17,6 @@ namespace LANDALIA.Profinet.Network.DceRpc.Emp
         public UInt32 AnnotationLength { get; set; }
 
         public String Annotation { get; set; }
-        public Int32 ByteLength => (Int32)(Length + AnnotationLength) + 36;
+        public Int32 ByteLength => (Int32)(Length + ((AnnotationLength + 3) & ~3u)) + 36;
     }
 }
