@@ -38,9 +38,9 @@ namespace LANDALIA.Profinet.Network.DceRpc.Emp
                     throw new InvalidOperationException();
                 }
 
-                DceRpcEpmEntries[] entries = new DceRpcEpmEntries[count];
+                DceRpcEpmEntries[] entries = new DceRpcEpmEntries[Math.Min(count, 1u)];
 
-                for (Int32 i = 0; i < count; i++)
+                for (Int32 i = 0; i < entries.Length; i++)
                 {
                     entries[i] = ReadEntries(offset);
                     offset += entries[i].ByteLength;
@@ -93,7 +93,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Emp
             UInt32 length2 = ReadUint(offset);
             offset += 4;
             String annotation = ReadString(offset, (Int32)length2);
-            offset += (Int32)length2 + ((Int32)length2 % 4);
+            offset += ((Int32)length2 + 3) & ~3;
             UInt32 nameOffset = ReadUint(offset);
             offset += 4;
             UInt32 nameLength = ReadUint(offset);
