@@ -15,14 +15,14 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
     public Guid IM_UniqueIdentifier { get; }
 
     /// <summary>
-    /// Only the UUID, location and a 16-byte annotation are decoded; the other properties stay at
+    /// Only the UUID, location and the 64-byte annotation are decoded; the other properties stay at
     /// their defaults.
     /// </summary>
     internal AM_FullInformation(byte[] streamAmInfo)
     {
       this.IM_UniqueIdentifier = Extensions.ReadUuid(streamAmInfo, 0);
       this.AM_Location = new AM_Location(Extensions.ReadByteArray(streamAmInfo, 16, 16));
-      this.IM_Annotation = Extensions.ReadString(streamAmInfo, 32, 16, true);
+      this.IM_Annotation = Extensions.ReadString(streamAmInfo, 32, 64, true);
     }
   }
 }
