@@ -52,7 +52,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         {
             // The first five fields are fixed; only the last six bytes change, holding instance,
             // device and vendor as big-endian pairs.
-            return new Guid(0x0000A0DE, 0x974C, 0xD111, 0x82, 0x71, (byte)(instanceNumber >> 8), (byte)instanceNumber, (byte)(device >> 8), (byte)device, (byte)(vendor >> 8), (byte)vendor);
+            return new Guid(0x0000A0DE, 0x976C, 0xD111, 0x82, 0x71, (byte)(instanceNumber >> 8), (byte)instanceNumber, (byte)(device >> 8), (byte)device, (byte)(vendor >> 8), (byte)vendor);
         }
     }
 }
