@@ -43,7 +43,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
             get
             {
                 var pos = 26;
-                pos += Bytes.ReadByte(ref pos);
+                var length = Bytes.ReadByte(ref pos);
+                pos += length;
                 return pos;
             }
         }
