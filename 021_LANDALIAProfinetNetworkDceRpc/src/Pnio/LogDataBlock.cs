@@ -31,7 +31,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         public LogEntry[] LogEntries => LogEntry.Parse(Bytes, 14);
 
         /// <summary>
-        /// A view over one 32-byte slice of the log data; offsets are relative to that slice.
+        /// A copy of one 32-byte entry of the log data, placed at offset 6; offsets are relative to that copy.
         /// </summary>
         public class LogEntry
         {
@@ -60,8 +60,8 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
             /// </summary>
             public byte ErrorCode
             {
-                // Offsets 30 to 37 lie past the end of the 32-byte slice made by Parse, so these
-                // accessors need a longer array than Parse hands out.
+                // Offsets 30 to 37 rely on Parse placing the 32-byte entry at offset 6 of a
+                // 38-byte array.
                 get => Bytes[30];
                 set => Bytes[30] = value;
             }
@@ -118,7 +118,9 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
                 var blocks = new List<LogEntry>();
                 for (var i = 0; i < numberOfEntries && data.Length - pos >= 32; i++)
                 {
-                    blocks.Add(new LogEntry(data.ReadByteArray(ref pos, 32)));
+                    var entry = new byte[38];
+                    Array.Copy(data.ReadByteArray(ref pos, 32), 0, entry, 6, 32);
+                    blocks.Add(new LogEntry(entry));
                 }
 
                 return blocks.ToArray();
