@@ -97,7 +97,7 @@ namespace LANDALIA.Profinet.Network.DceRpc.Pnio
         SlotDiagnosisDataInChannelCoding = 0xc00a,
         SlotDiagnosisDataInAllCodings = 0xc00b,
         SlotDiagnosisMaintenanceQualifiedAndStatos = 0xc00c,
-        SlotMaintenanceRequiredInChannelCoding = 0xc00d,
+        SlotMaintenanceRequiredInChannelCoding = 0xc010,
         SlotMaintenanceDemandedInChannelCoding = 0xc011,
         SlotMaintenanceRequiredInChannelCodings = 0xc012,
         SlotMaintenanceRequiredInAllCodings = 0xc013,
