@@ -315,12 +315,12 @@ namespace NormeTra.UaBase
                 start = ii;
             }
 
-            // This condition needs at least two characters left, so a final segment of one
-            // character, such as the "b" in "a/b", is never parsed.
-            if (start < browsePath.Length - 1)
-            {
-                while (browsePath[start] == '/') start++;
+            // Any separators before the final segment are skipped, and a segment of any length,
+            // including one character, is parsed.
+            while (start < browsePath.Length && browsePath[start] == '/') start++;
 
+            if (start < browsePath.Length)
+            {
                 QualifiedName qname = QualifiedName.Parse(browsePath.Substring(start, browsePath.Length - start), sourceTable, targetTable);
                 list.Add(qname);
             }
