@@ -427,17 +427,41 @@ namespace NormeTra.UaBase {
             // map errors.
             StatusCode error = StatusCodes.Good;
             
-            // Only UntrustedRoot and PartialChain map to Untrusted. All other chain errors stay
-            // Good, yet the certificate still goes to the event and is accepted only if a handler
-            // accepts it.
+            // UntrustedRoot and PartialChain map to Untrusted. Other chain errors and SSL policy
+            // errors map to more specific codes that take precedence. The certificate still goes
+            // to the event and is accepted only if a handler accepts it.
             foreach (X509ChainStatus status in chain.ChainStatus) {
                 switch (status.Status) {
+                    case X509ChainStatusFlags.NoError: {
+                        break;
+                    }
                     case X509ChainStatusFlags.UntrustedRoot:
                     case X509ChainStatusFlags.PartialChain: {
-                        error = StatusCodes.BadCertificateUntrusted;
+                        if (error == StatusCodes.Good) {
+                            error = StatusCodes.BadCertificateUntrusted;
+                        }
+                        break;
+                    }
+                    case X509ChainStatusFlags.NotTimeValid: {
+                        error = StatusCodes.BadCertificateTimeInvalid;
+                        break;
+                    }
+                    case X509ChainStatusFlags.Revoked: {
+                        error = StatusCodes.BadCertificateRevoked;
+                        break;
+                    }
+                    default: {
+                        error = StatusCodes.BadCertificateInvalid;
                         break;
                     }
                 }
+            }
+
+            if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0) {
+                error = StatusCodes.BadCertificateHostNameInvalid;
+            }
+            else if (sslPolicyErrors != SslPolicyErrors.None && error == StatusCodes.Good) {
+                error = StatusCodes.BadCertificateInvalid;
             }
             
             // raise the event.
@@ -1247,9 +1271,9 @@ namespace NormeTra.UaBase {
                 {
                     case 1024: type.PublicKeyAlgorithm = PublicKeyAlgorithm.RSA1024; break;
                     case 2048: type.PublicKeyAlgorithm = PublicKeyAlgorithm.RSA2048; break;
-                    // The literal matched here is 3076, not 3072, so a configured KeySize of 3072
-                    // falls to the default and yields RSA2048; the key-size switch in
-                    // CreateCertificate matches the same 3076.
+                    // A configured KeySize of 3072 (or the older value 3076) yields RSA3072; the
+                    // key-size switch in CreateCertificate matches the same values.
+                    case 3072:
                     case 3076: type.PublicKeyAlgorithm = PublicKeyAlgorithm.RSA3072; break;
                     case 4096: type.PublicKeyAlgorithm = PublicKeyAlgorithm.RSA4096; break;
                     default: type.PublicKeyAlgorithm = PublicKeyAlgorithm.RSA2048; break;
@@ -1494,7 +1518,7 @@ namespace NormeTra.UaBase {
                         }
 
                         if (subjectName.Contains("@localhost")) {
-                            id.SubjectName = subjectName.Replace("@localhost", "@" + hostName);
+                            id.SubjectName = id.SubjectName.Replace("@localhost", "@" + hostName);
                         }
                     }
 
@@ -1520,6 +1544,9 @@ namespace NormeTra.UaBase {
                                     }
                                     else if (selectedCertificate.ValidTo < DateTime.UtcNow && certificate.ValidTo > DateTime.UtcNow) {
                                         selectedCertificate = certificate;
+                                    }
+                                    else if (selectedCertificate.ValidTo >= DateTime.UtcNow && certificate.ValidTo < DateTime.UtcNow) {
+                                        continue;
                                     }
                                     else if (SecurityUtils.GetHashSize(selectedCertificate) < SecurityUtils.GetHashSize(certificate)) {
                                         selectedCertificate = certificate;
@@ -1929,7 +1956,8 @@ namespace NormeTra.UaBase {
                     {
                         case 1024: settings.KeySize = 1024; break;
                         case 2048: settings.KeySize = 2048; break;
-                        case 3076: settings.KeySize = 3076; break;
+                        case 3072:
+                        case 3076: settings.KeySize = 3072; break;
                         case 4096: settings.KeySize = 4096; break;
                         default: settings.KeySize = 2048; break;
                     }
