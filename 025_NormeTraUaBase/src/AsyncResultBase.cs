@@ -183,7 +183,7 @@ namespace NormeTra.UaBase
                 {
                     try
                     {
-                        if (!m_waitHandle.WaitOne(timeout))
+                        if (!waitHandle.WaitOne(timeout))
                         {
                             return false;
                         }
@@ -385,7 +385,7 @@ namespace NormeTra.UaBase
                     {
                         // The handle is created lazily and shared with WaitForComplete, which
                         // disposes it when its wait ends.
-                        m_waitHandle = new ManualResetEvent(false);
+                        m_waitHandle = new ManualResetEvent(m_isCompleted);
                     }
 
                     return m_waitHandle;
