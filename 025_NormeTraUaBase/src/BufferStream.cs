@@ -56,8 +56,8 @@ namespace NormeTra.UaBase
             // example, a chunk size of 100 maps position 250 to (2,50).
             if (index > 0 && m_chunkSize > 0)
             {
-                xy.Index = pos / m_chunkSize;
-                xy.Offset = pos % m_chunkSize;
+                xy.Index = (pos - 1) / m_chunkSize;
+                xy.Offset = pos - xy.Index * m_chunkSize;
             }
 
             return xy;
@@ -410,6 +410,11 @@ namespace NormeTra.UaBase
                     // from it.
                     m_bufferManager.ReturnBuffer(buffer.Array, "BufferStream.SetLength");
                     m_buffers.RemoveAt(m_buffers.Count-1);
+                }
+
+                if (m_position.Index > pos.Index || (m_position.Index == pos.Index && m_position.Offset > pos.Offset))
+                {
+                    m_position = pos;
                 }
             }
 
