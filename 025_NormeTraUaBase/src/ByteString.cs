@@ -318,7 +318,7 @@ namespace NormeTra.UaBase
 
             int hash = 17;
 
-            for (int ii = 0, count = array.Length & 31; ii < count; ii++)
+            for (int ii = 0, count = Math.Min(array.Length, 32); ii < count; ii++)
             {
                 hash = hash * 23 + array[ii].GetHashCode();
             }
