@@ -428,11 +428,10 @@ namespace NormeTra.UaBase
                 try
                 {
                     // The key is cast with "as", so a key of another type gives null here.
-                    // Dereferencing it below then throws NullReferenceException, which the
-                    // CryptographicException handler does not catch.
+                    // A null key skips the machine key container check below.
                     RSACryptoServiceProvider rsaKey = certificate.PrivateKey as RSACryptoServiceProvider;
 
-                    if (machineKeySet)
+                    if (machineKeySet && rsaKey != null)
                     {
                         StringBuilder buffer = new StringBuilder();
                         buffer.Append(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
