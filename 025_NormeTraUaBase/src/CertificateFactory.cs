@@ -204,7 +204,7 @@ namespace NormeTra.UaBase
                 settings.SubjectName = SecurityUtils.ChangeSubjectNameDelimiter(settings.SubjectName, '/');
 
                 // write request file.
-                string tempFile = Path.GetTempFileName();
+                string tempFile = GetTempFile();
 
                 try
                 {
