@@ -378,7 +378,7 @@ namespace NormeTra.UaBase
 
 			foreach (var crl in m_crls)
 			{
-				if (issuer == null || crl.Issuer.Thumbprint == issuer.Thumbprint)
+				if (issuer == null || (crl.Issuer != null && crl.Issuer.Thumbprint == issuer.Thumbprint))
 				{
 					list.Add(crl);
 				}
