@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using NormeTra.UaBase;
 
@@ -1438,7 +1439,7 @@ namespace NormeTra.UaBase
                     }
                     else
                     {
-                        certChanged = Object.Equals(remoteCertificateStr, RemoteCertificate.GetRawData(true));
+                        certChanged = !remoteCertificateStr.SequenceEqual(RemoteCertificate.GetRawData(true));
                     }
                     
                     if (certChanged)
@@ -2400,12 +2401,10 @@ namespace NormeTra.UaBase
                 {
                     CryptoProvider.SymmetricDecrypt(keyset.EncryptingKey, keyset.InitializationVector, new ArraySegment<byte>(message, offset + startOfEncryption, messageSize-startOfEncryption), new ArraySegment<byte>(buffer, startOfEncryption, messageSize-startOfEncryption));
 
-                    // copy the headers.
-                    Buffer.BlockCopy(message, offset, buffer, 0, startOfEncryption);
+                    // copy the decrypted data back into the message.
+                    Buffer.BlockCopy(buffer, startOfEncryption, message, offset + startOfEncryption, messageSize - startOfEncryption);
 
-                    Settings.BufferManager.ReturnBuffer(message, "DefaultSecureChannel.ProcessMessage");
-                    message = buffer;
-                    offset = 0;
+                    Settings.BufferManager.ReturnBuffer(buffer, "DefaultSecureChannel.ProcessMessage");
                 }
                 catch (Exception e)
                 {
@@ -2430,7 +2429,7 @@ namespace NormeTra.UaBase
                 // extract the padding.
                 if (SecurityMode == MessageSecurityMode.SignAndEncrypt)
                 {
-                    int paddingEnd = messageSize - signatureSize - 1;
+                    int paddingEnd = offset + messageSize - signatureSize - 1;
                     byte paddingSize = message[paddingEnd];
 
                     if (paddingSize > 0)
