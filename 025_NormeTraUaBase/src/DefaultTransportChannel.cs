@@ -313,11 +313,12 @@ namespace NormeTra.UaBase
 
                 if (state.Listener != null)
                 {
-                    // The listener is only started when it is still in the Created state and a
-                    // cancellation source exists.
-                    if (state.Listener.State == CommunicationState.Created && state.CancellationToken != null)
+                    // The listener is only started when it is still in the Created state.
+                    if (state.Listener.State == CommunicationState.Created)
                     {
-                        await state.Listener.ListenAsync(state.CancellationToken.Token).ConfigureAwait(false);
+                        await state.Listener.ListenAsync(
+                            state.CancellationToken != null ? state.CancellationToken.Token : System.Threading.CancellationToken.None
+                            ).ConfigureAwait(false);
                     }
                 }
 
