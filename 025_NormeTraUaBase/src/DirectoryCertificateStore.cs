@@ -854,7 +854,7 @@ namespace NormeTra.UaBase
             }
 
             // delete CRLs issued by the certificate.
-            if (certificate != null && certificate.IsCertificateAuthority)
+            if (publicKeyFile != null && certificate != null && certificate.IsCertificateAuthority)
             {
                 DirectoryInfo directory = new DirectoryInfo(System.IO.Path.Combine(m_storePath, SUBPATH_CRL));
 
