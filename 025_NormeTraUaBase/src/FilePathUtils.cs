@@ -78,9 +78,9 @@ namespace NormeTra.UaBase
             {
                 FileInfo file = new FileInfo(filePath);
 
-                // A path still starting with '%' here is a symbol that could not be resolved;
-                // anything else is checked once with no current-directory retry.
-                if (!filePath.StartsWith("%"))
+                // A rooted path is checked once with no current-directory retry; a relative path
+                // is only tried when checking the current directory is allowed.
+                if (Path.IsPathRooted(filePath))
                 {
                     return CheckFilePath(file, settings);
                 }
@@ -89,8 +89,7 @@ namespace NormeTra.UaBase
                 {
                     if (!file.Exists)
                     {
-                        // A plain backslash join, so this fallback assumes Windows separators.
-                        file = new FileInfo(PlatformUtils.GetCurrentDirectory() + "\\" + filePath);
+                        file = new FileInfo(Path.Combine(PlatformUtils.GetCurrentDirectory(), filePath));
                     }
 
                     filePath = CheckFilePath(file, settings);
