@@ -110,13 +110,12 @@ namespace NormeTra.UaBase
             get
             {
                 // The handle is created lazily; if Completed has already run, the new handle
-                // starts unset, and WaitForCompletion avoids waiting on it by checking IsCompleted
-                // first.
+                // starts set.
                 lock (m_lock)
                 {
                     if (m_waitHandle == null)
                     {
-                        m_waitHandle = new ManualResetEvent(false);
+                        m_waitHandle = new ManualResetEvent(IsCompleted);
                     }
                 }
 
