@@ -264,7 +264,7 @@ namespace NormeTra.UaBase
 				{
 					return (int)this.NamespaceIndex - (int)id.NamespaceIndex;
 				}
-				if (!string.IsNullOrEmpty(this.NamespaceUri))
+				if (string.IsNullOrEmpty(this.NamespaceUri))
 				{
 					return NodeId.CompareTo(this.NamespaceIndex, id.NamespaceIndex, this.IdType, id.IdType, this.Identifier, id.Identifier);
 				}
@@ -786,7 +786,8 @@ namespace NormeTra.UaBase
 					}
 					case ExtensionObjectEncoding.Xml:
 					{
-						clone.Body = ((XmlString)this.Body).Clone();
+						XmlElement xmlElement = this.Body as XmlElement;
+						clone.Body = xmlElement != null ? (object)xmlElement.CloneNode(true) : (object)((XmlString)this.Body).Clone();
 						break;
 					}
 					case ExtensionObjectEncoding.EncodeableObject:
