@@ -108,7 +108,7 @@ namespace NormeTra.UaBase
         {
             if (Interlocked.Increment(ref m_counter) > 1)
             {
-                // Once stopped, Lock and Unlock skip the semaphore, since Dispose may already have
+                // Once stopped, Lock skips the semaphore, since Dispose may already have
                 // disposed it.
                 if (!m_stopped)
                 {
@@ -128,6 +128,21 @@ namespace NormeTra.UaBase
                 if (!m_stopped)
                 {
                     m_semaphore.Release(1);
+                }
+                else
+                {
+                    // A thread may still be blocked in Lock, so the turn is still handed on
+                    // unless the semaphore is already disposed or already signalled.
+                    try
+                    {
+                        m_semaphore.Release(1);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                    catch (SemaphoreFullException)
+                    {
+                    }
                 }
             }
         }
