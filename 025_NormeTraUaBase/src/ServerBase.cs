@@ -970,7 +970,7 @@ namespace NormeTra.UaBase
                         }
                     }
 
-                    discoveryUrls.Add(baseAddress);
+                    discoveryUrls.Add(uri.ToString());
                 }
             }
 
