@@ -60,8 +60,8 @@ namespace NormeTra.UaBase
         /// <param name="result">The result.</param>
         public void Completed(T result)
         {
-            // This throws if the timeout has already cancelled the task, or if it is called twice.
-            this.m_tcs.SetResult(result);
+            // The result is ignored if the timeout has already cancelled the task, or if it is called twice.
+            this.m_tcs.TrySetResult(result);
         }
         #endregion
     }
