@@ -123,7 +123,7 @@ namespace NormeTra.UaBase
                     FileInfo log = new FileInfo(LogFilePath);
                     // The filter matches every file that starts with the base name, so the live
                     // log and numbered variants are counted along with the backups.
-                    string filter = path.Substring(log.Directory.FullName.Length + 1) + "*.*";
+                    string filter = Path.GetFileName(path) + "*.*";
                     List<string> backups = new List<string>();
 
                     foreach (FileInfo backup in log.Directory.GetFiles(filter))
