@@ -193,6 +193,7 @@ namespace NormeTra.UaBase
             }
 
             // generate the name using the type name and namespace if not provided.
+            bool useLocalSerializationEncoding = false;
             if (elementName == null)
             {
                 XmlQualifiedName name = EncodeableFactory.GetXmlName(typeof(T));
@@ -203,6 +204,7 @@ namespace NormeTra.UaBase
                 }
 
                 elementName = name;
+                useLocalSerializationEncoding = true;
             }
             
             // serialize the extension.
@@ -217,13 +219,13 @@ namespace NormeTra.UaBase
                     // Encode using DataContractSerializer.
                     if (!UsesXmlSerialization(typeof(T)))
                     {
-                        DataContractSerializer serializer = new DataContractSerializer(typeof(T));
+                        DataContractSerializer serializer = new DataContractSerializer(typeof(T), elementName.Name, elementName.Namespace);
                         serializer.WriteObject(ostrm, value);
                     }
                     else
                     {
                         // Encode using XmlSerializer.
-                        XmlSerializer serializer = new XmlSerializer(typeof(T));
+                        XmlSerializer serializer = useLocalSerializationEncoding ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), new XmlRootAttribute(elementName.Name) { Namespace = elementName.Namespace });
                         serializer.Serialize(ostrm, value);
                     }
                 }
