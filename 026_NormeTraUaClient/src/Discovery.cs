@@ -341,7 +341,16 @@ namespace NormeTra.UaClient
             {
                 // The cast below requires result to come from a BeginFindServers call of this
                 // class. Any other IAsyncResult throws InvalidCastException.
-                AsyncResultBase.WaitForComplete(result);
+                try
+                {
+                    AsyncResultBase.WaitForComplete(result);
+                }
+                catch
+                {
+                    FindServersAsyncResult failed = result as FindServersAsyncResult;
+                    if (failed != null && failed.Client != null) failed.Client.Dispose();
+                    throw;
+                }
 
                 using (FindServersAsyncResult result2 = (FindServersAsyncResult)result)
                 {
@@ -591,7 +600,16 @@ namespace NormeTra.UaClient
             {
                 // The cast below requires result to come from BeginGetEndpoints or
                 // BeginGetMostSecureEndpoint of this class.
-                AsyncResultBase.WaitForComplete(result);
+                try
+                {
+                    AsyncResultBase.WaitForComplete(result);
+                }
+                catch
+                {
+                    GetEndpointsAsyncResult failed = result as GetEndpointsAsyncResult;
+                    if (failed != null && failed.Client != null) failed.Client.Dispose();
+                    throw;
+                }
 
                 GetEndpointsAsyncResult result2 = (GetEndpointsAsyncResult)result;
                 // Close connection to server after use and have a
@@ -914,7 +932,16 @@ namespace NormeTra.UaClient
             {
                 // The cast below requires result to come from BeginFindServersOnNetwork of this
                 // class.
-                AsyncResultBase.WaitForComplete(result);
+                try
+                {
+                    AsyncResultBase.WaitForComplete(result);
+                }
+                catch
+                {
+                    FindServersOnNetworkAsyncResult failed = result as FindServersOnNetworkAsyncResult;
+                    if (failed != null && failed.Client != null) failed.Client.Dispose();
+                    throw;
+                }
 
                 FindServersOnNetworkAsyncResult result2 = (FindServersOnNetworkAsyncResult)result;
                 // Close connection to server after use and have a
