@@ -51,7 +51,19 @@ namespace NormeTra.UaClient
                     m_publishRequests[ar.RequestId] = ar;
                 }
 
-                ar.Session.BeginPublish(requestHeader, ar.Acknowledgements, OnPublishComplete, ar);
+                try
+                {
+                    ar.Session.BeginPublish(requestHeader, ar.Acknowledgements, OnPublishComplete, ar);
+                }
+                catch
+                {
+                    lock (m_lock)
+                    {
+                        m_publishRequests.Remove(ar.RequestId);
+                    }
+
+                    throw;
+                }
 
                 return ar;
             }
@@ -810,8 +822,8 @@ namespace NormeTra.UaClient
                     {
                         results[ii].StatusCode = new NormeTra.UaBase.StatusCode(results[ii].StatusCode, ii, diagnosticInfos, responseHeader.StringTable);
 
-                        // ar.MonitoredItems[ii] uses the batch-relative index ii.
-                        UpdateFilterResult(ar.MonitoredItems[ii], results[ii].FilterResult, diagnosticInfos, responseHeader.StringTable);
+                        // ar.Results.Count is the absolute index of this result across all batches.
+                        UpdateFilterResult(ar.MonitoredItems[ar.Results.Count], results[ii].FilterResult, diagnosticInfos, responseHeader.StringTable);
                     }
 
                     ar.Results.Add(results[ii]);
