@@ -600,6 +600,10 @@ namespace NormeTra.UaClient
                 {
                     // One timer covers every subscription that failed in this reply. The delay is
                     // in milliseconds, and a period of -1 makes the timer fire only once.
+                    if (m_recreateSubscriptionsTimer != null)
+                    {
+                        m_recreateSubscriptionsTimer.Dispose();
+                    }
                     m_recreateSubscriptionsTimer = new Timer(OnRecreateSubscriptions, recreateData, (int)ReconnectCreateSubscriptionsDelay, -1);
                 }
 
@@ -663,6 +667,10 @@ namespace NormeTra.UaClient
                 }
                 // With a delay, all subscriptions wait for one single-shot timer. An empty list
                 // starts no timer.
+                if (m_recreateSubscriptionsTimer != null)
+                {
+                    m_recreateSubscriptionsTimer.Dispose();
+                }
                 m_recreateSubscriptionsTimer = new Timer(OnRecreateSubscriptions, recreateData, (int)ReconnectCreateSubscriptionsDelay, -1);
             }
         }
@@ -885,6 +893,7 @@ namespace NormeTra.UaClient
 
                 if (ar.Session != m_session)
                 {
+                    ar.Fault(StatusCodes.BadOperationAbandoned);
                     return;
                 }
 
@@ -900,7 +909,10 @@ namespace NormeTra.UaClient
                         // Only accepted subscriptions move to this session. A failed one stays
                         // with its previous session and is not recreated here.
                         subscription.ChangeSession(this);
-                        m_subscriptions[subscription.SubscriptionId] = subscription;
+                        lock (m_lock)
+                        {
+                            m_subscriptions[subscription.SubscriptionId] = subscription;
+                        }
                         subscription.Transfer(subscription.SubscriptionId, results[ii].AvailableSequenceNumbers, ar.RequestSettings);
 
                         ar.Results = results;
