@@ -562,6 +562,7 @@ namespace NormeTra.UaClient
 
                                 connectResult.OperationCompleted();
                                 BeginReconnectCycle(connectResult, true);
+                                return;
                             }
                         }
                     }
