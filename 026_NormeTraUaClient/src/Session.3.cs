@@ -78,6 +78,7 @@ namespace NormeTra.UaClient
             if (TraceClient.IncludeProgramFlow) { TraceClient.ProgramFlow("=> Session.OnCloseSessionComplete(SessionId={0})", m_sessionId); }
             
             Exception saveError = null;
+            bool staleChannel = false;
 
             var ar = (DisconnectAsyncResult)result.AsyncState;
 
@@ -102,7 +103,7 @@ namespace NormeTra.UaClient
                 // ignore errors if a different transport channel was used to close the session.
                 if (ar.ConnectCounter < m_connectCounter)
                 {
-                    ar.Fault(e);
+                    staleChannel = true;
                     return;
                 }
                 
@@ -122,9 +123,9 @@ namespace NormeTra.UaClient
             }
             finally
             {
-                // This runs on every path, success, failure or stale connection. All per-session
-                // server data is cleared under the lock, so no later request can reuse a token,
-                // nonce or certificate from the closed session.
+                // This runs on every path, success, failure or stale connection. Except for a stale
+                // connection, all per-session server data is cleared under the lock, so no later
+                // request can reuse a token, nonce or certificate from the closed session.
                 lock (m_lock)
                 {
                     if (ar.Session != null)
@@ -135,20 +136,23 @@ namespace NormeTra.UaClient
                         ar.Session = null;
                     }
 
-                    // forget connection.
-                    m_session = null;
+                    if (!staleChannel)
+                    {
+                        // forget connection.
+                        m_session = null;
                         
-                    // forget session.
-                    m_authenticationToken = null;
-                    m_sessionId = null;
-                    m_revisedSessionTimeout = 0;
-                    m_serverNonce = null;
-                    m_serverCertificate = null;
-                    m_serverCertificateChain = null;
-                    m_serverEndpoints = null;
-                    m_serverSoftwareCertificates = null;
-                    m_maxRequestMessageSize = 0;
-                    m_state = State.Disconnected;
+                        // forget session.
+                        m_authenticationToken = null;
+                        m_sessionId = null;
+                        m_revisedSessionTimeout = 0;
+                        m_serverNonce = null;
+                        m_serverCertificate = null;
+                        m_serverCertificateChain = null;
+                        m_serverEndpoints = null;
+                        m_serverSoftwareCertificates = null;
+                        m_maxRequestMessageSize = 0;
+                        m_state = State.Disconnected;
+                    }
                 }
                 
                 // The async result is completed only after state has been cleared. A caller waking
@@ -842,11 +846,11 @@ namespace NormeTra.UaClient
                 SignatureData certificateSignature = null;
 
                 // Extra server certificate validation applies only when the channel has no message
-                // security and the session's current identity is a user name. In that case the
+                // security and the new identity is a user name. In that case the
                 // password has no channel protection, so the server's identity is checked first.
                 if (EndpointDescription.SecurityMode == MessageSecurityMode.None
-                 && UserIdentity != null
-                 && UserIdentity.IdentityType == UserIdentityType.UserName)
+                 && userIdentity != null
+                 && userIdentity.IdentityType == UserIdentityType.UserName)
                 {
                     // get the server certificate.
                     ICertificate serverCertificate = SecurityUtils.LoadCertificate(EndpointDescription.ServerCertificate, false);
