@@ -729,11 +729,12 @@ namespace NormeTra.UaClient
                     // browse all ContinuationPoints
                     requestResult.Session.BeginBrowseNext(header, false, continuationPoints, this.OnBrowseListComplete, requestResult);
                 }
-                else if (requestResult.CurrentIndex < requestResult.NodesToBrowse.Count)
+                else if (requestResult.CurrentIndex < requestResult.NodesToBrowse.Count || requestResult.NodesToReBrowse.Count > 0)
                 {
                     // browse next NodesToBrowse
                     requestResult.CurrentNodesToBrowse = new BrowseDescriptionCollection();
                     requestResult.CurrentNodesToBrowseIndex = new List<int>();
+                    requestResult.ContinuationPoints = new ByteStringCollection();
                     // first rebrowse failed browse requests for ContinuationPoints
                     if (requestResult.NodesToReBrowse.Count > 0)
                     {
