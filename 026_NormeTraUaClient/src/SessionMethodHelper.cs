@@ -401,6 +401,7 @@ namespace NormeTra.UaClient
                 if (Object.ReferenceEquals(session, m_session))
                 {
                     TraceBase<TraceClientModuleInfo>.Error(e, "Unexpected error connecting to server.");
+                    m_event.Set();
                 }
             }
         }
