@@ -829,9 +829,8 @@ namespace NormeTra.UaClient
 
                     if (monitoredItemsNeither.Count > 0)
                     {
-                        // This is the one-based slot for this call. Because one shared request
-                        // object is reused, a later assignment overwrites it before earlier
-                        // callbacks run.
+                        // This only counts the calls started. Each callback takes the next free
+                        // result slot from CreateMonitoredItemsCalls as it completes.
                         request.CurrentCreateMonitoredItemsCall = ii2++;
                         BeginCreateMonitoredItems(monitoredItemsNeither, TimestampsToReturn.Neither, request.RequestSettings, OnCreateMonitoredItemsAfterCreateComplete, request);
                     }
@@ -918,7 +917,19 @@ namespace NormeTra.UaClient
                 {
                     lock (m_lock)
                     {
-                        request.CreateMonitoredItemsResults[request.CurrentCreateMonitoredItemsCall - 1] = results;
+                        request.CreateMonitoredItemsResults[request.CreateMonitoredItemsCalls++] = results;
+
+                        if (request.Results == null)
+                        {
+                            request.Results = new List<StatusCode>(new StatusCode[request.MonitoredItems.Count]);
+                        }
+
+                        IList<MonitoredItem> partialItems = ((CreateMonitoredItemsAsyncResult)result).MonitoredItems;
+
+                        for (int ii = 0; ii < partialItems.Count; ii++)
+                        {
+                            request.Results[request.MonitoredItems.IndexOf(partialItems[ii])] = results[ii];
+                        }
                     
                         bool complete = true;
                         
@@ -932,16 +943,8 @@ namespace NormeTra.UaClient
 
                         if (complete)
                         {
-                            // Partial results are joined in slot order: Neither, Both, Server,
-                            // Source, then RequestSettings. They may therefore not match the order
-                            // of request.MonitoredItems.
-                            request.Results = new List<StatusCode>();
-
-                            foreach (List<StatusCode> partialResults in request.CreateMonitoredItemsResults)
-                            {
-                                request.Results.AddRange(partialResults);
-                            }
-
+                            // Results have been placed at the index of their item in
+                            // request.MonitoredItems.
                             request.OperationCompleted();
                         }
                     }
