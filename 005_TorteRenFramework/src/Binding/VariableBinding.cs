@@ -438,7 +438,7 @@ namespace TorteRen.Framework.Binding
 				if (Capabilities.HasFlag(SourceProfile.SourceCapabilities.DataChangeNotify))
 				{
 					CancellationTokenSource cancellationTokenSource = new CancellationTokenSource(timeSpan);
-					Task<DataSourceValue> readTask = WatchChanges().Take(1).ToTask(cancellationTokenSource.Token);
+					Task<DataSourceValue> readTask = WatchChanges().Take(1).Select(value => new DataSourceValue(value.VariableInfo, value.DataValue, callerState) { RawValue = value.RawValue }).ToTask(cancellationTokenSource.Token);
 					readTask.ContinueWith(_ => cancellationTokenSource.Dispose(), TaskScheduler.Default);
 					return readTask;
 				}
