@@ -259,6 +259,15 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 					}
 
 					break;
+
+				case ValueType.Short:
+				case ValueType.UShort:
+					if (scaleFactor)
+					{
+						return new Variant(Convert.ToDouble(currentValueValue) * kssDiagnosisVariableDataInfo.ScaleFactor);
+					}
+
+					break;
 			}
 
 			// Reached for every type whose case did not return, so time strings declared as
