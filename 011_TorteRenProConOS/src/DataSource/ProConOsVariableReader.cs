@@ -444,7 +444,7 @@ namespace TorteRen.ProConOS.DataSource
                 // cast to variant for return value.
                 return value.IsNull
                     ? new DataSourceValue(variableInfo, new DataValue(StatusCodes.BadInternalError), callerState)
-                    : new DataSourceValue(variableInfo, new DataValue(value, clock.Now), callerState);
+                    : new DataSourceValue(variableInfo, new DataValue(value, clock.UtcNow), callerState);
             }
             catch (StatusException statuscode)
             {
