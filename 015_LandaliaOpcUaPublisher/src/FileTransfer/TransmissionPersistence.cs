@@ -438,6 +438,7 @@ namespace Landalia.OpcUaPublisher.FileTransfer
                 this.changed = false;
                 try
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(this.persistencePath));
                     // CreateText replaces the whole file each time; a read lock is enough because
                     // only the dictionary is read while writers are held off.
                     using (var file = System.IO.File.CreateText(this.persistencePath))
