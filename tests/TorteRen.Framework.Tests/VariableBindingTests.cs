@@ -94,6 +94,28 @@ namespace TorteRen.Framework.Tests
         }
 
         [Fact]
+        public async Task InlineVariable_WhoseDelegateThrows_IsReadWithABadStatus()
+        {
+            InlineBinding<int> binding = new InlineBinding<int>(() => throw new InvalidOperationException("offline"), "Speed", 0, clock);
+
+            DataSourceValue value = await binding.ReadAsync(null, TimeSpan.Zero);
+
+            Assert.True(StatusCode.IsBad(value.DataValue.StatusCode), value.DataValue.StatusCode.ToString());
+        }
+
+        [Fact]
+        public async Task ArrayVariable_WrittenWholeWithoutIndexRange_IsReplaced()
+        {
+            InlineBinding<int[]> binding = new InlineBinding<int[]>(new[] { 1, 2 }, "Loads", clock, true);
+
+            StatusCode result = await binding.WriteAsync(new DataValue(new Variant(new[] { 3, 4, 5 })), NumericRange.Empty);
+            DataSourceValue value = await binding.ReadAsync(null, TimeSpan.Zero);
+
+            Assert.True(StatusCode.IsGood(result), result.ToString());
+            Assert.Equal(new[] { 3, 4, 5 }, value.DataValue.Value);
+        }
+
+        [Fact]
         public void PushedVariable_Monitored_ReportsTheChangeToTheMonitoredItem()
         {
             DataAddress component = JsonDataSetSourceProfile.Instance.CreateAddress("/Robot", "Axis1");
