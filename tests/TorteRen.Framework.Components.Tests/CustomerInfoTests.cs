@@ -25,10 +25,7 @@ namespace TorteRen.Framework.Components.Tests
             string file = Path.Combine(TelbeliaTestServer.Folder(root, KnownFolder.LandaliaCommonApplicationData), "Cell.opcj");
             File.WriteAllText(file, DataSets);
 
-            using (TelbeliaTestServer server = TelbeliaTestServer.Start(root, new RecordingErrorStateListener(),
-                new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaManagementNodeManager), TelbeliaTestServer.Config(ManagementUri)),
-                new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaRoboticsNodeManager), TelbeliaTestServer.Config(RoboticsUri),
-                    (typeof(CustomerInfoDataSetProvider), TelbeliaTestServer.Config(RoboticsUri)))))
+            using (TelbeliaTestServer server = Start(root))
             using (Session session = server.Connect())
             {
                 server.Grant("Objects\\/DeviceSet\\/MotionDeviceSystem\\/CustomerInfo.*$", "rwe");
@@ -52,5 +49,27 @@ namespace TorteRen.Framework.Components.Tests
                 Assert.NotNull(TelbeliaTestServer.Child(session, customerInfo, "Cell", "Line"));
             }
         }
+
+        [Fact]
+        public void AddingToAFileWithSetsOfAnotherNode_KeepsThoseSetsInTheFile()
+        {
+            string root = TelbeliaTestServer.NewRoot();
+            string file = Path.Combine(TelbeliaTestServer.Folder(root, KnownFolder.LandaliaCommonApplicationData), "Cell.opcj");
+            File.WriteAllText(file, DataSets.Replace("] } ] }", "] }, { \"Id\": \"Acs\", \"Node\": \"Telemetry\", \"DataPoints\": [ { \"Id\": \"Load\", \"Value\": \"1\" } ] } ] }"));
+
+            using (TelbeliaTestServer server = Start(root))
+            using (Session session = server.Connect())
+            {
+                server.Grant("Objects\\/DeviceSet\\/MotionDeviceSystem\\/CustomerInfo.*$", "rwe");
+                NodeId customerInfo = TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "DeviceSet", "MotionDeviceSystem", "CustomerInfo");
+                TelbeliaTestServer.Call(session, customerInfo, "Add", new Variant("Cell"), new Variant("Tool"), new Variant("Gripper"));
+                Assert.Contains("Telemetry", File.ReadAllText(file));
+            }
+        }
+
+        private static TelbeliaTestServer Start(string root) => TelbeliaTestServer.Start(root, new RecordingErrorStateListener(),
+            new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaManagementNodeManager), TelbeliaTestServer.Config(ManagementUri)),
+            new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaRoboticsNodeManager), TelbeliaTestServer.Config(RoboticsUri),
+                (typeof(CustomerInfoDataSetProvider), TelbeliaTestServer.Config(RoboticsUri))));
     }
 }

@@ -67,6 +67,24 @@ namespace TorteRen.Framework.Components.Tests
             }
         }
 
+        [Fact]
+        public void AHistoricalEventsDataSet_IsRemovedByRemovePublishedDataSet()
+        {
+            using (TelbeliaTestServer server = Start(TelbeliaTestServer.NewRoot()))
+            using (Session session = server.Connect())
+            {
+                server.Grant("Objects\\/Server\\/PublishSubscribe.*$", "rwe");
+                server.Server.UserAccessManager.UpdatePermissions(server.Server.FindNode<Node>(ObjectIds.PublishSubscribe_PublishedDataSets), true);
+                // Historical events data sets come from the configuration, which adds them with the data type in the context.
+                LandaliaDataSetFolderModel folder = (LandaliaDataSetFolderModel)server.Server.FindNode<ObjectNode>(ObjectIds.PublishSubscribe_PublishedDataSets).UserData;
+                RequestContext context = new RequestContext(server.Server, null, server.Server.DefaultRequestContext.RequestType) { UserData = new Landalia.UaLandaliaManagement.PublishedHistoricalEventsDataType() };
+                Assert.True(StatusCode.IsGood(folder.AddPublishedEvents(context, folder, "History", ObjectIds.Server, new string[0], new ushort[0], new SimpleAttributeOperand[0], new ContentFilter(), out _, out NodeId history)));
+
+                TelbeliaTestServer.Call(session, ObjectIds.PublishSubscribe_PublishedDataSets, "RemovePublishedDataSet", new Variant(history));
+                Assert.Null(TelbeliaTestServer.Child(session, ObjectIds.PublishSubscribe, "PublishedDataSets", "History"));
+            }
+        }
+
         private static string Whole(string file)
         {
             try
