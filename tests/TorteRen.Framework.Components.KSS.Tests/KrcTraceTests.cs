@@ -28,14 +28,9 @@ namespace TorteRen.Framework.Components.KSS.Tests
             File.WriteAllText(Path.Combine(traces, "WELD_1.log"), "not part of the result");
             File.WriteAllText(Path.Combine(traces, "OTHER_1.dat"), "another trace");
 
-            using (KssTestServer server = KssTestServer.Start(root, new[] { typeof(KrlVariableSource) }, (typeof(KrcTraceProvider), KssTestServer.Config())))
+            using (KssTestServer server = StartWithTraceEnded(root))
             {
                 ControllerStandIn controller = server.Controller;
-                controller.Write("$TRACE.NAME", "\"\"");
-                controller.Write("$TRACE.CONFIG", "\"\"");
-                controller.Write("$TRACE.MODE", "#T_STOP");
-                controller.Write("$TRACE.STATE", "#T_END");
-                controller.Write("$TRACE_FOLDER[]", "\"\"");
                 // The controller's trace task: a started trace waits for its trigger, a triggered one writes its files.
                 controller.Reacting = (self, name, value) =>
                 {
@@ -70,14 +65,53 @@ namespace TorteRen.Framework.Components.KSS.Tests
             }
         }
 
+        [Fact]
+        public void TheTraceStateMachine_RefusesTheStart_WhenTheControllerStaysStopped()
+        {
+            string root = KssTestServer.NewRoot();
+            KssTestServer.Folder(root, KnownFolder.KRL_VAR_MIRROR);
+            File.WriteAllText(Path.Combine(KssTestServer.Folder(root, KnownFolder.PROD_TRACE), "Axes.xml"), "<config/>");
+
+            using (KssTestServer server = StartWithTraceEnded(root))
+            {
+                ControllerStandIn controller = server.Controller;
+                // The controller's trace task does not take the start: the mode stays T_STOP.
+                controller.Reacting = (self, name, value) => self.Write("$TRACE.MODE", "#T_STOP");
+
+                server.AllowAnonymous("Objects\\/DeviceSet.*$");
+                NodeId trace = server.Child(KrcController(server), "Trace");
+                using (Session session = server.Connect())
+                {
+                    Assert.True(StatusCode.IsBad(CallStatus(session, trace, "Start", new Variant("WELD"), new Variant("Axes.xml"), new Variant(string.Empty))));
+                    session.Disconnect();
+                }
+            }
+        }
+
         internal static NodeId KrcController(KssTestServer server) =>
             Landalia.UaLandaliaRobotics.ObjectIds.DeviceSet_MotionDeviceSystem_Controllers_KRC.ToNodeId(server.Server.NamespaceUris);
 
         private static void Call(Session session, NodeId node, string method, params Variant[] inputs)
         {
-            NodeId methodId = ExpandedNodeId.ToNodeId(session.Browse(node, out _).Single(reference => reference.BrowseName.Name == method).NodeId, session.NamespaceUris);
-            StatusCode status = session.Call(node, methodId, inputs.ToList(), out _, out List<Variant> _);
+            StatusCode status = CallStatus(session, node, method, inputs);
             Assert.True(StatusCode.IsGood(status), method + ": " + status);
+        }
+
+        private static StatusCode CallStatus(Session session, NodeId node, string method, params Variant[] inputs)
+        {
+            NodeId methodId = ExpandedNodeId.ToNodeId(session.Browse(node, out _).Single(reference => reference.BrowseName.Name == method).NodeId, session.NamespaceUris);
+            return session.Call(node, methodId, inputs.ToList(), out _, out List<Variant> _);
+        }
+
+        private static KssTestServer StartWithTraceEnded(string root)
+        {
+            KssTestServer server = KssTestServer.Start(root, new[] { typeof(KrlVariableSource) }, (typeof(KrcTraceProvider), KssTestServer.Config()));
+            server.Controller.Write("$TRACE.NAME", "\"\"");
+            server.Controller.Write("$TRACE.CONFIG", "\"\"");
+            server.Controller.Write("$TRACE.MODE", "#T_STOP");
+            server.Controller.Write("$TRACE.STATE", "#T_END");
+            server.Controller.Write("$TRACE_FOLDER[]", "\"\"");
+            return server;
         }
     }
 }
