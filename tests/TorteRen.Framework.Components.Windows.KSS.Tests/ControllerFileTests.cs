@@ -51,6 +51,14 @@ namespace TorteRen.Framework.Components.Windows.KSS.Tests
             Assert.Contains("copy.src", Names(r1));
         }
 
+        [Fact]
+        public void WritingFewerBytesThanAControllerFileHolds_ReplacesItsWholeContents()
+        {
+            server.Container.GetInstance<IKrcFileSystem>().File.WriteAllBytes(@"KRC:\R1\Notes.txt", new[] { (byte)'h', (byte)'i' });
+
+            Assert.Equal("hi", File.ReadAllText(Path.Combine(program, "..", "Notes.txt")));
+        }
+
         public void Dispose() => server.Dispose();
 
         /// The files and folders below a folder node.
