@@ -81,6 +81,17 @@ namespace TorteRen.ProConOS.Tests
         }
 
         [Fact]
+        public async Task AnOverwrite_ThePlcNoLongerAnswers_IsReportedAsFailed()
+        {
+            project.WriteVariableList();
+            source.Init();
+            IVariableInfo counter = Query().Single(info => info.BrowseName == "nCounter");
+            plc.Dispose();
+
+            await Assert.ThrowsAsync<StatusException>(() => writer.WriteAsync(new WriteParameter(counter, new DataValue(new Variant(7)), (string) null)));
+        }
+
+        [Fact]
         public async Task AVariableOutsideThePlcMemory_ReadsAsNotReadable_AndTheOtherListsStillRead()
         {
             project.WriteVariableList(extraLine: PlcProject.Line("Fault.nBeyond", "DINT", 0xFFFE, 4));
