@@ -130,6 +130,26 @@ namespace NormeTra.UaClient.Tests
         }
 
         [Fact]
+        public void Subscription_CreateWithItemsOfTwoTimestampSettings_Completes()
+        {
+            Subscription subscription = new Subscription(Session) { PublishingInterval = 100 };
+            subscription.CreateMonitoredItems(new List<MonitoredItem> { new DataMonitoredItem(connected.SpeedId) }, TimestampsToReturn.Both, null);
+            subscription.CreateMonitoredItems(new List<MonitoredItem> { new DataMonitoredItem(connected.SerialId) }, TimestampsToReturn.Source, null);
+
+            try
+            {
+                IAsyncResult result = subscription.BeginCreate(null, null, null);
+                Assert.True(result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10)), "the subscription's creation never completed");
+                subscription.EndCreate(result);
+                Assert.All(subscription.MonitoredItems, item => Assert.True(StatusCode.IsGood(item.LastError), item.LastError.ToString()));
+            }
+            finally
+            {
+                subscription.Delete();
+            }
+        }
+
+        [Fact]
         public void Subscription_ModelPropertyChange_ArrivesAsDataChange()
         {
             Subscription subscription = new Subscription(Session) { PublishingInterval = 100, PublishingEnabled = true };
