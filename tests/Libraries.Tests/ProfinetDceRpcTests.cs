@@ -4,6 +4,7 @@ using System.Buffers.Binary;
 using System.Linq;
 using System.Text;
 using LANDALIA.Profinet.Network.DceRpc;
+using LANDALIA.Profinet.Network.DceRpc.Emp;
 using LANDALIA.Profinet.Network.DceRpc.Pnio;
 using Xunit;
 
@@ -53,6 +54,34 @@ namespace Libraries.Tests
             Assert.Equal("6ES7 123-4AB00-0AB0", identification.OrderID);
             Assert.Equal("S C-X4U12345", identification.IM_Serial_Number);
             Assert.Equal("1.1", identification.IM_Version);
+        }
+
+        [Fact]
+        public void LookupResponseWithFiveByteAnnotationFindsThePnioFloor()
+        {
+            // One endpoint entry, little endian: the annotation "Robot" padded to 8 bytes, then a tower whose only
+            // floor is the PNIO device interface.
+            byte[] res = new byte[192];
+            res[4] = 0x10;
+            var body = res.AsSpan(100);
+            BinaryPrimitives.WriteUInt32LittleEndian(body, 1);              // number of entries
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(4), 1);     // max count
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(12), 1);    // actual count
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(32), 3);    // tower referent
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(40), 5);    // annotation length
+            Encoding.ASCII.GetBytes("Robot").CopyTo(body.Slice(44));
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(52), 27);   // tower length, twice
+            BinaryPrimitives.WriteUInt32LittleEndian(body.Slice(56), 27);
+            BinaryPrimitives.WriteUInt16LittleEndian(body.Slice(60), 1);    // one floor
+            BinaryPrimitives.WriteUInt16LittleEndian(body.Slice(62), 19);   // UUID floor: protocol, UUID, major version
+            body[64] = (byte)DceRpcEpmFloorProtocol.Uuid;
+            DceRpcDatagram.PnioDeviceUuid.ToByteArray().CopyTo(body.Slice(65));
+            BinaryPrimitives.WriteUInt16LittleEndian(body.Slice(81), 1);
+            BinaryPrimitives.WriteUInt16LittleEndian(body.Slice(83), 2);    // minor version
+
+            var response = new DceRpcEpmLookupResponse(res);
+            Assert.Equal("Robot", response.EntriesList.Single().Entry.Single().Annotation);
+            Assert.True(response.ContainsPnioFloor());
         }
     }
 }
