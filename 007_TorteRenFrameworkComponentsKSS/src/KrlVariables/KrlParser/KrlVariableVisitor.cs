@@ -39,60 +39,60 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 		/// </summary>
 		public override IKrlDefinition VisitAdsArray(KrlVariableParser.AdsArrayContext context)
 		{
-			KrlVariableParser.LiteralContext[] array = context.literal();
+			KrlVariableParser.LiteralContext[] literals = context.literal();
 			if (!this.variable.IsArray)
 			{
 				throw new InvalidOperationException("The variable " + this.variable.BrowseName + ":" + this.variable.TypeDefinition.Name + " is not an array!");
 			}
-			int[] array2 = (from u in this.variable.Dimensions
+			int[] dimensions = (from u in this.variable.Dimensions
 			select (int)u).ToArray<int>();
-			int num = KrlTypeConversion.CalcFlatArraySize(array2);
+			int flatSize = KrlTypeConversion.CalcFlatArraySize(dimensions);
 			// More literals than the declared flat size cannot be stored. For dimensions [2,3] the
 			// flat size is 6, so 7 literals are rejected.
-			if (array.Length > num)
+			if (literals.Length > flatSize)
 			{
 				throw new KrlParserException(KrlParserException.Failures.ArrayResultGreaterAsVariable, string.Format("The variable {0}:{1}[{2}] is has invalid dimensions for an array with {3} elements!", new object[]
 				{
 					this.variable.BrowseName,
 					this.variable.TypeDefinition.Name,
-					string.Join(",", from d in array2
+					string.Join(",", from d in dimensions
 					select d.ToString()),
-					array.Length
+					literals.Length
 				}));
 			}
 			// Marks the value as partial when fewer literals than slots were supplied. System
 			// modules are never flagged this way.
-			bool flag = array.Length < num && !this.variable.Scope.Module.IsSystem;
+			bool isPartial = literals.Length < flatSize && !this.variable.Scope.Module.IsSystem;
 			BuiltInType buildInType = VisitorHelper.GetBuildInType(this.variable.TypeDefinition);
-			TypeInfo typeInfo = new TypeInfo(buildInType, array2.Length);
-			Array array3;
+			TypeInfo typeInfo = new TypeInfo(buildInType, dimensions.Length);
+			Array values;
 			switch (buildInType)
 			{
 			case BuiltInType.Boolean:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new bool[num], new Func<bool[], KrlValue, bool[]>(VisitorHelper.AddAdsElement<bool>));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new bool[flatSize], VisitorHelper.AddAdsElement<bool>);
 				break;
 			case BuiltInType.Int32:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new int[num], new Func<int[], KrlValue, int[]>(VisitorHelper.AddAdsElement<int>));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new int[flatSize], VisitorHelper.AddAdsElement<int>);
 				break;
 			case BuiltInType.Float:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new float[num], new Func<float[], KrlValue, float[]>(VisitorHelper.AddAdsElement));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new float[flatSize], VisitorHelper.AddAdsElement);
 				break;
 			case BuiltInType.Double:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new double[num], new Func<double[], KrlValue, double[]>(VisitorHelper.AddAdsElement));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new double[flatSize], VisitorHelper.AddAdsElement);
 				break;
 			case BuiltInType.String:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new string[num], new Func<string[], KrlValue, string[]>(VisitorHelper.AddAdsElement<string>));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new string[flatSize], VisitorHelper.AddAdsElement<string>);
 				break;
 			case BuiltInType.ExtensionObject:
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(new ExtensionObject[num], new Func<ExtensionObject[], KrlValue, ExtensionObject[]>(VisitorHelper.AddAdsElement<ExtensionObject>));
+				values = literals.Select(this.AdsArrayElement).Aggregate(new ExtensionObject[flatSize], VisitorHelper.AddAdsElement<ExtensionObject>);
 				break;
 			case BuiltInType.Enumeration:
 			{
 				// Enumeration slots start at -1, so elements that are never assigned can be told
 				// apart from assigned ordinals. Ordinal 0 is the "Unknown" entry added in
 				// VisitEnumDefinition.
-				int[] array4 = Enumerable.ToArray<int>(Enumerable.Repeat<int>(-1, num));
-				array3 = array.Select(new Func<KrlVariableParser.LiteralContext, int, KrlValue>(this.AdsArrayElement)).Aggregate(array4, (int[] intArray, KrlValue value) => VisitorHelper.AddAdsElement(intArray, value, this.variable.TypeDefinition));
+				int[] ordinals = Enumerable.Repeat(-1, flatSize).ToArray();
+				values = literals.Select(this.AdsArrayElement).Aggregate(ordinals, (int[] intArray, KrlValue value) => VisitorHelper.AddAdsElement(intArray, value, this.variable.TypeDefinition));
 				break;
 			}
 			default:
@@ -100,11 +100,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			}
 			// One-dimensional (or dimensionless) values stay a plain array. Higher ranks are
 			// wrapped in a Matrix carrying the dimensions, e.g. 6 elements with [2,3].
-			if (array2.Length <= 1)
+			if (dimensions.Length <= 1)
 			{
-				return new KrlValue(new Variant(array3, typeInfo), flag);
+				return new KrlValue(new Variant(values, typeInfo), isPartial);
 			}
-			return new KrlValue(new Variant(new Matrix(array3, buildInType, array2), typeInfo), flag);
+			return new KrlValue(new Variant(new Matrix(values, buildInType, dimensions), typeInfo), isPartial);
 		}
 
 		public override IKrlDefinition VisitAdsScalar(KrlVariableParser.AdsScalarContext context)
@@ -146,23 +146,23 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				Module = this.moduleScope,
 				IsGlobal = (context.GLOBAL() != null)
 			};
-			string @text = context.variableId().GetText();
-			KrlTypeDefinition variableType = this.Repo.GetVariableType(@text, scope);
+			string enumName = context.variableId().GetText();
+			KrlTypeDefinition variableType = this.Repo.GetVariableType(enumName, scope);
 			// An enum that already resolves in this scope is returned as is, so reparsing never
 			// redefines it.
 			if (!variableType.IsUnknown)
 			{
 				return variableType;
 			}
-			KrlTypeDefinitionEnum krlTypeDefinitionEnum = new KrlTypeDefinitionEnum(@text, scope);
-			KrlVariableParser.EnumValueContext[] array = context.enumValue();
+			KrlTypeDefinitionEnum krlTypeDefinitionEnum = new KrlTypeDefinitionEnum(enumName, scope);
+			KrlVariableParser.EnumValueContext[] enumValues = context.enumValue();
 			// Ordinal 0 is reserved for "Unknown", so declared members are numbered from 1. For
 			// ENUM E A,B the values are Unknown=0, A=1, B=2. Duplicate member names throw from
 			// Dictionary.Add.
 			krlTypeDefinitionEnum.EnumeratedData.Add("Unknown", 0);
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < enumValues.Length; i++)
 			{
-				KrlVariableParser.EnumValueContext enumValueContext = array[i];
+				KrlVariableParser.EnumValueContext enumValueContext = enumValues[i];
 				string key = (enumValueContext.variableId() != null) ? enumValueContext.variableId().GetText() : enumValueContext.GetText();
 				krlTypeDefinitionEnum.EnumeratedData.Add(key, i + 1);
 			}
@@ -189,15 +189,15 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 
 		public override IKrlDefinition VisitIntLit(KrlVariableParser.IntLitContext context)
 		{
-			string text = context.INTLITERAL().GetText();
+			string literalText = context.INTLITERAL().GetText();
 			// Bit literals longer than 35 characters do not fit an integer and become a byte
 			// array. 35 is 32 bits plus the "'B" prefix and a closing quote. Shorter literals and
 			// all non-bit literals go through integer conversion.
-			if (text.Length <= 35 || !text.StartsWith("'B"))
+			if (literalText.Length <= 35 || !literalText.StartsWith("'B"))
 			{
-				return new KrlValue(KrlTypeConversion.ToIntegerValue(text));
+				return new KrlValue(KrlTypeConversion.ToIntegerValue(literalText));
 			}
-			return new KrlValue(KrlStringConverter.ConvertBitStringToByteArray(text));
+			return new KrlValue(KrlStringConverter.ConvertBitStringToByteArray(literalText));
 		}
 
 		public override IKrlDefinition VisitModuleData(KrlVariableParser.ModuleDataContext context)
@@ -224,9 +224,9 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 						ex.Message
 					}), Array.Empty<object>());
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Error(ex2, string.Format("Cannot interpret line L:{0} C:{1} \"{2}\" in module {3}", new object[]
+					LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Error(ex, string.Format("Cannot interpret line L:{0} C:{1} \"{2}\" in module {3}", new object[]
 					{
 						declarationLineContext.Start.Line,
 						declarationLineContext.Start.Column,
@@ -252,8 +252,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			int[] arrayDimensions = VisitorHelper.GetArrayDimensions(context.arrayVariableSuffix());
 			// Array variables are keyed by name plus dimension suffix, so the repository lookup
 			// and the stored name match.
-			string text = context.variableId().GetText() + VisitorHelper.ArraySuffix(arrayDimensions);
-			KrlVariableDeclaration variable = this.Repo.GetVariable(text, scope);
+			string variableName = context.variableId().GetText() + VisitorHelper.ArraySuffix(arrayDimensions);
+			KrlVariableDeclaration variable = this.Repo.GetVariable(variableName, scope);
 			if (variable != null)
 			{
 				return variable;
@@ -273,7 +273,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					arrayDimensions = Array.Empty<int>();
 				}
 			}
-			KrlVariableDeclaration result = new KrlVariableDeclaration(text, scope)
+			KrlVariableDeclaration result = new KrlVariableDeclaration(variableName, scope)
 			{
 				IsConst = (context.CONST() != null),
 				TypeDefinition = this.currentKrlTypeDefinition,
@@ -317,7 +317,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 							{
 								throw new ArgumentOutOfRangeException("ctx");
 							}
-							KrlVariableParser.OutputContext[] array = outputSignalDeclContext.output();
+							KrlVariableParser.OutputContext[] outputs = outputSignalDeclContext.output();
 							KrlSignalDeclaration krlSignalDeclaration = new KrlSignalDeclaration(outputSignalDeclContext.variableId().GetText(), new Scope
 							{
 								Module = this.moduleScope,
@@ -326,7 +326,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 							{
 								Name = outputSignalDeclContext.variableId().GetText(),
 								IsInput = false,
-								StartIndex = (uint)KrlTypeConversion.ToIntegerValue(array[0].INTLITERAL().GetText()),
+								StartIndex = (uint)KrlTypeConversion.ToIntegerValue(outputs[0].INTLITERAL().GetText()),
 								Comment = outputSignalDeclContext.LINE_COMMENT()?.GetText().TrimStart(new char[]
 								{
 									';',
@@ -341,12 +341,12 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 							};
 							if (outputSignalDeclContext.TO() != null)
 							{
-								uint num = (uint)KrlTypeConversion.ToIntegerValue(array[1].INTLITERAL().GetText());
-								if (num < krlSignalDeclaration.StartIndex)
+								uint endIndex = (uint)KrlTypeConversion.ToIntegerValue(outputs[1].INTLITERAL().GetText());
+								if (endIndex < krlSignalDeclaration.StartIndex)
 								{
 									throw new InvalidOperationException("The signal declaration " + ctx.GetText() + " is invalid!");
 								}
-								krlSignalDeclaration.Length = num - krlSignalDeclaration.StartIndex + 1U;
+								krlSignalDeclaration.Length = endIndex - krlSignalDeclaration.StartIndex + 1U;
 								krlSignalDeclaration.TypeDefinition = KrlTypeDefinitionSimple.IntType;
 							}
 							else
@@ -386,15 +386,15 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					}
 					else
 					{
-						KrlVariableParser.InputContext[] array2 = inputSignalDeclContext.input();
-						KrlSignalDeclaration krlSignalDeclaration2 = new KrlSignalDeclaration(inputSignalDeclContext.variableId().GetText(), new Scope
+						KrlVariableParser.InputContext[] inputs = inputSignalDeclContext.input();
+						KrlSignalDeclaration inputSignalDeclaration = new KrlSignalDeclaration(inputSignalDeclContext.variableId().GetText(), new Scope
 						{
 							Module = this.moduleScope,
 							IsGlobal = (inputSignalDeclContext.GLOBAL() != null)
 						})
 						{
 							IsInput = true,
-							StartIndex = (uint)KrlTypeConversion.ToIntegerValue(array2[0].INTLITERAL().GetText()),
+							StartIndex = (uint)KrlTypeConversion.ToIntegerValue(inputs[0].INTLITERAL().GetText()),
 							Comment = inputSignalDeclContext.LINE_COMMENT()?.GetText().TrimStart(new char[]
 							{
 								';',
@@ -402,20 +402,20 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 								'\t'
 							}).TrimEnd(Array.Empty<char>())
 						};
-						result = krlSignalDeclaration2;
+						result = inputSignalDeclaration;
 						if (inputSignalDeclContext.TO() != null)
 						{
-							uint num2 = (uint)KrlTypeConversion.ToIntegerValue(array2[1].INTLITERAL().GetText());
-							if (num2 < krlSignalDeclaration2.StartIndex)
+							uint endIndex = (uint)KrlTypeConversion.ToIntegerValue(inputs[1].INTLITERAL().GetText());
+							if (endIndex < inputSignalDeclaration.StartIndex)
 							{
 								throw new InvalidOperationException("The signal declaration " + ctx.GetText() + " is invalid!");
 							}
-							krlSignalDeclaration2.Length = num2 - krlSignalDeclaration2.StartIndex + 1U;
-							krlSignalDeclaration2.TypeDefinition = KrlTypeDefinitionSimple.IntType;
+							inputSignalDeclaration.Length = endIndex - inputSignalDeclaration.StartIndex + 1U;
+							inputSignalDeclaration.TypeDefinition = KrlTypeDefinitionSimple.IntType;
 						}
 						else
 						{
-							krlSignalDeclaration2.TypeDefinition = KrlTypeDefinitionSimple.BoolType;
+							inputSignalDeclaration.TypeDefinition = KrlTypeDefinitionSimple.BoolType;
 						}
 					}
 				}
@@ -521,8 +521,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				IsGlobal = (context.GLOBAL() != null)
 			};
 			int[] arrayDimensions = VisitorHelper.GetArrayDimensions(context.arrayVariableSuffix());
-			string text = context.variableId().GetText() + VisitorHelper.ArraySuffix(arrayDimensions);
-			KrlVariableDeclaration variable = this.Repo.GetVariable(text, scope);
+			string variableName = context.variableId().GetText() + VisitorHelper.ArraySuffix(arrayDimensions);
+			KrlVariableDeclaration variable = this.Repo.GetVariable(variableName, scope);
 			if (variable != null)
 			{
 				return variable;
@@ -530,9 +530,9 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			// For character arrays, the last dimension is the string length and the earlier
 			// dimensions form the array. CHAR S[4,20] gives 4 strings of up to 20 characters; CHAR
 			// S[20] gives one string with no array dimensions.
-			int[] dim = (arrayDimensions.Length > 1) ? Enumerable.ToArray<int>(Enumerable.Take<int>(arrayDimensions, arrayDimensions.Length - 1)) : Array.Empty<int>();
+			int[] dim = (arrayDimensions.Length > 1) ? arrayDimensions.Take(arrayDimensions.Length - 1).ToArray() : Array.Empty<int>();
 			Variant? initialValue = VisitorHelper.CreateArrayInitialization(dim, context.stringInitialization());
-			return new KrlVariableDeclaration(text, scope)
+			return new KrlVariableDeclaration(variableName, scope)
 			{
 				IsConst = (context.CONST() != null),
 				TypeDefinition = KrlTypeDefinitionSimple.CharType,
@@ -550,12 +550,12 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 
 		public override IKrlDefinition VisitStringInitialization(KrlVariableParser.StringInitializationContext context)
 		{
-			string text = context.REGULAR_STRING()?.GetText();
-			if (text == null)
+			string literalText = context.REGULAR_STRING()?.GetText();
+			if (literalText == null)
 			{
-				text = context.CHARACTER_LITERAL()?.GetText();
+				literalText = context.CHARACTER_LITERAL()?.GetText();
 			}
-			return new KrlValue(KrlStringConverter.UnEscape(text), false);
+			return new KrlValue(KrlStringConverter.UnEscape(literalText), false);
 		}
 
 		public override IKrlDefinition VisitStringLit(KrlVariableParser.StringLitContext context)
@@ -588,43 +588,43 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			switch (typeName.ToUpperInvariant())
 			{
 			case "FRA":
-				result = this.CreateKrlStructValue<RationalNumber>(structElements, new RationalNumber(), new Action<RationalNumber, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<RationalNumber>(structElements, new RationalNumber(), StructHelper.Fill);
 				break;
 			case "FRAME":
-				result = this.CreateKrlStructValue<ThreeDFrame>(structElements, new ThreeDFrame(), new Action<ThreeDFrame, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<ThreeDFrame>(structElements, new ThreeDFrame(), StructHelper.Fill);
 				break;
 			case "POS":
-				result = this.CreateKrlStructValue<Pos>(structElements, new Pos(), new Action<Pos, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<Pos>(structElements, new Pos(), StructHelper.Fill);
 				break;
 			case "E3POS":
-				result = this.CreateKrlStructValue<E3Pos>(structElements, new E3Pos(), new Action<E3Pos, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<E3Pos>(structElements, new E3Pos(), StructHelper.Fill);
 				break;
 			case "E6POS":
-				result = this.CreateKrlStructValue<E6Pos>(structElements, new E6Pos(), new Action<E6Pos, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<E6Pos>(structElements, new E6Pos(), StructHelper.Fill);
 				break;
 			case "AXIS":
-				result = this.CreateKrlStructValue<KrlAxis>(structElements, new KrlAxis(), new Action<KrlAxis, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<KrlAxis>(structElements, new KrlAxis(), StructHelper.Fill);
 				break;
 			case "E3AXIS":
-				result = this.CreateKrlStructValue<E3Axis>(structElements, new E3Axis(), new Action<E3Axis, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<E3Axis>(structElements, new E3Axis(), StructHelper.Fill);
 				break;
 			case "E6AXIS":
-				result = this.CreateKrlStructValue<E6Axis>(structElements, new E6Axis(), new Action<E6Axis, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<E6Axis>(structElements, new E6Axis(), StructHelper.Fill);
 				break;
 			case "CALL_STACK":
-				result = this.CreateKrlStructValue<CallStack>(structElements, new CallStack(), new Action<CallStack, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<CallStack>(structElements, new CallStack(), StructHelper.Fill);
 				break;
 			case "INERTIA":
-				result = this.CreateKrlStructValue<ThreeDVector>(structElements, new ThreeDVector(), new Action<ThreeDVector, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<ThreeDVector>(structElements, new ThreeDVector(), StructHelper.Fill);
 				break;
 			case "LOAD":
-				result = this.CreateKrlStructValue<LoadData>(structElements, new LoadData(), new Action<LoadData, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<LoadData>(structElements, new LoadData(), StructHelper.Fill);
 				break;
 			case "PRO_IP":
-				result = this.CreateKrlStructValue<ProIP>(structElements, new ProIP(), new Action<ProIP, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<ProIP>(structElements, new ProIP(), StructHelper.Fill);
 				break;
 			case "PROG_INFO":
-				result = this.CreateKrlStructValue<ProgInfo>(structElements, new ProgInfo(), new Action<ProgInfo, string, KrlValue>(StructHelper.Fill));
+				result = this.CreateKrlStructValue<ProgInfo>(structElements, new ProgInfo(), StructHelper.Fill);
 				break;
 			default:
 				result = this.CreateKrlStructValue(structElements, krlTypeDefinition);
@@ -636,12 +636,12 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 
 		public override IKrlDefinition VisitStructStringElement(KrlVariableParser.StructStringElementContext context)
 		{
-			string text = context.REGULAR_STRING()?.GetText();
-			if (text == null)
+			string literalText = context.REGULAR_STRING()?.GetText();
+			if (literalText == null)
 			{
-				text = context.CHARACTER_LITERAL()?.GetText();
+				literalText = context.CHARACTER_LITERAL()?.GetText();
 			}
-			return new KrlValue(KrlStringConverter.UnEscape(text), false);
+			return new KrlValue(KrlStringConverter.UnEscape(literalText), false);
 		}
 
 		public override IKrlDefinition VisitStructureDefinition(KrlVariableParser.StructureDefinitionContext context)
@@ -651,24 +651,24 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				Module = this.moduleScope,
 				IsGlobal = (context.GLOBAL() != null)
 			};
-			string text = context.variableId().GetText();
-			KrlTypeDefinitionStruc krlTypeDefinitionStruc = new KrlTypeDefinitionStruc(text, scope);
+			string structName = context.variableId().GetText();
+			KrlTypeDefinitionStruc krlTypeDefinitionStruc = new KrlTypeDefinitionStruc(structName, scope);
 			foreach (KrlVariableParser.StructElementDeclListContext structElementDeclListContext in context.structElementDeclList())
 			{
 				KrlTypeDefinition variableType = this.GetVariableType(structElementDeclListContext.variableType(), krlTypeDefinitionStruc.Scope);
 				if (variableType is KrlTypeDefinitionUnknown)
 				{
-					throw new KrlParserException(KrlParserException.Failures.UnknownFieldType, variableType, scope, text, string.Format("Unknown structure element type {0} in struct {1} {2}!", variableType.Name, text, scope.Module));
+					throw new KrlParserException(KrlParserException.Failures.UnknownFieldType, variableType, scope, structName, string.Format("Unknown structure element type {0} in struct {1} {2}!", variableType.Name, structName, scope.Module));
 				}
-				KrlTypeDefinitionStruc krlTypeDefinitionStruc2 = variableType as KrlTypeDefinitionStruc;
-				if (krlTypeDefinitionStruc2 != null)
+				KrlTypeDefinitionStruc nestedStruct = variableType as KrlTypeDefinitionStruc;
+				if (nestedStruct != null)
 				{
 					// Nested string-field lengths are copied under a "Type.field" key unless the
 					// key is already qualified. Copying stops at the first key that is already
 					// present.
-					foreach (KeyValuePair<string, uint> keyValuePair in krlTypeDefinitionStruc2.FieldLength)
+					foreach (KeyValuePair<string, uint> keyValuePair in nestedStruct.FieldLength)
 					{
-						string key = keyValuePair.Key.Contains('.') ? keyValuePair.Key : (krlTypeDefinitionStruc2.Name + "." + keyValuePair.Key);
+						string key = keyValuePair.Key.Contains('.') ? keyValuePair.Key : (nestedStruct.Name + "." + keyValuePair.Key);
 						if (krlTypeDefinitionStruc.FieldLength.ContainsKey(key))
 						{
 							break;
@@ -678,16 +678,16 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				}
 				KrlTypeDefinitionSimple krlTypeDefinitionSimple = variableType as KrlTypeDefinitionSimple;
 				// Only string-typed fields record a length. A missing length is stored as 0.
-				bool flag = variableType is KrlTypeDefinitionSimple && krlTypeDefinitionSimple.SimpleDataType.BuiltInType == BuiltInType.String;
+				bool isString = variableType is KrlTypeDefinitionSimple && krlTypeDefinitionSimple.SimpleDataType.BuiltInType == BuiltInType.String;
 				foreach (KrlVariableParser.StructFieldDeclContext structFieldDeclContext in structElementDeclListContext.structFieldDecl())
 				{
 					GenericStructureDataTypeField genericStructureDataTypeField = new GenericStructureDataTypeField
 					{
 						Name = structFieldDeclContext.variableId().GetText(),
 						TypeDescription = variableType.GenericDataType,
-						ValueRank = -1
+						ValueRank = ValueRanks.Scalar
 					};
-					if (flag)
+					if (isString)
 					{
 						if (structFieldDeclContext.INTLITERAL() != null)
 						{
@@ -745,8 +745,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				IsGlobal = (context.GLOBAL() != null)
 			};
 			this.currentKrlTypeDefinition = this.GetVariableType(context.variableType(), scope);
-			string @text = context.variableId().GetText();
-			KrlVariableDeclaration variable = this.Repo.GetVariable(text, scope);
+			string variableName = context.variableId().GetText();
+			KrlVariableDeclaration variable = this.Repo.GetVariable(variableName, scope);
 			if (variable != null)
 			{
 				return variable;
@@ -757,16 +757,13 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			// which relies on currentKrlTypeDefinition having been set above.
 			if (krlValue.IsEnum)
 			{
-				Variant? variant2 = krlValue.Value;
-				if (variant2 != null)
+				Variant? enumName = krlValue.Value;
+				if (enumName != null)
 				{
-					KrlTypeDefinition krlTypeDefinition = this.currentKrlTypeDefinition;
-					variant2 = krlValue.Value;
-					Variant parameter = variant2.Value;
-					variant = new Variant?(EnumConversion.ConvertEnum(krlTypeDefinition, parameter.ToString()));
+					variant = EnumConversion.ConvertEnum(this.currentKrlTypeDefinition, enumName.Value.ToString());
 				}
 			}
-			KrlVariableDeclaration result = new KrlVariableDeclaration(text, scope)
+			KrlVariableDeclaration result = new KrlVariableDeclaration(variableName, scope)
 			{
 				IsConst = (context.CONST() != null),
 				TypeDefinition = this.currentKrlTypeDefinition,
@@ -815,37 +812,36 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 		/// </summary>
 		private Variant? CreateArrayInitialization(KrlTypeDefinition krlType, int[] arrayDim, KrlVariableParser.ArrayInitializationContext[] ctx)
 		{
-			Variant? result;
 			try
 			{
 				BuiltInType buildInType = VisitorHelper.GetBuildInType(krlType);
 				TypeInfo typeInfo = new TypeInfo(buildInType, arrayDim.Length);
-				int num = KrlTypeConversion.CalcFlatArraySize(arrayDim);
+				int flatSize = KrlTypeConversion.CalcFlatArraySize(arrayDim);
 				if (ctx.Length != 0)
 				{
 					Array hug;
 					switch (buildInType)
 					{
 					case BuiltInType.Boolean:
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(new bool[num], (bool[] array, KrlValue item) => VisitorHelper.AddArrayElement<bool>(array, item, arrayDim));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(new bool[flatSize], (bool[] array, KrlValue item) => VisitorHelper.AddArrayElement<bool>(array, item, arrayDim));
 						break;
 					case BuiltInType.Int32:
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(new int[num], (int[] array, KrlValue item) => VisitorHelper.AddArrayElement<int>(array, item, arrayDim));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(new int[flatSize], (int[] array, KrlValue item) => VisitorHelper.AddArrayElement<int>(array, item, arrayDim));
 						break;
 					case BuiltInType.Float:
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(new float[num], (float[] array, KrlValue item) => VisitorHelper.AddArrayElement<float>(array, item, arrayDim));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(new float[flatSize], (float[] array, KrlValue item) => VisitorHelper.AddArrayElement<float>(array, item, arrayDim));
 						break;
 					case BuiltInType.Double:
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(new double[num], (double[] array, KrlValue item) => VisitorHelper.AddArrayElement<double>(array, item, arrayDim));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(new double[flatSize], (double[] array, KrlValue item) => VisitorHelper.AddArrayElement<double>(array, item, arrayDim));
 						break;
 					case BuiltInType.ExtensionObject:
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(new ExtensionObject[num], (ExtensionObject[] array, KrlValue item) => VisitorHelper.AddArrayElement<ExtensionObject>(array, item, arrayDim));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(new ExtensionObject[flatSize], (ExtensionObject[] array, KrlValue item) => VisitorHelper.AddArrayElement<ExtensionObject>(array, item, arrayDim));
 						break;
 					case BuiltInType.Enumeration:
 					{
-						int[] array2 = Enumerable.ToArray<int>(Enumerable.Repeat<int>(-1, num));
+						int[] ordinals = Enumerable.Repeat(-1, flatSize).ToArray();
 						// Unassigned enumeration slots keep -1, as in VisitAdsArray.
-						hug = ctx.Select(new Func<KrlVariableParser.ArrayInitializationContext, KrlValue>(this.GetArrayElement)).Aggregate(array2, (int[] array, KrlValue item) => VisitorHelper.AddArrayElement(array, item, arrayDim, krlType));
+						hug = ctx.Select(this.GetArrayElement).Aggregate(ordinals, (int[] array, KrlValue item) => VisitorHelper.AddArrayElement(array, item, arrayDim, krlType));
 						break;
 					}
 					case BuiltInType.String:
@@ -856,17 +852,16 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					}
 					if (arrayDim.Length <= 1)
 					{
-						return new Variant?(new Variant(hug, typeInfo));
+						return new Variant(hug, typeInfo);
 					}
-					return new Variant?(new Variant(new Matrix(hug, buildInType, arrayDim), typeInfo));
+					return new Variant(new Matrix(hug, buildInType, arrayDim), typeInfo);
 				}
 			}
 			catch (ArgumentOutOfRangeException)
 			{
 				LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info("Failed to initialize Array", Array.Empty<object>());
 			}
-			result = null;
-			return result;
+			return null;
 		}
 
 		private KrlValue CreateKrlStructValue(KrlVariableParser.StructElementContext[] structElements, KrlTypeDefinition typeDefinition)
@@ -877,14 +872,14 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				KrlVariableParser.StructSimpleElementContext structSimpleElementContext = structElementContext as KrlVariableParser.StructSimpleElementContext;
 				if (structSimpleElementContext != null)
 				{
-					string text = structSimpleElementContext.variableId().GetText();
+					string fieldName = structSimpleElementContext.variableId().GetText();
 					// Unknown fields are skipped, apart from the warning logged by GetFieldType.
-					KrlTypeDefinition fieldType = this.GetFieldType(complexObject, text, typeDefinition.Scope);
+					KrlTypeDefinition fieldType = this.GetFieldType(complexObject, fieldName, typeDefinition.Scope);
 					if (fieldType != null)
 					{
 						this.currentKrlTypeDefinition = fieldType;
 						KrlValue value = (KrlValue)this.VisitSimpleLiteral(structSimpleElementContext.simpleLiteral());
-						StructHelper.Fill(complexObject, text, value, fieldType);
+						StructHelper.Fill(complexObject, fieldName, value, fieldType);
 					}
 				}
 				else
@@ -907,11 +902,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			foreach (KrlVariableParser.StructElementContext structElementContext in structElements)
 			{
 				KrlVariableParser.StructSimpleElementContext structSimpleElementContext = structElementContext as KrlVariableParser.StructSimpleElementContext;
-				string text;
+				string fieldName;
 				if (structSimpleElementContext != null)
 				{
-					text = structSimpleElementContext.variableId().GetText();
-					KrlTypeDefinition fieldType = this.GetFieldType(encodeable, text, new Scope
+					fieldName = structSimpleElementContext.variableId().GetText();
+					KrlTypeDefinition fieldType = this.GetFieldType(encodeable, fieldName, new Scope
 					{
 						IsGlobal = true
 					});
@@ -921,8 +916,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					{
 						this.currentKrlTypeDefinition = fieldType;
 					}
-					KrlValue parameter = (KrlValue)this.VisitSimpleLiteral(structSimpleElementContext.simpleLiteral());
-					fill(encodeable, text, parameter);
+					KrlValue value = (KrlValue)this.VisitSimpleLiteral(structSimpleElementContext.simpleLiteral());
+					fill(encodeable, fieldName, value);
 				}
 				else
 				{
@@ -931,8 +926,8 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					{
 						throw new ArgumentOutOfRangeException("element");
 					}
-					text = structStringElementContext.variableId().GetText();
-					fill(encodeable, text, (KrlValue)this.VisitStructStringElement(structStringElementContext));
+					fieldName = structStringElementContext.variableId().GetText();
+					fill(encodeable, fieldName, (KrlValue)this.VisitStructStringElement(structStringElementContext));
 				}
 			}
 			// Only an empty literal {} is flagged as partial for the predefined structures.
@@ -943,18 +938,18 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 		{
 			KrlTypeDefinitionSimple krlTypeDefinitionSimple = krlTypeDefinition as KrlTypeDefinitionSimple;
 			bool isString = krlTypeDefinition is KrlTypeDefinitionSimple && krlTypeDefinitionSimple.SimpleDataType.BuiltInType == BuiltInType.String;
-			return Enumerable.ToArray<KrlVariableDeclaration>(Enumerable.Select<KrlVariableParser.VariableNameContext, KrlVariableDeclaration>(ctx.variableDeclList().variableName(), delegate(KrlVariableParser.VariableNameContext nameContext)
+			return ctx.variableDeclList().variableName().Select(delegate(KrlVariableParser.VariableNameContext nameContext)
 			{
-				string text = nameContext.variableId().GetText();
+				string variableName = nameContext.variableId().GetText();
 				// Variables already in the repository are returned unchanged rather than
 				// redeclared.
-				KrlVariableDeclaration variable = this.Repo.GetVariable(text, scope);
+				KrlVariableDeclaration variable = this.Repo.GetVariable(variableName, scope);
 				if (variable != null)
 				{
 					return variable;
 				}
 				int[] arrayDimensions = VisitorHelper.GetArrayDimensions(nameContext.arrayVariableSuffix());
-				KrlVariableDeclaration krlVariableDeclaration = new KrlVariableDeclaration(text, scope)
+				KrlVariableDeclaration krlVariableDeclaration = new KrlVariableDeclaration(variableName, scope)
 				{
 					IsConst = (ctx.CONST() != null),
 					TypeDefinition = krlTypeDefinition,
@@ -970,7 +965,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				if (isString && arrayDimensions.Length != 0)
 				{
 					krlVariableDeclaration.StringLength = arrayDimensions[arrayDimensions.Length - 1];
-					krlVariableDeclaration.ArrayDimensions = Enumerable.ToArray<int>(Enumerable.Take<int>(arrayDimensions, arrayDimensions.Length - 1));
+					krlVariableDeclaration.ArrayDimensions = arrayDimensions.Take(arrayDimensions.Length - 1).ToArray();
 				}
 				else
 				{
@@ -978,7 +973,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					krlVariableDeclaration.ArrayDimensions = arrayDimensions;
 				}
 				return krlVariableDeclaration;
-			}));
+			}).ToArray();
 		}
 
 		private KrlValue GetArrayElement(KrlVariableParser.ArrayInitializationContext arrayCtx)
@@ -1131,13 +1126,13 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 			KrlVariableParser.EnumDefinitionContext enumDefinitionContext = lineContext.enumDefinition();
 			if (enumDefinitionContext != null)
 			{
-				KrlTypeDefinition krlTypeDefinition2 = (KrlTypeDefinition)this.VisitEnumDefinition(enumDefinitionContext);
-				if (this.moduleScope.IsSystem && this.Repo.IsInternalType(krlTypeDefinition2.Name))
+				KrlTypeDefinition enumTypeDefinition = (KrlTypeDefinition)this.VisitEnumDefinition(enumDefinitionContext);
+				if (this.moduleScope.IsSystem && this.Repo.IsInternalType(enumTypeDefinition.Name))
 				{
 					return null;
 				}
-				krlTypeDefinition2.PreComment = singleLineComment;
-				this.Repo.Add(krlTypeDefinition2);
+				enumTypeDefinition.PreComment = singleLineComment;
+				this.Repo.Add(enumTypeDefinition);
 				return null;
 			}
 			else
@@ -1145,18 +1140,18 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 				KrlVariableParser.VariableListDeclarationContext variableListDeclarationContext = lineContext.variableListDeclaration();
 				if (variableListDeclarationContext != null)
 				{
-					Scope scope2 = new Scope
+					Scope scope = new Scope
 					{
 						Module = this.moduleScope,
 						IsGlobal = (variableListDeclarationContext.GLOBAL() != null)
 					};
-					KrlTypeDefinition krlTypeDefinition3 = this.GetVariableType(variableListDeclarationContext.variableType(), scope2);
-					if (krlTypeDefinition3.IsUnknown)
+					KrlTypeDefinition variableType = this.GetVariableType(variableListDeclarationContext.variableType(), scope);
+					if (variableType.IsUnknown)
 					{
-						this.Repo.AddMissing(krlTypeDefinition3, scope2);
+						this.Repo.AddMissing(variableType, scope);
 						return null;
 					}
-					foreach (KrlVariableDeclaration definition in this.CreateVariableDeclarations(variableListDeclarationContext, scope2, krlTypeDefinition3, singleLineComment))
+					foreach (KrlVariableDeclaration definition in this.CreateVariableDeclarations(variableListDeclarationContext, scope, variableType, singleLineComment))
 					{
 						this.Repo.Add(definition);
 					}
@@ -1167,20 +1162,20 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 					KrlVariableParser.VariableDeclAndInitContext variableDeclAndInitContext = lineContext.variableDeclAndInit();
 					if (variableDeclAndInitContext != null)
 					{
-						Scope scope3 = new Scope
+						Scope scope = new Scope
 						{
 							Module = this.moduleScope,
 							IsGlobal = (variableDeclAndInitContext.GLOBAL() != null)
 						};
-						KrlTypeDefinition variableType2 = this.GetVariableType(variableDeclAndInitContext.variableType(), scope3);
-						if (variableType2.IsUnknown)
+						KrlTypeDefinition variableType = this.GetVariableType(variableDeclAndInitContext.variableType(), scope);
+						if (variableType.IsUnknown)
 						{
-							this.Repo.AddMissing(variableType2, scope3);
+							this.Repo.AddMissing(variableType, scope);
 							return null;
 						}
-						KrlVariableDeclaration krlVariableDeclaration2 = (KrlVariableDeclaration)this.VisitVariableDeclAndInit(variableDeclAndInitContext);
-						krlVariableDeclaration2.PreComment = singleLineComment;
-						this.Repo.Add(krlVariableDeclaration2);
+						KrlVariableDeclaration krlVariableDeclaration = (KrlVariableDeclaration)this.VisitVariableDeclAndInit(variableDeclAndInitContext);
+						krlVariableDeclaration.PreComment = singleLineComment;
+						this.Repo.Add(krlVariableDeclaration);
 						return null;
 					}
 					else if (lineContext.signalDeclaration() != null)
@@ -1220,7 +1215,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 						}
 						if (lineContext.LINE_COMMENT() != null)
 						{
-							string text = lineContext.LINE_COMMENT().GetText().TrimStart(new char[]
+							string comment = lineContext.LINE_COMMENT().GetText().TrimStart(new char[]
 							{
 								';',
 								' ',
@@ -1228,7 +1223,7 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
 							}).TrimEnd(Array.Empty<char>());
 							// The comment is trimmed before matching, so the "^FOLD" alternatives
 							// test the text after the leading ';' and whitespace.
-							singleLineComment = (KrlVariableVisitor.IgnorePattern.Match(text).Success ? null : text);
+							singleLineComment = (KrlVariableVisitor.IgnorePattern.Match(comment).Success ? null : comment);
 							return singleLineComment;
 						}
 						// A blank line separates a comment from the next declaration. Any other
