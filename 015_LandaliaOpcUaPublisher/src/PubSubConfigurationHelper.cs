@@ -39,33 +39,33 @@ namespace Landalia.OpcUaPublisher
         {
             try
             {
-                List<PublishedDataSetDefinition> list = new List<PublishedDataSetDefinition>();
+                List<PublishedDataSetDefinition> dataSets = new List<PublishedDataSetDefinition>();
                 // Each call searches the whole folder tree for one type definition, so the result
                 // is grouped by type in the order of these calls.
-                list.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, ObjectTypeIds.PublishedDataItemsType));
-                list.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, ObjectTypeIds.PublishedEventsType));
-                list.AddRange(GetDataSets(session, (ExpandedNodeId)ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedHistoricalEventsType));
-                list.AddRange(GetDataSets(session, (ExpandedNodeId)ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedFilesType));
-                list.AddRange(GetDataSets(session, (ExpandedNodeId)ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedTriggeredFilesType));
+                dataSets.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, ObjectTypeIds.PublishedDataItemsType));
+                dataSets.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, ObjectTypeIds.PublishedEventsType));
+                dataSets.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedHistoricalEventsType));
+                dataSets.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedFilesType));
+                dataSets.AddRange(GetDataSets(session, ObjectIds.PublishSubscribe_PublishedDataSets, Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedTriggeredFilesType));
                 // An empty result is logged as an error but is not treated as a failure, so the
                 // caller still gets an empty sequence.
-                if (list.Count == 0)
+                if (dataSets.Count == 0)
                 {
                     Trace.Error("PublishedDataSets are not available");
                 }
                 else
                 {
-                    Trace.Info(string.Format("GetDataSetDefinitions() data sets count {0}", list.Count));
-                    list.ForEach(delegate (PublishedDataSetDefinition ds)
+                    Trace.Info(string.Format("GetDataSetDefinitions() data sets count {0}", dataSets.Count));
+                    dataSets.ForEach(delegate (PublishedDataSetDefinition ds)
                     {
                         Trace.Info("DataSet: " + ds.Name);
                     });
-                    return list;
+                    return dataSets;
                 }
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                Trace.Error(string.Format("PubSubConfigurationHelper GetDataSetDefinitions() failed: {0}", arg));
+                Trace.Error(string.Format("PubSubConfigurationHelper GetDataSetDefinitions() failed: {0}", ex));
             }
             // Reached both when no data set was found and after an exception, so callers cannot
             // tell the two cases apart.
@@ -107,7 +107,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         internal static PublishedEventsDefinition GetPublishedEvent(IOpcSession session, NodeId eventDataSet, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
-            List<BrowsePathResult> list = (from result in session.Translate(eventDataSet, new List<QualifiedName>
+            List<BrowsePathResult> browsePathResults = (from result in session.Translate(eventDataSet, new List<QualifiedName>
             {
                 "EventNotifier"
             }, new List<QualifiedName>
@@ -127,7 +127,7 @@ namespace Landalia.OpcUaPublisher
 
             // Only the first four paths are required. DaysToPast, the fifth, may be absent without
             // rejecting the data set.
-            if (list.Take(4).Any(delegate (BrowsePathResult result)
+            if (browsePathResults.Take(4).Any(delegate (BrowsePathResult result)
             {
                 return result.StatusCode.IsBad();
             }))
@@ -135,20 +135,20 @@ namespace Landalia.OpcUaPublisher
                 Trace.Error(string.Format("PublishedEventDataSet {0} does not contain all parameters (PubSubEventNotifier, Filter, SelectedFields, DataSetMetaData)", eventDataSet));
                 return null;
             }
-            DataValue[] array = session.ReadValue((from result in list
+            DataValue[] propertyValues = session.ReadValue((from result in browsePathResults
                                                    where result.StatusCode.IsGood()
                                                    select result.Targets[0].TargetId.ToNodeId(session.NamespaceUris)).ToArray());
-            if (array[0] == null || array[0].StatusCode.IsBad())
+            if (propertyValues[0] == null || propertyValues[0].StatusCode.IsBad())
             {
                 Trace.Error(string.Format("PublishedEventDataSet {0} does not contain EventNotifier", eventDataSet));
                 return null;
             }
-            if (array[3] == null || array[3].StatusCode.IsBad())
+            if (propertyValues[3] == null || propertyValues[3].StatusCode.IsBad())
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", eventDataSet));
                 return null;
             }
-            DataSetMetaDataType metaData = GetMetaData(array[3], eventDataSet);
+            DataSetMetaDataType metaData = GetMetaData(propertyValues[3], eventDataSet);
             if (metaData == null)
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", eventDataSet));
@@ -156,17 +156,17 @@ namespace Landalia.OpcUaPublisher
             }
             // Stays 0 when DaysToPast is absent or unreadable.
             int numSamplesToPublish = 0;
-            if (array.Length >= 5 && array[4] != null && array[4].StatusCode.IsGood())
+            if (propertyValues.Length >= 5 && propertyValues[4] != null && propertyValues[4].StatusCode.IsGood())
             {
-                numSamplesToPublish = (int)array[4].WrappedValue.Value;
+                numSamplesToPublish = (int)propertyValues[4].WrappedValue.Value;
             }
-            NodeId nodeId = (NodeId)array[0].Value;
+            NodeId nodeId = (NodeId)propertyValues[0].Value;
             // A Filter whose body is not a ContentFilter is replaced by an empty filter, so the
             // definition always carries a filter object.
-            ContentFilter filter = ((ExtensionObject)array[1].Value).Body as ContentFilter ?? new ContentFilter();
+            ContentFilter filter = ((ExtensionObject)propertyValues[1].Value).Body as ContentFilter ?? new ContentFilter();
             // Entries that are not SimpleAttributeOperand are dropped, and a null array becomes an
             // empty one. For example, three entries of which one has another body give two fields.
-            SimpleAttributeOperand[] selectedFields = ((ExtensionObject[])array[2].Value)?.Select((ExtensionObject v) => v.Body as SimpleAttributeOperand).Where((SimpleAttributeOperand v) => v != null).ToArray() ?? Array.Empty<SimpleAttributeOperand>();
+            SimpleAttributeOperand[] selectedFields = ((ExtensionObject[])propertyValues[2].Value)?.Select((ExtensionObject v) => v.Body as SimpleAttributeOperand).Where((SimpleAttributeOperand v) => v != null).ToArray() ?? Array.Empty<SimpleAttributeOperand>();
             // Field names come from the metadata in their stored order. They are passed alongside
             // the selected fields without being matched to them.
             return new PublishedEventsDefinition(new Uri(session.EndpointDescription.EndpointUrl), eventDataSet, name, connections, nodeId, filter, selectedFields, metaData.Fields.Select((FieldMetaData f) => f.Name), numSamplesToPublish);
@@ -178,7 +178,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         internal static PublishedEventsDefinition GetPublishedHistoricalEvent(IOpcSession session, NodeId eventDataSet, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
-            List<BrowsePathResult> list = (from result in session.Translate(eventDataSet, new List<QualifiedName>
+            List<BrowsePathResult> browsePathResults = (from result in session.Translate(eventDataSet, new List<QualifiedName>
             {
                 "EventNotifier"
             }, new List<QualifiedName>
@@ -198,7 +198,7 @@ namespace Landalia.OpcUaPublisher
 
             // Unlike the plain event case, all five paths must resolve, so every later index into
             // the read results exists.
-            if (list.Any(delegate (BrowsePathResult result)
+            if (browsePathResults.Any(delegate (BrowsePathResult result)
             {
                 return result.StatusCode.IsBad();
             }))
@@ -206,19 +206,19 @@ namespace Landalia.OpcUaPublisher
                 Trace.Error(string.Format("PublishedHistoricalEventDataSet {0} does not contain all parameters (PubSubEventNotifier, Filter, SelectedFields, DataSetMetaData, DaysToPast)", eventDataSet));
                 return null;
             }
-            DataValue[] array = session.ReadValue((from result in list
+            DataValue[] propertyValues = session.ReadValue((from result in browsePathResults
                                                    select result.Targets[0].TargetId.ToNodeId(session.NamespaceUris)).ToArray());
-            if (array[0] == null || array[0].StatusCode.IsBad())
+            if (propertyValues[0] == null || propertyValues[0].StatusCode.IsBad())
             {
                 Trace.Error(string.Format("PublishedEventDataSet {0} does not contain EventNotifier", eventDataSet));
                 return null;
             }
-            if (array[3] == null || array[3].StatusCode.IsBad())
+            if (propertyValues[3] == null || propertyValues[3].StatusCode.IsBad())
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", eventDataSet));
                 return null;
             }
-            DataSetMetaDataType metaData = GetMetaData(array[3], eventDataSet);
+            DataSetMetaDataType metaData = GetMetaData(propertyValues[3], eventDataSet);
             if (metaData == null)
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", eventDataSet));
@@ -227,14 +227,14 @@ namespace Landalia.OpcUaPublisher
             int numSamplesToPublish = 0;
             // The path check above already required DaysToPast to resolve; only a bad or null read
             // value falls back to 0.
-            if (array[4] != null && array[4].StatusCode.IsGood())
+            if (propertyValues[4] != null && propertyValues[4].StatusCode.IsGood())
             {
-                numSamplesToPublish = (int)array[4].WrappedValue.Value;
+                numSamplesToPublish = (int)propertyValues[4].WrappedValue.Value;
             }
-            NodeId nodeId = (NodeId)array[0].Value;
-            ContentFilter filter = ((ExtensionObject)array[1].Value).Body as ContentFilter ?? new ContentFilter();
-            List<SimpleAttributeOperand> list2 = (((ExtensionObject[])array[2].Value)?.Select((ExtensionObject v) => v.Body as SimpleAttributeOperand).Where((SimpleAttributeOperand v) => v != null).ToList()) ?? new List<SimpleAttributeOperand>();
-            return new PublishedEventsDefinition(new Uri(session.EndpointDescription.EndpointUrl), eventDataSet, name, connections, nodeId, filter, list2, from f in metaData.Fields
+            NodeId nodeId = (NodeId)propertyValues[0].Value;
+            ContentFilter filter = ((ExtensionObject)propertyValues[1].Value).Body as ContentFilter ?? new ContentFilter();
+            List<SimpleAttributeOperand> selectedFields = (((ExtensionObject[])propertyValues[2].Value)?.Select((ExtensionObject v) => v.Body as SimpleAttributeOperand).Where((SimpleAttributeOperand v) => v != null).ToList()) ?? new List<SimpleAttributeOperand>();
+            return new PublishedEventsDefinition(new Uri(session.EndpointDescription.EndpointUrl), eventDataSet, name, connections, nodeId, filter, selectedFields, from f in metaData.Fields
                                                                                                                                                                        select f.Name, numSamplesToPublish);
         }
 
@@ -254,13 +254,13 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         internal IList<PublishedDataSetDefinition> GetDataSets(IOpcSession session, NodeId folder, NodeId itemsTypeId)
         {
-            IList<ReferenceDescription> list = session.FindMatchingForward(folder, ReferenceTypeIds.HasComponent, new NodeId[1] { itemsTypeId });
-            IEnumerable<PublishedDataSetDefinition> collection = FilterDataSets(session, list);
+            IList<ReferenceDescription> dataSetRefs = session.FindMatchingForward(folder, ReferenceTypeIds.HasComponent, new NodeId[1] { itemsTypeId });
+            IEnumerable<PublishedDataSetDefinition> directDataSets = FilterDataSets(session, dataSetRefs);
             // The recursion only follows Organizes references to DataSetFolderType folders, so
             // other folder types are not searched.
             return (from fd in session.FindMatchingForward(folder, ReferenceTypeIds.Organizes, new NodeId[1] { ObjectTypeIds.DataSetFolderType })
-                    from set in GetDataSets(session, fd.NodeId, (ExpandedNodeId)itemsTypeId)
-                    select set).Concat(collection).ToList();
+                    from set in GetDataSets(session, fd.NodeId, itemsTypeId)
+                    select set).Concat(directDataSets).ToList();
         }
 
         /// <summary>
@@ -269,27 +269,27 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static IEnumerable<PublishedDataSetDefinition> FilterDataSets(IOpcSession session, IEnumerable<ReferenceDescription> dataSets)
         {
-            List<PublishedDataSetDefinition> list = new List<PublishedDataSetDefinition>();
-            foreach (ReferenceDescription item in dataSets)
+            List<PublishedDataSetDefinition> definitions = new List<PublishedDataSetDefinition>();
+            foreach (ReferenceDescription dataSetRef in dataSets)
             {
-                NodeId nodeId = item.NodeId.ToNodeId(session.NamespaceUris);
-                ExpandedNodeId typeDefinition = item.TypeDefinition;
+                NodeId nodeId = dataSetRef.NodeId.ToNodeId(session.NamespaceUris);
+                ExpandedNodeId typeDefinition = dataSetRef.TypeDefinition;
                 // Only writers of DataSetWriterType reached through DataSetToWriter count. A data
                 // set without one is never published.
-                ReferenceDescription[] array = session.FindMatchingForward(nodeId, ReferenceTypeIds.DataSetToWriter, new NodeId[1] { ObjectTypeIds.DataSetWriterType }).ToArray();
-                if (array.Length == 0)
+                ReferenceDescription[] writerRefs = session.FindMatchingForward(nodeId, ReferenceTypeIds.DataSetToWriter, new NodeId[1] { ObjectTypeIds.DataSetWriterType }).ToArray();
+                if (writerRefs.Length == 0)
                 {
                     Trace.Error(string.Format("No writer configured for dataSet {0}", nodeId));
                     continue;
                 }
                 // Every writer is resolved to its group and connection here, before the data set's
                 // own type is checked.
-                IList<PubSubConnectionDefinition> list2 = InitializeConnections(session, array);
-                if (!list2.Any())
+                IList<PubSubConnectionDefinition> connections = InitializeConnections(session, writerRefs);
+                if (!connections.Any())
                 {
                     continue;
                 }
-                PublishedDataSetDefinition item2 = null;
+                PublishedDataSetDefinition definition = null;
                 Uri url = new Uri(session.EndpointDescription.EndpointUrl);
                 // The built-in types are compared directly. The management types must first be
                 // converted with the session's namespace table, because their namespace index
@@ -299,38 +299,38 @@ namespace Landalia.OpcUaPublisher
                     // Duplicate node ids are removed first, because ToDictionary throws on a
                     // repeated key. When duplicates occur, the first variable for each node id is
                     // kept.
-                    Dictionary<NodeId, PublishedVariableDefinition> dictionary = GetPublishedVariables(session, nodeId).Distinct(new PubSubOperators.PublishedVariableByNodeIdComparer()).ToDictionary((PublishedVariableDefinition variable) => variable.NodeId);
+                    Dictionary<NodeId, PublishedVariableDefinition> variables = GetPublishedVariables(session, nodeId).Distinct(new PubSubOperators.PublishedVariableByNodeIdComparer()).ToDictionary((PublishedVariableDefinition variable) => variable.NodeId);
                     // A data item set with no readable variables is dropped instead of being
                     // published empty.
-                    if (dictionary.Any())
+                    if (variables.Any())
                     {
-                        item2 = new PublishedDataItemsDefinition(url, nodeId, item.DisplayName.Text, list2, dictionary);
+                        definition = new PublishedDataItemsDefinition(url, nodeId, dataSetRef.DisplayName.Text, connections, variables);
                     }
                 }
                 else if (typeDefinition == ObjectTypeIds.PublishedEventsType)
                 {
-                    item2 = GetPublishedEvent(session, nodeId, item.DisplayName.Text, list2);
+                    definition = GetPublishedEvent(session, nodeId, dataSetRef.DisplayName.Text, connections);
                 }
                 else if (typeDefinition == Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedHistoricalEventsType.ToNodeId(session.NamespaceUris))
                 {
-                    item2 = GetPublishedHistoricalEvent(session, nodeId, item.DisplayName.Text, list2);
+                    definition = GetPublishedHistoricalEvent(session, nodeId, dataSetRef.DisplayName.Text, connections);
                 }
                 else if (typeDefinition == Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedTriggeredFilesType.ToNodeId(session.NamespaceUris))
                 {
-                    item2 = GetPublishedTriggeredFiles(session, nodeId, item.DisplayName.Text, list2);
+                    definition = GetPublishedTriggeredFiles(session, nodeId, dataSetRef.DisplayName.Text, connections);
                 }
                 else if (typeDefinition == Landalia.UaLandaliaManagement.ObjectTypeIds.PublishedFilesType.ToNodeId(session.NamespaceUris))
                 {
-                    item2 = GetPublishedFiles(session, nodeId, item.DisplayName.Text, list2);
+                    definition = GetPublishedFiles(session, nodeId, dataSetRef.DisplayName.Text, connections);
                 }
                 // A reference whose type definition matches none of the branches leaves the value
                 // null and is skipped.
-                if (item2 != null)
+                if (definition != null)
                 {
-                    list.Add(item2);
+                    definitions.Add(definition);
                 }
             }
-            return list;
+            return definitions;
         }
 
         /// <summary>
@@ -343,22 +343,22 @@ namespace Landalia.OpcUaPublisher
             try
             {
                 // The connection is found by walking HasComponent backwards from the writer group.
-                IList<ReferenceDescription> source = session.FindMatchingInverse(writerGroupRef, ReferenceTypeIds.HasComponent, new NodeId[1] { ObjectTypeIds.PubSubConnectionType });
+                IList<ReferenceDescription> connectionRefs = session.FindMatchingInverse(writerGroupRef, ReferenceTypeIds.HasComponent, new NodeId[1] { ObjectTypeIds.PubSubConnectionType });
                 // When several connections own the group, only the first is used. The warning
                 // below is the only sign that others exist.
-                ReferenceDescription referenceDescription = source.FirstOrDefault();
+                ReferenceDescription referenceDescription = connectionRefs.FirstOrDefault();
                 if (referenceDescription == null)
                 {
                     Trace.Error(string.Format("No connection configured for writerGroup {0}!", writerGroupRef.DisplayName));
                     return null;
                 }
-                if (source.Count() > 1)
+                if (connectionRefs.Count() > 1)
                 {
                     Trace.Warning(string.Format("Multiple connections configured for writerGroup {0}!", writerGroupRef.DisplayName));
                 }
                 NodeId connectionId = referenceDescription.NodeId.ToNodeId(session.NamespaceUris);
                 string connectionName = referenceDescription.DisplayName.Text;
-                List<BrowsePathResult> list = session.Translate(connectionId, new List<QualifiedName>
+                List<BrowsePathResult> browsePathResults = session.Translate(connectionId, new List<QualifiedName>
                 {
                     "Address",
                     "Url"
@@ -378,74 +378,74 @@ namespace Landalia.OpcUaPublisher
                 }).ToList();
                 // Without a readable status the connection is rejected without reporting a reason
                 // through SetConnectionStatus, unlike the checks that follow.
-                if (list[3].StatusCode.IsBad())
+                if (browsePathResults[3].StatusCode.IsBad())
                 {
                     Trace.Error(string.Format("Status is not available for connection {0}", connectionId));
                     return null;
                 }
-                if (list[0].StatusCode.IsBad())
+                if (browsePathResults[0].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "Url is not available");
                     Trace.Error(string.Format("Url is not available for connection {0}", connectionId));
                     return null;
                 }
-                if (list[1].StatusCode.IsBad())
+                if (browsePathResults[1].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "TransportProfileUri not readable");
                     Trace.Error(string.Format("TransportProfileUri not readable for connection {0}", connectionId));
                     return null;
                 }
-                if (list[2].StatusCode.IsBad())
+                if (browsePathResults[2].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "PublisherId is not available");
                     Trace.Error(string.Format("PublisherId is not available for connection {0}", connectionId));
                     return null;
                 }
-                if (list[4].StatusCode.IsBad())
+                if (browsePathResults[4].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "ConnectionProperties is not available");
                     Trace.Error(string.Format("ConnectionProperties is not available for connection {0}", connectionId));
                     return null;
                 }
                 // The read results are in the same order as the Translate paths above.
-                DataValue[] array = session.ReadValue((from result in list
+                DataValue[] connectionValues = session.ReadValue((from result in browsePathResults
                                                        select result.Targets[0]?.TargetId.ToNodeId(session.NamespaceUris)).ToArray());
-                if (array[0].WrappedValue.IsNull || array[0].StatusCode.IsBad())
+                if (connectionValues[0].WrappedValue.IsNull || connectionValues[0].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "Url not readable for connection.");
                     Trace.Error(string.Format("Url not readable for connection {0}", connectionId));
                     return null;
                 }
                 // Surrounding whitespace is trimmed before parsing, so a padded Url still parses.
-                string value = array[0].Value.ToString().Trim();
+                string addressUrlString = connectionValues[0].Value.ToString().Trim();
                 Uri addressUrl;
                 try
                 {
-                    addressUrl = new Uri(value);
+                    addressUrl = new Uri(addressUrlString);
                 }
                 catch (UriFormatException ex)
                 {
-                    Trace.Error(ex, "Uri format is invalid. " + value);
+                    Trace.Error(ex, "Uri format is invalid. " + addressUrlString);
                     session.SetConnectionStatus(connectionId, true, "Uri format is invalid.");
                     return null;
                 }
                 // A bad or missing transport profile falls back to the MQTT/JSON default instead
                 // of rejecting the connection.
-                string transportProfileUriString = ((array[1] != null && !array[1].StatusCode.IsBad()) ? array[1].Value.ToString() : DefaultConnectionTransportProfile);
-                if (array[2].WrappedValue.IsNull || array[2].StatusCode.IsBad())
+                string transportProfileUriString = ((connectionValues[1] != null && !connectionValues[1].StatusCode.IsBad()) ? connectionValues[1].Value.ToString() : DefaultConnectionTransportProfile);
+                if (connectionValues[2].WrappedValue.IsNull || connectionValues[2].StatusCode.IsBad())
                 {
                     session.SetConnectionStatus(connectionId, true, "Url not readable for connection.");
                     Trace.Error(string.Format("PublisherId not readable for connection {0}", connectionId));
                     return null;
                 }
-                string publisherId = array[2].Value.ToString();
-                PubSubState pubSubState = (PubSubState)array[3].Value;
+                string publisherId = connectionValues[2].Value.ToString();
+                PubSubState pubSubState = (PubSubState)connectionValues[3].Value;
                 // Connection properties are optional. When they are missing or unreadable, an
                 // empty array is used.
-                KeyValuePair[] array2 = Array.Empty<KeyValuePair>();
-                if (!array[4].WrappedValue.IsNull && array[4].StatusCode.IsGood())
+                KeyValuePair[] connectionProperties = Array.Empty<KeyValuePair>();
+                if (!connectionValues[4].WrappedValue.IsNull && connectionValues[4].StatusCode.IsGood())
                 {
-                    array2 = (from extensionObject in array[4].WrappedValue.ToExtensionObjectArray()
+                    connectionProperties = (from extensionObject in connectionValues[4].WrappedValue.ToExtensionObjectArray()
                               select (KeyValuePair)extensionObject.Body).ToArray();
                 }
                 // The profile determines both the expected Url scheme and the message encoding.
@@ -461,15 +461,15 @@ namespace Landalia.OpcUaPublisher
                     Trace.Error("Network protocol '" + addressUrl.AbsoluteUri + "' doesn't match Transport Profile '" + transportProfileUriString + "'!");
                     return null;
                 }
-                ConnectionParameter connectionParameter = new ConnectionParameter(connectionId, connectionName, addressUrl, scheme, encoding, publisherId, array2);
+                ConnectionParameter connectionParameter = new ConnectionParameter(connectionId, connectionName, addressUrl, scheme, encoding, publisherId, connectionProperties);
                 // A disabled connection is still returned, only flagged. It is not dropped like a
                 // disabled writer.
                 connectionParameter.IsDisabled = pubSubState == PubSubState.Disabled;
                 return connectionParameter;
             }
-            catch (Exception arg)
+            catch (Exception ex)
             {
-                Trace.Error(string.Format("PubSubConfigurationHelper error: {0}.", arg));
+                Trace.Error(string.Format("PubSubConfigurationHelper error: {0}.", ex));
                 return null;
             }
         }
@@ -493,11 +493,11 @@ namespace Landalia.OpcUaPublisher
             }
             else
             {
-                NodeId targetId = keyFrameCountResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue = session.ReadSingleValue(targetId);
-                if (!dataValue.WrappedValue.IsNull && dataValue.StatusCode.IsGood())
+                NodeId keyFrameCountId = keyFrameCountResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
+                DataValue keyFrameCountValue = session.ReadSingleValue(keyFrameCountId);
+                if (!keyFrameCountValue.WrappedValue.IsNull && keyFrameCountValue.StatusCode.IsGood())
                 {
-                    keyFrameCount = (uint)dataValue.Value;
+                    keyFrameCount = (uint)keyFrameCountValue.Value;
                 }
             }
             if (messageContentMaskResult.StatusCode.IsBad())
@@ -506,13 +506,13 @@ namespace Landalia.OpcUaPublisher
             }
             else
             {
-                NodeId targetId2 = messageContentMaskResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue2 = session.ReadSingleValue(targetId2);
-                if (!dataValue2.WrappedValue.IsNull && dataValue2.StatusCode.IsGood())
+                NodeId messageContentMaskId = messageContentMaskResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
+                DataValue messageContentMaskValue = session.ReadSingleValue(messageContentMaskId);
+                if (!messageContentMaskValue.WrappedValue.IsNull && messageContentMaskValue.StatusCode.IsGood())
                 {
                     // The server value is unboxed as uint first and then cast to the flags enum.
                     // Unboxing straight to the enum type would throw.
-                    messageContentMask = (JsonDataSetMessageContentMask)(uint)dataValue2.Value;
+                    messageContentMask = (JsonDataSetMessageContentMask)(uint)messageContentMaskValue.Value;
                 }
             }
             if (fieldsMaskResult.StatusCode.IsBad())
@@ -521,11 +521,11 @@ namespace Landalia.OpcUaPublisher
             }
             else
             {
-                NodeId targetId3 = fieldsMaskResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue3 = session.ReadSingleValue(targetId3);
-                if (!dataValue3.WrappedValue.IsNull && dataValue3.StatusCode.IsGood())
+                NodeId fieldsMaskId = fieldsMaskResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris);
+                DataValue fieldsMaskValue = session.ReadSingleValue(fieldsMaskId);
+                if (!fieldsMaskValue.WrappedValue.IsNull && fieldsMaskValue.StatusCode.IsGood())
                 {
-                    fieldsMask = (DataSetFieldContentMask)(uint)dataValue3.Value;
+                    fieldsMask = (DataSetFieldContentMask)(uint)fieldsMaskValue.Value;
                 }
             }
             return new MessageParameter(messageContentMask, fieldsMask, keyFrameCount);
@@ -564,7 +564,7 @@ namespace Landalia.OpcUaPublisher
         private static PublishedFileDefinition GetPublishedFiles(IOpcSession session, NodeId ds, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
             ushort landaliaManagementNamespaceIndex = session.LandaliaManagementNamespaceIndex;
-            NodeId[] array = session.TranslateToNodeId(ds, new QualifiedName[][]
+            NodeId[] fileSettingIds = session.TranslateToNodeId(ds, new QualifiedName[][]
             {
                 new QualifiedName[1]
                 {
@@ -604,7 +604,7 @@ namespace Landalia.OpcUaPublisher
                 }
             });
             // Index 8 is the DataSetMetaData path, the last in the list above.
-            NodeId nodeId = array[8];
+            NodeId nodeId = fileSettingIds[8];
             if (nodeId == null)
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", ds));
@@ -617,7 +617,7 @@ namespace Landalia.OpcUaPublisher
             }
             // This runs after the metadata check, so a missing DataSetMetaData produces its own
             // message before this general one.
-            if (array.Any(delegate (NodeId id)
+            if (fileSettingIds.Any(delegate (NodeId id)
             {
                 return id == null;
             }))
@@ -627,31 +627,31 @@ namespace Landalia.OpcUaPublisher
             }
             // Take(8) leaves out the metadata node, which has already been read. Attribute 13 is
             // the Value attribute.
-            DataValue[] array2 = session.Read((from id in array.Take(8)
+            DataValue[] fileSettingValues = session.Read((from id in fileSettingIds.Take(8)
                                                select new ReadValueId
                                                {
                                                    NodeId = id,
-                                                   AttributeId = 13u
+                                                   AttributeId = Attributes.Value
                                                }).ToArray());
             // Defaults apply when a value cannot be read: 4096 for the chunk size and compression
             // strategy 0.
-            int chunkSize = array2[0].GetValue(4096);
-            CompressionStrategy compression = (CompressionStrategy)array2[1].GetValue(0u);
+            int chunkSize = fileSettingValues[0].GetValue(4096);
+            CompressionStrategy compression = (CompressionStrategy)fileSettingValues[1].GetValue(0u);
             // Falls back to the Objects folder when no directory id can be read.
-            NodeId nodeId2 = array2[2].GetValue(ObjectIds.ObjectsFolder);
-            string path = array2[3].GetValue("");
+            NodeId directoryId = fileSettingValues[2].GetValue(ObjectIds.ObjectsFolder);
+            string path = fileSettingValues[3].GetValue("");
             // Parsing ignores case, so "md5" and "MD5" both match. An unknown name falls back to
             // MD5.
-            if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(array2[4].GetValue("MD5"), ignoreCase: true, out var result))
+            if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(fileSettingValues[4].GetValue("MD5"), ignoreCase: true, out var result))
             {
                 result = Core.PublishedDataSet.HashAlgorithm.MD5;
             }
             // The interval is stored in milliseconds. For example, 1500.0 becomes 1.5 seconds, and
             // a missing value gives zero.
-            TimeSpan fileNotificationInterval = TimeSpan.FromMilliseconds(array2[5].GetValue(0.0));
-            bool transmitAtLeastOnce = array2[6].GetValue(defaultValue: false);
-            bool transmitOnlyChanges = array2[7].GetValue(defaultValue: false);
-            return new PublishedFileDefinition(new Uri(session.EndpointDescription.EndpointUrl), ds, name, connections, nodeId2, path, fileNotificationInterval, compression, result, chunkSize, transmitAtLeastOnce, transmitOnlyChanges);
+            TimeSpan fileNotificationInterval = TimeSpan.FromMilliseconds(fileSettingValues[5].GetValue(0.0));
+            bool transmitAtLeastOnce = fileSettingValues[6].GetValue(defaultValue: false);
+            bool transmitOnlyChanges = fileSettingValues[7].GetValue(defaultValue: false);
+            return new PublishedFileDefinition(new Uri(session.EndpointDescription.EndpointUrl), ds, name, connections, directoryId, path, fileNotificationInterval, compression, result, chunkSize, transmitAtLeastOnce, transmitOnlyChanges);
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static PublishedTriggeredFileDefinition GetPublishedTriggeredFiles(IOpcSession session, NodeId dataSetNodeId, string name, IEnumerable<PubSubConnectionDefinition> connections)
         {
-            NodeId[] array = session.TranslateToNodeId(dataSetNodeId, new QualifiedName[][]
+            NodeId[] fileSettingIds = session.TranslateToNodeId(dataSetNodeId, new QualifiedName[][]
             {
                 new QualifiedName[1]
                 {
@@ -713,7 +713,7 @@ namespace Landalia.OpcUaPublisher
             });
             // Index 10 is DataSetMetaData. ConfigurationVersion, at index 11, is read below but
             // not used.
-            NodeId nodeId = array[10];
+            NodeId nodeId = fileSettingIds[10];
             if (nodeId == null)
             {
                 Trace.Error(string.Format("PublishedTriggeredFiles {0} does not contain any DataSetMetaData", dataSetNodeId));
@@ -723,7 +723,7 @@ namespace Landalia.OpcUaPublisher
             {
                 return null;
             }
-            if (array.Any(delegate (NodeId id)
+            if (fileSettingIds.Any(delegate (NodeId id)
             {
                 return id == null;
             }))
@@ -731,33 +731,33 @@ namespace Landalia.OpcUaPublisher
                 Trace.Error(string.Format("PublishedTriggeredFiles {0} does not contain all parameters", dataSetNodeId));
                 return null;
             }
-            // Unlike GetPublishedFiles, all twelve nodes are read here, so array2 has one entry
-            // per path.
-            DataValue[] array2 = session.Read((from id in array
+            // Unlike GetPublishedFiles, all twelve nodes are read here, so fileSettingValues has one
+            // entry per path.
+            DataValue[] fileSettingValues = session.Read((from id in fileSettingIds
                                                select new ReadValueId
                                                {
                                                    NodeId = id,
-                                                   AttributeId = 13u
+                                                   AttributeId = Attributes.Value
                                                }).ToArray());
-            int chunkSize = array2[0].GetValue(4096);
-            CompressionStrategy compression = (CompressionStrategy)array2[1].GetValue(0u);
-            if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(array2[2].GetValue("MD5"), ignoreCase: true, out var result))
+            int chunkSize = fileSettingValues[0].GetValue(4096);
+            CompressionStrategy compression = (CompressionStrategy)fileSettingValues[1].GetValue(0u);
+            if (!Enum.TryParse<Core.PublishedDataSet.HashAlgorithm>(fileSettingValues[2].GetValue("MD5"), ignoreCase: true, out var result))
             {
                 result = Core.PublishedDataSet.HashAlgorithm.MD5;
             }
             // The input arguments are passed through as strings, without further checks.
-            string[] arguments = array2[3].WrappedValue.ToStringArray();
-            bool deleteAfterTransfer = array2[4].GetValue(defaultValue: false);
-            int retryCount = array2[5].GetValue(0);
+            string[] arguments = fileSettingValues[3].WrappedValue.ToStringArray();
+            bool deleteAfterTransfer = fileSettingValues[4].GetValue(defaultValue: false);
+            int retryCount = fileSettingValues[5].GetValue(0);
             // The retry delay and trigger interval are stored in milliseconds. Missing values
             // become zero.
-            TimeSpan retryDelay = TimeSpan.FromMilliseconds(array2[6].GetValue(0.0));
+            TimeSpan retryDelay = TimeSpan.FromMilliseconds(fileSettingValues[6].GetValue(0.0));
             // A missing state machine id or trigger method id becomes NodeId.Null instead of
             // rejecting the data set.
-            NodeId id2 = array2[7].GetValue(NodeId.Null);
-            TimeSpan minInterval = TimeSpan.FromMilliseconds(array2[8].GetValue(0.0));
-            NodeId triggerMethodId = array2[9].GetValue(NodeId.Null);
-            return new PublishedTriggeredFileDefinition(new Uri(session.EndpointDescription.EndpointUrl), dataSetNodeId, name, connections, id2, triggerMethodId, arguments, deleteAfterTransfer, result, compression, chunkSize, minInterval, retryCount, retryDelay);
+            NodeId stateMachineId = fileSettingValues[7].GetValue(NodeId.Null);
+            TimeSpan minInterval = TimeSpan.FromMilliseconds(fileSettingValues[8].GetValue(0.0));
+            NodeId triggerMethodId = fileSettingValues[9].GetValue(NodeId.Null);
+            return new PublishedTriggeredFileDefinition(new Uri(session.EndpointDescription.EndpointUrl), dataSetNodeId, name, connections, stateMachineId, triggerMethodId, arguments, deleteAfterTransfer, result, compression, chunkSize, minInterval, retryCount, retryDelay);
         }
 
         /// <summary>
@@ -766,47 +766,47 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static IEnumerable<PublishedVariableDefinition> GetPublishedVariables(IOpcSession session, NodeId dataSet)
         {
-            List<PublishedVariableDefinition> list = new List<PublishedVariableDefinition>();
-            NodeId[] array = session.TranslateToNodeId(dataSet, new List<QualifiedName>
+            List<PublishedVariableDefinition> emptyResult = new List<PublishedVariableDefinition>();
+            NodeId[] propertyIds = session.TranslateToNodeId(dataSet, new List<QualifiedName>
             {
                 "PublishedData"
             }, new List<QualifiedName>
             {
                 "DataSetMetaData"
             });
-            NodeId nodeId = array[0];
-            NodeId nodeId2 = array[1];
-            if (nodeId == null)
+            NodeId publishedDataId = propertyIds[0];
+            NodeId metaDataId = propertyIds[1];
+            if (publishedDataId == null)
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any PublishedData", dataSet));
-                return list;
+                return emptyResult;
             }
-            if (nodeId2 == null)
+            if (metaDataId == null)
             {
                 Trace.Error(string.Format("PublishedDataSet {0} does not contain any DataSetMetaData", dataSet));
-                return list;
+                return emptyResult;
             }
-            DataValue value = GetValue(session, nodeId, dataSet);
-            if (value == null)
+            DataValue publishedDataValue = GetValue(session, publishedDataId, dataSet);
+            if (publishedDataValue == null)
             {
-                return list;
+                return emptyResult;
             }
             // Entries whose body is not a PublishedVariableDataType are dropped before pairing.
             // This shifts the positions that are matched to metadata fields.
-            List<PublishedVariableDataType> list2 = ((ExtensionObject[])value.Value)?.Select((ExtensionObject v) => v.Body).OfType<PublishedVariableDataType>().ToList();
-            if (list2 == null || !list2.Any())
+            List<PublishedVariableDataType> publishedVariables = ((ExtensionObject[])publishedDataValue.Value)?.Select((ExtensionObject v) => v.Body).OfType<PublishedVariableDataType>().ToList();
+            if (publishedVariables == null || !publishedVariables.Any())
             {
                 Trace.Error(string.Format("DataSet {0} published variables could not be read", dataSet));
-                return list;
+                return emptyResult;
             }
-            DataSetMetaDataType metaDataType = GetMetaData(session, nodeId2, dataSet);
+            DataSetMetaDataType metaDataType = GetMetaData(session, metaDataId, dataSet);
             if (metaDataType == null)
             {
-                return list;
+                return emptyResult;
             }
             // Zip stops at the shorter sequence. For example, three variables and two metadata
             // fields give two definitions, and the third variable is dropped.
-            return list2.Zip(metaDataType.Fields, delegate (PublishedVariableDataType d, FieldMetaData metaData)
+            return publishedVariables.Zip(metaDataType.Fields, delegate (PublishedVariableDataType d, FieldMetaData metaData)
             {
                 return new PublishedVariableDefinition(d.PublishedVariable, d.AttributeId, metaData.Name, d.SamplingIntervalHint);
             });
@@ -818,12 +818,12 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static TransportParameter GetTransportParameter(IOpcSession session, BrowsePathResult queueNameResult, BrowsePathResult guaranteeResult, ReferenceDescription writerRef, ReferenceDescription groupRef)
         {
-            BrowsePathResult browsePathResult = queueNameResult;
-            BrowsePathResult browsePathResult2 = guaranteeResult;
-            if (browsePathResult == null || browsePathResult.StatusCode.IsBad())
+            BrowsePathResult queueNamePath = queueNameResult;
+            BrowsePathResult guaranteePath = guaranteeResult;
+            if (queueNamePath == null || queueNamePath.StatusCode.IsBad())
             {
                 // GetRange(0, 2) keeps exactly the two results for the paths requested here.
-                List<BrowsePathResult> list = session.Translate(groupRef.NodeId.ToNodeId(session.NamespaceUris), new List<QualifiedName>
+                List<BrowsePathResult> groupResults = session.Translate(groupRef.NodeId.ToNodeId(session.NamespaceUris), new List<QualifiedName>
                 {
                     "TransportSettings",
                     "QueueName"
@@ -832,45 +832,43 @@ namespace Landalia.OpcUaPublisher
                     "TransportSettings",
                     "RequestedDeliveryGuarantee"
                 }).ToList().GetRange(0, 2);
-                browsePathResult = list.ElementAt(0);
-                browsePathResult2 = list.ElementAt(1);
-                if (browsePathResult == null || browsePathResult.StatusCode.IsBad())
+                queueNamePath = groupResults.ElementAt(0);
+                guaranteePath = groupResults.ElementAt(1);
+                if (queueNamePath == null || queueNamePath.StatusCode.IsBad())
                 {
                     Trace.Error(string.Format("QueueName is not configured for Writer {0} and WriterGroup {1}", writerRef.DisplayName, groupRef.DisplayName));
                     return null;
                 }
             }
-            NodeId nodeId = browsePathResult?.Targets?.ElementAt(0)?.TargetId.ToNodeId(session.NamespaceUris);
-            DataValue dataValue = session.ReadSingleValue(nodeId);
-            if (dataValue == null || dataValue.StatusCode.IsBad())
+            NodeId queueNameId = queueNamePath?.Targets?.ElementAt(0)?.TargetId.ToNodeId(session.NamespaceUris);
+            DataValue queueNameValue = session.ReadSingleValue(queueNameId);
+            if (queueNameValue == null || queueNameValue.StatusCode.IsBad())
             {
                 Trace.Error(string.Format("QueueName is not readable for Writer {0}", writerRef.DisplayName));
                 return null;
             }
             // A missing or unreadable guarantee becomes AtLeastOnce at either level.
-            BrokerTransportQualityOfService requestedDeliveryGuarantee2;
-            if (browsePathResult2 == null || browsePathResult2.StatusCode.IsBad())
+            BrokerTransportQualityOfService requestedDeliveryGuarantee;
+            if (guaranteePath == null || guaranteePath.StatusCode.IsBad())
             {
-                requestedDeliveryGuarantee2 = BrokerTransportQualityOfService.AtLeastOnce;
+                requestedDeliveryGuarantee = BrokerTransportQualityOfService.AtLeastOnce;
             }
             else
             {
-                NodeId nodeId2 = browsePathResult2.Targets?.ElementAt(0)?.TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue2 = session.ReadSingleValue(nodeId2);
-                BrokerTransportQualityOfService requestedDeliveryGuarantee;
-                if (!dataValue2.WrappedValue.IsNull && !dataValue2.StatusCode.IsBad())
+                NodeId guaranteeId = guaranteePath.Targets?.ElementAt(0)?.TargetId.ToNodeId(session.NamespaceUris);
+                DataValue guaranteeValue = session.ReadSingleValue(guaranteeId);
+                if (!guaranteeValue.WrappedValue.IsNull && !guaranteeValue.StatusCode.IsBad())
                 {
-                    requestedDeliveryGuarantee = (BrokerTransportQualityOfService)dataValue2.Value;
+                    requestedDeliveryGuarantee = (BrokerTransportQualityOfService)guaranteeValue.Value;
                 }
                 else
                 {
                     requestedDeliveryGuarantee = BrokerTransportQualityOfService.AtLeastOnce;
                 }
-                requestedDeliveryGuarantee2 = requestedDeliveryGuarantee;
             }
             // The queue name must be a string value, since the cast here would throw on any other
             // type.
-            return new TransportParameter((string)dataValue.Value, requestedDeliveryGuarantee2, null);
+            return new TransportParameter((string)queueNameValue.Value, requestedDeliveryGuarantee, null);
         }
 
         /// <summary>
@@ -894,7 +892,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static WriterGroupParameter GetWriterGroupParameter(IOpcSession session, ReferenceDescription groupRef)
         {
-            List<BrowsePathResult> list = session.Translate(groupRef.NodeId.ToNodeId(session.NamespaceUris), new List<QualifiedName>
+            List<BrowsePathResult> browsePathResults = session.Translate(groupRef.NodeId.ToNodeId(session.NamespaceUris), new List<QualifiedName>
             {
                 "PublishingInterval"
             }, new List<QualifiedName>
@@ -912,56 +910,56 @@ namespace Landalia.OpcUaPublisher
             // The default network message carries the network header, the data set message header,
             // the publisher id and the data set class id.
             JsonNetworkMessageContentMask networkMessageContentMask = JsonNetworkMessageContentMask.NetworkMessageHeader | JsonNetworkMessageContentMask.DataSetMessageHeader | JsonNetworkMessageContentMask.PublisherId | JsonNetworkMessageContentMask.DataSetClassId;
-            if (list[0].StatusCode.IsBad())
+            if (browsePathResults[0].StatusCode.IsBad())
             {
                 Trace.Warning(string.Format("PublishingInterval is not available for group {0}", groupRef));
             }
             else
             {
-                NodeId targetId = list[0].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue = session.ReadSingleValue(targetId);
-                if (!dataValue.WrappedValue.IsNull && dataValue.StatusCode.IsGood())
+                NodeId publishingIntervalId = browsePathResults[0].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
+                DataValue publishingIntervalValue = session.ReadSingleValue(publishingIntervalId);
+                if (!publishingIntervalValue.WrappedValue.IsNull && publishingIntervalValue.StatusCode.IsGood())
                 {
-                    publishingInterval = TimeSpan.FromMilliseconds((double)dataValue.Value);
+                    publishingInterval = TimeSpan.FromMilliseconds((double)publishingIntervalValue.Value);
                 }
             }
-            if (list[1].StatusCode.IsBad())
+            if (browsePathResults[1].StatusCode.IsBad())
             {
                 Trace.Warning(string.Format("KeepAliveTime not available for group {0}", groupRef));
             }
             else
             {
-                NodeId targetId2 = list[1].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue2 = session.ReadSingleValue(targetId2);
-                if (!dataValue2.WrappedValue.IsNull && dataValue2.StatusCode.IsGood())
+                NodeId keepAliveTimeId = browsePathResults[1].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
+                DataValue keepAliveTimeValue = session.ReadSingleValue(keepAliveTimeId);
+                if (!keepAliveTimeValue.WrappedValue.IsNull && keepAliveTimeValue.StatusCode.IsGood())
                 {
-                    keepAliveTime = TimeSpan.FromMilliseconds((double)dataValue2.Value);
+                    keepAliveTime = TimeSpan.FromMilliseconds((double)keepAliveTimeValue.Value);
                 }
             }
-            if (list[2].StatusCode.IsBad())
+            if (browsePathResults[2].StatusCode.IsBad())
             {
                 Trace.Warning(string.Format("NetworkMessageMask is not available for group {0}", groupRef));
             }
             else
             {
-                NodeId targetId3 = list[2].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
-                DataValue dataValue3 = session.ReadSingleValue(targetId3);
-                if (!dataValue3.WrappedValue.IsNull && dataValue3.StatusCode.IsGood())
+                NodeId networkMessageContentMaskId = browsePathResults[2].Targets[0]?.TargetId.ToNodeId(session.NamespaceUris);
+                DataValue networkMessageContentMaskValue = session.ReadSingleValue(networkMessageContentMaskId);
+                if (!networkMessageContentMaskValue.WrappedValue.IsNull && networkMessageContentMaskValue.StatusCode.IsGood())
                 {
-                    networkMessageContentMask = (JsonNetworkMessageContentMask)(uint)dataValue3.Value;
+                    networkMessageContentMask = (JsonNetworkMessageContentMask)(uint)networkMessageContentMaskValue.Value;
                 }
             }
             return new WriterGroupParameter(networkMessageContentMask, publishingInterval, keepAliveTime);
         }
 
         /// <summary>
-        /// Returns null when any writer path fails, when the writer id is unreadable, or when the
-        /// writer is disabled.
+        /// Returns null when the writer state or id is unreadable, when the writer is disabled, or
+        /// when neither the writer nor its group has a queue name.
         /// </summary>
         private static WriterParameter GetWriterParameter(IOpcSession session, ReferenceDescription writerRef, ReferenceDescription writerGroupRef)
         {
             NodeId writerId = writerRef.NodeId.ToNodeId(session.NamespaceUris);
-            List<BrowsePathResult> list = session.Translate(writerId, new List<QualifiedName>
+            List<BrowsePathResult> browsePathResults = session.Translate(writerId, new List<QualifiedName>
             {
                 "TransportSettings",
                 "QueueName"
@@ -988,45 +986,45 @@ namespace Landalia.OpcUaPublisher
                 "State"
             }).ToList();
             // These positions follow the order of the paths passed to Translate above.
-            BrowsePathResult browsePathResult = list.ElementAt(0);
-            BrowsePathResult guaranteeResult = list.ElementAt(1);
-            BrowsePathResult browsePathResult2 = list.ElementAt(2);
-            BrowsePathResult messageContentMaskResult = list.ElementAt(3);
-            BrowsePathResult fieldsMaskResult = list.ElementAt(4);
-            BrowsePathResult keyFrameCountResult = list.ElementAt(5);
-            BrowsePathResult browsePathResult3 = list.ElementAt(6);
+            BrowsePathResult queueNameResult = browsePathResults.ElementAt(0);
+            BrowsePathResult guaranteeResult = browsePathResults.ElementAt(1);
+            BrowsePathResult dataSetWriterIdResult = browsePathResults.ElementAt(2);
+            BrowsePathResult messageContentMaskResult = browsePathResults.ElementAt(3);
+            BrowsePathResult fieldsMaskResult = browsePathResults.ElementAt(4);
+            BrowsePathResult keyFrameCountResult = browsePathResults.ElementAt(5);
+            BrowsePathResult stateResult = browsePathResults.ElementAt(6);
             // Only the writer state is required here. Transport settings fall back to the writer
             // group and the masks fall back to their defaults.
-            if (browsePathResult3 == null || browsePathResult3.StatusCode.IsBad())
+            if (stateResult == null || stateResult.StatusCode.IsBad())
             {
                 Trace.Error("Failed to get WriterParameter. A BrowsePathResult is null " + writerRef.BrowseName.Name);
                 return null;
             }
-            if (browsePathResult2 == null || browsePathResult2.StatusCode.IsBad())
+            if (dataSetWriterIdResult == null || dataSetWriterIdResult.StatusCode.IsBad())
             {
                 Trace.Error(string.Format("Mandatory property WriterId is not available for writer {0}", writerRef));
                 return null;
             }
-            DataValue value = GetValue(session, browsePathResult2.Targets[0].TargetId.ToNodeId(session.NamespaceUris), writerId);
-            if (value == null)
+            DataValue dataSetWriterIdValue = GetValue(session, dataSetWriterIdResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris), writerId);
+            if (dataSetWriterIdValue == null)
             {
                 return null;
             }
-            DataValue value2 = GetValue(session, browsePathResult3.Targets[0].TargetId.ToNodeId(session.NamespaceUris), writerId);
+            DataValue stateValue = GetValue(session, stateResult.Targets[0].TargetId.ToNodeId(session.NamespaceUris), writerId);
             // An unreadable state counts as disabled, and a disabled writer is skipped entirely.
-            if (value2 == null || value2.GetValue(PubSubState.Disabled) == PubSubState.Disabled)
+            if (stateValue == null || stateValue.GetValue(PubSubState.Disabled) == PubSubState.Disabled)
             {
                 Trace.Warning(string.Format("The writer {0} is disabled!", writerRef));
                 return null;
             }
             MessageParameter messageParameter = GetMessageParameter(session, writerRef, keyFrameCountResult, fieldsMaskResult, messageContentMaskResult);
-            TransportParameter transportParameter = GetTransportParameter(session, browsePathResult, guaranteeResult, writerRef, writerGroupRef);
+            TransportParameter transportParameter = GetTransportParameter(session, queueNameResult, guaranteeResult, writerRef, writerGroupRef);
             if (transportParameter == null)
             {
                 return null;
             }
             // The writer id is narrowed to UInt16.
-            return new WriterParameter(writerGroupRef.NodeId.ToNodeId(session.NamespaceUris), value.WrappedValue.ToUInt16(), messageParameter, transportParameter);
+            return new WriterParameter(writerGroupRef.NodeId.ToNodeId(session.NamespaceUris), dataSetWriterIdValue.WrappedValue.ToUInt16(), messageParameter, transportParameter);
         }
 
         /// <summary>
@@ -1035,7 +1033,7 @@ namespace Landalia.OpcUaPublisher
         /// </summary>
         private static IList<PubSubConnectionDefinition> InitializeConnections(IOpcSession session, IEnumerable<ReferenceDescription> writerList)
         {
-            List<PubSubConnectionDefinition> list = new List<PubSubConnectionDefinition>();
+            List<PubSubConnectionDefinition> connections = new List<PubSubConnectionDefinition>();
             foreach (ReferenceDescription writer in writerList)
             {
                 // Only the first writer group found through HasDataSetWriter is used for each
@@ -1066,32 +1064,32 @@ namespace Landalia.OpcUaPublisher
                 writerGroupParameter.Writers.Add(writerParameter);
                 // Connections are matched through ConnectionParameter.Equals, so two writers on
                 // equal connections share one definition.
-                PubSubConnectionDefinition pubSubConnectionDefinition = list.FirstOrDefault((PubSubConnectionDefinition connectionDefinition) => connectionDefinition.ConnectionParameter.Equals(connectionParameter));
-                if (pubSubConnectionDefinition == null)
+                PubSubConnectionDefinition existingConnection = connections.FirstOrDefault((PubSubConnectionDefinition connectionDefinition) => connectionDefinition.ConnectionParameter.Equals(connectionParameter));
+                if (existingConnection == null)
                 {
-                    PubSubConnectionDefinition item = new PubSubConnectionDefinition(new Uri(session.EndpointDescription.EndpointUrl), connectionParameter);
-                    item.WriterGroups.Add(writerGroupParameter);
-                    list.Add(item);
+                    PubSubConnectionDefinition connection = new PubSubConnectionDefinition(new Uri(session.EndpointDescription.EndpointUrl), connectionParameter);
+                    connection.WriterGroups.Add(writerGroupParameter);
+                    connections.Add(connection);
                     continue;
                 }
-                WriterGroupParameter writerGroupParameter2 = pubSubConnectionDefinition.WriterGroups.FirstOrDefault((WriterGroupParameter g) => g.Equals(writerGroupParameter));
-                if (writerGroupParameter2 == null)
+                WriterGroupParameter existingGroup = existingConnection.WriterGroups.FirstOrDefault((WriterGroupParameter g) => g.Equals(writerGroupParameter));
+                if (existingGroup == null)
                 {
-                    pubSubConnectionDefinition.WriterGroups.Add(writerGroupParameter);
+                    existingConnection.WriterGroups.Add(writerGroupParameter);
                 }
                 else
                 {
-                    writerGroupParameter2.Writers.Add(writerParameter);
+                    existingGroup.Writers.Add(writerParameter);
                 }
             }
-            list.ForEach(delegate (PubSubConnectionDefinition c)
+            connections.ForEach(delegate (PubSubConnectionDefinition c)
             {
                 // Uses the largest keep-alive among the connection's groups. For example, groups
                 // with 5000 ms and 10000 ms give 10000 ms. Every connection in the list has at
                 // least one group, so Max has input.
                 c.ConnectionParameter.KeepAlive = c.WriterGroups.Select((WriterGroupParameter np) => np.KeepAliveTime).Max();
             });
-            return list;
+            return connections;
         }
     }
 }
