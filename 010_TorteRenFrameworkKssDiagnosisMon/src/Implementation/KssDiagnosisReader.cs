@@ -36,10 +36,11 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 			"M/d/yyyy h:mm tt",
 			"MM/dd/yyyy hh:mm:ss",
 			"M/d/yyyy h:mm:ss",
+			"M/d/yyyy H:mm:ss",
 			"M/d/yyyy hh:mm tt",
 			"M/d/yyyy hh tt",
 			"M/d/yyyy h:mm",
-			"M/d/yyyy h:mm",
+			"M/d/yyyy H:mm",
 			"MM/dd/yyyy hh:mm",
 			"M/dd/yyyy hh:mm",
 			"MM/d/yyyy HH:mm:ss.ffffff",
@@ -255,6 +256,15 @@ namespace TorteRen.Framework.KssDiagnosisMonitorSource.Implementation
 					if (scaleFactor)
 					{
 						return new Variant((uint) currentValueValue * kssDiagnosisVariableDataInfo.ScaleFactor);
+					}
+
+					break;
+
+				case ValueType.Short:
+				case ValueType.UShort:
+					if (scaleFactor)
+					{
+						return new Variant(Convert.ToDouble(currentValueValue) * kssDiagnosisVariableDataInfo.ScaleFactor);
 					}
 
 					break;
