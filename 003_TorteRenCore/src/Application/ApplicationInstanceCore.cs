@@ -79,10 +79,10 @@ namespace TorteRen.Core.Application
 
             string configurationFile = environment.GetPath(ConfigurationFilePath);
 
-            //  load file specified on the command line
-            ApplicationSettings =
+            //  load file specified on the command line; its paths are made absolute as in the constructor.
+            ApplicationSettings = TranslateConfigPaths(
                 LoadConfiguration(configurationFile, true) ??
-                LoadConfiguration(true);
+                LoadConfiguration(true));
             if (ApplicationSettings != null)
             {
                 TraceBase.ApplyGlobalSettings(ApplicationSettings.TraceSettings, false);
