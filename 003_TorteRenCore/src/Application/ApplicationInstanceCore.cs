@@ -233,10 +233,11 @@ namespace TorteRen.Core.Application
                     // start windows service.
                     if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
                     {
-                        // ServiceBase.Run blocks until the service stops, so in service mode the
-                        // lines after it run only then. The service starts the server and invokes
-                        // the callback from its own start thread.
-                        ServiceBase.Run(new WindowsService(server, this, callback, userData));
+                        // ServiceBase.Run blocks until the service stops, so Start returns then. The
+                        // service starts the server, marks the application started and invokes the
+                        // callback from its own start thread.
+                        ServiceBase.Run(new WindowsService(server, this, state => { IsStarted = true; callback?.Invoke(state); }, userData));
+                        return;
                     }
                     else if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
                     {
