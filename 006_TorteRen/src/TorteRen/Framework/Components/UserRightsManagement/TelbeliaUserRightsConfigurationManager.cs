@@ -326,12 +326,11 @@ namespace TorteRen.Framework.Components.UserRightsManagement
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info("Changing AccessConfig {0} to {1}",
                         renamed.OldName,
                         renamed.Name);
-                    // The key checked is the new FullPath, not the old name, so a stored entry
-                    // under the old path is not found by this lookup.
-                    if (UserRightsList.ContainsKey(fileSystemChanged.FullPath))
+                    // The rules stored under the old path move to the new path.
+                    if (UserRightsList.ContainsKey(renamed.OldFullPath))
                     {
-                        var userRightsFile = UserRightsList[fileSystemChanged.FullPath];
-                        UserRightsList.TryRemove(fileSystemChanged.FullPath, out _);
+                        var userRightsFile = UserRightsList[renamed.OldFullPath];
+                        UserRightsList.TryRemove(renamed.OldFullPath, out _);
                         UserRightsList.TryAdd(renamed.FullPath, userRightsFile);
                         return;
                     }
