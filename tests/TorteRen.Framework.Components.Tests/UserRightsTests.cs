@@ -60,6 +60,13 @@ namespace TorteRen.Framework.Components.Tests
                 Assert.True(SpinWait.SpinUntil(() => manager.UserRightsList.ContainsKey(newPath) && !manager.UserRightsList.ContainsKey(oldPath), TimeSpan.FromSeconds(20))));
         }
 
+        [Fact]
+        public void ALoadedAccessConfigurationRenamedToANameWithoutXml_NoLongerGrants()
+        {
+            RenameLoaded("Operator.bak", (manager, oldPath, _) =>
+                Assert.True(SpinWait.SpinUntil(() => !manager.UserRightsList.ContainsKey(oldPath) && manager.AccessConfigsVersion == 1, TimeSpan.FromSeconds(20))));
+        }
+
         /// The file's read at start fails (it is unsigned); its rules then stand as if it had loaded, and it is renamed.
         private static void RenameLoaded(string newName, Action<TelbeliaUserRightsConfigurationManager, string, string> check)
         {
@@ -78,6 +85,7 @@ namespace TorteRen.Framework.Components.Tests
                 try
                 {
                     // The watch starts after the start's read: a probe file written again until its read fails tells that it watches.
+                    Assert.True(SpinWait.SpinUntil(() => { lock (listener.Messages) return listener.Messages.Contains("LicInvalid_9"); }, TimeSpan.FromSeconds(20)));
                     Assert.True(SpinWait.SpinUntil(() =>
                     {
                         File.WriteAllText(Path.Combine(folder, "Probe.xml"), string.Empty);

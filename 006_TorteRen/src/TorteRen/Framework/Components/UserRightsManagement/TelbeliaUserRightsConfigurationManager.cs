@@ -347,10 +347,11 @@ namespace TorteRen.Framework.Components.UserRightsManagement
                     LandaliaLoggerTemplate<TraceModule.ModuleInfo>.Info(
                         "no .xml file anymore => remove it ({0} to {1})",
                         renamed.OldName, renamed.Name);
-                    // Also looks up the new path. The version is not bumped on this removal.
-                    if (UserRightsList.ContainsKey(fileSystemChanged.FullPath))
+                    // The rules stored under the old path are removed, and the version is bumped.
+                    if (UserRightsList.ContainsKey(renamed.OldFullPath))
                     {
-                        UserRightsList.TryRemove(fileSystemChanged.FullPath, out _);
+                        UserRightsList.TryRemove(renamed.OldFullPath, out _);
+                        Interlocked.Increment(ref accessConfigsVersion);
                     }
                 }
 
