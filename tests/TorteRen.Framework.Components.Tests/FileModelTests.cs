@@ -45,6 +45,40 @@ namespace TorteRen.Framework.Components.Tests
         }
 
         [Fact]
+        public void AFileDeletedAndWrittenAgain_ShowsItsSizeAgain()
+        {
+            string root = TelbeliaTestServer.NewRoot();
+            string folder = Directory.CreateDirectory(Path.Combine(root, "files")).FullName;
+            string note = Path.Combine(folder, "Note.txt");
+            File.WriteAllText(note, "hello");
+
+            // The change delay keeps the node while the file is briefly gone.
+            using (TelbeliaTestServer server = TelbeliaTestServer.Start(root, new RecordingErrorStateListener(),
+                new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaManagementNodeManager), TelbeliaTestServer.Config(ManagementUri),
+                    (typeof(SystemFileProvider), TelbeliaTestServer.Config(ManagementUri, ("StartPath", folder), ("BrowseName", "Files"), ("ChangeDelay", "00:10:00"))))))
+            {
+                server.Grant("Objects\\/files.*$", "rwe");
+
+                using (Session session = server.Connect())
+                {
+                    NodeId size = TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "files", "note.txt", "Size");
+                    Assert.Equal(5UL, TelbeliaTestServer.Read(session, size).Value);
+
+                    File.Delete(note);
+                    Thread.Sleep(600);
+                    TelbeliaTestServer.Read(session, size);
+                    Thread.Sleep(600);
+                    Assert.False(StatusCode.IsGood(TelbeliaTestServer.Read(session, size).StatusCode));
+
+                    File.WriteAllText(note, "hello again");
+                    Thread.Sleep(600);
+                    Assert.Equal(11UL, TelbeliaTestServer.Read(session, size).Value);
+                    session.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
         public void AFileGoneBeforeItsChangeIsHandled_IsSkipped_AndTheServerShowsTheFileItWasMovedTo()
         {
             string root = TelbeliaTestServer.NewRoot();

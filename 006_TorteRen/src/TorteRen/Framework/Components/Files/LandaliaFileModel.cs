@@ -193,14 +193,14 @@ namespace TorteRen.Framework.Components.Files
               return new DataValue(mapping.StatusCode);
             }
 
-            // When the file is missing, no refresh is attempted and the cached values are not
-            // returned.
+            // The refresh comes first, so a file that was missing and is there again is seen.
+            // While the file is missing, the cached values are not returned.
+            this.RefreshProperties();
+
             if (!fileDataInfo.Info.Exists)
             {
               return new DataValue(StatusCodes.BadDataUnavailable);
             }
-
-            this.RefreshProperties();
 
             Variant variant;
 
