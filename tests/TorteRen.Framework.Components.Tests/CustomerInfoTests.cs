@@ -67,6 +67,24 @@ namespace TorteRen.Framework.Components.Tests
             }
         }
 
+        [Fact]
+        public void AddingWhileThePersistenceFileCannotBeRead_LeavesTheFileAsItIs()
+        {
+            string root = TelbeliaTestServer.NewRoot();
+            string file = Path.Combine(TelbeliaTestServer.Folder(root, KnownFolder.LandaliaCommonApplicationData), "CustomerInfo.opcj");
+            string malformed = DataSets.Replace("\"Value\": \"7\",", "\"Value\": \"7\"");
+            File.WriteAllText(file, malformed);
+
+            using (TelbeliaTestServer server = Start(root))
+            using (Session session = server.Connect())
+            {
+                server.Grant("Objects\\/DeviceSet\\/MotionDeviceSystem\\/CustomerInfo.*$", "rwe");
+                NodeId customerInfo = TelbeliaTestServer.Child(session, ObjectIds.ObjectsFolder, "DeviceSet", "MotionDeviceSystem", "CustomerInfo");
+                session.Call(customerInfo, TelbeliaTestServer.Child(session, customerInfo, "Add"), new List<Variant> { new Variant("Cell"), new Variant("Tool"), new Variant("Gripper") }, out _, out _);
+                Assert.Equal(malformed, File.ReadAllText(file));
+            }
+        }
+
         private static TelbeliaTestServer Start(string root) => TelbeliaTestServer.Start(root, new RecordingErrorStateListener(),
             new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaManagementNodeManager), TelbeliaTestServer.Config(ManagementUri)),
             new TelbeliaTestServer.NodeManagerEntry(typeof(TelbeliaRoboticsNodeManager), TelbeliaTestServer.Config(RoboticsUri),

@@ -93,7 +93,9 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration
         /// </param>
         /// <returns>IEnumerable<DataSet> containing the datasets from a file.</returns>
         public IObservable<DataSet> GetDataSets(IFileInfo jsonFile, string nodeFilter = "*")
-            => Observable.Return(ParseAsyncInternal(jsonFile, "*"))
+            => Observable.Defer(() => Observable.Return(ParseAsyncInternal(jsonFile, "*")))
+                         // A file that cannot be read (logged where it is read) gives no data sets.
+                         .Catch((AggregateException _) => Observable.Empty<DataSetConfiguration>())
                          .SelectMany(
                              configuration => configuration.DataSets
                                                            .Where(
@@ -498,13 +500,17 @@ namespace TorteRen.Framework.Components.DataSource.JsonDataSet.Configuration
                         GetType().Name + ".DeserializeDataSetConfiguration");
                 }
             }
+            // A file that cannot be read is not taken as empty: the failure is neither cached nor
+            // written back over the file.
             catch (JsonException exc)
             {
                 LandaliaLogger.Error(exc, $"file {jsonFile.FullName} cannot be deserialized!");
+                throw;
             }
             catch (Exception exc)
             {
                 LandaliaLogger.Error(exc, $"Fatal error reading file {jsonFile.FullName}!");
+                throw;
             }
 
             return result;
