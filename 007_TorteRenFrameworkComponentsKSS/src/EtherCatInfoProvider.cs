@@ -52,7 +52,7 @@ namespace TorteRen.Framework.Components.KSS
             var componentNode = NodeManager.CreateObject(parent, name, GetComponentType(component), ReferenceToComponentTypeId);
             BindVariables(componentNode, component);
 
-            if (Parameter.AddMachinery && component.ComponentType != TorteRen.Framework.DataInfo.Object.ComponentInfo.ComponentUsage.MachineryComponent)
+            if (!Parameter.AddMachinery || component.ComponentType != TorteRen.Framework.DataInfo.Object.ComponentInfo.ComponentUsage.MachineryComponent)
                 return componentNode;
 
             // Only KCB devices from Landalia with product code 48 are linked under the motion
