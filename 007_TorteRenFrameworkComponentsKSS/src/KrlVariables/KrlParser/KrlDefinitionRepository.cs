@@ -113,24 +113,21 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables.KrlParser
                 // under every scope, because that list is keyed by bare name and not by unique
                 // name.
                 missingTypes.Remove(typeDefinition.Name);
-            }
 
-            // This part runs outside the lock, so it reads the types dictionary and changes UsedBy
-            // lists while other threads may be writing. The dictionary itself is a plain
-            // Dictionary, not a concurrent one.
-            if (!(typeDefinition.GenericDataType is GenericStructureDataType structureDataType))
-            {
-                return;
-            }
-            foreach (var field in structureDataType)
-            {
-                // Each field type of a structure that is already registered and is custom gets
-                // this structure added to its UsedBy list. A field type registered only after this
-                // structure never gets the link back.
-                if (types.TryGetValue(field.Value.TypeDescription.Name.Name, out var type) &&
-                    IsCustomType(type))
+                if (!(typeDefinition.GenericDataType is GenericStructureDataType structureDataType))
                 {
-                    type.UsedBy.Add(typeDefinition);
+                    return;
+                }
+                foreach (var field in structureDataType)
+                {
+                    // Each field type of a structure that is already registered and is custom gets
+                    // this structure added to its UsedBy list. A field type registered only after this
+                    // structure never gets the link back.
+                    if (types.TryGetValue(field.Value.TypeDescription.Name.Name, out var type) &&
+                        IsCustomType(type))
+                    {
+                        type.UsedBy.Add(typeDefinition);
+                    }
                 }
             }
         }
