@@ -89,6 +89,24 @@ namespace TorteRen.Framework.Components.KSS.Tests
             }
         }
 
+        [Fact]
+        public void ASignalAndAConstant_CannotBeWritten_WhileAVariableCan()
+        {
+            string root = KssTestServer.NewRoot();
+            File.WriteAllText(Path.Combine(KssTestServer.Folder(root, KnownFolder.KRL_VAR_MIRROR, "R1", "System"), "$CONFIG.DAT"),
+                ConfigDat.Replace(";ENDFOLD", "SIGNAL GRIPPER_OPEN $IN[1]\r\nDECL CONST INT MAX_PARTS=5\r\n;ENDFOLD"));
+
+            using (KssTestServer server = KssTestServer.Start(root, new[] { typeof(KrlVariableSource) }))
+            {
+                IDataSourceRepository repository = server.Container.GetInstance<IDataSourceRepository>();
+                IVariableInfo Variable(string name) => repository.GetVariable(KrlVariableSourceProfile.Instance.CreateAddress("@", name)).GetRootVariableInfo();
+
+                Assert.False(Variable("GRIPPER_OPEN").CanBeWrite);
+                Assert.False(Variable("MAX_PARTS").CanBeWrite);
+                Assert.True(Variable("CELL_COUNT").CanBeWrite);
+            }
+        }
+
         internal static NodeId WaitForChild(KssTestServer server, params string[] path)
         {
             // The variables structure provider builds its nodes in the background.

@@ -98,11 +98,11 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
             !ErrorState.DoNotReadAnymore;
 
         /// <summary>
-        /// Writing also requires the base read permission, and is refused when blocked or marked
+        /// Writing requires the base write permission, and is refused when blocked or marked
         /// do-not-write.
         /// </summary>
         public override bool CanBeWrite =>
-            base.CanBeRead && ErrorState.CurrentBlackState != ErrorState.BlackState.Blocked &&
+            base.CanBeWrite && ErrorState.CurrentBlackState != ErrorState.BlackState.Blocked &&
             !ErrorState.DoNotWriteAnymore;
 
         public override GenericDataType GenericOpcType { get; }
