@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Landalia.Reactive.FileSystem;
 using Landalia.UaLandaliaRobotics;
 using NormeTra.UaBase;
 using TorteRen.Core.Configuration.PathMapping;
 using TorteRen.Framework.Components.KSS.KrlVariables;
 using TorteRen.Framework.DataInfo;
+using TorteRen.Framework.DataSource;
 using TorteRen.Framework.DataSource.Variable;
 using Xunit;
 using ObjectIds = NormeTra.UaBase.ObjectIds;
@@ -104,6 +107,28 @@ namespace TorteRen.Framework.Components.KSS.Tests
                 Assert.False(Variable("GRIPPER_OPEN").CanBeWrite);
                 Assert.False(Variable("MAX_PARTS").CanBeWrite);
                 Assert.True(Variable("CELL_COUNT").CanBeWrite);
+            }
+        }
+
+        [Fact]
+        public void ARenamedModule_IsRemovedUnderItsOldName()
+        {
+            string root = KssTestServer.NewRoot();
+            string program = KssTestServer.Folder(root, KnownFolder.KRL_VAR_MIRROR, "R1", "Program");
+            File.WriteAllText(Path.Combine(program, "CELL.DAT"), "&ACCESS RV\r\nDEFDAT  CELL PUBLIC\r\nDECL INT PARTS=3\r\nENDDAT\r\n");
+
+            using (KssTestServer server = KssTestServer.Start(root, new[] { typeof(KrlVariableSource) }))
+            {
+                KrlVariablesDataRepository repository = (KrlVariablesDataRepository)server.Container.GetInstance<IDataRepository<KrlVariableSourceProfile>>();
+                repository.AddReference();
+                // The controller renames the module's data list with its DEFDAT line.
+                File.Delete(Path.Combine(program, "CELL.DAT"));
+                File.WriteAllText(Path.Combine(program, "LINE.DAT"), "&ACCESS RV\r\nDEFDAT  LINE PUBLIC\r\nDECL INT PARTS=3\r\nENDDAT\r\n");
+
+                List<DataSourceChange> changes = repository.Update(new[] { new FileSystemRenamed(new RenamedEventArgs(WatcherChangeTypes.Renamed, program, "LINE.DAT", "CELL.DAT")) }).ToList();
+
+                Assert.Contains(changes, change => change.ChangeType == DataSourceChangeTypes.Deleted && change.Address.ToString().Contains("/R1/Program/CELL"));
+                Assert.Equal(new[] { "LINE" }, repository.KrlModel.Variables.Values.Where(variable => variable.Name == "PARTS").Select(variable => variable.Scope.Module.ModuleName));
             }
         }
 

@@ -176,10 +176,13 @@ namespace TorteRen.Framework.Components.KSS.KrlVariables
                 var scope = new ModuleScope(fullModulePath, moduleName);
                 switch (change.ChangeType)
                 {
-                    // A rename is handled as a deletion of the scope built from the reported path,
-                    // followed by a creation from that same file.
+                    // A rename is handled as a deletion of the scope built from the old path,
+                    // followed by a creation from the file at the new path.
                     case WatcherChangeTypes.Renamed:
-                        result.AddRange(GenerateDeleteDataSourceChanges(scope));
+                        string oldFullPath = ((FileSystemRenamed) change).OldFullPath;
+                        result.AddRange(GenerateDeleteDataSourceChanges(new ModuleScope(
+                            fileSystem.Path.GetDirectoryName(oldFullPath).Substring(mirrorDirectory.FullName.Length).Replace('\\', '/'),
+                            fileSystem.Path.GetFileNameWithoutExtension(oldFullPath))));
                         result.AddRange(GenerateCreateDataSourceChanges(change, fullModuleName));
                         break;
 
