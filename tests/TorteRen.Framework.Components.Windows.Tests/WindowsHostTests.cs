@@ -7,7 +7,10 @@ using NormeTra.UaBase;
 using TorteRen.Framework.Components.DataSource;
 using TorteRen.Framework.Components.Windows.PerformanceMonitor;
 using TorteRen.Framework.DataInfo.Object;
+using TorteRen.Framework.DataInfo.Variable;
 using TorteRen.Framework.DataSource;
+using TorteRen.Framework.DataSource.Variable;
+using TorteRen.Framework.NullObjects;
 using TorteRen.Framework.SourceProfiles;
 using Xunit;
 using HistoryEventReadResult = NormeTra.UaClient.HistoryEventReadResult;
@@ -106,6 +109,18 @@ namespace TorteRen.Framework.Components.Windows.Tests
         }
 
         [Fact]
+        public async Task WmiQueryVariable_Read_GivesThePropertyOfTheFirstResultObject()
+        {
+            DataAddress address = WinWmiVariableSourceProfile.Instance.CreateAddress("/Win32_OperatingSystem", "Caption", "SELECT Caption FROM Win32_OperatingSystem");
+            var reader = (IVariableReader<WinWmiVariableSourceProfile>)((VariableDataInfo<WinWmiVariableSourceProfile>)host.Repository.Get(address)).Reader;
+
+            DataValue value = (await new WmiQueryVariable(address, reader, typeof(string)).ReadAsync(null, TimeSpan.Zero)).DataValue;
+
+            Assert.True(StatusCode.IsGood(value.StatusCode), value.StatusCode.ToString());
+            Assert.Equal("Microsoft Windows 10 IoT Enterprise LTSC", value.Value);
+        }
+
+        [Fact]
         public void SystemInfoTree_HoldsDiskMainBoardOperatingSystemAndSoftwareOptions()
         {
             Dictionary<string, ComponentInfo> components = host.Repository.Query(SystemInfoSourceProfile.Instance.CreateAddress("/"), 10)
@@ -164,6 +179,16 @@ namespace TorteRen.Framework.Components.Windows.Tests
             while (continuationPoint?.Length > 0 && pages < 10);
 
             return events;
+        }
+
+        /// <summary>A query-based WMI variable declared as the given type.</summary>
+        private sealed class WmiQueryVariable : VariableDataInfo<WinWmiVariableSourceProfile>
+        {
+            public WmiQueryVariable(DataAddress address, IVariableReader<WinWmiVariableSourceProfile> reader, Type type)
+                : base(address, WinWmiVariableSourceProfile.Instance, reader, NullVariableWriter<WinWmiVariableSourceProfile>.Instance, TorteRen.Framework.DataInfo.AccessLevels.CurrentRead, Variant.Null)
+            {
+                SourceDataType = type;
+            }
         }
 
         private static object Body(object element)

@@ -44,12 +44,13 @@ namespace TorteRen.Framework.Components.Windows.Wmi
                 {
                     if (variableInfo.Address.HasQuery)
                     {
-                        // A query result is converted by the declared SourceDataType; unknown
-                        // types give the string "Error" instead of a failure.
+                        // A query result is converted by the declared SourceDataType; the scalar
+                        // and plain array types take the fragment's property of the first result
+                        // object. Unknown types give the string "Error" instead of a failure.
                         var queryString = variableInfo.Address.Query;
                         var wmi = new ManagementObjectSearcher(queryString);
                         var result = wmi.Get();
-                        var variant = GetVariant(variableInfo.SourceDataType, result);
+                        var variant = GetVariant(variableInfo.SourceDataType, result, variableInfo.Address.Fragment);
                         return new DataSourceValue(variableInfo, new DataValue(variant, clock.UtcNow), callerState);
                     }
                     else
@@ -141,7 +142,7 @@ namespace TorteRen.Framework.Components.Windows.Wmi
         /// The casts assume that the WMI value already has the exact CLR type; a mismatch throws
         /// and the read reports BadUnexpectedError.
         /// </summary>
-        private Variant GetVariant(Type dataType, object value)
+        private Variant GetVariant(Type dataType, object value, string field)
         {
             if (dataType == typeof(PartitionInformation[]))
             {
@@ -178,31 +179,31 @@ namespace TorteRen.Framework.Components.Windows.Wmi
             }
             else if (dataType == typeof(int))
             {
-                return new Variant((int)value);
+                return new Variant((int)GetFirstValue(value, field));
             }
             else if (dataType == typeof(long))
             {
-                return new Variant((long)value);
+                return new Variant((long)GetFirstValue(value, field));
             }
             else if (dataType == typeof(string))
             {
-                return new Variant((string)value);
+                return new Variant((string)GetFirstValue(value, field));
             }
             else if (dataType == typeof(string[]))
             {
-                return new Variant((string[])value);
+                return new Variant((string[])GetFirstValue(value, field));
             }
             else if (dataType == typeof(byte[]))
             {
-                return new Variant((byte[])value);
+                return new Variant((byte[])GetFirstValue(value, field));
             }
             else if (dataType == typeof(UInt64))
             {
-                return new Variant(Convert.ToUInt64(value));
+                return new Variant(Convert.ToUInt64(GetFirstValue(value, field)));
             }
             else if (dataType == typeof(double))
             {
-                return new Variant((double)value);
+                return new Variant((double)GetFirstValue(value, field));
             }
             else if (dataType == typeof(DateTime))
             {
@@ -214,6 +215,15 @@ namespace TorteRen.Framework.Components.Windows.Wmi
                 return new Variant(dateTime, TypeInfo.Construct(dateTime));
             }
             return new Variant("Error");
+        }
+
+        /// <summary>
+        /// The property named by the fragment of the first object the query returns; null when it
+        /// returns none.
+        /// </summary>
+        private static object GetFirstValue(object value, string field)
+        {
+            return ((ManagementObjectCollection)value).OfType<ManagementObject>().Select(m => m[field]).FirstOrDefault();
         }
 
         #endregion
