@@ -6,6 +6,7 @@ using System.Threading;
 using NormeTra.UaBase;
 using PrimaryInterOp.Cross3Krc;
 using TorteRen.Core.Configuration.PathMapping;
+using TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc;
 using TorteRen.Framework.Components.Windows.KSS.Cross.Implementation;
 using Xunit;
 using EventMonitoredItem = NormeTra.UaClient.EventMonitoredItem;
@@ -73,6 +74,19 @@ namespace TorteRen.Framework.Components.Windows.KSS.Tests
                 subscription.Delete();
                 session.Disconnect();
             }
+        }
+
+        [Fact]
+        public void AMessageOfTheServer_ConfirmedOnTheController_TellsItsConfirmedSubscribers()
+        {
+            var sent = new MessageDataImpl(MessageData.MessageTypes.Quitt, "OpcUaService", 4321, "CrossMeld", "DriveOverheated", Array.Empty<string>(), Array.Empty<bool>(), DateTime.UtcNow);
+            List<object> confirmed = new List<object>();
+            sent.Confirmed += (sender, e) => confirmed.Add(sender);
+            MessageImpl.Instance.Add(sent);
+
+            ((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[sent.Handle].Confirm();
+
+            Assert.Equal(new object[] { sent }, confirmed);
         }
 
         public void Dispose() => server.Dispose();

@@ -145,6 +145,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         internal void SetConfirmed()
         {
             isConfirmed = true;
+            ConfirmedEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         internal void SetRemoved()
