@@ -89,6 +89,24 @@ namespace TorteRen.Framework.Components.Windows.KSS.Tests
             Assert.Equal(new object[] { sent }, confirmed);
         }
 
+        [Fact]
+        public void AMessageOfTheController_RemovedOnTheController_TellsItsRemovedSubscribers()
+        {
+            TKMessage message = new TKMessage
+            {
+                eMessageType = EKMessageType.ek_MsgType_Quitt, bstrCause = "Controller", nMessage = 1234, bstrDBModule = "CrossMeld",
+                bstrDBMessage = "DriveOverheated", varParams = Array.Empty<string>(), varDBParams = Array.Empty<bool>()
+            };
+            int handle = ((ICKAsyncMessage)new KrcServiceFactoryClass().GetService("WBC_KrcLib.AsyncMessage", "Controller")).AddMessage(null, 1, ref message);
+            MessageData received = ((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[handle];
+            List<object> removed = new List<object>();
+            received.Removed += (sender, e) => removed.Add(sender);
+
+            received.Confirm();
+
+            Assert.Equal(new object[] { received }, removed);
+        }
+
         public void Dispose() => server.Dispose();
 
         private static NewEvent WaitFor(List<NewEvent> received, Func<NewEvent, bool> match)

@@ -151,6 +151,7 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         internal void SetRemoved()
         {
             isRemoved = true;
+            RemovedEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         #endregion
