@@ -107,6 +107,23 @@ namespace TorteRen.Framework.Components.Windows.KSS.Tests
             Assert.Equal(new object[] { received }, removed);
         }
 
+        [Fact]
+        public void ADialogOfTheServer_AnsweredOnTheController_TellsItsAnsweredAndRemovedSubscribers()
+        {
+            DialogData sent = MessageImpl.Instance.CreateDialog("OpcUaService", 4322, "CrossMeld", "ContinueProgram", DateTime.UtcNow, "Yes", "No");
+            List<object> answered = new List<object>();
+            sent.Answered += (sender, e) => answered.Add(sender);
+            MessageImpl.Instance.Add(sent);
+            var received = (DialogData)((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[sent.Handle];
+            List<object> removed = new List<object>();
+            received.Removed += (sender, e) => removed.Add(sender);
+
+            received.Answer = 1;
+
+            Assert.Equal(new object[] { sent }, answered);
+            Assert.Equal(new object[] { received }, removed);
+        }
+
         public void Dispose() => server.Dispose();
 
         private static NewEvent WaitFor(List<NewEvent> received, Func<NewEvent, bool> match)

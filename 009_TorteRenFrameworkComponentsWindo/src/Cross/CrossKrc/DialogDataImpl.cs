@@ -139,16 +139,19 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         internal void SetAnswered(int setAnswer)
         {
             this.answer = setAnswer;
+            this.AnsweredEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         internal void SetConfirmed()
         {
             this.isConfirmed = true;
+            this.ConfirmedEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         internal void SetRemoved()
         {
             this.isRemoved = true;
+            this.RemovedEvent?.Invoke(this, new MessageEventArgs(null));
         }
     }
 }
