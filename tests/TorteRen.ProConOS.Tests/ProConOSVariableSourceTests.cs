@@ -81,6 +81,19 @@ namespace TorteRen.ProConOS.Tests
         }
 
         [Fact]
+        public async Task Write_ToAGroupTheNewProjectNoLongerHas_IsRefusedForTheMissingDefinition()
+        {
+            project.WriteVariableList();
+            source.Init();
+            IVariableInfo setpoint = Query().Single(info => info.BrowseName == "nSetpoint");
+            project.WriteVariableList(line => line.Replace("Main.nSetpoint", "Other.nSetpoint"));
+            source.Init();
+
+            await Assert.ThrowsAsync<ArgumentNullException>(() => writer.WriteAsync(new WriteParameter(setpoint, new DataValue(new Variant(7)), (string) null)));
+            Assert.Equal(100, BitConverter.ToInt32(plc.Read(0x200, 4), 0));
+        }
+
+        [Fact]
         public async Task AnOverwrite_ThePlcNoLongerAnswers_IsReportedAsFailed()
         {
             project.WriteVariableList();

@@ -231,7 +231,7 @@ namespace TorteRen.ProConOS.DataSource
             // Element offset relative to the variable's StartIndex; stays 0 when the fragment
             // carries no index.
             uint actWriteIndex = 0;
-            Configuration.ProConOsVariableDefinition variableDefinition = new Configuration.ProConOsVariableDefinition();
+            Configuration.ProConOsVariableDefinition variableDefinition = null;
 
             // Get the Group of the Address
             string groupName = string.Empty;
@@ -253,8 +253,8 @@ namespace TorteRen.ProConOS.DataSource
             //and get it.
             if(cache != null)
             {
-                // If the group is not cached, variableDefinition keeps its empty instance rather
-                // than null, so the null check below does not catch this case.
+                // If the group is not cached, variableDefinition stays null and the null check
+                // below refuses the write.
                 if(cache.Cache.TryGetValue(groupNumber, out var cacheElementVar))
                 {                  
                     //This also should happen only if it is process data must be set completely before the writing is performed
@@ -274,8 +274,8 @@ namespace TorteRen.ProConOS.DataSource
                 }
             }
 
-            // Null here means the group was cached but no definition matched both the group and
-            // the browse name.
+            // Null here means the group was not cached, or no definition matched both the group
+            // and the browse name.
             if(variableDefinition == null)
             {
                 throw new ArgumentNullException(nameof(variableDefinition));
