@@ -140,14 +140,24 @@ namespace Landalia.OpcUaPublisher
 
             var cert = SecurityUtils.LoadCertificate(ep.ServerCertificate, false);
 
+            // Only a certificate that passes validation is added; an untrusted one is left to the user to trust.
+            try
+            {
+                application.ValidateCertificate(cert);
+            }
+            catch (StatusException)
+            {
+                return;
+            }
+
             application.TrustedStore.Add(cert, true, false);
         }
 
         private void UntrustedCertificate(object sender, UntrustedCertificateEventArgs e)
         {
-            LandaliaLogger.Debug("added certificate to trusted store (from {0})", e.EndpointUrl);
-            e.Accept  = true;
-            e.Persist = true;
+            LandaliaLogger.Debug("rejected untrusted certificate (from {0}): {1}", e.EndpointUrl, e.ValidationError);
+            e.Accept  = false;
+            e.Persist = false;
         }
     }
 }

@@ -143,6 +143,17 @@ namespace Landalia.OpcUaPublisher.Tests
             session.Disconnect();
         }
 
+        [Fact]
+        public void TheServersCertificate_IsNotPutIntoThePublishersTrustedStoreByThePublisher()
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            object publisher = typeof(PublisherProgram).GetField("opcUaPublisher", flags)!.GetValue(null);
+            var application = (ApplicationInstanceBase)typeof(OpcUaPublisher).GetField("application", flags)!.GetValue(publisher);
+
+            string server = started.Server.Container.GetInstance<ApplicationInstanceBase>().ApplicationCertificate.Thumbprint;
+            Assert.Null(application.TrustedStore.Find(server));
+        }
+
         private sealed class Sender : ICKCallbackMessage
         {
             public void OnAnswer(int nID, int nMessageHandle, short nAnswer)
