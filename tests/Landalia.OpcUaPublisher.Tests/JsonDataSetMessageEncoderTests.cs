@@ -61,6 +61,17 @@ namespace Landalia.OpcUaPublisher.Tests
             Assert.Equal(new[] { "1", "2" }, messages.SelectMany(m => m["Messages"]).Select(m => (string)m["DataSetWriterId"]));
         }
 
+        [Fact]
+        public void AByteStringIsWrittenAsBase64()
+        {
+            byte[] bytes = { 0xFF, 0x00, 0xC3, 0x28 };
+            var values = new Dictionary<string, DataValue> { ["Signatures"] = new DataValue(new Variant(new[] { new ByteString(bytes) })) };
+
+            JObject message = (JObject)Encode(new JsonDataSetMessageEncoder(), new VariableDataSetSample(null, values, new List<string>()) { IsKeyFrame = true }, 1).Single()["Messages"].Single();
+
+            Assert.Equal(Convert.ToBase64String(bytes), (string)message["Payload"]["Signatures"]["Value"][0]);
+        }
+
         private static List<JObject> Encode(JsonDataSetMessageEncoder encoder, DataSetSample sample, params ushort[] writerIds)
         {
             var dataSetMessages = writerIds.Select(id => encoder.EncodeDataSetMessage(sample, id, Group.HasDataSetHeader, Message, Transport)).ToList();

@@ -19,9 +19,8 @@ namespace Landalia.OpcUaPublisher.MessageEncoder.Json.Converter
 
         public override void WriteJson(JsonWriter writer, ByteString value, JsonSerializer serializer)
         {
-            // The bytes are decoded as UTF-8 text, not base64; bytes that are not valid UTF-8 are
-            // replaced, so the round trip can lose data.
-            writer.WriteValue(Encoding.UTF8.GetString((byte[])value));
+            // The bytes are written as base64, as UA-JSON encodes a ByteString.
+            writer.WriteValue(Convert.ToBase64String((byte[])value));
         }
     }
 }
