@@ -34,8 +34,9 @@ namespace Landalia.SignXmlConfig
             using (var xmlWriter = xdoc.CreateWriter())
             {
                 node.WriteTo(xmlWriter);
-                return xdoc.Root;
             }
+
+            return xdoc.Root;
         }
 
         public static XmlDocument GetXmlDocument(this XDocument document)

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using Landalia.SignXmlConfig;
 using Xunit;
 
@@ -74,6 +75,14 @@ namespace Libraries.Tests
             Assert.True(jsonFormat);
             Assert.Equal("RootJsonDocument", document.DocumentElement.Name);
             Assert.Equal(2, document.SelectNodes("/RootJsonDocument/config/value").Count);
+        }
+
+        [Fact]
+        public void XmlNodeIsConvertedToAnXElement()
+        {
+            var element = Load("<config><value>1</value></config>").DocumentElement.GetXElement();
+
+            Assert.Equal("<config><value>1</value></config>", element?.ToString(SaveOptions.DisableFormatting));
         }
     }
 }
