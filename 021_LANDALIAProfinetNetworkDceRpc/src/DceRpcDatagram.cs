@@ -262,15 +262,19 @@ namespace LANDALIA.Profinet.Network.DceRpc
       }
     }
 
+    /// <summary>
+    /// Bytes 2 and 3 are the single-byte flags1 and flags2, which no representation reorders; the
+    /// enum holds flags1 in its high byte, so they are always read and written big endian.
+    /// </summary>
     public DceRpcFlags Flags
     {
       get
       {
-        return (DceRpcFlags)ReadUshort(2);
+        return (DceRpcFlags)ReadUshort(2, DceRpcIntDataRepresentation.BigEndian);
       }
       set
       {
-        WriteUshort((ushort)value, 2);
+        WriteUshort((ushort)value, 2, DceRpcIntDataRepresentation.BigEndian);
       }
     }
 

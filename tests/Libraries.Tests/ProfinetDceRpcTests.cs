@@ -57,6 +57,18 @@ namespace Libraries.Tests
         }
 
         [Fact]
+        public void RequestFlagsStayInFlags1WithTheLittleEndianHeader()
+        {
+            var request = new PnioDatagram(Guid.Empty, DceRpcPacketType.Request, PnioOperations.ReadImplicit,
+                new ReadHeader(PnioObjectIndex.IM0, 0, 1, Guid.NewGuid()), Guid.NewGuid(), DceRpcDatagram.PnioDeviceUuid);
+
+            Assert.Equal(((byte)0x20, (byte)0), (request.Bytes[2], request.Bytes[3])); // flags1 idempotent, flags2 none
+            Assert.Equal(DceRpcFlags.Idempotent, request.Flags);
+            request.Flags = DceRpcFlags.Idempotent | DceRpcFlags.NoFack;
+            Assert.Equal(((byte)0x28, (byte)0), (request.Bytes[2], request.Bytes[3]));
+        }
+
+        [Fact]
         public void LookupResponseWithFiveByteAnnotationFindsThePnioFloor()
         {
             // One endpoint entry, little endian: the annotation "Robot" padded to 8 bytes, then a tower whose only
