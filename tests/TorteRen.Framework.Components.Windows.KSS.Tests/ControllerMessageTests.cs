@@ -6,6 +6,7 @@ using System.Threading;
 using NormeTra.UaBase;
 using PrimaryInterOp.Cross3Krc;
 using TorteRen.Core.Configuration.PathMapping;
+using TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc;
 using TorteRen.Framework.Components.Windows.KSS.Cross.Implementation;
 using Xunit;
 using EventMonitoredItem = NormeTra.UaClient.EventMonitoredItem;
@@ -73,6 +74,54 @@ namespace TorteRen.Framework.Components.Windows.KSS.Tests
                 subscription.Delete();
                 session.Disconnect();
             }
+        }
+
+        [Fact]
+        public void AMessageOfTheServer_ConfirmedOnTheController_TellsItsConfirmedSubscribers()
+        {
+            var sent = new MessageDataImpl(MessageData.MessageTypes.Quitt, "OpcUaService", 4321, "CrossMeld", "DriveOverheated", Array.Empty<string>(), Array.Empty<bool>(), DateTime.UtcNow);
+            List<object> confirmed = new List<object>();
+            sent.Confirmed += (sender, e) => confirmed.Add(sender);
+            MessageImpl.Instance.Add(sent);
+
+            ((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[sent.Handle].Confirm();
+
+            Assert.Equal(new object[] { sent }, confirmed);
+        }
+
+        [Fact]
+        public void AMessageOfTheController_RemovedOnTheController_TellsItsRemovedSubscribers()
+        {
+            TKMessage message = new TKMessage
+            {
+                eMessageType = EKMessageType.ek_MsgType_Quitt, bstrCause = "Controller", nMessage = 1234, bstrDBModule = "CrossMeld",
+                bstrDBMessage = "DriveOverheated", varParams = Array.Empty<string>(), varDBParams = Array.Empty<bool>()
+            };
+            int handle = ((ICKAsyncMessage)new KrcServiceFactoryClass().GetService("WBC_KrcLib.AsyncMessage", "Controller")).AddMessage(null, 1, ref message);
+            MessageData received = ((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[handle];
+            List<object> removed = new List<object>();
+            received.Removed += (sender, e) => removed.Add(sender);
+
+            received.Confirm();
+
+            Assert.Equal(new object[] { received }, removed);
+        }
+
+        [Fact]
+        public void ADialogOfTheServer_AnsweredOnTheController_TellsItsAnsweredAndRemovedSubscribers()
+        {
+            DialogData sent = MessageImpl.Instance.CreateDialog("OpcUaService", 4322, "CrossMeld", "ContinueProgram", DateTime.UtcNow, "Yes", "No");
+            List<object> answered = new List<object>();
+            sent.Answered += (sender, e) => answered.Add(sender);
+            MessageImpl.Instance.Add(sent);
+            var received = (DialogData)((MessageConsumerImpl)MessageImpl.Instance.Consumer).MessageTable[sent.Handle];
+            List<object> removed = new List<object>();
+            received.Removed += (sender, e) => removed.Add(sender);
+
+            received.Answer = 1;
+
+            Assert.Equal(new object[] { sent }, answered);
+            Assert.Equal(new object[] { received }, removed);
         }
 
         public void Dispose() => server.Dispose();

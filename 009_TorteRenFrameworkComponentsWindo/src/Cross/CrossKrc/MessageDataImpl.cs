@@ -145,11 +145,13 @@ namespace TorteRen.Framework.Components.Windows.KSS.Cross.CrossKrc
         internal void SetConfirmed()
         {
             isConfirmed = true;
+            ConfirmedEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         internal void SetRemoved()
         {
             isRemoved = true;
+            RemovedEvent?.Invoke(this, new MessageEventArgs(null));
         }
 
         #endregion
