@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System;
-using System.Text;
 using NormeTra.UaBase;
 
 namespace Landalia.OpcUaPublisher.MessageEncoder.Json.Converter
