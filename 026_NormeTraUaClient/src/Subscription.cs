@@ -675,6 +675,7 @@ namespace NormeTra.UaClient
                 CreateMonitoredItemsAsyncResult asyncResult = new CreateMonitoredItemsAsyncResult(callback, userData, 0);
                 asyncResult.Session = m_session;
                 asyncResult.RequestSettings = (settings != null) ? settings : DefaultRequestSettings;
+                asyncResult.TimestampsToReturn = DefaultTimestampsToReturn;
                 asyncResult.MonitoredItems = monitoredItems;
                 asyncResult.AsyncState = userData;
 
@@ -856,8 +857,8 @@ namespace NormeTra.UaClient
                     if (monitoredItemsRequestSettings.Count > 0)
                     {
                         request.CurrentCreateMonitoredItemsCall = ii2++;
-                        // Items set to RequestSettings are created with the request's own
-                        // TimestampsToReturn, not a fixed value.
+                        // Items set to RequestSettings are created with the request's
+                        // TimestampsToReturn, the DefaultTimestampsToReturn that BeginCreate set.
                         BeginCreateMonitoredItems(monitoredItemsRequestSettings, request.TimestampsToReturn, request.RequestSettings, OnCreateMonitoredItemsAfterCreateComplete, request);
                     }
                 }

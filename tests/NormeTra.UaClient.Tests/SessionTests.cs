@@ -150,6 +150,23 @@ namespace NormeTra.UaClient.Tests
         }
 
         [Fact]
+        public void Subscription_CreateWithAnItemDeferringToTheRequest_TakesTheDefaultTimestamps()
+        {
+            Subscription subscription = new Subscription(Session) { PublishingInterval = 100, DefaultTimestampsToReturn = TimestampsToReturn.Neither };
+            subscription.CreateMonitoredItems(new List<MonitoredItem> { new DataMonitoredItem(connected.SpeedId) }, TimestampsToReturn.RequestSettings, null);
+
+            try
+            {
+                subscription.Create();
+                Assert.Equal(TimestampsToReturn.Neither, subscription.MonitoredItems[0].TimestampsToReturn);
+            }
+            finally
+            {
+                subscription.Delete();
+            }
+        }
+
+        [Fact]
         public void Subscription_ModelPropertyChange_ArrivesAsDataChange()
         {
             Subscription subscription = new Subscription(Session) { PublishingInterval = 100, PublishingEnabled = true };
