@@ -26,6 +26,8 @@ namespace TorteRen.Core.Tests
                 "<ApplicationName>Given</ApplicationName>" +
                 "<TrustedCertificateStore><StoreType>Directory</StoreType>" +
                 "<StorePath>%CommonApplicationData%/pki/trusted</StorePath></TrustedCertificateStore>" +
+                "<IssuerCertificateStore><StoreType>Directory</StoreType>" +
+                "<StorePath>%NoSuchFolder%/pki/issuer</StorePath></IssuerCertificateStore>" +
                 "</SecuredApplication>");
             IConfigurationRoot configuration = new ConfigurationBuilder()
                 .AddInMemoryCollection(new Dictionary<string, string>
@@ -42,6 +44,7 @@ namespace TorteRen.Core.Tests
 
             Assert.Equal("Given", application.ApplicationSettings.ApplicationName);
             Assert.Equal(Path.Combine(common, "pki/trusted"), application.ApplicationSettings.TrustedCertificateStore.StorePath);
+            Assert.EndsWith("pki/issuer", application.ApplicationSettings.IssuerCertificateStore.StorePath);
         }
     }
 }

@@ -1052,8 +1052,8 @@ namespace TorteRen.Core.Application
                     {
                         // Environment variables take precedence over the platform's special folder
                         // mapping. The mapping is tried only when the variable is unset or empty,
-                        // and a failing mapping is only logged.
-                        folderpath = Environment.GetEnvironmentVariable(name);
+                        // and a failing mapping is only logged and leaves the folder empty.
+                        folderpath = Environment.GetEnvironmentVariable(name) ?? string.Empty;
                         // special folder path required.
                         if (string.IsNullOrEmpty(folderpath))
                         {
