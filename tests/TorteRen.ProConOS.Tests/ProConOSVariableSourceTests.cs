@@ -68,6 +68,21 @@ namespace TorteRen.ProConOS.Tests
         }
 
         [Fact]
+        public async Task AStringWithMultiByteCharacters_StaysInItsSlot_AndCarriesItsByteLength()
+        {
+            project.WriteVariableList(extraLine: PlcProject.Line("Main.sText", "STRING", 0x300, 85));
+            source.Init();
+            IVariableInfo text = Query().Single(info => info.BrowseName == "sText");
+            plc.Write(0x300 + 85, new byte[] { 0xAB, 0xCD });
+
+            await writer.WriteAsync(new WriteParameter(text, new DataValue(new Variant("Größe")), (string) null));
+            Thread.Sleep(20);
+
+            Assert.Equal(new byte[] { 0xAB, 0xCD }, plc.Read(0x300 + 85, 2));
+            Assert.Equal(System.Text.Encoding.Default.GetByteCount("Größe"), BitConverter.ToUInt16(plc.Read(0x302, 2), 0));
+        }
+
+        [Fact]
         public async Task Write_ToAnSRLocation_IsRefused_AndThePlcKeepsItsValue()
         {
             project.WriteVariableList(line => line.Replace("@GV.nCounter,,", "@GV.nCounter,%SR4,"));

@@ -181,18 +181,17 @@ namespace TorteRen.ProConOS.DataSource
                     actValues.AddRange(value.ToByteString());
                     break;
 
-                // Layout: two zero bytes, the character count as UInt16, the encoded text, zero
-                // padding up to 80 characters, then one 0x0 byte. "AB" gives 2 + 2 + 2 + 78 + 1 =
-                // 85 bytes; text of 80 or more characters gets no padding, so the block grows with
-                // the text.
+                // Layout: two zero bytes, the encoded byte count as UInt16, the encoded text cut to
+                // 80 bytes, zero padding up to 80 bytes, then one 0x0 byte, so every text fills the
+                // same 85 bytes. "AB" gives 2 + 2 + 2 + 78 + 1 = 85 bytes.
                 case BuiltInType.String:
                 {
                     //Default length for strings in PLC
                     byte[] actStrLen = new byte[2];
-                    //The actual length of the string we would like to write
-                    byte[] cmdInfo = BitConverter.GetBytes((UInt16)value.ToString().Length);
-                    //The actual content of the string we want to write
-                    byte[] actStr = System.Text.Encoding.Default.GetBytes(value.ToString());
+                    //The actual content of the string we want to write, cut to the 80 bytes of the slot
+                    byte[] actStr = System.Text.Encoding.Default.GetBytes(value.ToString()).Take(80).ToArray();
+                    //The actual length of the string we would like to write, in encoded bytes
+                    byte[] cmdInfo = BitConverter.GetBytes((UInt16)actStr.Length);
                     //The 0x0 -> otherwise strings sorrounding this won't work -> needed in PLC
                     byte[] endPos = new byte[1];
 
@@ -203,11 +202,10 @@ namespace TorteRen.ProConOS.DataSource
                     //add the string itself
                     actValues.AddRange(actStr);
                     //complete the string with nothings until the default length is completed -> upcoming vars in Plc are at the right place
-                    if (value.ToString().Length < 80)
+                    if (actStr.Length < 80)
                     {
-                        // Padding is counted in characters, not encoded bytes, so a character that
-                        // encodes to several bytes makes the block longer.
-                        actValues.AddRange(new byte[80 - value.ToString().Length]);
+                        // Padding is counted in encoded bytes, so the text and padding fill 80 bytes.
+                        actValues.AddRange(new byte[80 - actStr.Length]);
                     }
                     //end with 0x0
                     actValues.AddRange(endPos);
