@@ -39,6 +39,7 @@ namespace TorteRen.Framework.Components.Windows.Tests
                 events.Select(e => ((LocalizedText)e.EventFields[0].Value).Text));
             Assert.Equal(3, pages);
             Assert.Equal(700, Convert.ToInt32(events[2].EventFields[1].Value));
+            Assert.Equal(500, Convert.ToInt32(events[1].EventFields[1].Value));
         }
 
         [Fact]

@@ -247,7 +247,7 @@ namespace TorteRen.Framework.Components.Windows.EventLog
                 case 2:
                     return NotificationInfoEventArgs.NotificationSeverity.MediumHigh;
                 case 3:
-                    return NotificationInfoEventArgs.NotificationSeverity.High;
+                    return NotificationInfoEventArgs.NotificationSeverity.Medium;
                 case 5:
                     return NotificationInfoEventArgs.NotificationSeverity.Min;
                 default:
