@@ -540,14 +540,15 @@ namespace TorteRen.Framework.Components.Windows.EventLog
 
             var currentOffset = TimeZoneInfo.Local.GetUtcOffset(receiveTime);
 
-            // The kernel time stamp is parsed as local time and shifted by the local offset at the
-            // receive time, e.g. 14:30:00 at an offset of +02:00 becomes 12:30:00.
-            var corrigedTime = dateTime.Add(-currentOffset);
+            // The kernel time stamp is parsed as local time, put on the local date of the receive
+            // time and shifted by the local offset at the receive time, e.g. 00:30:00 on 15 March
+            // at an offset of +02:00 becomes 22:30:00 on 14 March (UTC).
+            var corrigedTime = receiveTime.ToLocalTime().Date.Add(dateTime.TimeOfDay).Add(-currentOffset);
 
-            // Only the time of day is taken from the kernel stamp; the date always comes from the
-            // receive time, so a stamp from just before midnight combined with a receive time just
-            // after midnight lands on the later day.
-            return new DateTime(receiveTime.Year, receiveTime.Month, receiveTime.Day, corrigedTime.Hour,
+            // Only the time of day is taken from the kernel stamp; the local date always comes from
+            // the receive time, so a stamp from just before local midnight combined with a receive
+            // time just after local midnight lands on the later day.
+            return new DateTime(corrigedTime.Year, corrigedTime.Month, corrigedTime.Day, corrigedTime.Hour,
                 corrigedTime.Minute, corrigedTime.Second, corrigedTime.Millisecond, DateTimeKind.Utc);
         }
 
